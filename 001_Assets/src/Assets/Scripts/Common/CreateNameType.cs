@@ -1,0 +1,5 @@
+public enum CreateNameType
+{
+	Player = 0,
+	Ship = 1,
+}

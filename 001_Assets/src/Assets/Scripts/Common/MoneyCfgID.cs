@@ -1,0 +1,10 @@
+public enum MoneyCfgID
+{
+	None = 0,
+	Silver = 1,
+	Medal = 2,
+	ShaoDangQuan = 3,
+	Gold = 4,
+	PartNormalExp = 5,
+	PartGoldExp = 6,
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+using Object = System.Object;
+
+public interface ICompManagerRegister
+{
+	void RegistComp();
+	void UnRegistComp();
+}

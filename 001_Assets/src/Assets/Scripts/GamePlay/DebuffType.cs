@@ -1,0 +1,6 @@
+using UnityEngine;
+public enum DebuffType
+{
+    OnFire = 1,
+    Flooding = 2,
+}

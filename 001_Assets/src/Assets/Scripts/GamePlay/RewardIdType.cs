@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum RewardIDType
+{
+    IntType = 0,
+    IntArrayType = 1,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum WreckReason
+{
+	Debuff = 1,
+	Collision = 2,
+	Shells = 3,
+}

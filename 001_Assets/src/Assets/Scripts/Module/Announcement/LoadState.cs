@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum LoadState
+{
+	CheckGameVersion,
+	GetNoticeContent,
+	LoadBundles,
+	End,
+}

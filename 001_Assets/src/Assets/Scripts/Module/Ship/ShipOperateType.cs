@@ -1,0 +1,7 @@
+using UnityEngine;
+	public enum ShipOperateType
+	{
+		Button,
+		RockingBar,//摇杆
+		Rudder, //摆舵
+	}

@@ -1,0 +1,5 @@
+public enum AchieveType
+{
+	Daily,
+	Permanent
+}

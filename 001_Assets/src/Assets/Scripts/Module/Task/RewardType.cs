@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum RewardType
+{
+    Gold,
+    Silver,
+    Medal,
+    Oil,
+    Item
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+	public enum BulletType
+	{
+		HE,
+		AP,
+		AA,
+		TP,
+		DC
+	}

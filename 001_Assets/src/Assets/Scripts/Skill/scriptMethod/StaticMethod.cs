@@ -1,0 +1,4 @@
+using UnityEngine;
+using BehaviorTree;
+using NorneDor;
+    public delegate bool VoidDelegate();

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SourceInit : MonoBehaviour {
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,29 @@
+  using System;
+
+namespace NorneDor
+{
+    public class BadWordsCfg : BaseCfg
+    {
+        //value
+        public string BadWordString;
+
+        public override void string2Item<T>(string path, T item, string[] str)
+        {
+            bool bSucceed = item is BadWordsCfg;
+            if (bSucceed == false)
+            {
+                DebugHandler.LogError("错误:传的参数类型不是" + "BadWordsCfg");
+            }
+            BadWordsCfg temp = (item as BadWordsCfg);
+            int iIndex = 0;
+            temp.ID =  Convert.ToInt32(str[iIndex++]);
+            temp.BadWordString =  str[iIndex++];
+
+            //配置表中列数与读取到的一行列数对比
+            if (str.Length != iIndex)
+            {
+                DebugHandler.LogError(path + "行列结构出错");
+            }
+        }
+    }
+}

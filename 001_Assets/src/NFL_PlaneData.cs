@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+
+public class NFL_PlaneData : MonoBehaviour
+{
+	public int PlaneID;
+	public string PlaneName;
+	public string PlaneDesc;
+	public string CodeName;
+	public string IconPath;
+	public string ObjectPath;
+	public NationShortForm Nation;
+	public PlaneType Type;
+	public int Year;
+	public int Score;
+	public bool FloatPlane;
+	public int Weight;
+	public int FlightTime;
+	public int WingWidth;
+	public int PlaneSpace;
+	public int MaxPlaneCountOfSquad;
+	public int PlaneMaxHP;
+	public int PlaneAttack;
+	public int PlaneDefence;
+	public int PlaneAccuracy;
+	public int PlaneDodge;
+	public float AlertRange;
+	public float PlaneAttackHeight;
+	public float PlaneAttackRange;
+	public float PlaneAttackAngle;
+	public float DiveRate;
+	public float DiveBombingPower;
+	public float AerialConceal;
+	public float AerialSightRange;
+	public float AbsoluteAerialSight;
+	public float SightRange;
+	public float AbsoluteSight;
+	public float MaxSpeed;
+	public float Acceleration;
+	public float MaxAngular;
+	public float AngularAcceleration;
+	public float AngularResist;
+	public float ClimbRate;
+	public float FlyingHeight;
+	public float CirclingRadius = 150f;
+	public int[] WeaponUsed;
+	public int[] WeaponPerCount;
+	public int[] WeaponDisplayCount;
+	public int RecommandedWeaponID;
+	public int AdditionalFlightTime;
+	public float ReduceSpeed;
+	public float ReduceAcc;
+	public float ReduceAngularSpeed;
+	public float ReduceAngularAcc;
+	public float MinCamDis;
+	public float MaxCamDis;
+}

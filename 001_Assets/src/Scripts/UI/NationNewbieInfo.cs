@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class NationNewbieInfo
+{
+    public int nationId;
+    public Sprite nationIcon;
+    public int nationNameIndex;
+    public int firstShipClass = -1;
+}

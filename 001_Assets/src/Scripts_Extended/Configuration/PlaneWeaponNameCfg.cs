@@ -1,0 +1,31 @@
+using System;
+
+namespace NorneDor
+{
+    public class PlaneWeaponNameCfg : BaseCfg
+    {
+        public string Name;
+
+        public PlaneWeaponNameCfg()
+        {
+        }
+
+        override public void string2Item<T>(string path, T item, string[] str)
+        {
+            if (!(item is PlaneWeaponNameCfg))
+            {
+                DebugHandler.LogError("错误:传的参数类型不是PlaneWeaponNameCfg");
+            }
+
+            PlaneWeaponNameCfg config = item as PlaneWeaponNameCfg;
+            int index = 0;
+            config.ID = System.Convert.ToInt32(str[index++]);
+            config.Name = str[index++];
+
+            if (str.Length != index)
+            {
+                DebugHandler.LogError(path + "行列结构出错");
+            }
+        }
+    }
+}

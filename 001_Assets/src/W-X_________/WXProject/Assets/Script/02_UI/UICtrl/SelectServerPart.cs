@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SelectServerPart : MonoBehaviour
+{
+    
+    void OnEnable()
+    {
+        UIMask.ins.SetEnable(false);
+    }
+    void OnDisable()
+    {
+        
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ServerPart : MonoBehaviour
+{
+    
+    void OnEnable()
+    {
+        UIMask.ins.SetEnable(false);
+    }
+    void OnDisable()
+    {
+        
+    }
+}

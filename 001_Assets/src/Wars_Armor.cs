@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Wars_Armor : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Wars_ShipMaker : MonoBehaviour
+{
+    public GUIText[] markers;
+}

@@ -1,0 +1,22 @@
+using System;
+using ProtoBuf;
+
+namespace MsgClass
+{
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Req_KickTeamMember")]
+	public partial class Req_KickTeamMember : global::ProtoBuf.IExtensible
+	{
+		
+		private int _targetMemberID;
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"targetMemberID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		public int targetMemberID
+		{
+			get { return _targetMemberID; }
+			set { _targetMemberID = value; }
+		}
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+	
+}

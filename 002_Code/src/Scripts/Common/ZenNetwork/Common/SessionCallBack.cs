@@ -1,0 +1,2 @@
+public delegate void SessionCallBack(SessionData sd);
+public delegate void SessionError(SessionData sd);
