@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine.Color (Unity engine).
+namespace UnityEngine
+{
+    public struct Color
+    {
+        public float r, g, b, a;
+
+        public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+        public static Color black { get { return new Color(0f, 0f, 0f); } }
+        public static Color white { get { return new Color(1f, 1f, 1f); } }
+        public static Color red { get { return new Color(1f, 0f, 0f); } }
+        public static Color blue { get { return new Color(0f, 0f, 1f); } }
+        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
+
+        public static Color Lerp(Color a, Color b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+        }
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.FontStyle (Unity engine).
+namespace UnityEngine
+{
+    public enum FontStyle { Normal = 0, Bold = 1 }
+}

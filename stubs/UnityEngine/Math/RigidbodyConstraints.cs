@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.RigidbodyConstraints (Unity engine).
+namespace UnityEngine
+{
+    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112 }
+}

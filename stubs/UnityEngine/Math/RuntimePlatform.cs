@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.RuntimePlatform (Unity engine).
+namespace UnityEngine
+{
+    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+}
