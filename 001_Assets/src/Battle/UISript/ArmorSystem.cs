@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using MsgClass;
+using SToCEvent = SToCEventCode;
 public class ArmorSystem:MonoBehaviour{ 
 	private static ArmorSystem _ins;
 	public Image[] Deck;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using NorneDor;
+using Sx2CEvent = SToCEventCode;
 /*
  * === 运行时的数据管理器 ===
  * 该管理器的数据函数将与协议接收器进行绑定

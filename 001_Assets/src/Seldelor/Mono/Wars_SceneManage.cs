@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
+using RequestCode = PhotonService.ClientEventCode;
 
 public class Wars_SceneManage : NFLSceneManager
 {

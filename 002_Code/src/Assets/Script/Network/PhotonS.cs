@@ -906,10 +906,14 @@ public class PhotonService : IPhotonPeerListener
 		PlayerHarbourInfoRequest = 88,
 		
 		PlayerBattleSceneLoaded = 91,
+		LoadedBattleScene = PlayerBattleSceneLoaded,
         PlayerBattleSceneReady = 92,
 		PlayerMissionLoaded = 93,
+		MissionLoaded = PlayerMissionLoaded,
 		PlayerStatus = 94,
+		BattleStatus = PlayerStatus,
 		PlayerDataStatusBack = 95,
+		DataStatus = PlayerDataStatusBack,
 
         PlayerChangeAmmoSet = 101,
         BattleRoomPlayerQuit = 102,
@@ -920,12 +924,14 @@ public class PhotonService : IPhotonPeerListener
         PlayerUseSmoke = 107,
 		PlayerMissionRespon = 108,
         PlayerFireGun = 109,
+        FireGun = PlayerFireGun,
 
 		PlayerSyncPosA = 110,
 		PlayerSyncPosB = 111,
         playerSyncCon = 112,
 
         SendPlayerCapturing = 113,
+        PlayerCapturing = SendPlayerCapturing,
         PlayerCommanderLock = 114,
 
         GivePlayerStatus = 235,

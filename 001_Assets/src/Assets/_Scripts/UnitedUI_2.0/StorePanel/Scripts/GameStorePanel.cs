@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using NorneDor;
+using CToGSEventCode = CToSEventCode;
 
 public class GameStorePanel : BaseUIClass
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using MsgClass;
-using SToCEventCode = MsgClass.StoCResult.EventCode;
-using CToSEventCode = MsgClass.CtoSRequest.EventCode;
 using NorneDor;
 using UnityEngine.SceneManagement;
 
