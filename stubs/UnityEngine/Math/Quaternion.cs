@@ -68,7 +68,7 @@ namespace UnityEngine
         static float Positive(float a)
         {
             if (a < -0.0001f) return a + 360f;
-            return a > 359.9999f ? a - 360f : a;
+            return a > 359.9999f ? a - 360f : a + 0f;
         }
 
         static Quaternion Normalize(Quaternion q)
