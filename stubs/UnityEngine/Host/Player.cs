@@ -128,9 +128,10 @@ namespace UnityEngine.Host
             if (obj is GameObject go)
             {
                 if (go.activeInHierarchy) ActiveChanged(go, false);
-                foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
+                Transform[] tree = go.GetComponentsInChildren<Transform>(true);
+                foreach (Transform t in tree)
                     foreach (Component c in t.gameObject.m_Components.ToArray()) Kill(c);
-                foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) t.gameObject.m_Destroyed = true;
+                foreach (Transform t in tree) t.gameObject.m_Destroyed = true;
                 go.transform.SetParentRaw(null);
                 s_Objects.RemoveAll(o => o.m_Destroyed);
             }
