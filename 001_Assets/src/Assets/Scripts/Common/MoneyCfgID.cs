@@ -1,6 +1,7 @@
 public enum MoneyCfgID
 {
 	None = 0,
+	NormalMoney = None,
 	Silver = 1,
 	Medal = 2,
 	ShaoDangQuan = 3,

@@ -15,4 +15,5 @@ using UnityEngine;
 		RL,//火箭
 		AC,//航炮
 		EM,//放射器
+		Fighter = NONE,
 	}

@@ -7,4 +7,5 @@
         Consume, //消耗品
         VIP,  //VIP Monthly Card
         Recharge,  //充值
+        Draw,
     }

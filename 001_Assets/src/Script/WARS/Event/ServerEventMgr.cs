@@ -14,7 +14,6 @@ using static NorneDor.WarsDomainDefenceInfo;
 using static NorneDor.WarsOfficerInfo;
 using static NorneDor.WarsPlaneInfo;
 using static NorneDor.WarsShipInfo;
-using static WarsModeScene;
 using JobType = NorneDor.WarsOfficerInfo.JobType;
 
 public partial class ServerEventMgr : Singleton<ServerEventMgr>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using static Constants;
 
 //此為防空炮裝置部分
 //真正的防空炮行為，必須要由NFL_AntiAirGuns搭配NFL_AntiAirGunPlacer兩個Class組成。

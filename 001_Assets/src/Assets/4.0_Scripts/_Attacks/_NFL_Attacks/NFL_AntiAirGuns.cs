@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using static Constants;
 
 using Debug = UnityEngine.Debug;
 

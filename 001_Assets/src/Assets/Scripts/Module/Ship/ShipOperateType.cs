@@ -4,4 +4,5 @@ using UnityEngine;
 		Button,
 		RockingBar,//摇杆
 		Rudder, //摆舵
+		Default = Button,
 	}

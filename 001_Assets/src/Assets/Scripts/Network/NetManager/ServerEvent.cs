@@ -5,7 +5,6 @@ using DG.Tweening;
 using UnityEngine.UI;
 using MsgClass;
 
-using Stable = Config.StableValue;
 
 
 public partial class ServerEventMgr : Singleton<ServerEventMgr>

@@ -31,7 +31,7 @@ public class Step2Ctrl : MonoBehaviour
             perspectivePrompt.gameObject.SetActive(false);
 
             Debug.Log("玩家已经将视角转到敌舰内川号在屏幕中心区域，因此阶段2过渡到阶段3！");
-            m_tutorialManager.CurrentStep = TutorialManager.Step.Step3;
+            m_tutorialManager.CurrentStep = Step.Step3;
         }
     }
 

@@ -45,7 +45,7 @@ public class Step5Ctrl : MonoBehaviour
             gunDirPrompt.gameObject.SetActive(false);
             
             isLocked = false;
-            m_tutorialManager.CurrentStep = TutorialManager.Step.Step6;
+            m_tutorialManager.CurrentStep = Step.Step6;
         }
     }
 

@@ -33,7 +33,7 @@ public class Step9Ctrl : MonoBehaviour
             TutorialPerspectivePrompt perspectivePrompt = UIManager.ins.GetCompByName<TutorialPerspectivePrompt>("PerspectivePrompt");
             perspectivePrompt.gameObject.SetActive(false);
             
-            m_tutorialManager.CurrentStep = TutorialManager.Step.Step10;
+            m_tutorialManager.CurrentStep = Step.Step10;
         }
     }
     

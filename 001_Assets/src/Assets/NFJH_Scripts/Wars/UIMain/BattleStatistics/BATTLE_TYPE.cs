@@ -1,0 +1,4 @@
+public enum BATTLE_TYPE
+{
+    Mission = 1,
+}

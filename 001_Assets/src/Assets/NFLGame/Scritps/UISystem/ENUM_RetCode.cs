@@ -1,0 +1,4 @@
+public enum ENUM_RetCode
+{
+    SC_SUCC = 0,
+}

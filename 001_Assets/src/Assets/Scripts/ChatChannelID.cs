@@ -1,0 +1,4 @@
+public enum ChatChannelID
+{
+    Chat_CHANNEL9 = 9,
+}

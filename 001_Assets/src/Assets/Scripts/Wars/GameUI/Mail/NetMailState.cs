@@ -1,0 +1,4 @@
+public enum NetMailState
+{
+    GotAtt = 2,
+}

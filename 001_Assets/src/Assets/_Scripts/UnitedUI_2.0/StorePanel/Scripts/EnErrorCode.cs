@@ -1,0 +1,6 @@
+public enum EnErrorCode
+{
+    BuySuccess,
+    BuyFailed,
+    LimitTimeExpire,
+}

@@ -1,0 +1,7 @@
+public enum PayReturn
+{
+    Success = 0,
+    SystemIsDown,
+    PurchaseAccountError,
+    UnknownError,
+}

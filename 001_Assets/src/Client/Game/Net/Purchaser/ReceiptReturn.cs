@@ -1,0 +1,8 @@
+public enum ReceiptReturn
+{
+    GetDiamondSuccess = 0,
+    NotReceiptData,
+    FroggerStatusError,
+    GoogleSererError,
+    VerifyError,
+}

@@ -1,0 +1,7 @@
+public enum StringKeyID
+{
+    PurchaseErrorStrID,
+    GetDiamondSuccessStrID,
+    VerifyErrorStrID,
+    DisconnectStrID,
+}

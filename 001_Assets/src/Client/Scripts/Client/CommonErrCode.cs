@@ -1,0 +1,4 @@
+public enum CommonErrCode
+{
+    NameHasSpace = (int)NorneDor.NFLServerError.NameStartWithBlank,
+}

@@ -1,0 +1,7 @@
+public enum MeshLayer
+{
+    SHIP,
+    SHIP_2,
+    LAND,
+    LAND_2,
+}

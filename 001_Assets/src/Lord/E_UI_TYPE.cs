@@ -1,0 +1,4 @@
+public enum E_UI_TYPE
+{
+    NONO,
+}

@@ -1,0 +1,4 @@
+public enum CapturePointState
+{
+    OURS = (int)WarsCaptureOwnerCode.Own,
+}

@@ -1,0 +1,4 @@
+public enum PlayerStatus
+{
+    IsOnWreck = 6,
+}

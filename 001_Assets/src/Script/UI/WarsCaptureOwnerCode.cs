@@ -1,0 +1,5 @@
+public enum WarsCaptureOwnerCode
+{
+    None = 0,
+    Own = 1,
+}

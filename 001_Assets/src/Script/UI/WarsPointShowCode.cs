@@ -1,0 +1,5 @@
+public enum WarsPointShowCode
+{
+    NoShow = 0,
+    Show = 1,
+}

@@ -1,0 +1,7 @@
+namespace NorneDor
+{
+    public enum NFLServerError
+    {
+        NameStartWithBlank = -102012,
+    }
+}

@@ -1,0 +1,7 @@
+public enum UIPanel
+{
+    MainMenuPanel,
+    ReturnPanel,
+    CoatingPanel,
+    ShipUnlockPanel,
+}

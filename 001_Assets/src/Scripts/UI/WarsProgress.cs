@@ -1,0 +1,5 @@
+public enum WarsProgress
+{
+    NameSet = 1,
+    NationSelected = 2,
+}

@@ -1,0 +1,7 @@
+namespace NorneDor
+{
+    public enum WarsTeamMemberState
+    {
+        Ready = 0,
+    }
+}

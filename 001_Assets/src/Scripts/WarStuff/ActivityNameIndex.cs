@@ -1,0 +1,16 @@
+public enum ActivityNameIndex
+{
+    FirstRecharge,
+    UpPoint,
+    LevelBag,
+    CumulateLogin,
+    TimeRun,
+    FuelGive,
+    FirstPay,
+    ReflowLogin,
+    Total,
+    LevelGift,
+    MonthlyCard,
+    MonthSign,
+    BindPrize,
+}

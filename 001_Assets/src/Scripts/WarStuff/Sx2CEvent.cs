@@ -1,0 +1,1 @@
+global using Sx2CEvent = global::SToCEventCode;

@@ -1,0 +1,4 @@
+public enum Bt_Action
+{
+    Player,
+}

@@ -1,0 +1,7 @@
+public enum JoinBattle
+{
+    Single = 0,
+    InviteBattle = 1,
+    Match = 2,
+    CustomBattle = 3,
+}

@@ -1,0 +1,5 @@
+public enum ShipClass
+{
+    Unknown = 0,
+    BattleShip = (int)BASICHULLClASSIFICATION.BB,
+}

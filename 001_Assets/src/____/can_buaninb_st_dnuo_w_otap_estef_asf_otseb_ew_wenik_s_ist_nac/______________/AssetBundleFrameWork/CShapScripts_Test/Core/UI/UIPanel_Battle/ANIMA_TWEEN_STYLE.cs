@@ -1,0 +1,4 @@
+public static class ANIMA_TWEEN_STYLE
+{
+    public const int ONCE_TRUE = 0;
+}

@@ -1,0 +1,4 @@
+// Stand-in for AccountType (TalkingData Game Analytics SDK).
+public enum AccountType
+{
+}
