@@ -1,1 +1,0 @@
-global using Sx2CEvent = global::SToCEventCode;
