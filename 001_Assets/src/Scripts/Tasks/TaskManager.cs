@@ -5,6 +5,7 @@ using System;
 using NorneDor;
 using MsgClass;
 
+#if DUPLICATE // TaskType stands in Assets/Scripts/Module/Task/TaskType.cs, the copy its callers need (README)
 public enum TaskType
 {
     None = 0,
@@ -24,6 +25,7 @@ public enum TaskType
   	UseEnmoji  =  1014,  //使用5次表情
   	DailyLogin  =  1015,  //登陆游戏
 }
+#endif
 
 public class TaskManager : MonoBehaviour {
 

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 
+#if DUPLICATE // AchieveType stands in Assets/Scripts/Module/Task/AchieveType.cs, the copy its callers need (README)
 public enum AchieveType
 {
     Permanent = 1,   //永久任务
     Daily = 2,   //每日任务
 }
+#endif
 
 /// <summary>
 /// 成就数据
