@@ -1,0 +1,75 @@
+// Stand-in for a finger on the screen (Unity's touch input module): a tap or typing on a named object, its events delivered as Unity's EventSystem delivers them.
+using System;
+using System.Linq;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine.Host
+{
+    public static class Pointer
+    {
+        /// <summary>Taps the object: enter, down, up, click, exit. False when the tap cannot land on it.</summary>
+        public static bool Click(GameObject target)
+        {
+            if (!Reachable(target)) return false;
+            EventSystem es = EventSystem.current;
+            RectTransform rt = (RectTransform)target.transform;
+            Rect r = rt.rect;
+            Vector3 at = rt.TransformPoint(new Vector3(r.x + r.width / 2f, r.y + r.height / 2f, 0f));
+            var data = new PointerEventData(es) { pointerId = 0, position = at, pressPosition = at, clickCount = 1 };
+            es.m_Over[0] = target;
+            if (HandlerOf<Selectable>(target) != es.currentSelectedGameObject) es.currentSelectedGameObject = null;
+            for (Transform t = target.transform; t != null; t = t.parent) Send<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(data));
+            GameObject press = SendUp<IPointerDownHandler>(target, h => h.OnPointerDown(data)) ?? HandlerOf<IPointerClickHandler>(target);
+            data.pointerPress = press;
+            Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
+            if (press != null && press == HandlerOf<IPointerClickHandler>(target)) Send<IPointerClickHandler>(press, h => h.OnPointerClick(data));
+            data.pointerPress = null;
+            SendUp<IPointerExitHandler>(target, h => h.OnPointerExit(data));
+            es.m_Over.Remove(0);
+            return true;
+        }
+
+        /// <summary>Types into the object's InputField: onValueChanged for each key, then onEndEdit. False when it can't take input.</summary>
+        public static bool Type(GameObject target, string text)
+        {
+            InputField field = target == null ? null : target.GetComponent<InputField>();
+            if (!Reachable(target) || field == null || !field.IsActive() || !field.IsInteractable()) return false;
+            EventSystem.current.currentSelectedGameObject = target;
+            field.Type(text ?? "");
+            return true;
+        }
+
+        static bool Reachable(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy || !CanvasGroup.Allows(go.transform, g => g.blocksRaycasts)) return false;
+            Graphic[] graphics = go.GetComponents<Graphic>();
+            return graphics.Length == 0 || graphics.Any(g => g.isActiveAndEnabled && g.raycastTarget);
+        }
+
+        static T[] Handlers<T>(GameObject go)
+        {
+            return go == null ? new T[0] : go.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray();
+        }
+        static GameObject HandlerOf<T>(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent) if (Handlers<T>(t.gameObject).Length > 0) return t.gameObject;
+            return null;
+        }
+        static bool Send<T>(GameObject go, Action<T> call)
+        {
+            T[] handlers = Handlers<T>(go);
+            foreach (T h in handlers)
+            {
+                try { call(h); }
+                catch (Exception e) { Player.Report(e); }
+            }
+            return handlers.Length > 0;
+        }
+        static GameObject SendUp<T>(GameObject go, Action<T> call)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent) if (Send(t.gameObject, call)) return t.gameObject;
+            return null;
+        }
+    }
+}
