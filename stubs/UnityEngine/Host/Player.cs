@@ -18,6 +18,7 @@ namespace UnityEngine.Host
         static readonly List<Invocation> s_Invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+        static readonly List<Func<bool>> s_EachFrame = new List<Func<bool>>();
         static readonly object s_Lock = new object();
         static string s_PendingScene;
         static float s_FixedTime;
@@ -88,7 +89,11 @@ namespace UnityEngine.Host
         static void Wake(Behaviour b)
         {
             if (b.m_Destroyed) return;
-            if (s_Awoken.Add(b)) Send(b, "Awake");
+            if (s_Awoken.Add(b))
+            {
+                if (!s_Behaviours.Contains(b)) s_Behaviours.Add(b);
+                Send(b, "Awake");
+            }
             if (b.m_Enabled && !b.m_Destroyed && b.gameObject.activeInHierarchy) Send(b, "OnEnable");
         }
         /// <summary>Runs Awake and OnEnable on a new tree (Instantiate, a placeholder, a scene object).</summary>
@@ -237,11 +242,15 @@ namespace UnityEngine.Host
             SceneBuilder?.Invoke(name);
         }
 
+        /// <summary>Work of the stand-in that goes on over frames (a scene loading): run at the start of each frame until it returns true.</summary>
+        internal static void EachFrame(Func<bool> step) { s_EachFrame.Add(step); }
+
         // ---- the frame
         public static void Frame()
         {
             if (SleepPerFrameMs > 0) System.Threading.Thread.Sleep(SleepPerFrameMs);
             Time.Advance();
+            foreach (Func<bool> step in s_EachFrame.ToArray()) if (step()) s_EachFrame.Remove(step);
             while (s_FixedTime + Time.fixedDeltaTime <= Time.time)
             {
                 s_FixedTime += Time.fixedDeltaTime;
@@ -286,7 +295,7 @@ namespace UnityEngine.Host
         {
             foreach (GameObject root in Roots().ToArray()) DestroyNow(root);
             s_Objects.Clear(); s_Behaviours.Clear(); s_Awoken.Clear(); s_Started.Clear();
-            s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); Exceptions.Clear();
+            s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_EachFrame.Clear(); Exceptions.Clear();
             s_PendingScene = null; ActiveScene = ""; QuitRequested = false; s_FixedTime = 0f;
             Time.Reset();
         }

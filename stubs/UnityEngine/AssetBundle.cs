@@ -1,0 +1,92 @@
+// Stand-in for UnityEngine.AssetBundle, AssetBundleRequest and AssetBundleCreateRequest (Unity engine).
+// A bundle here is a zip file, one entry per asset, named as the asset plus an extension that gives its type:
+// ".prefab" a placeholder prefab (the entry's lines name the MonoBehaviours it carries; empty: the one named like the asset),
+// ".mat" a Material, ".png"/".jpg" a Texture2D, ".wav"/".ogg"/".mp3" an AudioClip, anything else a TextAsset of the entry's bytes.
+// Folders inside the zip and letter case are ignored.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using UnityEngine.Host;
+
+namespace UnityEngine
+{
+    public class AssetBundle : Object
+    {
+        static readonly Dictionary<string, Type> s_Kinds = new Dictionary<string, Type>
+        {
+            { ".prefab", typeof(GameObject) }, { ".mat", typeof(Material) }, { ".png", typeof(Texture2D) }, { ".jpg", typeof(Texture2D) },
+            { ".wav", typeof(AudioClip) }, { ".ogg", typeof(AudioClip) }, { ".mp3", typeof(AudioClip) },
+        };
+        readonly Dictionary<string, KeyValuePair<string, byte[]>> m_Entries = new Dictionary<string, KeyValuePair<string, byte[]>>(StringComparer.OrdinalIgnoreCase);
+        readonly Dictionary<string, Object> m_Loaded = new Dictionary<string, Object>();
+
+        AssetBundle(byte[] zip)
+        {
+            using (var archive = new ZipArchive(new MemoryStream(zip), ZipArchiveMode.Read))
+                foreach (ZipArchiveEntry e in archive.Entries.Where(e => e.Name != ""))
+                    using (var s = e.Open())
+                    {
+                        var data = new MemoryStream();
+                        s.CopyTo(data);
+                        m_Entries[Path.GetFileNameWithoutExtension(e.Name)] = new KeyValuePair<string, byte[]>(Path.GetExtension(e.Name).ToLowerInvariant(), data.ToArray());
+                    }
+        }
+
+        public static AssetBundle LoadFromFile(string path)
+        {
+            if (File.Exists(path)) return LoadFromMemory(File.ReadAllBytes(path));
+            Debug.LogError("Unable to open archive file: " + path);
+            return null;
+        }
+        public static AssetBundle LoadFromMemory(byte[] binary)
+        {
+            try { return new AssetBundle(binary); }
+            catch (InvalidDataException) { Debug.LogError("Failed to decompress data for the AssetBundle 'Memory'."); return null; }
+        }
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest(LoadFromFile(path)); }
+        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest(LoadFromMemory(binary)); }
+
+        public Object LoadAsset(string name) { return Load(name, null); }
+        public AssetBundleRequest LoadAssetAsync(string name) { return new AssetBundleRequest(Load(name, null)); }
+        public AssetBundleRequest LoadAssetAsync<T>(string name) { return new AssetBundleRequest(Load(name, typeof(T))); }
+
+        Object Load(string name, Type type)
+        {
+            if (!m_Entries.TryGetValue(name, out var entry)) return null;
+            if (type == null) type = s_Kinds.TryGetValue(entry.Key, out Type kind) ? kind : typeof(TextAsset);
+            string key = type.FullName + "|" + name;
+            if (m_Loaded.TryGetValue(key, out Object found) && found != null) return found;
+            Object asset;
+            if (type == typeof(TextAsset)) asset = new TextAsset(entry.Value) { name = name };
+            else
+            {
+                Type[] scripts = entry.Key != ".prefab" ? null : Encoding.UTF8.GetString(entry.Value)
+                    .Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
+                asset = Placeholder.Asset(type, name, scripts);
+            }
+            return m_Loaded[key] = asset;
+        }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            if (unloadAllLoadedObjects) foreach (Object o in m_Loaded.Values) DestroyImmediate(o);
+            m_Loaded.Clear();
+            m_Entries.Clear();
+        }
+    }
+
+    public class AssetBundleRequest : AsyncOperation
+    {
+        internal AssetBundleRequest(Object asset) { this.asset = asset; isDone = true; progress = 1f; }
+        public Object asset { get; }
+    }
+
+    public class AssetBundleCreateRequest : AsyncOperation
+    {
+        internal AssetBundleCreateRequest(AssetBundle bundle) { assetBundle = bundle; isDone = true; progress = 1f; }
+        public AssetBundle assetBundle { get; }
+    }
+}

@@ -1,0 +1,130 @@
+// Stand-in for the scenes, prefabs and art that are not written (Unity engine): blank objects that carry the game's scripts,
+// with their serialized fields filled the way Unity's deserialization leaves them (see DESIGN.md, "The Unity stand-in").
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine.Host
+{
+    public static class Placeholder
+    {
+        static Dictionary<string, Type> s_Scripts;
+        static int s_Assemblies;
+
+        /// <summary>A blank object carrying scriptType (may be null), its serialized fields filled two levels down.
+        /// An asset is not in the scene (a prefab template); a scene object still needs Player.Awaken.</summary>
+        public static GameObject Make(string name, Type scriptType, bool asset)
+        {
+            return Make(name, scriptType == null ? new Type[0] : new[] { scriptType }, asset, 2);
+        }
+
+        internal static GameObject Make(string name, Type[] scripts, bool asset, int depth)
+        {
+            var go = new GameObject(name, true);
+            foreach (Type t in scripts) if (go.GetComponent(t) == null) go.AddComponent(t);
+            foreach (Component c in go.m_Components.ToArray()) Fill(c, depth);
+            go.m_IsAsset = asset;
+            return go;
+        }
+
+        /// <summary>Fills the serialized fields of c that are left null (views get blank child objects named after the field).</summary>
+        public static void Fill(Component c) { Fill(c, 2); }
+
+        static void Fill(Component c, int depth)
+        {
+            if (!(c is Transform)) FillFields(c, c.GetType(), c.transform, depth, 0);
+        }
+
+        static void FillFields(object target, Type type, Transform parent, int depth, int nest)
+        {
+            for (; type != null && type != typeof(object) && type.Assembly != typeof(Object).Assembly; type = type.BaseType)
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (Object.IsSerialized(f) && f.GetValue(target) == null)
+                    {
+                        object value = Blank(f.FieldType, f.Name, parent, depth, nest);
+                        if (value != null) f.SetValue(target, value);
+                    }
+        }
+
+        // What Unity leaves in a serialized field: "" for a string, an empty array or list, a new [Serializable] object;
+        // here also a blank child object for a GameObject or Component field (one for an array or list of them).
+        static object Blank(Type type, string name, Transform parent, int depth, int nest)
+        {
+            if (type == typeof(string)) return "";
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                if (depth <= 0 || type.IsAbstract) return null;
+                GameObject child = Make(name, type == typeof(GameObject) ? new Type[0] : new[] { type }, true, depth - 1);
+                child.transform.SetParentRaw(parent);
+                child.m_IsAsset = false;
+                return type == typeof(GameObject) ? (object)child : child.GetComponent(type);
+            }
+            Type element = type.IsArray ? type.GetElementType()
+                : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+            if (element != null)
+            {
+                object one = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element) ? Blank(element, name, parent, depth, nest) : null;
+                if (type.IsArray)
+                {
+                    Array array = Array.CreateInstance(element, one == null ? 0 : 1);
+                    if (one != null) array.SetValue(one, 0);
+                    return array;
+                }
+                var list = (IList)Activator.CreateInstance(type);
+                if (one != null) list.Add(one);
+                return list;
+            }
+            if (nest < 4 && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type) && !typeof(Object).IsAssignableFrom(type)
+                && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                object value = Activator.CreateInstance(type);
+                FillFields(value, type, parent, depth, nest + 1);
+                return value;
+            }
+            return null;
+        }
+
+        /// <summary>A blank asset of the type asked for, named after the last part of path: a prefab (GameObject, or a
+        /// Component on one) carries the game's MonoBehaviour of that name; sprites, textures, clips, materials are blank.</summary>
+        internal static Object Asset(Type type, string path, Type[] scripts = null)
+        {
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                var list = new List<Type>(scripts ?? new Type[0]);
+                Type named = Script(name);
+                if (list.Count == 0 && named != null) list.Add(named);
+                if (typeof(Component).IsAssignableFrom(type) && !list.Any(type.IsAssignableFrom)) list.Add(type);
+                GameObject go = Make(name, list.ToArray(), true, 2);
+                return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : go;
+            }
+            if (type.IsAbstract || type == typeof(TextAsset)) return null;
+            var asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            return asset;
+        }
+
+        /// <summary>The game's MonoBehaviour type of that name (case ignored), or null.</summary>
+        internal static Type Script(string name)
+        {
+            Assembly[] loaded = AppDomain.CurrentDomain.GetAssemblies();
+            if (s_Scripts == null || s_Assemblies != loaded.Length)
+            {
+                s_Assemblies = loaded.Length;
+                s_Scripts = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+                foreach (Assembly a in loaded)
+                {
+                    Type[] types;
+                    try { types = a.GetTypes(); }
+                    catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                    foreach (Type t in types)
+                        if (typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition && !s_Scripts.ContainsKey(t.Name))
+                            s_Scripts[t.Name] = t;
+                }
+            }
+            return s_Scripts.TryGetValue(name, out Type found) ? found : null;
+        }
+    }
+}

@@ -1,0 +1,44 @@
+// Stand-in for UnityEngine.Input (Unity engine): keys, mouse and touches are state that the host sets (Host.Devices)
+// and the game reads; a key or button is "down" in the one frame after the host presses it and "up" in the one after it lets go.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        // Held keys and mouse buttons ("Mouse0"..., as KeyCode names them) → the frame they went down; released → the frame they went up.
+        internal static readonly Dictionary<string, int> s_Held = new Dictionary<string, int>();
+        internal static readonly Dictionary<string, int> s_Released = new Dictionary<string, int>();
+        internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        internal static Touch[] s_Touches = new Touch[0];
+
+        public static Vector3 mousePosition { get; internal set; }
+        public static bool anyKey { get { return s_Held.Count > 0; } }
+        public static int touchCount { get { return s_Touches.Length; } }
+        public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
+        public static Touch GetTouch(int index) { return s_Touches[index]; }
+
+        public static bool GetKey(KeyCode key) { return s_Held.ContainsKey(key.ToString()); }
+        public static bool GetKeyDown(KeyCode key) { return Down(key.ToString()); }
+        public static bool GetKeyUp(KeyCode key) { return Up(key.ToString()); }
+        public static bool GetMouseButton(int button) { return s_Held.ContainsKey("Mouse" + button); }
+        public static bool GetMouseButtonDown(int button) { return Down("Mouse" + button); }
+        public static bool GetMouseButtonUp(int button) { return Up("Mouse" + button); }
+        public static float GetAxisRaw(string axisName) { return s_Axes.TryGetValue(axisName, out float v) ? v : 0f; }
+
+        static bool Down(string key) { return s_Held.TryGetValue(key, out int frame) && frame == Time.frameCount; }
+        static bool Up(string key) { return s_Released.TryGetValue(key, out int frame) && frame == Time.frameCount; }
+
+        internal static void Press(string key)
+        {
+            if (!s_Held.ContainsKey(key)) s_Held[key] = Time.frameCount + 1;
+        }
+        internal static void Release(string key)
+        {
+            if (!s_Held.TryGetValue(key, out int down)) return;
+            s_Held.Remove(key);
+            s_Released[key] = System.Math.Max(Time.frameCount + 1, down + 1);
+        }
+    }
+}
