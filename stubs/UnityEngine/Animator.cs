@@ -1,16 +1,13 @@
-// Stand-in for UnityEngine.Animator, Animation, AnimationClip, Motion and RuntimeAnimatorController (Unity engine):
-// they record what was played; nothing moves.
+// Stand-in for UnityEngine.Animator, Animation, AnimationClip, Motion and RuntimeAnimatorController (Unity engine): they record what was played; nothing moves.
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
         /// <summary>Stand-in only: the state last played (its name, or its hash as text).</summary>
         public string PlayedState { get; private set; }
-        /// <summary>Stand-in only: the normalized or fixed time it was played from.</summary>
-        public float PlayedTime { get; private set; }
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { PlayedState = stateName; PlayedTime = normalizedTime; }
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { PlayedState = stateName; }
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { Play(stateNameHash.ToString(), layer, normalizedTime); }
         public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity) { Play(stateName, layer, fixedTime); }
     }

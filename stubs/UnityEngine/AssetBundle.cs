@@ -1,8 +1,5 @@
-// Stand-in for UnityEngine.AssetBundle, AssetBundleRequest and AssetBundleCreateRequest (Unity engine).
-// A bundle here is a zip file, one entry per asset, named as the asset plus an extension that gives its type:
-// ".prefab" a placeholder prefab (the entry's lines name the MonoBehaviours it carries; empty: the one named like the asset),
-// ".mat" a Material, ".png"/".jpg" a Texture2D, ".wav"/".ogg"/".mp3" an AudioClip, anything else a TextAsset of the entry's bytes.
-// Folders inside the zip and letter case are ignored.
+// Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored):
+// .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;

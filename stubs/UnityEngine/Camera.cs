@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Camera (Unity engine): it keeps its settings and maps world to screen with a plain pinhole
-// (or orthographic) projection from its transform over the screen or its target texture; it draws nothing.
+// Stand-in for UnityEngine.Camera (Unity engine): keeps its settings, maps world to screen by a plain pinhole (or orthographic) projection; draws nothing.
 using System.Linq;
 
 namespace UnityEngine
@@ -8,7 +7,6 @@ namespace UnityEngine
     {
         float? m_Aspect;
 
-        /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); } }
 
         public float fieldOfView { get; set; } = 60f;
@@ -26,7 +24,6 @@ namespace UnityEngine
         int Width { get { return targetTexture != null ? targetTexture.m_Width : Screen.width; } }
         int Height { get { return targetTexture != null ? targetTexture.m_Height : Screen.height; } }
 
-        // Pixels per unit across and up, at distance z in front of the camera.
         Vector2 Scale(float z)
         {
             float halfHeight = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;

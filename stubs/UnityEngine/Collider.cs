@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Collider, BoxCollider and SphereCollider (Unity engine): they keep their shape and give their
-// bounds from the transform; there is no physics world, so nothing collides.
+// Stand-in for UnityEngine.Collider, BoxCollider and SphereCollider (Unity engine): shapes and bounds only; there is no physics world.
 namespace UnityEngine
 {
     public class Collider : Component

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Input (Unity engine): keys, mouse and touches are state that the host sets (Host.Devices)
-// and the game reads; a key or button is "down" in the one frame after the host presses it and "up" in the one after it lets go.
+// Stand-in for UnityEngine.Input (Unity engine): keys, mouse and touches as the host sets them (Host.Devices); "down"/"up" for the one frame after.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -7,7 +6,6 @@ namespace UnityEngine
 {
     public static class Input
     {
-        // Held keys and mouse buttons ("Mouse0"..., as KeyCode names them) → the frame they went down; released → the frame they went up.
         internal static readonly Dictionary<string, int> s_Held = new Dictionary<string, int>();
         internal static readonly Dictionary<string, int> s_Released = new Dictionary<string, int>();
         internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Physics, RaycastHit, Collision and ContactPoint (Unity engine): there is no physics world,
-// so a ray hits nothing and no collision is reported.
+// Stand-in for UnityEngine.Physics, RaycastHit, Collision and ContactPoint (Unity engine): no physics world, rays hit nothing.
 namespace UnityEngine
 {
     public static class Physics

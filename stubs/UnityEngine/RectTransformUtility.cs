@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.RectTransformUtility (Unity engine): a screen point cast onto a RectTransform's plane, through
-// the camera, or straight on for an overlay canvas (no camera), where the UI's world units are screen pixels.
+// Stand-in for UnityEngine.RectTransformUtility (Unity engine): a screen point cast onto a RectTransform's plane (no camera: straight on, as an overlay canvas).
 namespace UnityEngine
 {
     public static class RectTransformUtility

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Renderer, MeshRenderer, SpriteRenderer and TrailRenderer (Unity engine): they keep their
-// materials, sprite and colour, and are "visible" while enabled and active; nothing is drawn.
+// Stand-in for UnityEngine.Renderer, MeshRenderer, SpriteRenderer and TrailRenderer (Unity engine): they keep what is set, "visible" while enabled and active; nothing is drawn.
 namespace UnityEngine
 {
     public class Renderer : Component

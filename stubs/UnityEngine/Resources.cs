@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Resources (Unity engine): a TextAsset is read from the output folder's Resources/ (the game's
-// 001_Assets/Resources/); anything else is a placeholder (Host.Placeholder): a blank prefab carrying the script it names, or a blank asset.
+// Stand-in for UnityEngine.Resources (Unity engine): TextAssets are read from the files under Resources/, anything else is a placeholder (Host.Placeholder).
 using System;
 using System.Collections.Generic;
 using System.IO;

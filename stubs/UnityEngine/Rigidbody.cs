@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Rigidbody (Unity engine): it keeps what the code sets; its position and rotation are its
-// transform's. There is no physics world: forces move nothing.
+// Stand-in for UnityEngine.Rigidbody (Unity engine): keeps what is set, position/rotation are the transform's; no physics world, forces move nothing.
 namespace UnityEngine
 {
     public class Rigidbody : Component

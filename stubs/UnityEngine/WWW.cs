@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.WWW (Unity engine): a real HTTP GET, or POST when given form data, run in the background
-// (System.Net.Http); a file:// URL reads the local file. "yield return www" waits until it is done.
+// Stand-in for UnityEngine.WWW (Unity engine): real HTTP GET/POST run in the background (System.Net.Http); a file:// URL reads the local file.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -36,7 +35,6 @@ namespace UnityEngine
         public int size { get { return bytes.Length; } }
         public override bool keepWaiting { get { return !m_Done; } }
 
-        /// <summary>Stops the request (it then ends with an error).</summary>
         public void Dispose() { m_Cancel.Cancel(); }
 
         async Task Fetch(byte[] postData, string contentType)

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.WWWForm (Unity engine): form fields encoded as Unity sends them, url-encoded
-// (application/x-www-form-urlencoded) or, once binary data is added, multipart/form-data.
+// Stand-in for UnityEngine.WWWForm (Unity engine): fields encoded as Unity sends them, url-encoded, or multipart/form-data once binary data is added.
 using System;
 using System.Collections.Generic;
 using System.IO;

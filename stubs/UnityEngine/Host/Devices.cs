@@ -1,5 +1,4 @@
-// Stand-in for the device under the Unity player (Unity engine): the host program presses keys, moves the mouse,
-// touches the screen and sizes it; the game reads it all through Input and Screen.
+// Stand-in for the device under the Unity player (Unity engine): the host presses keys, moves the mouse, touches and sizes the screen.
 namespace UnityEngine.Host
 {
     public static class Devices

@@ -1,5 +1,4 @@
-// Stand-in for the scenes, prefabs and art that are not written (Unity engine): blank objects that carry the game's scripts,
-// with their serialized fields filled the way Unity's deserialization leaves them (see DESIGN.md, "The Unity stand-in").
+// Stand-in for the scenes, prefabs and art that are not written (Unity engine): blank objects carrying the game's scripts, their serialized fields filled.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,8 +47,6 @@ namespace UnityEngine.Host
                     }
         }
 
-        // What Unity leaves in a serialized field: "" for a string, an empty array or list, a new [Serializable] object;
-        // here also a blank child object for a GameObject or Component field (one for an array or list of them).
         static object Blank(Type type, string name, Transform parent, int depth, int nest)
         {
             if (type == typeof(string)) return "";
@@ -76,8 +73,8 @@ namespace UnityEngine.Host
                 if (one != null) list.Add(one);
                 return list;
             }
-            if (nest < 4 && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type) && !typeof(Object).IsAssignableFrom(type)
-                && type.GetConstructor(Type.EmptyTypes) != null)
+            if (nest < 4 && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly
+                && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
             {
                 object value = Activator.CreateInstance(type);
                 FillFields(value, type, parent, depth, nest + 1);
@@ -86,8 +83,6 @@ namespace UnityEngine.Host
             return null;
         }
 
-        /// <summary>A blank asset of the type asked for, named after the last part of path: a prefab (GameObject, or a
-        /// Component on one) carries the game's MonoBehaviour of that name; sprites, textures, clips, materials are blank.</summary>
         internal static Object Asset(Type type, string path, Type[] scripts = null)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
@@ -106,7 +101,6 @@ namespace UnityEngine.Host
             return asset;
         }
 
-        /// <summary>The game's MonoBehaviour type of that name (case ignored), or null.</summary>
         internal static Type Script(string name)
         {
             Assembly[] loaded = AppDomain.CurrentDomain.GetAssemblies();

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.SceneManagement.SceneManager and Scene (Unity engine): a scene load ends the objects not kept
-// and lets the host build the new scene's objects (Host.Player.RequestScene, SceneBuilder).
+// Stand-in for UnityEngine.SceneManagement.SceneManager and Scene (Unity engine): loads go through Host.Player (RequestScene, SceneBuilder).
 using UnityEngine.Host;
 
 namespace UnityEngine.SceneManagement
@@ -14,8 +13,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return new Scene { name = Player.ActiveScene }; }
         public static void LoadScene(string sceneName) { Player.RequestScene(sceneName); }
 
-        /// <summary>Loads in the next frame: progress stays at 0.9 while allowSceneActivation is false; once it is true the scene
-        /// is loaded at the end of a frame and the operation is done in the frame after.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation();
