@@ -1,0 +1,54 @@
+using System;
+using System.ComponentModel;
+using ProtoBuf;
+
+namespace MsgClass
+{
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DebuffInfo")]
+	public partial class DebuffInfo : global::ProtoBuf.IExtensible
+	{
+		private int _shooterSeatID = default(int);
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"shooterSeatID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int shooterSeatID
+		{
+			get { return _shooterSeatID; }
+			set { _shooterSeatID = value; }
+		}
+		private int _targetSeatID = default(int);
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"targetSeatID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int targetSeatID
+		{
+			get { return _targetSeatID; }
+			set { _targetSeatID = value; }
+		}
+		private int _debuffType = default(int);
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"debuffType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int debuffType
+		{
+			get { return _debuffType; }
+			set { _debuffType = value; }
+		}
+		private int _hitPart = default(int);
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"hitPart", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int hitPart
+		{
+			get { return _hitPart; }
+			set { _hitPart = value; }
+		}
+		private int _endTime = default(int);
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"endTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int endTime
+		{
+			get { return _endTime; }
+			set { _endTime = value; }
+		}
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+}

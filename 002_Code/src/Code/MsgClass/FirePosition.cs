@@ -1,0 +1,62 @@
+using System;
+using System.ComponentModel;
+using ProtoBuf;
+
+namespace MsgClass
+{
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"FirePosition")]
+	public partial class FirePosition : global::ProtoBuf.IExtensible
+	{
+		private float _posX = default(float);
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"posX", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+		[global::System.ComponentModel.DefaultValue(default(float))]
+		public float posX
+		{
+			get { return _posX; }
+			set { _posX = value; }
+		}
+		private float _posY = default(float);
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"posY", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+		[global::System.ComponentModel.DefaultValue(default(float))]
+		public float posY
+		{
+			get { return _posY; }
+			set { _posY = value; }
+		}
+		private float _posZ = default(float);
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"posZ", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+		[global::System.ComponentModel.DefaultValue(default(float))]
+		public float posZ
+		{
+			get { return _posZ; }
+			set { _posZ = value; }
+		}
+		private float _dirX = default(float);
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"dirX", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+		[global::System.ComponentModel.DefaultValue(default(float))]
+		public float dirX
+		{
+			get { return _dirX; }
+			set { _dirX = value; }
+		}
+		private float _dirY = default(float);
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"dirY", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+		[global::System.ComponentModel.DefaultValue(default(float))]
+		public float dirY
+		{
+			get { return _dirY; }
+			set { _dirY = value; }
+		}
+		private float _dirZ = default(float);
+		[global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"dirZ", DataFormat = global::ProtoBuf.DataFormat.FixedSize)]
+		[global::System.ComponentModel.DefaultValue(default(float))]
+		public float dirZ
+		{
+			get { return _dirZ; }
+			set { _dirZ = value; }
+		}
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+}

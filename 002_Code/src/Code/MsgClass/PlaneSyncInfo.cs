@@ -1,0 +1,30 @@
+using System;
+using System.ComponentModel;
+using ProtoBuf;
+
+namespace MsgClass
+{
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"PlaneSyncInfo")]
+	public partial class PlaneSyncInfo : global::ProtoBuf.IExtensible
+	{
+		private MsgClass.PositionInfo _positionInfo = null;
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"positionInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		[global::System.ComponentModel.DefaultValue(null)]
+		public MsgClass.PositionInfo positionInfo
+		{
+			get { return _positionInfo; }
+			set { _positionInfo = value; }
+		}
+		private MsgClass.FlightControlInfo _flightControlInfo = null;
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"flightControlInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		[global::System.ComponentModel.DefaultValue(null)]
+		public MsgClass.FlightControlInfo flightControlInfo
+		{
+			get { return _flightControlInfo; }
+			set { _flightControlInfo = value; }
+		}
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+}
