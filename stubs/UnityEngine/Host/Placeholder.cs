@@ -38,7 +38,7 @@ namespace UnityEngine.Host
 
         static void FillFields(object target, Type type, Transform parent, int depth, int nest)
         {
-            for (; type != null && type != typeof(object) && type.Assembly != typeof(Object).Assembly; type = type.BaseType)
+            for (; type != null && type != typeof(object) && (type.Assembly != typeof(Object).Assembly || type.Namespace == "UnityEngine.UI"); type = type.BaseType)
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (Object.IsSerialized(f) && f.GetValue(target) == null)
                     {
