@@ -1,0 +1,54 @@
+using System;
+using System.ComponentModel;
+using ProtoBuf;
+
+namespace MsgClass
+{
+	[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Req_UseGoods")]
+	public partial class Req_UseGoods : global::ProtoBuf.IExtensible
+	{
+		private int _slotID = default(int);
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"slotID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int slotID
+		{
+			get { return _slotID; }
+			set { _slotID = value; }
+		}
+		private int _goodsType = default(int);
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"goodsType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int goodsType
+		{
+			get { return _goodsType; }
+			set { _goodsType = value; }
+		}
+		private int _goodsNum = default(int);
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"goodsNum", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int goodsNum
+		{
+			get { return _goodsNum; }
+			set { _goodsNum = value; }
+		}
+		private int _option = default(int);
+		[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"option", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int option
+		{
+			get { return _option; }
+			set { _option = value; }
+		}
+		private string _name = "";
+		[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		[global::System.ComponentModel.DefaultValue("")]
+		public string name
+		{
+			get { return _name; }
+			set { _name = value; }
+		}
+		private global::ProtoBuf.IExtension extensionObject;
+		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+}
