@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using GISDefine;
-using SeldeVio.Msg;
 using Fabric;
 using System;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /*This script is just in charge of giving data to the object*/
 public class Wars_ApplyData : MonoBehaviour {

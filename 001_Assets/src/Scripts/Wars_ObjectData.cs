@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using UnityEngine.UI;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /*Used to store all the data of the gameobjects*/
 public class Wars_ObjectData : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 public class Wars_SmokeControl : MonoBehaviour {
 	public int playerTeam;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using MsgClass;
 using NorneDor;
-using DG.Tweening;
-using Qee.RainbowColor;
 public class CoatingPanel : BaseUIClass {
     public enum State
     {

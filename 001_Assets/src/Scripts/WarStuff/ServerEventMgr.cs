@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 using NorneDor;
 using Sx2CEvent = SToCEventCode;
 /*

@@ -1,8 +1,6 @@
-using Cfg;
 using UnityEngine;
 using NorneDor;
 using UnityEngine.UI;
-using Com.Valdavio;
 
 
 /// <summary>

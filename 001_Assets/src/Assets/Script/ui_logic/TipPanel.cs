@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using Com.Valdavio;
 
 public class TipPanel : UnityEngine.MonoBehaviour
 {

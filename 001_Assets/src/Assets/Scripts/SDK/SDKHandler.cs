@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SdkDefine;
 using SimpleJson;
 
 public class SDKHandler : MonoBehaviour

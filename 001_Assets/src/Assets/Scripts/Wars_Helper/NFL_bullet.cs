@@ -1,8 +1,3 @@
-using SX.Protocol.Game;
-using SX.Protocol.Game.Message;
-using SX.Protocol.Game.Request;
-using SX.Protocol.Game.Response;
-using Bririvel.PushpopFramework;
 using System;
 using System.Linq;
 using UnityEngine;

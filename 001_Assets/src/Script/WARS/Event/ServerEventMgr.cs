@@ -1,4 +1,3 @@
-using DG.Tweening;
 using LitJson;
 using MsgClass;
 using NorneDor;
@@ -7,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Wins;
-using WWHelp;
 using static CCWPanel;
 using static NorneDor.WarsDomainDefenceInfo;
 using static NorneDor.WarsOfficerInfo;

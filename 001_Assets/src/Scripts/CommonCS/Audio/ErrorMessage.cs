@@ -1,4 +1,3 @@
-using Lanreria.Manager;
 using NorneDor;
 using System;
 using System.Collections.Generic;

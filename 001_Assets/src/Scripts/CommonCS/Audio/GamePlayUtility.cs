@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
-using Lanreria.Manager;
 using NorneDor;
 using System.Text;
 using System.IO;

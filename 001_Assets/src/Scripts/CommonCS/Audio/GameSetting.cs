@@ -1,7 +1,5 @@
-using Lanreria.Manager;
 using NorneDor;
 using UnityEngine;
-using Lanreria.Support;
 
 public class GameSetting : MonoBehaviour
 {

@@ -9,7 +9,6 @@ using UnityEngine.EventSystems;
 using MsgClass;
 using NorneDor;
 using GamePlayUtility;
-using NFL.Audio;
 
 /// <summary>
 /// 用于处理一些公用性处理的函数

@@ -1,10 +1,8 @@
 using UnityEngine;
 
 
-using Cfg;
 using MsgClass;
 using NorneDor;
-using LogWriter;
 using UnityEngine.UI;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Cfg;
 using NorneDor;
 
 public class UserInfoPanel : BaseUIClass

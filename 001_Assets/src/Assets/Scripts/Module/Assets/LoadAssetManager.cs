@@ -1,5 +1,4 @@
 using System;
-using BehaviorTree;
 using UnityEngine;
 using Object = UnityEngine.Object;
 	public enum LoadAssetType

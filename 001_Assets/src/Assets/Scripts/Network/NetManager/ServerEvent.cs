@@ -1,7 +1,6 @@
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
 using MsgClass;
 

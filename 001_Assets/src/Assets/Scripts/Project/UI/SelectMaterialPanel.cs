@@ -1,7 +1,6 @@
 using NorneDor;
 using UnityEngine;
 using UnityEngine.UI;
-using Thinksquirrel.CShake;
 using System.Collections.Generic;
 using MsgClass;
 

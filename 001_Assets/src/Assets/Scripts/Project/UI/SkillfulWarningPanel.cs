@@ -1,6 +1,4 @@
 using UnityEngine;
-using SPELLCORE;
-using Thinksquirrel.CShake;
 using MsgClass;
 using NorneDor;
 using UnityEngine.UI;

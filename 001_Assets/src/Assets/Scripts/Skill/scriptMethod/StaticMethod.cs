@@ -1,4 +1,3 @@
 using UnityEngine;
-using BehaviorTree;
 using NorneDor;
     public delegate bool VoidDelegate();

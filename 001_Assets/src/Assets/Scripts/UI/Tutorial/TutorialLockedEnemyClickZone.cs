@@ -1,5 +1,4 @@
 //辅助类
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 

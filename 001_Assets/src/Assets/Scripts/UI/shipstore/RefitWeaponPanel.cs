@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using MsgClass;
-using TelveRa.Protocol;
 
 /// <summary>
 /// 改造武器界面脚本

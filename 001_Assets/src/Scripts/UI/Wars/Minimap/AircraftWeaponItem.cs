@@ -1,6 +1,4 @@
 using UnityEngine;
-using NFL;
-using NFL.Manager;
 using UnityEngine.UI;
 using NorneDor;
 

@@ -1,7 +1,4 @@
 using UnityEngine;
-using NFL;
-using NFL.Manager;
-using NFL.Utility;
 using NorneDor;
 
 public class BattleAircraft : MonoBehaviour

@@ -1,5 +1,4 @@
 using System;
-using BehaviorTree;
 using NorneDor;
 public interface SkillBase
 {

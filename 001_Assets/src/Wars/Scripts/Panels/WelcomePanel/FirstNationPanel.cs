@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NorneDor.cfgclass;
 using NorneDor;
 using UnityEngine.UI;
 using UnityEngine;

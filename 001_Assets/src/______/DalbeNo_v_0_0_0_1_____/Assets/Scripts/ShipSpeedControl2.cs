@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// 游戏中右下角pc和html使用的按钮，模拟的是电脑端键盘的 w S A D 操作

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Studio;
 using UnityEngine.EventSystems;
 
 public class ActivityRewardUI : MonoBehaviour

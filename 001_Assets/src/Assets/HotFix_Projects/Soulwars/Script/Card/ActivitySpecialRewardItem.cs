@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Studio;
 using System.Collections.Generic;
 
 public class ActivitySpecialRewardItem : MonoBehaviour

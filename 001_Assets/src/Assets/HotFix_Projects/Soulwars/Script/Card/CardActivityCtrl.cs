@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using NorneDor;
-using Studio;
 
 
 public class CardActivityCtrl : MonoBehaviour

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using NorneDor;
 using LitJson;
-using NFLMessageScripts;
 
 /// <summary>
 /// 游戏入口点

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using NorneDor;
-using SPELLCORE;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Wars;
-using Wars.Logic;
 
 public class FireButtonCheck : CinemaPlayer
 {
