@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.Analytics.Analytics (Unity Analytics): events are accepted and sent nowhere.
+using System.Collections.Generic;
+
+namespace UnityEngine.Analytics
+{
+    public enum AnalyticsResult { Ok = 0 }
+
+    public static class Analytics
+    {
+        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        {
+            return AnalyticsResult.Ok;
+        }
+    }
+}
