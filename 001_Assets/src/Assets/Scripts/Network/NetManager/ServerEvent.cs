@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using MsgClass;
 
-using Stable = Config.StableValue;
 
 
 public partial class ServerEventMgr : Singleton<ServerEventMgr>
