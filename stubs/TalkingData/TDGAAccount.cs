@@ -1,4 +1,4 @@
-// Stand-in for TDGAAccount and AccountType (TalkingData Game Analytics SDK): the account is accepted and sent nowhere.
+// Stand-in for TDGAAccount (TalkingData Game Analytics SDK): the account is accepted and sent nowhere.
 public class TDGAAccount
 {
     private TDGAAccount() { }
@@ -6,8 +6,4 @@ public class TDGAAccount
     public static TDGAAccount SetAccount(string accountId) { return new TDGAAccount(); }
 
     public void SetAccountType(AccountType type) { }
-}
-
-public enum AccountType
-{
 }
