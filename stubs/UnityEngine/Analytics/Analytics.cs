@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Analytics.Analytics (Unity Analytics): events are accepted and sent nowhere.
+// Stand-in for UnityEngine.Analytics.Analytics (Unity Analytics): events go nowhere.
 using System.Collections.Generic;
 
 namespace UnityEngine.Analytics
@@ -7,9 +7,6 @@ namespace UnityEngine.Analytics
 
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
-        {
-            return AnalyticsResult.Ok;
-        }
+        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) { return AnalyticsResult.Ok; }
     }
 }
