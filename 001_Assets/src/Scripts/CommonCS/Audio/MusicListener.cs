@@ -1,5 +1,3 @@
-using Lanreria.Manager;
-using Lanreria.Observer;
 using UnityEngine;
 
 public class MusicListener : MonoBehaviour {

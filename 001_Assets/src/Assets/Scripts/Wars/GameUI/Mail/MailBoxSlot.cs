@@ -1,7 +1,6 @@
 using UnityEngine;
 using NorneDor;
 using UnityEngine.UI;
-using Utility;
 
 public class MailBoxSlot : BaseUIClass
 {
