@@ -1,4 +1,4 @@
-// Stand-in for LitJson.JsonData (LitJson): a parsed JSON value read by key, as an int or as text.
+// Stand-in for LitJson.JsonData (LitJson): a parsed JSON value read by key or index, as an int or as text.
 using System;
 using System.Globalization;
 using Newtonsoft.Json.Linq;
@@ -23,6 +23,26 @@ namespace LitJson
                 JObject obj = _token as JObject;
                 if (obj == null) throw new InvalidOperationException("Instance of JsonData is not a dictionary");
                 return From(obj[key]);
+            }
+        }
+
+        public JsonData this[int index]
+        {
+            get
+            {
+                JArray arr = _token as JArray;
+                if (arr == null) throw new InvalidOperationException("Instance of JsonData is not a list");
+                return From(arr[index]);
+            }
+        }
+
+        public int Count
+        {
+            get
+            {
+                JContainer container = _token as JContainer;
+                if (container == null) throw new InvalidOperationException("Instance of JsonData is not a collection");
+                return container.Count;
             }
         }
 
