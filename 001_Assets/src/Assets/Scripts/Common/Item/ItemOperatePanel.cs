@@ -20,7 +20,6 @@ public class ItemOperatePanel : BaseUIClass
     public InputField NameInputField;
     public GameObject MinusBtn;
     public GameObject AddBtn;
-    public GameObject MaxBtn;
     public GameObject ConfirmBtn;
     public GameObject CancelBtn;
 
@@ -59,7 +58,6 @@ public class ItemOperatePanel : BaseUIClass
     {
         UGUIListener.Get(MinusBtn).onClick = _onMinus;
         UGUIListener.Get(AddBtn).onClick = _onAdd;
-        UGUIListener.Get(MaxBtn).onClick = _onMax;
         UGUIListener.Get(ConfirmBtn).onClick = _onConfirm;
         UGUIListener.Get(CancelBtn).onClick = _onCancel;
     }
@@ -68,7 +66,6 @@ public class ItemOperatePanel : BaseUIClass
     {
         UGUIListener.Get(MinusBtn).onClick = null;
         UGUIListener.Get(AddBtn).onClick = null;
-        UGUIListener.Get(MaxBtn).onClick = null;
         UGUIListener.Get(ConfirmBtn).onClick = null;
         UGUIListener.Get(CancelBtn).onClick = null;
     }
@@ -94,12 +91,6 @@ public class ItemOperatePanel : BaseUIClass
             _count++;
             _updateCount();
         }
-    }
-
-    void _onMax(GameObject obj)
-    {
-        _count = _maxCount;
-        _updateCount();
     }
 
     void _onCancel(GameObject obj)
