@@ -1,4 +1,5 @@
 using UnityEngine;
+using SYRITRA_AntiAirGunPlacer = NFL_AntiAirGunPlacer;
 
 public class ShipElements : MonoBehaviour
 {

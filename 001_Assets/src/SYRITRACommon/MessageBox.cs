@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using SYRITRAMain = NFLMain;
 
 public class MessageBox : MonoBehaviour
 {

@@ -5,6 +5,8 @@ public static class Constant
         MISSION = 1,
         INVASION,
         RAID,
+        PVP,
+        ARENA,
     }
 
     public enum AttackerInfo

@@ -80,7 +80,7 @@ public class TipPanel : UnityEngine.MonoBehaviour
 
                 NorneDor.ItemInfo iteminfo = new NorneDor.ItemInfo();
 
-                iteminfo.SetItem(ID, 1);
+                iteminfo.SetItem(ID, 1, 0);
 
                 if (iteminfo.ItemID > 0)
                 {

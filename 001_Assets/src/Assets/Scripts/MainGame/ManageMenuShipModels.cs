@@ -102,7 +102,7 @@ public class ManageMenuShipModels {
       }
       _lv.shipElements.clickBox.enabled = false;
 
-      _lv.ApplyLocalValue(Wars_Values.ShipInfo(shipClass));
+      _lv.ApplyLocalValue(Wars_Values.ShipInfo(shipClass), 0, 0, null, false);
 
       if(_lv.shipElements.shipSteam != null)
       {
@@ -365,7 +365,7 @@ public class ManageMenuShipModels {
         _lv.shipElements = shipObj.GetComponent<ShipElements>();
       }
       _lv.shipElements.clickBox.enabled = false;
-      _lv.ApplyLocalValue(Wars_Values.ShipInfo(shipClass));
+      _lv.ApplyLocalValue(Wars_Values.ShipInfo(shipClass), 0, 0, null, false);
       var _SelfFloatingShips = _lv.gameObject.AddComponent<SelfFloatingShips>();
       _SelfFloatingShips.StartShipFloating(_lv);
 

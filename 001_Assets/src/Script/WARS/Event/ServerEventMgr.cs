@@ -9,11 +9,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Wins;
 using WWHelp;
-using static CCWPanel;
-using static NorneDor.WarsDomainDefenceInfo;
 using static NorneDor.WarsOfficerInfo;
-using static NorneDor.WarsPlaneInfo;
-using static NorneDor.WarsShipInfo;
 using JobType = NorneDor.WarsOfficerInfo.JobType;
 
 public partial class ServerEventMgr : Singleton<ServerEventMgr>
@@ -86,7 +82,7 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
                 }
             }
 
-            NorneDor.Wars_ObjectData shipInfo = Wars_Values.ShipInfo(msg.shipClass);
+            Wars_ObjectData shipInfo = Wars_Values.ShipInfo(msg.shipClass);
             if (shipInfo == null)
             {
                 Debug.LogError("错误:Wars_ObjectData里找不到索引为" + msg.shipClass + "的配置信息");
@@ -470,7 +466,7 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
             {
                 UIManager.ins.GetCompByName<BattleSettingPanel>(typeof(BattleSettingPanel).Name)._receiveWreck();
             }
-            if (Wars_Values.CombatData.battleType == (int)GamePlayUtility.BattleType.PVP || Wars_Values.CombatData.battleType == (int)GamePlayUtility.BattleType.ARENA)
+            if (Wars_Values.CombatData.battleType == (int)Constant.BattleType.PVP || Wars_Values.CombatData.battleType == (int)Constant.BattleType.ARENA)
             {
                BattleCamera._ins.ShowCutShipPanel();
             }

@@ -2,6 +2,7 @@ using NorneDor;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using SYRITRASceneManager = NFLSceneManager;
 
 public class SkillIcon : MonoBehaviour
 {

@@ -457,7 +457,7 @@ public class Wars_NavalGun : MonoBehaviour {
         if (gunG.gunType != GUNTYPE.NORMAL) {
             ammoSet = 0;
         }
-		var pos = new Vector3(), dir = new Vector3();
+		Vector3 pos = new Vector3(), dir = new Vector3();
 
 		pos = gunL.data.firePosition[barrelUse].position;
 		gunL.data.firePosition[barrelUse].position = firePos;

@@ -172,7 +172,7 @@ public class Pullsmoke : SkillTrigger
 
         if (EffectPrefab!=null&&Effect==null)
         {
-            Effect = Instantiate(EffectPrefab);
+            Effect = Object.Instantiate(EffectPrefab);
             m_Particle = Effect.GetComponent<PullSmoke>();
             MesgerEvent.SendMessageEvt<int, PullSmoke>(MesgerEvent.EventEnum.PullsmokePlay,Setid,m_Particle);
             if (Setid == NFLSceneManager.player.seatID && !SourceManager2.ins.GetAudioSoundStatus("Pull_cigarette"))

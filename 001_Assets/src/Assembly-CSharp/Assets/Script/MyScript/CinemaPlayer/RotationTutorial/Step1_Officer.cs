@@ -107,7 +107,7 @@ public class Step1_Officer : CinemaPlayer {
     {
         base.StartCinema();
 
-        Dialoglist = NorneDor.CfgMgr.Instance.GetFromMultipleDic<NorneDor.GuideDialogCfg>(CfgType.GuideDialogCfg, Stepid);
+        Dialoglist = NorneDor.CfgMgr.Instance.GetFromMultipleDic<GuideDialogCfg>(CfgType.GuideDialogCfg, Stepid);
         Stepnum=0;
     }
 

@@ -1,0 +1,3 @@
+public class NFL_PlaneWeapon : SYRITRA_PlaneWeapon
+{
+}
