@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SYRITRAMain = NFLMain;
 
 public class MessageBox : MonoBehaviour
 {
@@ -507,7 +506,7 @@ public class MessageBox : MonoBehaviour
 
 	private void OnClickConfirmExit(GameObject obj)
 	{
-		SYRITRAMain.ins.QuitGame();
+		NFLMain.ins.QuitGame();
 	}
 
 	private void OnClickCancelExit(GameObject obj)
