@@ -433,7 +433,7 @@ public class Wars_SceneManage : NFLSceneManager
 
     void SetStageCondition(int conNum, string mObject)
     {
-        sea = (Instantiate(Wars_Values.LoadObject(LoadAssetType.conditions, missionData.conditions[conNum].seaLight)) as GameObject).transform;
+        sea = (Instantiate(Wars_Values.LoadObject(LoadAssetType.conditions, missionData.conditions[conNum].seaLight) as GameObject) as GameObject).transform;
         sea.localScale = new Vector3(3f, 3f, 3f);
         OceanControlSystem.SetOceanObject(sea.gameObject);
         RenderSettings.fogColor = missionData.conditions[conNum].fogColor;
