@@ -358,4 +358,5 @@ public class ReturnPanel : BaseUIClass
     }
 
     #endregion
+    public const string UIName = "ReturnPanel";
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using System.Collections;
-using TimeSystem;
+using static TimeSystem;
 
 public class OnShipParticle : MonoBehaviour
 {
@@ -42,7 +42,7 @@ public class OnShipParticle : MonoBehaviour
         if (!_init)
             return;
 
-        if (MonoSingleton<TimeSystem.TimeSystem>.Instance == null)
+        if (MonoSingleton<TimeSystem>.Instance == null)
         {
             return;
         }
@@ -52,17 +52,17 @@ public class OnShipParticle : MonoBehaviour
             _clock.TickType = AlarmClock.AlarmTickType.ByEnd;
             _clock.AlarmTime = duration;
             _clock.RemoveAlarmCallback = this.RemoveClock;
-            m_ClockId = MonoSingleton<TimeSystem.TimeSystem>.Instance.AddAlarmClock(ref _clock);
+            m_ClockId = MonoSingleton<TimeSystem>.Instance.AddAlarmClock(ref _clock);
         }
         else
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(m_ClockId);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockId);
 
             _clock = new AlarmClock();
             _clock.TickType = AlarmClock.AlarmTickType.ByEnd;
             _clock.AlarmTime = duration;
             _clock.RemoveAlarmCallback = this.RemoveClock;
-            m_ClockId = MonoSingleton<TimeSystem.TimeSystem>.Instance.AddAlarmClock(ref _clock);
+            m_ClockId = MonoSingleton<TimeSystem>.Instance.AddAlarmClock(ref _clock);
         }
 
         IsInPlay = true;
@@ -81,11 +81,11 @@ public class OnShipParticle : MonoBehaviour
 
     public void OnDestroy()
     {
-        if (MonoSingleton<TimeSystem.TimeSystem>.Instance == null || m_ClockId < 0)
+        if (MonoSingleton<TimeSystem>.Instance == null || m_ClockId < 0)
         {
             return;
         }
-        MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(m_ClockId);
+        MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockId);
     }
 
     public void Stop()
@@ -108,9 +108,9 @@ public class OnShipParticle : MonoBehaviour
     }
     public void RemoveClock(int id)
     {
-        if(id == m_ClockId && MonoSingleton<TimeSystem.TimeSystem>.Instance != null)
+        if(id == m_ClockId && MonoSingleton<TimeSystem>.Instance != null)
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(m_ClockId);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockId);
         }
         m_ClockId = -1;
         Stop();
@@ -123,7 +123,7 @@ public class OnShipParticle : MonoBehaviour
             return;
 
         }
-        MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(m_ClockId);
+        MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockId);
         m_ClockId = -1;
         Stop();
     }

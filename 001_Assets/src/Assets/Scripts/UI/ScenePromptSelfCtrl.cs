@@ -1,5 +1,5 @@
 using UnityEngine;
-using TimeSystem;
+using static TimeSystem;
 
 public class ScenePromptSelfCtrl : MonoBehaviour
 {
@@ -17,7 +17,7 @@ public class ScenePromptSelfCtrl : MonoBehaviour
         mapPrompt = curMapPrompt;
         if (_clockID > -1)
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(_clockID);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(_clockID);
         }
         clock = new AlarmClock();
         if (UIManager.ins != null)
@@ -27,7 +27,7 @@ public class ScenePromptSelfCtrl : MonoBehaviour
         clock.TickType = AlarmClock.AlarmTickType.ByEnd;
         clock.TimeUpCallback = _timeUpCallBack;
         clock.RemoveAlarmCallback = _removeClockCallBack;
-        _clockID = MonoSingleton<TimeSystem.TimeSystem>.Instance.AddAlarmClock(ref clock);
+        _clockID = MonoSingleton<TimeSystem>.Instance.AddAlarmClock(ref clock);
     }
     void OnEnable()
     {
@@ -54,9 +54,9 @@ public class ScenePromptSelfCtrl : MonoBehaviour
 
     private void OnDestroy()
     {
-        if (_clockID > -1  && MonoSingleton<TimeSystem.TimeSystem>.Instance!=null)
+        if (_clockID > -1  && MonoSingleton<TimeSystem>.Instance!=null)
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(_clockID);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(_clockID);
         }
 
     }

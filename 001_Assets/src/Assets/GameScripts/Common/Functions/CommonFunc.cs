@@ -1638,4 +1638,16 @@ public class CommonFunc : Singleton<CommonFunc>
         }
         return false;
     }
+    public void _getTargetCameraPos(int weaponSets, ref Vector3 pos, ref Vector3 euler, ref Transform parentTrans, ref Vector3 lookPos)
+    {
+        Wars_ShipLocalValue phantomPair = Instance.GetCurShipLocalValue();
+        Wars_GlobalGunData curChooseGunData = Instance.GetCurSetsWeaponData(weaponSets);
+        Wars_ObjectData.GunPos gunSet = phantomPair.shipData.gunSets[weaponSets];
+        parentTrans = phantomPair.shipElements.gunPos[weaponSets];
+        Vector3 camParentPos = phantomPair.transform.position + parentTrans.localPosition;
+        Quaternion camParentRot = Quaternion.Euler(0, gunSet.camParentAngleY - parentTrans.eulerAngles.y, 0);
+        pos = camParentPos + camParentRot * new Vector3(0, gunSet.camLocalPosY, gunSet.camLocalPosZ);
+        lookPos = camParentPos + new Vector3(0, (null == curChooseGunData ? 0.0f : curChooseGunData.camLookPointY), 0);
+        euler = Quaternion.LookRotation(lookPos - pos).eulerAngles;
+    }
 }

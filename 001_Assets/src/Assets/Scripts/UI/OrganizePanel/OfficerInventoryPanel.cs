@@ -1433,4 +1433,5 @@ public class OfficerInventoryPanel : BaseUIClass
     }
 
     #endregion
+    public const string UIName = "OfficerInventoryPanel";
 }

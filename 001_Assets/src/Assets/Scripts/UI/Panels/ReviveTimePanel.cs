@@ -50,7 +50,7 @@ public class ReviveTimePanel : MonoBehaviour {
 		}
         if (UIManager.ins != null && UIManager.ins.GetCompByName<MapOpenBtnCtrl>("MapBtn") != null)
         {
-            if(Wars_Values.currentMapType == Wars_Values.MapType.Ship)
+            if(Wars_Values.currentMapType == BattleMapType.Ship)
             {
                 if (minimapanel != null && minimapanel.GetMapOpenState())//如果TAB开启，则关闭mapopenbtn中的地图
                 {

@@ -1,5 +1,5 @@
 using NorneDor;
-using TimeSystem;
+using static TimeSystem;
 using UnityEngine;
 [System.Serializable]
 public class SkillTrigger : SkillBase
@@ -128,9 +128,9 @@ public class SkillTrigger : SkillBase
     /// </summary>
     public virtual void StopCD()
     {
-        if (m_ClockidCD >= 0&&MonoSingleton<TimeSystem.TimeSystem>.Instance!=null)
+        if (m_ClockidCD >= 0&&MonoSingleton<TimeSystem>.Instance!=null)
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(m_ClockidCD);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockidCD);
         }
         m_ClockidCD = -1;
         SkillCDTime = 0;
@@ -231,9 +231,9 @@ public class SkillTrigger : SkillBase
         {
             return;
         }
-        if (m_ClockidCD > 0 && MonoSingleton<TimeSystem.TimeSystem>.Instance!=null)
+        if (m_ClockidCD > 0 && MonoSingleton<TimeSystem>.Instance!=null)
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(m_ClockidCD);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockidCD);
         }
         _clockCD = new AlarmClock();
         _clockCD.TickType = AlarmClock.AlarmTickType.BySec;
@@ -242,9 +242,9 @@ public class SkillTrigger : SkillBase
         SkillCDTime = Ceil;
         _clockCD.TickCallback = CacuLateCDLiftTime;
         _clockCD.RemoveAlarmCallback = CDTimeOver;
-        if (MonoSingleton<TimeSystem.TimeSystem>.Instance!=null)
+        if (MonoSingleton<TimeSystem>.Instance!=null)
         {
-            m_ClockidCD = MonoSingleton<TimeSystem.TimeSystem>.Instance.AddAlarmClock(ref _clockCD);
+            m_ClockidCD = MonoSingleton<TimeSystem>.Instance.AddAlarmClock(ref _clockCD);
         }
     }
 
@@ -274,9 +274,9 @@ public class SkillTrigger : SkillBase
             
             return;
         }
-        if (m_ClockidGuid > 0 && MonoSingleton<TimeSystem.TimeSystem>.Instance != null)
+        if (m_ClockidGuid > 0 && MonoSingleton<TimeSystem>.Instance != null)
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(m_ClockidGuid);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockidGuid);
         }
         _clockGuid = new AlarmClock();
         _clockGuid.TickType = AlarmClock.AlarmTickType.BySec;
@@ -286,7 +286,7 @@ public class SkillTrigger : SkillBase
         _clockGuid.TickCallback = CacuLateGuidLiftTime;
         _clockGuid.RemoveAlarmCallback = GuidTimeOver;
        
-        m_ClockidGuid=MonoSingleton<TimeSystem.TimeSystem>.Instance.AddAlarmClock(ref _clockGuid);
+        m_ClockidGuid=MonoSingleton<TimeSystem>.Instance.AddAlarmClock(ref _clockGuid);
     }
 
     void GuidTimeOver(int Clockid)
@@ -299,9 +299,9 @@ public class SkillTrigger : SkillBase
             TimeTickGuidOver(Clockid);
         }
 
-        if (m_ClockidGuid > 0 && MonoSingleton<TimeSystem.TimeSystem>.Instance != null)
+        if (m_ClockidGuid > 0 && MonoSingleton<TimeSystem>.Instance != null)
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(m_ClockidGuid);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockidGuid);
         }
     }
 
@@ -323,9 +323,9 @@ public class SkillTrigger : SkillBase
             return;
         }
 
-        if (m_ClockidKeep > 0 && MonoSingleton<TimeSystem.TimeSystem>.Instance != null)
+        if (m_ClockidKeep > 0 && MonoSingleton<TimeSystem>.Instance != null)
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(m_ClockidKeep);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockidKeep);
         }
 
         _clockKeep = new AlarmClock();
@@ -337,7 +337,7 @@ public class SkillTrigger : SkillBase
         _clockKeep.TickCallback = CacuLateKeepLiftTime;
         _clockKeep.RemoveAlarmCallback = KeepTimeOver;
 
-        m_ClockidKeep = MonoSingleton<TimeSystem.TimeSystem>.Instance.AddAlarmClock(ref _clockKeep);
+        m_ClockidKeep = MonoSingleton<TimeSystem>.Instance.AddAlarmClock(ref _clockKeep);
     }
 
     void KeepTimeOver(int Clockid)
@@ -348,9 +348,9 @@ public class SkillTrigger : SkillBase
         {
             TimeTickKeepOver(Clockid);
         }
-        if (m_ClockidKeep > 0 && MonoSingleton<TimeSystem.TimeSystem>.Instance != null)
+        if (m_ClockidKeep > 0 && MonoSingleton<TimeSystem>.Instance != null)
         {
-            MonoSingleton<TimeSystem.TimeSystem>.Instance.RemoveAlarmClock(m_ClockidKeep);
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockidKeep);
         }
     }
 

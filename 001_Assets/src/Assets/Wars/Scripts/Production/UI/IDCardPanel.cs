@@ -999,4 +999,5 @@ public class IDCardPanel : BaseUIClass
         _removeDelegate();
         _removeNetworkEvent();
     }
+    public const string UIName = "IDCardPanel";
 }

@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIManager : MonoBehaviour
+{
+    public static UIManager ins = null;
+
+    private const string UIPrefabPath = "Prefabs/UI/";
+    private const float FadeInTime = 0.5f;
+
+    public E_UI_TYPE m_curUIType = E_UI_TYPE.NONO;
+    public bool isRunFadIn = false;
+
+    private Dictionary<string, Component> m_CompDic = new Dictionary<string, Component>();
+
+    void Awake()
+    {
+        ins = this;
+    }
+
+    void OnDestroy()
+    {
+        if (ins == this)
+        {
+            ins = null;
+        }
+    }
+
+    void Update()
+    {
+        if (!isRunFadIn)
+        {
+            return;
+        }
+        bool isOver = true;
+        foreach (UICanvasGroup uiGroup in GetComponentsInChildren<UICanvasGroup>())
+        {
+            uiGroup.alpha = Mathf.Min(1f, uiGroup.alpha + Time.deltaTime / FadeInTime);
+            isOver = isOver && uiGroup.alpha >= 1f;
+        }
+        isRunFadIn = !isOver;
+    }
+
+    public T GetCompByName<T>(string name) where T : Component
+    {
+        Component comp;
+        if (m_CompDic.TryGetValue(name, out comp) && comp != null && comp is T)
+        {
+            return (T)comp;
+        }
+        Transform uiTrans = FindUI(transform, name);
+        GameObject uiObj = uiTrans != null ? uiTrans.gameObject : CreateUI(name);
+        T t = uiObj.GetComponent<T>();
+        if (t == null)
+        {
+            t = uiObj.AddComponent<T>();
+        }
+        m_CompDic[name] = t;
+        return t;
+    }
+
+    public void SetUIVisible<T>(string name, bool isVisible) where T : BaseUIClass
+    {
+        if (isVisible || m_CompDic.ContainsKey(name) || FindUI(transform, name) != null)
+        {
+            GetCompByName<T>(name).SetVisible(isVisible);
+        }
+    }
+
+    public void ShowFinger(Vector3 pos)
+    {
+        TutorialFingerCtrl finger = GetCompByName<TutorialFingerCtrl>("Finger");
+        finger.transform.position = pos;
+        finger.gameObject.SetActive(true);
+    }
+
+    public void HideFinger()
+    {
+        GetCompByName<TutorialFingerCtrl>("Finger").gameObject.SetActive(false);
+    }
+
+    public void ShowOfficerPrompt(int dialogID, int clipIndex)
+    {
+        TutorialOffiecrCtrl officer = GetCompByName<TutorialOffiecrCtrl>("Officer");
+        officer.gameObject.SetActive(true);
+        officer.RegisterOffiecrEvent();
+        TutorialSoundManager._instance.PlayOfficerClip(clipIndex);
+        TutorialDialog dialog = GetCompByName<TutorialDialog>("Dialog");
+        dialog.gameObject.SetActive(true);
+        dialog.SetDialogTextContent(Wars_Values.OfficerDialogDic[dialogID].Motto);
+    }
+
+    private GameObject CreateUI(string name)
+    {
+        GameObject prefab = Resources.Load<GameObject>(UIPrefabPath + name);
+        GameObject uiObj = prefab != null ? Instantiate(prefab, transform, false) : new GameObject(name);
+        uiObj.transform.SetParent(transform, false);
+        uiObj.name = name;
+        return uiObj;
+    }
+
+    private static Transform FindUI(Transform parent, string name)
+    {
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            Transform child = parent.GetChild(i);
+            if (child.name == name)
+            {
+                return child;
+            }
+            Transform found = FindUI(child, name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+}
