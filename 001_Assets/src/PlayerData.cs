@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using PlayerPrefs = UnityEngine.PlayerPrefs;
-using GamePlayUtility = NorneDor.GamePlayUtility;
 
 public class PlayerData
 {

@@ -8,8 +8,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.EventSystems;
 using MsgClass;
 using NorneDor;
-using GamePlayUtility;
-using NFL.Audio;
+using static GamePlayUtility;
 
 /// <summary>
 /// 用于处理一些公用性处理的函数
@@ -436,7 +435,7 @@ public class CommonFunc : Singleton<CommonFunc>
             //检测玩家等级是否满足要求
             if (Wars_Values.p_data.p_level < cfg.RequiredPlayerLv)
             {
-                string str = GamePlayUtility.GamePlayUtility.StringReplaceDigit(656, cfg.RequiredPlayerLv.ToString());
+                string str = GamePlayUtility.StringReplaceDigit(656, cfg.RequiredPlayerLv.ToString());
                 ErrorMessage.Instance.SetErrorMsg(str);
                 return false;
             }
@@ -487,7 +486,7 @@ public class CommonFunc : Singleton<CommonFunc>
         }
         else
         {
-            DateTime _nowTime = GamePlayUtility.GamePlayUtility.UnixTimeStampToLocalDateTimeWithOffset(MonoSingleton<TimeSystem>.Instance.GetServerTime());
+            DateTime _nowTime = GamePlayUtility.UnixTimeStampToLocalDateTimeWithOffset(MonoSingleton<TimeSystem>.Instance.GetServerTime());
             bool _isInBuyLimitPriceTimePeriod = true;
             if (propCfg.BuyLimitParam.isHasBeginTime == true && propCfg.BuyLimitParam.beginTime.CompareTo(_nowTime) > 0)
             {
@@ -566,7 +565,7 @@ public class CommonFunc : Singleton<CommonFunc>
         {
             propObj.GetComponent<StoreProp>().UpdatePriceShow();
             bool _isInBuyLimitPriceTimePeriod = true;
-            DateTime _nowTime = GamePlayUtility.GamePlayUtility.UnixTimeStampToLocalDateTimeWithOffset(MonoSingleton<TimeSystem>.Instance.GetServerTime());
+            DateTime _nowTime = GamePlayUtility.UnixTimeStampToLocalDateTimeWithOffset(MonoSingleton<TimeSystem>.Instance.GetServerTime());
             if (_propCfg.BuyLimitParam.isHasEndTime == true && _propCfg.BuyLimitParam.endTime.CompareTo(_nowTime) < 0)
             {
                 _isInBuyLimitPriceTimePeriod = false;
@@ -587,7 +586,7 @@ public class CommonFunc : Singleton<CommonFunc>
                     else if (_propCfg.BuyLimitParam.buyCountOfDay > 0)
                     {
 
-                        DateTime _propLastBuyTime = GamePlayUtility.GamePlayUtility.UnixTimeStampToLocalDateTimeWithOffset(_propBuyData.lastBuyTime);
+                        DateTime _propLastBuyTime = GamePlayUtility.UnixTimeStampToLocalDateTimeWithOffset(_propBuyData.lastBuyTime);
                         //和最后一次记录不在今日,说明是刚穿越了0点,则需要刷新每日限购时间和购买次数
                         if (_nowTime.Year != _propLastBuyTime.Year
                             || _nowTime.Month != _propLastBuyTime.Month

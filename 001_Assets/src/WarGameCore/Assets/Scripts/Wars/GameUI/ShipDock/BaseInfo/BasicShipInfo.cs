@@ -1,5 +1,4 @@
 using Utility;
-using PlayerData;
 using NorneDor;
 using UnityEngine;
 using UnityEngine.UI;
