@@ -1,4 +1,3 @@
-using Utility;
 using NorneDor;
 using UnityEngine;
 using UnityEngine.UI;
