@@ -1,4 +1,4 @@
-// Stand-in for the pointer handler interfaces of UnityEngine.EventSystems (Unity uGUI); Host.Pointer delivers them.
+// Stand-in for the handler interfaces of UnityEngine.EventSystems (Unity uGUI); Host.Pointer delivers the pointer ones, EventSystem the selection ones.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
@@ -10,4 +10,6 @@ namespace UnityEngine.EventSystems
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+    public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems.EventSystem (Unity uGUI): the current one (made when the scene has none), the selection, the pointers over UI (set by Host.Pointer), and the UI raycast of a screen point against the raycast targets as on an overlay canvas.
+// Stand-in for UnityEngine.EventSystems.EventSystem (Unity uGUI): the current one (made when the scene has none), the selection (OnSelect when it changes, OnUpdateSelected each frame), the pointers over UI (set by Host.Pointer), and the UI raycast of a screen point against the raycast targets as on an overlay canvas.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -13,10 +13,24 @@ namespace UnityEngine.EventSystems
         {
             get { return s_Current != null ? s_Current : new GameObject("EventSystem").AddComponent<EventSystem>(); }
         }
-        public GameObject currentSelectedGameObject { get; internal set; }
+        GameObject m_Selected;
+        public GameObject currentSelectedGameObject
+        {
+            get { return m_Selected; }
+            internal set
+            {
+                if (m_Selected == value) return;
+                m_Selected = value;
+                if (value != null) foreach (ISelectHandler h in value.GetComponents<ISelectHandler>()) h.OnSelect(new BaseEventData(this));
+            }
+        }
 
         void OnEnable() { if (s_Current == null) s_Current = this; }
         void OnDisable() { if (s_Current == this) s_Current = null; }
+        void Update()
+        {
+            if (m_Selected != null) foreach (IUpdateSelectedHandler h in m_Selected.GetComponents<IUpdateSelectedHandler>()) h.OnUpdateSelected(new BaseEventData(this));
+        }
 
         public bool IsPointerOverGameObject(int pointerId)
         {
