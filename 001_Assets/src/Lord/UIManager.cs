@@ -67,6 +67,11 @@ public class UIManager : MonoBehaviour
         }
     }
 
+    public void SetUIVisible(BaseUIClass ui, bool isVisible)
+    {
+        ui.SetVisible(isVisible);
+    }
+
     public void ShowFinger(Vector3 pos)
     {
         TutorialFingerCtrl finger = GetCompByName<TutorialFingerCtrl>("Finger");

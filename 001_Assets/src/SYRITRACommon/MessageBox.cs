@@ -506,7 +506,7 @@ public class MessageBox : MonoBehaviour
 
 	private void OnClickConfirmExit(GameObject obj)
 	{
-		SYRITRAMain.ins.QuitGame();
+		NFLMain.ins.QuitGame();
 	}
 
 	private void OnClickCancelExit(GameObject obj)

@@ -121,4 +121,24 @@ public class EventClass
             _errorEventDic[type](sd);
         }
     }
+
+    public static void AddListener(int type, DelegateSessionData callback)
+    {
+        AddListener((SToCEventCode)type, callback);
+    }
+
+    public static void RemoveListener(int type, DelegateSessionData callback)
+    {
+        RemoveListener((SToCEventCode)type, callback);
+    }
+
+    public static void TriggerEvent(int type, SessionData sd)
+    {
+        TriggerEvent((SToCEventCode)type, sd);
+    }
+
+    public static void TriggerErrorEvent(int type, SessionData sd)
+    {
+        TriggerErrorEvent((SToCEventCode)type, sd);
+    }
 }

@@ -1644,7 +1644,7 @@ public class CommonFunc : Singleton<CommonFunc>
         Wars_ObjectData.GunPos gunSet = phantomPair.shipData.gunSets[weaponSets];
         parentTrans = phantomPair.shipElements.gunPos[weaponSets];
         Vector3 camParentPos = phantomPair.transform.position + parentTrans.localPosition;
-        Quaternion camParentRot = Quaternion.Euler(0, gunSet.camParentAngleY - parentTrans.eulerAngles.y, 0);
+        Quaternion camParentRot = Quaternion.Euler(new Vector3(0, gunSet.camParentAngleY - parentTrans.eulerAngles.y, 0));
         pos = camParentPos + camParentRot * new Vector3(0, gunSet.camLocalPosY, gunSet.camLocalPosZ);
         lookPos = camParentPos + new Vector3(0, (null == curChooseGunData ? 0.0f : curChooseGunData.camLookPointY), 0);
         euler = Quaternion.LookRotation(lookPos - pos).eulerAngles;
