@@ -1300,10 +1300,10 @@ public class Wars_SceneManage : NFLSceneManager
 
     void AddNetworkEvent()
     {
-        EventClass.AddListener((int)SToCEventCode.GetWreck, _receiveWreck);
+        EventClass.AddListener(SToCEventCode.GetWreck, _receiveWreck);
         NetManager.AddListener((int)SToCEventCode.ConfirmedHit, _receiveConfirmHit);
         NetManager.AddListener((int)SToCEventCode.NotifyNextStage, _receiveNextStage);
-        EventClass.AddListener((int)SToCEventCode.LeaveBattle, _receiveLeaveBattle);
+        EventClass.AddListener(SToCEventCode.LeaveBattle, _receiveLeaveBattle);
         NetManager.AddListener((int)SToCEventCode.GetPlayerBattleInfo, _receivePlayerBattleInfo);
         NetManager.AddErrorListener((int)SToCEventCode.GetPlayerBattleInfo, _receivePlayerBattleInfoError);
         NetManager.AddListener((int)SToCEventCode.FireGun, _receivePlayerFireGun);
@@ -1330,10 +1330,10 @@ public class Wars_SceneManage : NFLSceneManager
 
     void RemoveNetworkEvent()
     {
-        EventClass.RemoveListener((int)SToCEventCode.GetWreck, _receiveWreck);
+        EventClass.RemoveListener(SToCEventCode.GetWreck, _receiveWreck);
         NetManager.RemoveListener((int)SToCEventCode.ConfirmedHit, _receiveConfirmHit);
         NetManager.RemoveListener((int)SToCEventCode.NotifyNextStage, _receiveNextStage);
-        EventClass.RemoveListener((int)SToCEventCode.LeaveBattle, _receiveLeaveBattle);
+        EventClass.RemoveListener(SToCEventCode.LeaveBattle, _receiveLeaveBattle);
         NetManager.RemoveListener((int)SToCEventCode.GetPlayerBattleInfo, _receivePlayerBattleInfo);
         NetManager.RemoveErrorListener((int)SToCEventCode.GetPlayerBattleInfo, _receivePlayerBattleInfoError);
         NetManager.RemoveListener((int)SToCEventCode.FireGun, _receivePlayerFireGun);
@@ -1960,7 +1960,7 @@ public class Wars_SceneManage : NFLSceneManager
             //如果是副本战斗 , 刷新TABMAP上的船只
             if (Wars_Values.CombatData.battleType == (int)Constant.BattleType.INVASION)
             {
-                EventClass.TriggerEvent((int)SToCEventCode.GetPlayerBattleInfo, sd);
+                EventClass.TriggerEvent(SToCEventCode.GetPlayerBattleInfo, sd);
                 if (player != null && player.sunk)
                 {
                     BattleCamera._ins.ShowCutShipPanel();
@@ -2982,7 +2982,7 @@ public class Wars_SceneManage : NFLSceneManager
         DebugHandler.Log("Wars_SceneManage._receivePlayerRespawnError接收服务器下发的重生信息失败--->2419");
         if (Singleton<CommonFunc>.Instance.ShowErrorMsgBox(sd) == true)
         { return; }
-        EventClass.TriggerErrorEvent((int)SToCEventCode.PlayerRespawn, sd);
+        EventClass.TriggerErrorEvent(SToCEventCode.PlayerRespawn, sd);
     }
 
     void _receiveOfficerDeathInfo(SessionData sd)
