@@ -1,4 +1,3 @@
-using PlayerData;
 using NorneDor;
 using UnityEngine;
 using UnityEngine.UI;
