@@ -25,7 +25,7 @@ namespace NorneDor
         public int TipNormalMoney;      //提示消耗的金币
         public bool IsGetSilver;        //能否获得银币
         public bool IsGetMedal;         //能否获得奖章
-        public BattleMode GameType;     //游戏类型
+        public global::BattleMode GameType;     //游戏类型
         public string Name;             //关卡名称
         public string Icon;             //图标
         public string Desc;             //说明
@@ -70,7 +70,7 @@ namespace NorneDor
             config.TipNormalMoney = System.Convert.ToInt32(str[index++]);
             config.IsGetSilver = (1 == System.Convert.ToInt32(str[index++]));
             config.IsGetMedal = (1 == System.Convert.ToInt32(str[index++]));
-            config.GameType = (BattleMode)System.Convert.ToInt32(str[index++]);
+            config.GameType = (global::BattleMode)System.Convert.ToInt32(str[index++]);
             config.Name = str[index++];
             config.Icon = str[index++];
             config.Desc = str[index++];

@@ -33,7 +33,7 @@ namespace NorneDor
         public JobType Job;    
         public string OfficerName;                                                                        //船员名称
         public string Code;                                                                        //编码
-        public NationShortForm Nation;                                                                  //所属国家 国家枚举 
+        public global::NationShortForm Nation;                                                                  //所属国家 国家枚举 
 	    public int LvLimit;												//船员等级限制 默认为20级
 	 
         public int Rank;                                    //军衔Id
@@ -71,7 +71,7 @@ namespace NorneDor
             Job = JobType.Universal;
             OfficerName = string.Empty;
             Code = string.Empty;
-            Nation = NationShortForm.us;
+            Nation = global::NationShortForm.us;
 		    LvLimit = 0;
             Rank = 0;
             RankLimit = 0;
@@ -167,7 +167,7 @@ namespace NorneDor
             Job = JobType.Universal;
             OfficerName = string.Empty;
             Code = string.Empty;
-            Nation = NationShortForm.us;
+            Nation = global::NationShortForm.us;
             LvLimit = 0;
             Rank = 0;
             RankLimit = 0;
@@ -219,7 +219,7 @@ namespace NorneDor
             data.OfficerData.Job = (WarsOfficerInfo.JobType)Convert.ToInt32(str[i++]);
 		    data.OfficerData.OfficerName = str[i++];
             data.OfficerData.Code = str[i++];
-            data.OfficerData.Nation = (NationShortForm)Convert.ToInt32(str[i++]);
+            data.OfficerData.Nation = (global::NationShortForm)Convert.ToInt32(str[i++]);
 		    data.OfficerData.LvLimit = Convert.ToInt32(str[i++]);
             data.OfficerData.Rank = Convert.ToInt32(str[i++]);
             data.OfficerData.RankLimit = Convert.ToInt32(str[i++]);
