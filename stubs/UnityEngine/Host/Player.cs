@@ -235,7 +235,8 @@ namespace UnityEngine.Host
         // ---- scenes
         /// <summary>Asks for a scene change; it happens at the end of the frame, as in Unity.</summary>
         public static void RequestScene(string name) { s_PendingScene = name; }
-        static void LoadScene(string name)
+        /// <summary>Loads a scene now: ends the objects not kept and builds the scene's (the first scene, at the start).</summary>
+        public static void LoadScene(string name)
         {
             foreach (GameObject root in Roots().Where(r => !r.m_Kept).ToArray()) DestroyNow(root);
             ActiveScene = name;

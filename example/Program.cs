@@ -1,0 +1,49 @@
+// The start of the game: the host plays the Unity player's part. It builds the first scene, runs frames and reads
+// commands from standard input (README lists them).
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Host;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        Application.DataFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "PlayerData");
+        Player.SleepPerFrameMs = 2;
+        Player.SceneBuilder = Scenes.Build;
+        Player.LoadScene(Scenes.First);
+        string line;
+        while (!Player.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) continue;
+            try { Run(words); }
+            catch (Exception e) { Console.WriteLine("! " + e.Message); }
+        }
+        Application.Quit();
+        return 0;
+    }
+
+    static void Run(string[] w)
+    {
+        switch (w[0])
+        {
+            case "frames": Player.Frames(int.Parse(w[1])); break;
+            case "click": if (!Pointer.Click(Find(w[1]))) Console.WriteLine("! the tap did not land on " + w[1]); break;
+            case "type": Pointer.Type(Find(w[1]), w.Length > 2 ? w[2] : ""); break;
+            case "key": Devices.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Player.Frame(); Devices.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
+            case "screen": ScreenPrinter.Print(Console.Out); break;
+            case "quit": Application.Quit(); break;
+            default: Console.WriteLine("! commands: frames N, click PATH, type PATH TEXT, key NAME, screen, quit"); break;
+        }
+    }
+
+    static GameObject Find(string path)
+    {
+        GameObject go = ScreenPrinter.Active().FirstOrDefault(g => ScreenPrinter.PathOf(g) == path || ScreenPrinter.PathOf(g).EndsWith("/" + path.TrimStart('/')));
+        if (go == null) throw new ArgumentException("nothing active at " + path);
+        return go;
+    }
+}
