@@ -12,6 +12,7 @@ static class Program
     {
         Application.DataFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "PlayerData");
         Player.SleepPerFrameMs = 2;
+        StandIns.Start();
         Player.SceneBuilder = Scenes.Build;
         Player.LoadScene(Scenes.First);
         string line;
@@ -23,6 +24,7 @@ static class Program
             catch (Exception e) { Console.WriteLine("! " + e.Message); }
         }
         Application.Quit();
+        StandIns.Stop();
         return 0;
     }
 

@@ -2,6 +2,8 @@
 // and the inspector settings the first scene holds. Scenes and art are not written; the objects are placeholders.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Host;
 
@@ -9,17 +11,54 @@ public static class Scenes
 {
     public const string First = "Start";
 
-    // "Parent/Name:Script+Script" ("Name" alone: an object carrying the script of that name). Awake runs in this order.
+    // "Parent/Name:Script+Script field=value ..." ("Name" alone: an object carrying the script of that name, if there is one; a leading "-":
+    // the object starts inactive; field=value: an inspector value of its scripts). Awake runs in this order. A script's view field (GameObject or component) takes the object of the scene named like
+    // the field (or like it without "m_"), the nearest below the script first; the fields left null get blank children (Placeholder.Fill).
     static readonly Dictionary<string, string[]> s_Objects = new Dictionary<string, string[]>
     {
         [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "SourceManager2", "EventSystem:EventSystem+EventSystemAlive",
-            "GameAnalysticsHandler", "AnalyticsHandler", "SDKHandler", "AssetBundleHandler", "MessageBox", "NetMessageBox",
-            "NFLMain", "UI:UIManager", "UI/LogoPanelNew" },
-        ["Logo"] = new[] { "UI:UIManager", "UI/LoadPanel" },
-        ["LogoCopy"] = new[] { "UI:UIManager", "UI/LoadPanel" },
+            "GameAnalysticsHandler", "AnalyticsHandler", "SDKHandler", "AssetBundleHandler",
+            "MessageBox:MessageBox+CanvasGroup", "-MessageBox/m_RootObj", "MessageBox/m_RootObj/m_ScaleTrans", "MessageBox/m_RootObj/m_ScaleTrans/m_TitleText",
+            "MessageBox/m_RootObj/m_ScaleTrans/m_WarningIcon", "MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans",
+            "MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText", "MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans",
+            "MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputTips", "MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField",
+            "MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_RandomObj", "MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_RandomObj/m_RandomBtn",
+            "MessageBox/m_RootObj/m_ScaleTrans/m_OkBtn", "MessageBox/m_RootObj/m_ScaleTrans/m_OkBtn/m_OkText", "MessageBox/m_RootObj/m_ScaleTrans/m_CancelBtn",
+            "MessageBox/m_RootObj/m_ScaleTrans/m_CancelBtn/m_CancelText", "-MessageBox/m_ExitGameObj", "MessageBox/m_ExitGameObj/m_ConfirmExitBtn",
+            "MessageBox/m_ExitGameObj/m_CancelExitBtn",
+            "NetMessageBox", "-NetMessageBox/RootObj", "NetMessageBox/RootObj/ScaleTrans", "NetMessageBox/RootObj/ScaleTrans/ContentText",
+            "NetMessageBox/RootObj/ScaleTrans/OkBtn", "NetMessageBox/RootObj/ScaleTrans/OkBtn/OkBtnText",
+            "NFLMain", "-NFLMain/m_TipsRoot", "NFLMain/m_TipsRoot/m_TipsContentText", "NFLMain/m_TipsRoot/m_TipsCancelBtn",
+            "NFLMain/m_TipsRoot/m_TipsCancelBtn/m_TipsCancelText", "NFLMain/m_TipsRoot/m_TipsOKBtn", "NFLMain/m_TipsRoot/m_TipsOKBtn/m_TipsOKText",
+            "UI:UIManager", "UI/LogoPanelNew" },
+        ["Logo"] = new[] { "UI:UIManager", "UI/LoadPanel", "UI/LoadPanel/m_TotalLoadObj", "UI/LoadPanel/m_TotalLoadObj/m_Slider",
+            "UI/LoadPanel/m_TotalLoadObj/m_ProgressPercent", "UI/LoadPanel/m_TotalLoadObj/m_LoadingText",
+            "-UI/LoadPanel/m_BundleLoadObj", "UI/LoadPanel/m_BundleLoadObj/m_BundleLoadUpdateSizeText", "UI/LoadPanel/m_BundleLoadObj/m_BundleLoadProgressText",
+            "UI/LoadPanel/m_BundleLoadObj/m_BundleLoadLoadedSizeText", "UI/LoadPanel/m_BundleLoadObj/m_BundleLoadUpdatingText",
+            "-UI/LoadPanel/m_TipsRoot", "UI/LoadPanel/m_TipsRoot/m_TipsContentText", "UI/LoadPanel/m_TipsRoot/m_TipsCancelBtn",
+            "UI/LoadPanel/m_TipsRoot/m_TipsCancelBtn/m_TipsCancelText", "UI/LoadPanel/m_TipsRoot/m_TipsOKBtn", "UI/LoadPanel/m_TipsRoot/m_TipsOKBtn/m_TipsOKText",
+            "-UI/LoadPanel/m_ChangeCdnObj", "UI/LoadPanel/m_ChangeCdnObj/m_CdnChangeTips", "UI/LoadPanel/m_ChangeCdnObj/m_CurrentCdnName",
+            "UI/LoadPanel/m_ChangeCdnObj/m_Cdn1Image", "UI/LoadPanel/m_ChangeCdnObj/m_Cdn1Image/m_Cdn1Text", "UI/LoadPanel/m_ChangeCdnObj/m_Cdn2Image",
+            "UI/LoadPanel/m_ChangeCdnObj/m_Cdn2Image/m_Cdn2Text", "UI/LoadPanel/m_ChangeCdnObj/m_CdnCancel", "UI/LoadPanel/m_ChangeCdnObj/m_CdnCancel/m_CdnCancelText",
+            "UI/LoadPanel/m_ChangeCdnObj/m_CdnTryAgain", "UI/LoadPanel/m_ChangeCdnObj/m_CdnTryAgain/m_CdnTryAgainText" },
         ["Loading"] = new[] { "LoadingScene" },
-        ["TitleWars"] = new[] { "UI:UIManager", "UI/StartGamePanel", "UI/NoticePanelCtrl", "UI/LoginPanel", "UI/LoginPart", "UI/ExitLogin",
-            "HideChangeScenePanel" },
+        ["TitleWars"] = new[] { "UI:UIManager", "UI/StartGamePanel", "UI/StartGamePanel/m_ClickRegionObj", "-UI/StartGamePanel/m_StartGameObj",
+            "UI/StartGamePanel/m_StartGameObj/m_StartGameBtn:Text+InitConstantText m_Index=30001", "-UI/StartGamePanel/m_LoginPanelMask",
+            "UI/NoticePanelCtrl", "UI/NoticePanelCtrl/SysBtn:Text+InitConstantText m_Index=2116", "-UI/NoticePanelCtrl/ContentObj",
+            "UI/NoticePanelCtrl/ContentObj/Bg", "UI/NoticePanelCtrl/ContentObj/TextParent_Rect", "UI/NoticePanelCtrl/ContentObj/TextParent_Rect/ContentText",
+            "UI/NoticePanelCtrl/ContentObj/CloseBtn",
+            "UI/LoginPanel", "-UI/LoginPanel/m_LoginPart:LoginPart", "UI/LoginPanel/m_LoginPart/m_AccountInput", "UI/LoginPanel/m_LoginPart/m_PasswordInput",
+            "UI/LoginPanel/m_LoginPart/m_LoginBtn:Text+InitConstantText m_Index=30002",
+            "UI/LoginPanel/m_LoginPart/m_GoRegisterBtn:Text+InitConstantText m_Index=30003",
+            "-UI/LoginPanel/m_RegisterNewPart:RegisterNewPart", "UI/LoginPanel/m_RegisterNewPart/m_RegAccountInput",
+            "UI/LoginPanel/m_RegisterNewPart/m_RegPasswordInput", "UI/LoginPanel/m_RegisterNewPart/m_RegisterBtn:Text+InitConstantText m_Index=30004",
+            "UI/LoginPanel/m_RegisterNewPart/m_RegBackBtn:Text+InitConstantText m_Index=30005",
+            "-UI/LoginPanel/m_SelectServerPart:SelectServerPart", "UI/LoginPanel/m_SelectServerPart/m_CurServerText",
+            "UI/LoginPanel/m_SelectServerPart/m_ChangeServerBtn:Text+InitConstantText m_Index=30006",
+            "UI/LoginPanel/m_SelectServerPart/m_EnterGameBtn:Text+InitConstantText m_Index=30007",
+            "-UI/LoginPanel/m_ServerPart:ServerPart", "UI/LoginPanel/m_ServerPart/m_ServerListParent", "-UI/LoginPanel/m_ServerPart/m_ServerItemPrototype:Text",
+            "UI/ExitLogin", "-UI/ExitLogin/SystemMenuBK", "-UI/ExitLogin/SystemMenu", "UI/ExitLogin/SystemMenu/Exit:Text+InitConstantText m_Index=30008",
+            "UI/ExitLogin/SystemMenu/RetrurnGame:Text+InitConstantText m_Index=30009", "HideChangeScenePanel" },
         ["Menu"] = new[] { "MenuSceneCondition", "UI:UIManager", "UI/MainMenuPanel", "DelayHideChangeScenePanel" },
     };
 
@@ -30,24 +69,61 @@ public static class Scenes
     {
         string[] objects;
         if (!s_Objects.TryGetValue(scene, out objects)) { Debug.LogWarning("The host has no objects for scene " + scene); return; }
-        var made = new List<GameObject>();
+        var made = new Dictionary<string, GameObject>();
+        var hidden = new HashSet<GameObject>();
         foreach (string entry in objects)
         {
-            string[] parts = entry.Split(':');
+            string[] words = entry.TrimStart('-').Split(' ');
+            string[] parts = words[0].Split(':');
             string path = parts[0], name = path.Substring(path.LastIndexOf('/') + 1);
             GameObject go = Placeholder.Make(name, null, false);
             go.SetActive(false);
-            foreach (string script in (parts.Length > 1 ? parts[1] : name).Split('+'))
+            foreach (string script in parts.Length > 1 ? parts[1].Split('+') : new[] { name })
             {
-                Type type = Type.GetType(script + ", Assembly-CSharp") ?? Type.GetType("UnityEngine.EventSystems." + script + ", Stubs");
-                Placeholder.Fill(go.AddComponent(type));
+                Type type = new[] { script + ", Assembly-CSharp", "UnityEngine." + script + ", Stubs", "UnityEngine.UI." + script + ", Stubs",
+                    "UnityEngine.EventSystems." + script + ", Stubs" }.Select(n => Type.GetType(n)).FirstOrDefault(t => t != null);
+                if (type != null) go.AddComponent(type);
             }
-            if (path.Contains("/")) go.transform.SetParent(made.Find(m => m.name == path.Substring(0, path.LastIndexOf('/'))).transform, false);
+            if (path.Contains("/")) go.transform.SetParent(made[path.Substring(0, path.LastIndexOf('/'))].transform, false);
+            foreach (string value in words.Skip(1)) Inspector(go, value.Split('='));
+            if (entry.StartsWith("-")) hidden.Add(go);
+            made[path] = go;
+        }
+        foreach (GameObject go in made.Values)
+            foreach (Component c in go.GetComponents<Component>()) if (!(c is Transform)) Link(c, made.Values);
+        foreach (GameObject go in made.Values)
+        {
+            foreach (Component c in go.GetComponents<Component>()) if (!(c is Transform)) Placeholder.Fill(c);
             GameSetting setting = go.GetComponent<GameSetting>();
             if (setting != null) Settings(setting);
-            made.Add(go);
         }
-        foreach (GameObject go in made) go.SetActive(true);
+        foreach (GameObject go in made.Values) if (!hidden.Contains(go)) go.SetActive(true);
+    }
+
+    static void Inspector(GameObject go, string[] value)
+    {
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            FieldInfo f = c.GetType().GetField(value[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f != null) f.SetValue(c, Convert.ChangeType(value[1], f.FieldType));
+        }
+    }
+
+    // The scene's references: a view field takes the scene object named after it (the nearest below the script first).
+    static void Link(Component c, IEnumerable<GameObject> scene)
+    {
+        for (Type t = c.GetType(); t != null && t.Assembly.GetName().Name == "Assembly-CSharp"; t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                bool view = f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType);
+                if (!view || f.GetValue(c) != null || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))) continue;
+                GameObject target = scene.Where(g => g != c.gameObject && (g.name == f.Name || "m_" + g.name == f.Name))
+                    .OrderBy(g => g.transform.IsChildOf(c.transform) ? 0 : 1).FirstOrDefault();
+                if (target == null) continue;
+                if (f.FieldType == typeof(GameObject)) { f.SetValue(c, target); continue; }
+                Component value = target.GetComponent(f.FieldType) ?? (f.FieldType.IsAbstract ? null : target.AddComponent(f.FieldType));
+                if (value != null) f.SetValue(c, value);
+            }
     }
 
     // The first scene's GameSetting, as its inspector holds it (texts in the order of the Language enum: EN, CH, JP).
@@ -57,6 +133,7 @@ public static class Scenes
         s.BundleResourceWebUrl = s.BundleResourceWebUrl2 = s.NowUsingCdnUrl = WebUrl + "/cdn/";
         s.IsUseOwnLogin = true;
         s.IsOpenSDK = false;
+        s.version = "000100";
         s.LoadingTipsText = new[] { "Loading...", "加载中...", "読み込み中..." };
         s.DisConnectTipsText = new[] { "Disconnected from the server.", "与服务器断开连接。", "サーバーとの接続が切れました。" };
         s.CancelText = new[] { "Cancel", "取消", "キャンセル" };

@@ -1,11 +1,17 @@
-// Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored):
-// .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
+// an asset asked for by path is found by its name):
+// .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
+// scripts with their serialized field values; .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 using UnityEngine.Host;
 
 namespace UnityEngine
@@ -52,7 +58,7 @@ namespace UnityEngine
 
         Object Load(string name, Type type)
         {
-            if (!m_Entries.TryGetValue(name, out var entry)) return null;
+            if (!m_Entries.TryGetValue(name, out var entry) && !m_Entries.TryGetValue(name = name.Substring(name.LastIndexOf('/') + 1), out entry)) return null;
             if (type == null) type = s_Kinds.TryGetValue(entry.Key, out Type kind) ? kind : typeof(TextAsset);
             string key = type.FullName + "|" + name;
             if (m_Loaded.TryGetValue(key, out Object found) && found != null) return found;
@@ -60,11 +66,39 @@ namespace UnityEngine
             if (type == typeof(TextAsset)) asset = new TextAsset(entry.Value) { name = name };
             else
             {
-                Type[] scripts = entry.Key != ".prefab" ? null : Encoding.UTF8.GetString(entry.Value)
-                    .Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
+                string text = entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim();
+                JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
+                Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                    .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
                 asset = Placeholder.Asset(type, name, scripts);
+                GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
+                if (fields != null && go != null)
+                    foreach (JProperty p in fields.Properties())
+                    {
+                        Component c = go.GetComponent(Placeholder.Script(p.Name));
+                        if (c != null) s_Fields.Populate(p.Value.CreateReader(), c);
+                    }
             }
             return m_Loaded[key] = asset;
+        }
+
+        // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else.
+        static readonly JsonSerializer s_Fields = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = new SerializedFields() });
+        class SerializedFields : DefaultContractResolver
+        {
+            protected override List<MemberInfo> GetSerializableMembers(Type objectType)
+            {
+                var fields = new List<MemberInfo>();
+                for (Type t = objectType; t != null && t != typeof(object); t = t.BaseType)
+                    fields.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(IsSerialized));
+                return fields;
+            }
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                JsonProperty p = base.CreateProperty(member, memberSerialization);
+                p.Readable = p.Writable = true;
+                return p;
+            }
         }
 
         public void Unload(bool unloadAllLoadedObjects)

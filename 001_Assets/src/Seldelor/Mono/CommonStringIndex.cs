@@ -1,4 +1,4 @@
 public enum CommonStringIndex
 {
-    EnterBattleError,
+    EnterBattleError = 20021,
 }

@@ -1,6 +1,6 @@
 public enum StringKeyID
 {
-    PurchaseErrorStrID,
+    PurchaseErrorStrID = 20001,
     GetDiamondSuccessStrID,
     VerifyErrorStrID,
     DisconnectStrID,

@@ -1,6 +1,6 @@
 public enum EnErrorCode
 {
-    BuySuccess,
+    BuySuccess = 20011,
     BuyFailed,
     LimitTimeExpire,
 }

@@ -222,6 +222,7 @@ namespace NorneDor
             LoadCfg<PlaneNameCfg>("PlaneNameCfg", true, CfgType.PlaneName);//飞机名字
             LoadCfg<PlaneWeaponNameCfg>("PlaneWeaponNameCfg", true, CfgType.PlaneWeaponName);//飞机装备名字
             LoadCfg<GuideDialogCfg>("GuideDialogCfg", true, CfgType.GuideDialogCfg);//瓦蕾莉雅介绍语句
+            LoadCfg<OfficerDialogCfg>("OfficerDialog", true, CfgType.OfficerDialog);
 		}
         #endregion
 
@@ -305,6 +306,14 @@ namespace NorneDor
         
         void LoadOfficerDialogDic()
         {
+            Wars_Values.OfficerDialogDic.Clear();
+            Dictionary<int, OfficerDialogCfg> LoadOfficerDialog = GetUniqueDic<OfficerDialogCfg>(CfgType.OfficerDialog);
+            foreach (KeyValuePair<int, OfficerDialogCfg> kvPair in LoadOfficerDialog)
+            {
+                Wars_Values.OfficerDialogDic[kvPair.Key] = kvPair.Value;
+            }
+            m_AllCfgUniqueDic.Remove(CfgType.OfficerDialog);
+            LoadOfficerDialog = null;
         }
 
         void LoadShipNameDic()

@@ -57,6 +57,7 @@ namespace NorneDor
         WarsSkill,
         PlaneName,
         PlaneWeaponName,
+        OfficerDialog,
         Max_OneID,
         WarsMissionAI,
         WarsMissionStage,
