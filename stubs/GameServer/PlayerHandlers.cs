@@ -1,0 +1,149 @@
+// Stand-in for the game's server: sign-in and the player's own data (1001 1005 2014 2031 2000 2001 2002 2004 2005 2006 2016).
+using System;
+using MsgClass;
+using NorneDor;
+
+namespace GameServer
+{
+    static class PlayerHandlers
+    {
+        // 1001: the account of req.playerID (new: starting values); a name sent with it is the first name (ServerEventMgr._loginWithName).
+        public static void Login(Session s, Packet p)
+        {
+            Req_Login req = p.Read<Req_Login>();
+            Account a = s.Server.SignIn(req.playerID);
+            if (!string.IsNullOrEmpty(req.playerName) && a.Name == "")
+            {
+                int error = a.NameError(req.playerName, s.Server);
+                if (error != 0)
+                {
+                    s.Error(p, error);
+                    return;
+                }
+                a.Name = req.playerName;
+                a.Progress = Math.Max(a.Progress, (int)WarsProgress.NameSet);
+            }
+            if (a.Session != null && a.Session != s)
+            {
+                a.Session.Error(new Packet { Cmd = p.Cmd }, ServerErrorCode.ErrLoginAtOtherPlace);
+                a.Session.Close();
+            }
+            if (s.Account != null && s.Account != a) s.Account.Session = null;
+            s.Account = a;
+            a.Session = s;
+            s.Answer(p, new Ans_Login
+            {
+                ret = 0,
+                retMsg = "",
+                time = Account.Now(),
+                playerName = a.Name,
+                progress = a.Progress,
+                timeOffset = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalHours,
+            });
+            SocialHandlers.PushActInfo(s);
+        }
+
+        // 1005 (sent by SettingPanel before it disconnects): the session no longer speaks for the account.
+        public static void Logout(Session s, Packet p)
+        {
+            s.Account.Session = null;
+            s.Account = null;
+        }
+
+        // 2014: the answer shows the connection is alive (no body is read).
+        public static void HeartBeat(Session s, Packet p)
+        {
+            s.Answer(p, new Req_HeartBeatData());
+        }
+
+        // 2031: server time in seconds (TimeSystem._receiveSyncTime).
+        public static void SyncTime(Session s, Packet p)
+        {
+            s.Answer(p, new Ans_SyncTime { time = Account.Now() });
+        }
+
+        // 2000: the first name is free and sets progress NameSet; a rename (ChangeNamePanel) costs gold. The answer carries the new name.
+        public static void UpdatePlayerName(Session s, Packet p)
+        {
+            Req_UpdatePlayerName req = p.Read<Req_UpdatePlayerName>();
+            Account a = s.Account;
+            bool rename = a.Name != "";
+            int error = a.NameError(req.playerName, s.Server);
+            if (error == 0 && rename && a.GoldMoney < Account.RenameGold) error = Session.Code(ServerErrorCode.ErrPlayerGoldMoneyNotEnough);
+            if (error != 0)
+            {
+                s.Error(p, error);
+                return;
+            }
+            if (rename) a.Change(GoodsType.GOLD_MONEY, -Account.RenameGold);
+            a.Name = req.playerName;
+            s.Answer(p, new Req_UpdatePlayerName { playerName = a.Name });
+            if (a.Progress < (int)WarsProgress.NameSet) a.SetProgress((int)WarsProgress.NameSet);
+        }
+
+        // 2001: ServerEventMgr._receivePlayerWarsInfo copies these into Wars_Values.p_data.
+        public static void GetPlayerWarsInfo(Session s, Packet p)
+        {
+            Account a = s.Account;
+            Ans_GetPlayerWarsInfo ans = new Ans_GetPlayerWarsInfo
+            {
+                level = a.Level,
+                exp = a.Exp,
+                normalMoney = a.NormalMoney,
+                goldMoney = a.GoldMoney,
+                medal = a.Medal,
+                rexp = a.GoldExp,
+                fuel = a.Fuel,
+                lastRecoverFuelTime = a.LastRecoverFuelTime,
+                activeDocks = a.ActiveDocks,
+                progress = a.Progress,
+                createTime = a.CreateTime,
+            };
+            ans.completedMissionIDs.AddRange(a.CompletedMissions);
+            s.Answer(p, ans);
+        }
+
+        // 2002: level and exp of every nation (indexes of PlayerData.p_nationData).
+        public static void GetPlayerNationInfo(Session s, Packet p)
+        {
+            Ans_GetPlayerNationInfo ans = new Ans_GetPlayerNationInfo();
+            for (int i = 0; i < Account.Nations; i++)
+            {
+                ans.nationInfos.Add(new PlayerNationInfo { nationID = i, level = s.Account.NationLevel[i], exp = s.Account.NationExp[i] });
+            }
+            s.Answer(p, ans);
+        }
+
+        // 2004: the guide's progress (GuidePlayManager, MainMenuPanel) is kept and sent back.
+        public static void UpdatePlayerProgress(Session s, Packet p)
+        {
+            s.Account.Progress = p.Read<Req_UpdatePlayerProgress>().targetProgress;
+            s.Answer(p, new Ans_UpdatePlayerProgress { progress = s.Account.Progress });
+        }
+
+        // 2005: Ans_GetPlayerTeamInfo needs a team; the player has joined none.
+        public static void GetPlayerTeamInfo(Session s, Packet p)
+        {
+            s.Error(p, ServerErrorCode.ErrTeamPlayerNotJoin);
+        }
+
+        // 2006: the dock taken into battle (-1: none); the answer carries it.
+        public static void ChangeShip(Session s, Packet p)
+        {
+            Req_ChangeShip req = p.Read<Req_ChangeShip>();
+            if (req.dockID != -1 && s.Account.Ship(req.dockID) == null)
+            {
+                s.Error(p, ServerErrorCode.ErrPlayerDockHasNoShip);
+                return;
+            }
+            s.Account.SelectedDock = req.dockID;
+            s.Answer(p, new Req_ChangeShip { dockID = req.dockID });
+        }
+
+        // 2016: unread mails.
+        public static void MailsCount(Session s, Packet p)
+        {
+            s.Answer(p, new Ans_MailsCount { total = s.Account.UnreadMails });
+        }
+    }
+}
