@@ -6,7 +6,7 @@ using NorneDor;
 
 namespace GameServer
 {
-    public sealed class Account
+    public sealed partial class Account
     {
         public const int StartNormalMoney = 50000;
         public const int StartGoldMoney = 1000;

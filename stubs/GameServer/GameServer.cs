@@ -1,7 +1,9 @@
 // Stand-in for the game's server: the TCP game server on 127.0.0.1, its accounts in memory and the table of commands it answers.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Threading;
 
@@ -9,35 +11,20 @@ namespace GameServer
 {
     delegate void Handler(Session session, Packet request);
 
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    sealed class CommandAttribute : Attribute
+    {
+        public readonly CToSEventCode Cmd;
+        public CommandAttribute(CToSEventCode cmd) { Cmd = cmd; }
+    }
+
     public sealed class GameServer
     {
-        static readonly Dictionary<int, Handler> Handlers = new Dictionary<int, Handler>
-        {
-            { (int)CToSEventCode.S_Login, PlayerHandlers.Login },
-            { (int)CToSEventCode.S_Logout, PlayerHandlers.Logout },
-            { (int)CToSEventCode.S_HeartBeatData, PlayerHandlers.HeartBeat },
-            { (int)CToSEventCode.S_SyncTime, PlayerHandlers.SyncTime },
-            { (int)CToSEventCode.S_UpdatePlayerName, PlayerHandlers.UpdatePlayerName },
-            { (int)CToSEventCode.S_GetPlayerWarsInfo, PlayerHandlers.GetPlayerWarsInfo },
-            { (int)CToSEventCode.S_GetPlayerNationInfo, PlayerHandlers.GetPlayerNationInfo },
-            { (int)CToSEventCode.S_UpdatePlayerProgress, PlayerHandlers.UpdatePlayerProgress },
-            { (int)CToSEventCode.S_GetPlayerTeamInfo, PlayerHandlers.GetPlayerTeamInfo },
-            { (int)CToSEventCode.S_ChangeShip, PlayerHandlers.ChangeShip },
-            { (int)CToSEventCode.S_MailsCount, PlayerHandlers.MailsCount },
-            { (int)CToSEventCode.S_GetPlayerTechInfo, ShipHandlers.GetPlayerTechInfo },
-            { (int)CToSEventCode.S_UnLockClassType, ShipHandlers.UnLockClassType },
-            { (int)CToSEventCode.S_GetPlayerShipInfo, ShipHandlers.GetPlayerShipInfo },
-            { (int)CToSEventCode.S_GetPlayerShipDetail, ShipHandlers.GetPlayerShipDetail },
-            { (int)CToSEventCode.S_CreateNewShip, ShipHandlers.CreateNewShip },
-            { (int)CToSEventCode.S_GetPlayerAppearenceInfo, ShipHandlers.GetPlayerAppearanceInfo },
-            { (int)CToSEventCode.S_PlayerInventory, StoreHandlers.PlayerInventory },
-            { (int)CToSEventCode.S_GetProductBuyData, StoreHandlers.GetProductBuyData },
-            { (int)CToSEventCode.S_GetPlayerDrawInfo, StoreHandlers.GetPlayerDrawInfo },
-            { (int)CToSEventCode.S_GetPlayerActInfo, SocialHandlers.GetPlayerActInfo },
-            { (int)CToSEventCode.S_GetAchieveList, SocialHandlers.AchieveList },
-            { (int)CToSEventCode.S_JoinChatChannel, SocialHandlers.JoinChatChannel },
-            { (int)CToSEventCode.S_GetChatBanInfo, SocialHandlers.ChatBanInfo },
-        };
+        // Each handler is a static method of the handler classes marked with the command it answers.
+        static readonly Dictionary<int, Handler> Handlers = typeof(GameServer).Assembly.GetTypes()
+            .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .SelectMany(m => m.GetCustomAttributes<CommandAttribute>().Select(c => new { c.Cmd, m }))
+            .ToDictionary(x => (int)x.Cmd, x => (Handler)Delegate.CreateDelegate(typeof(Handler), x.m));
 
         readonly Dictionary<int, Account> _accounts = new Dictionary<int, Account>();
         readonly List<Session> _sessions = new List<Session>();

@@ -6,6 +6,7 @@ namespace GameServer
     static class SocialHandlers
     {
         // 2603: asks again for the activity data, which comes as 2601 (also sent after login).
+        [Command(CToSEventCode.S_GetPlayerActInfo)]
         public static void GetPlayerActInfo(Session s, Packet p)
         {
             PushActInfo(s);
@@ -19,6 +20,8 @@ namespace GameServer
         }
 
         // 2700: the player's achievement rows.
+        [Command(CToSEventCode.S_GetAchieveList)]
+
         public static void AchieveList(Session s, Packet p)
         {
             Ans_AchieveList ans = new Ans_AchieveList();
@@ -27,12 +30,16 @@ namespace GameServer
         }
 
         // 2801: whether the player hears the menu chat (ChatSwitch 1/0); the protocol has no answer to it.
+        [Command(CToSEventCode.S_JoinChatChannel)]
+
         public static void JoinChatChannel(Session s, Packet p)
         {
             s.Account.MenuChat = p.Read<Req_JoinChatChannel>().option;
         }
 
         // 2802: when the player's chat ban ends (0: not banned, -1: for ever).
+        [Command(CToSEventCode.S_GetChatBanInfo)]
+
         public static void ChatBanInfo(Session s, Packet p)
         {
             s.Answer(p, new Ans_ChatData { chatInfo = new ChatDataInfo { silenceTime = s.Account.SilenceTime } });

@@ -7,6 +7,7 @@ namespace GameServer
     static class StoreHandlers
     {
         // 2500: the slots of each kind and the goods in them (ServerEventMgr._receivePlayerInventory).
+        [Command(CToSEventCode.S_PlayerInventory)]
         public static void PlayerInventory(Session s, Packet p)
         {
             Ans_PlayerInventory ans = new Ans_PlayerInventory();
@@ -17,6 +18,8 @@ namespace GameServer
         }
 
         // 2504: how many of each store product the player has bought.
+        [Command(CToSEventCode.S_GetProductBuyData)]
+
         public static void GetProductBuyData(Session s, Packet p)
         {
             Ans_GetProductBuyData ans = new Ans_GetProductBuyData();
@@ -25,6 +28,8 @@ namespace GameServer
         }
 
         // 2508: the player's draws by draw type (the client adds the types not drawn yet).
+        [Command(CToSEventCode.S_GetPlayerDrawInfo)]
+
         public static void GetPlayerDrawInfo(Session s, Packet p)
         {
             Ans_GetPlayerDrawInfo ans = new Ans_GetPlayerDrawInfo();
