@@ -134,6 +134,7 @@ public static class Scenes
         s.IsUseOwnLogin = true;
         s.IsOpenSDK = false;
         s.version = "000100";
+        s.IsNeedTutorial = false;
         s.LoadingTipsText = new[] { "Loading...", "加载中...", "読み込み中..." };
         s.DisConnectTipsText = new[] { "Disconnected from the server.", "与服务器断开连接。", "サーバーとの接続が切れました。" };
         s.CancelText = new[] { "Cancel", "取消", "キャンセル" };

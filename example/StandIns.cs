@@ -1,5 +1,6 @@
-// The stand-in servers on 127.0.0.1, started as the example and the tests start them: the web server, whose CDN serves the bundles
-// made from the data under Resources/ (Cfg, Data, Logic, Sound), and the first scene's settings pointed at it.
+// The stand-in servers on 127.0.0.1, started as the example and the tests start them: the game server, and the web server whose login
+// lists it and whose CDN serves the bundles made from the data under Resources/ (Cfg, Data, Logic, Sound); the first scene's settings
+// point at the web server.
 using System.IO;
 using GameServer;
 using UnityEngine;
@@ -7,11 +8,14 @@ using UnityEngine;
 public static class StandIns
 {
     public static WebServer Web;
+    public static GameServer.GameServer Game;
 
     public static void Start()
     {
         Stop();
+        Game = new GameServer.GameServer();
         Web = new WebServer();
+        Web.Servers.Add(new WebServer.Server { ServerID = 1007, Port = Game.Start(), ServerName = "Pacific" });
         foreach (string bundle in new[] { "Cfg", "Data", "Logic", "Sound" })
             Web.Bundles[bundle.ToLowerInvariant()] = WebServer.Zip(Path.Combine(Resources.Folder, bundle));
         Scenes.WebUrl = Web.Url;
@@ -20,6 +24,8 @@ public static class StandIns
     public static void Stop()
     {
         Web?.Dispose();
+        Game?.Stop();
         Web = null;
+        Game = null;
     }
 }

@@ -9,7 +9,8 @@ namespace UnityEngine
         /// <summary>The folder that stands for the device's storage (set by the host).</summary>
         public static string DataFolder = Path.Combine(Environment.CurrentDirectory, "PlayerData");
 
-        public static string persistentDataPath { get { return Path.Combine(DataFolder, "persistent"); } }
+        /// <summary>As on a device: it exists, four folders below the storage root (the game keeps its own files there, NFLDataMgr).</summary>
+        public static string persistentDataPath { get { return Directory.CreateDirectory(Path.Combine(DataFolder, "Android", "data", "com.navalwars", "files")).FullName; } }
         public static string temporaryCachePath { get { return Path.Combine(DataFolder, "cache"); } }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }

@@ -49,7 +49,7 @@ public class UIManager : MonoBehaviour
             return (T)comp;
         }
         Transform uiTrans = FindUI(transform, name);
-        GameObject uiObj = uiTrans != null ? uiTrans.gameObject : CreateUI(name);
+        GameObject uiObj = uiTrans != null ? uiTrans.gameObject : CreateUI<T>(name);
         T t = uiObj.GetComponent<T>();
         if (t == null)
         {
@@ -95,10 +95,10 @@ public class UIManager : MonoBehaviour
         dialog.SetDialogTextContent(Wars_Values.OfficerDialogDic[dialogID].Motto);
     }
 
-    private GameObject CreateUI(string name)
+    private GameObject CreateUI<T>(string name) where T : Component
     {
-        GameObject prefab = Resources.Load<GameObject>(UIPrefabPath + name);
-        GameObject uiObj = prefab != null ? Instantiate(prefab, transform, false) : new GameObject(name);
+        T prefab = Resources.Load<T>(UIPrefabPath + name);
+        GameObject uiObj = prefab != null ? Instantiate(prefab.gameObject, transform, false) : new GameObject(name);
         uiObj.transform.SetParent(transform, false);
         uiObj.name = name;
         return uiObj;
