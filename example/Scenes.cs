@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.Host;
 
@@ -59,7 +60,19 @@ public static class Scenes
             "-UI/LoginPanel/m_ServerPart:ServerPart", "UI/LoginPanel/m_ServerPart/m_ServerListParent", "-UI/LoginPanel/m_ServerPart/m_ServerItemPrototype:Text",
             "UI/ExitLogin", "-UI/ExitLogin/SystemMenuBK", "-UI/ExitLogin/SystemMenu", "UI/ExitLogin/SystemMenu/Exit:Text+InitConstantText m_Index=30008",
             "UI/ExitLogin/SystemMenu/RetrurnGame:Text+InitConstantText m_Index=30009", "HideChangeScenePanel" },
-        ["Menu"] = new[] { "MenuSceneCondition", "UI:UIManager", "UI/MainMenuPanel", "DelayHideChangeScenePanel" },
+        ["Menu"] = new[] { "MenuSceneCondition RandomConditionList=[0,1,2]", "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
+            "UI/MainMenuPanel/PlayerLevelText", "UI/MainMenuPanel/ShipScroll:ScrollRect", "UI/MainMenuPanel/ShipScroll/Viewport",
+            "UI/MainMenuPanel/ShipScroll/Viewport/Content:HorizontalLayoutGroup", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype",
+            "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content",
+            "UI/MainMenuPanel/BattleButtonObj:Button", "UI/MainMenuPanel/BattleButtonObj/PVEText",
+            "-UI/FirstNationPanel NationNInfoList=[{\"nationId\":0,\"firstShipClass\":0},{\"nationId\":1,\"firstShipClass\":3},{\"nationId\":2,\"firstShipClass\":6}]",
+            "UI/FirstNationPanel/PlzSelect", "UI/FirstNationPanel/NationCircular",
+            "UI/FirstNationPanel/NationCircular/OptionList0:NationPic", "UI/FirstNationPanel/NationCircular/OptionList0/NationName",
+            "UI/FirstNationPanel/NationCircular/OptionList0/Level", "UI/FirstNationPanel/NationCircular/OptionList1:NationPic",
+            "UI/FirstNationPanel/NationCircular/OptionList1/NationName", "UI/FirstNationPanel/NationCircular/OptionList1/Level",
+            "UI/FirstNationPanel/NationCircular/OptionList2:NationPic", "UI/FirstNationPanel/NationCircular/OptionList2/NationName",
+            "UI/FirstNationPanel/NationCircular/OptionList2/Level", "UI/FirstNationPanel/NationDesc", "UI/FirstNationPanel/ConfirmButton",
+            "UI/FirstNationPanel/ConfirmButton/Confirm", "-UI/ChangeNamePanel", "-UI/UserInfoPanel", "-UI/LvLimitPanel", "-UI/ChatPanel", "DelayHideChangeScenePanel" },
     };
 
     /// <summary>Where the stand-in servers listen; the first scene's settings point at them.</summary>
@@ -97,33 +110,58 @@ public static class Scenes
             GameSetting setting = go.GetComponent<GameSetting>();
             if (setting != null) Settings(setting);
         }
-        foreach (GameObject go in made.Values) if (!hidden.Contains(go)) go.SetActive(true);
+        // As a loaded scene: each object in its state first, then the roots woken in order.
+        foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent != null) go.SetActive(true);
+        foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent == null) go.SetActive(true);
     }
 
+    // An inspector value: plain (int, bool, string) or JSON (arrays, lists, serializable classes).
     static void Inspector(GameObject go, string[] value)
     {
         foreach (Component c in go.GetComponents<Component>())
         {
             FieldInfo f = c.GetType().GetField(value[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) f.SetValue(c, Convert.ChangeType(value[1], f.FieldType));
+            if (f != null) f.SetValue(c, "[{".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], f.FieldType) : Convert.ChangeType(value[1], f.FieldType));
         }
     }
 
-    // The scene's references: a view field takes the scene object named after it (the nearest below the script first).
+    // The scene's references: a view field takes the scene object named after it (the nearest below the script first; for uGUI's own
+    // fields, only below); a list or array
+    // of views left empty takes the objects named after it with a number ("OptionList0", "OptionList1", ...).
     static void Link(Component c, IEnumerable<GameObject> scene)
     {
-        for (Type t = c.GetType(); t != null && t.Assembly.GetName().Name == "Assembly-CSharp"; t = t.BaseType)
+        for (Type t = c.GetType(); t != null && (t.Assembly.GetName().Name == "Assembly-CSharp" || t.Namespace == "UnityEngine.UI"); t = t.BaseType)
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                bool view = f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType);
-                if (!view || f.GetValue(c) != null || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))) continue;
-                GameObject target = scene.Where(g => g != c.gameObject && (g.name == f.Name || "m_" + g.name == f.Name))
-                    .OrderBy(g => g.transform.IsChildOf(c.transform) ? 0 : 1).FirstOrDefault();
-                if (target == null) continue;
-                if (f.FieldType == typeof(GameObject)) { f.SetValue(c, target); continue; }
-                Component value = target.GetComponent(f.FieldType) ?? (f.FieldType.IsAbstract ? null : target.AddComponent(f.FieldType));
-                if (value != null) f.SetValue(c, value);
+                if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                Type element = f.FieldType.IsArray ? f.FieldType.GetElementType()
+                    : f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) ? f.FieldType.GetGenericArguments()[0] : null;
+                object current = f.GetValue(c);
+                if (element == null && current == null && IsView(f.FieldType))
+                {
+                    object one = View(f.FieldType, scene.Where(g => g != c.gameObject && (g.name == f.Name || "m_" + g.name == f.Name))
+                        .Where(g => t.Namespace != "UnityEngine.UI" || g.transform.IsChildOf(c.transform)).OrderBy(g => g.transform.IsChildOf(c.transform) ? 0 : 1).FirstOrDefault());
+                    if (one != null) f.SetValue(c, one);
+                }
+                else if (element != null && IsView(element) && (current == null || ((System.Collections.ICollection)current).Count == 0))
+                {
+                    var views = scene.Where(g => g.name.Length > f.Name.Length && g.name.StartsWith(f.Name) && g.name.Substring(f.Name.Length).All(char.IsDigit))
+                        .Select(g => View(element, g)).Where(v => v != null).ToList();
+                    if (views.Count == 0) continue;
+                    var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+                    foreach (object v in views) list.Add(v);
+                    if (f.FieldType.IsArray) { Array array = Array.CreateInstance(element, list.Count); list.CopyTo(array, 0); f.SetValue(c, array); }
+                    else f.SetValue(c, list);
+                }
             }
+    }
+
+    static bool IsView(Type type) { return type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type); }
+
+    static object View(Type type, GameObject target)
+    {
+        if (target == null || type == typeof(GameObject)) return target;
+        return target.GetComponent(type) ?? (type.IsAbstract ? null : target.AddComponent(type));
     }
 
     // The first scene's GameSetting, as its inspector holds it (texts in the order of the Language enum: EN, CH, JP).

@@ -1,5 +1,5 @@
 // The stand-in servers on 127.0.0.1, started as the example and the tests start them: the game server, and the web server whose login
-// lists it and whose CDN serves the bundles made from the data under Resources/ (Cfg, Data, Logic, Sound); the first scene's settings
+// lists it and whose CDN serves the bundles made from the data under Resources/ (tables, data, sound and art); the first scene's settings
 // point at the web server.
 using System.IO;
 using GameServer;
@@ -16,7 +16,7 @@ public static class StandIns
         Game = new GameServer.GameServer();
         Web = new WebServer();
         Web.Servers.Add(new WebServer.Server { ServerID = 1007, Port = Game.Start(), ServerName = "Pacific" });
-        foreach (string bundle in new[] { "Cfg", "Data", "Logic", "Sound" })
+        foreach (string bundle in new[] { "Cfg", "Data", "Logic", "Sound", "Conditions", "Skybox", "Objects", "Icons" })
             Web.Bundles[bundle.ToLowerInvariant()] = WebServer.Zip(Path.Combine(Resources.Folder, bundle));
         Scenes.WebUrl = Web.Url;
     }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values; .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component"); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -73,17 +73,39 @@ namespace UnityEngine
                 asset = Placeholder.Asset(type, name, scripts);
                 GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
                 if (fields != null && go != null)
+                {
+                    JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
                     foreach (JProperty p in fields.Properties())
                     {
                         Component c = go.GetComponent(Placeholder.Script(p.Name));
-                        if (c != null) s_Fields.Populate(p.Value.CreateReader(), c);
+                        if (c != null) reader.Populate(p.Value.CreateReader(), c);
                     }
+                }
             }
             return m_Loaded[key] = asset;
         }
 
-        // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else.
-        static readonly JsonSerializer s_Fields = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = new SerializedFields() });
+        // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
+        // prefab ("Name" or "Name:Component") holds that child object, made blank if the prefab has none.
+        static readonly SerializedFields s_Fields = new SerializedFields();
+        class Part : JsonConverter
+        {
+            readonly GameObject m_Root;
+            public Part(GameObject root) { m_Root = root; }
+            public override bool CanConvert(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
+            public override bool CanWrite { get { return false; } }
+            public override void WriteJson(JsonWriter w, object value, JsonSerializer s) { throw new NotSupportedException(); }
+            public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s)
+            {
+                if (r.TokenType != JsonToken.String) return null;
+                string[] part = ((string)r.Value).Split(':');
+                Transform child = m_Root.transform.Find(part[0]);
+                if (child == null) { child = new GameObject(part[0], true).transform; child.SetParentRaw(m_Root.transform); child.gameObject.m_IsAsset = false; }
+                if (t == typeof(GameObject)) return child.gameObject;
+                Type kind = part.Length > 1 ? Type.GetType("UnityEngine." + part[1]) ?? Placeholder.Script(part[1]) : t;
+                return child.GetComponent(t) ?? child.gameObject.AddComponent(kind);
+            }
+        }
         class SerializedFields : DefaultContractResolver
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)

@@ -114,6 +114,9 @@ public class LoginPanel : BaseUIClass
         PlayerPrefs.SetString("NFLServerIP", server.Host);
         PlayerPrefs.SetString("NFLServerPort", server.Port);
         PlayerPrefs.Save();
+        Wars_Values.p_data.serverID = System.Convert.ToInt32(server.ServerID);
+        Wars_Values.p_data.ServerId = server.ServerID;
+        Wars_Values.p_data.ServerName = server.ServerName;
         Singleton<CommonFunc>.Instance.ShowSendMsgBox(MessageBoxType.Login);
         NetManager.ConnectAsync(server.Host, int.Parse(server.Port), LoginGameServer, 0);
     }
@@ -185,6 +188,7 @@ public class LoginPanel : BaseUIClass
         NetManager.loginInfo.userInfo.UserID = userId;
         NetManager.loginInfo.playerInfo.UserID = userId;
         NetManager.loginInfo.playerInfo.PlayerID = playerId;
+        Wars_Values.p_data.id = System.Convert.ToInt32(playerId);
 
         m_ServerList.Clear();
         JsonData servers = data["servers"];
