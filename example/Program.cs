@@ -2,7 +2,6 @@
 // commands from standard input (README lists them).
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
 
@@ -33,19 +32,12 @@ static class Program
         switch (w[0])
         {
             case "frames": Player.Frames(int.Parse(w[1])); break;
-            case "click": if (!Pointer.Click(Find(w[1]))) Console.WriteLine("! the tap did not land on " + w[1]); break;
-            case "type": Pointer.Type(Find(w[1]), w.Length > 2 ? w[2] : ""); break;
+            case "click": if (!Pointer.Click(ScreenPrinter.Find(w[1]))) Console.WriteLine("! the tap did not land on " + w[1]); break;
+            case "type": Pointer.Type(ScreenPrinter.Find(w[1]), w.Length > 2 ? w[2] : ""); break;
             case "key": Devices.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Player.Frame(); Devices.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
             case "screen": ScreenPrinter.Print(Console.Out); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("! commands: frames N, click PATH, type PATH TEXT, key NAME, screen, quit"); break;
         }
-    }
-
-    static GameObject Find(string path)
-    {
-        GameObject go = ScreenPrinter.Active().FirstOrDefault(g => ScreenPrinter.PathOf(g) == path || ScreenPrinter.PathOf(g).EndsWith("/" + path.TrimStart('/')));
-        if (go == null) throw new ArgumentException("nothing active at " + path);
-        return go;
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Host;
 using UnityEngine.UI;
 
-static class ScreenPrinter
+public static class ScreenPrinter
 {
     public static IEnumerable<GameObject> Active()
     {
@@ -18,6 +18,14 @@ static class ScreenPrinter
             yield return t.gameObject;
             for (int i = t.childCount - 1; i >= 0; i--) stack.Push(t.GetChild(i));
         }
+    }
+
+    /// <summary>The active object at path ("/Root/Child", or its last names).</summary>
+    public static GameObject Find(string path)
+    {
+        GameObject go = Active().FirstOrDefault(g => PathOf(g) == path || PathOf(g).EndsWith("/" + path.TrimStart('/')));
+        if (go == null) throw new System.ArgumentException("nothing active at " + path);
+        return go;
     }
 
     public static string PathOf(GameObject go)

@@ -1,18 +1,79 @@
+using System;
 using System.IO;
+using BindingFlags = System.Reflection.BindingFlags;
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Starts the game as the example does: a fresh player, its own data folder, the first scene.</summary>
+/// <summary>Starts the game as the example does: the stand-in servers, a fresh player with its own data folder, the first scene.</summary>
 static class Boot
 {
-    public static void Start()
+    /// <param name="device">Runs on the new device before the game starts (saved settings).</param>
+    public static void Start(Action device = null)
     {
         Player.Reset();
         Application.DataFolder = Directory.CreateTempSubdirectory("game-test-").FullName;
+        Player.SleepPerFrameMs = 2;
+        StandIns.Start();
+        device?.Invoke();
+        Launch();
+    }
+
+    /// <summary>Starts the game again on the same device.</summary>
+    public static void Launch()
+    {
+        NewProgram();
+        Player.Reset();
         Player.SceneBuilder = Scenes.Build;
         Player.LoadScene(Scenes.First);
+    }
+
+    // What a new start of the program gives back (its statics outlive the objects here): no connection left open, no message box
+    // queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed).
+    static void NewProgram()
+    {
+        NetManager.Disconnect();
+        foreach (string queue in new[] { "m_BoxInfoList", "m_BoxInfoTimerDic" })
+        {
+            object q = typeof(MessageBox).GetField(queue, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            q.GetType().GetMethod("Clear").Invoke(q, null);
+        }
+        foreach (Type t in typeof(MessageBox).Assembly.GetTypes())
+            if (t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(MonoSingleton<>))
+                t.BaseType.GetField("applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+    }
+
+    public static bool Shown(string path)
+    {
+        try { return ScreenPrinter.Find(path) != null; }
+        catch (ArgumentException) { return false; }
+    }
+
+    public static void Click(string path) { Player.Frame(); Assert.True(Pointer.Click(ScreenPrinter.Find(path)), path); Player.Frames(2); }
+    public static void Type(string path, string text) { Assert.True(Pointer.Type(ScreenPrinter.Find(path), text), path); }
+    public static void Until(Func<bool> done) { Assert.True(Player.FramesUntil(done, 3000)); }
+
+    /// <summary>Through the loader (accepting the bundle download when it is offered) to the title.</summary>
+    public static void ToTitle()
+    {
+        Until(() => Shown("LoadPanel/m_TipsRoot/m_TipsOKBtn") || Player.ActiveScene == "TitleWars");
+        if (Player.ActiveScene != "TitleWars") Click("LoadPanel/m_TipsRoot/m_TipsOKBtn");
+        Until(() => Shown("StartGamePanel/m_ClickRegionObj") && !Shown("LoadingScene"));
+    }
+
+    /// <summary>From the title: a new account registered and the game entered, to the main menu.</summary>
+    public static void Register(string account, string password)
+    {
+        Click("m_ClickRegionObj");
+        Click("m_GoRegisterBtn");
+        Type("m_RegAccountInput", account);
+        Type("m_RegPasswordInput", password);
+        Click("m_RegisterBtn");
+        Until(() => Shown("m_EnterGameBtn"));
+        Click("m_EnterGameBtn");
+        Until(() => Player.ActiveScene == "Menu");
+        Until(() => !Shown("LoadingScene"));
     }
 }

@@ -295,11 +295,13 @@ namespace UnityEngine.Host
         /// <summary>Ends every object, kept or not (a new start of the player, for tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject root in Roots().ToArray()) DestroyNow(root);
+            for (int pass = 0; pass < 10 && Roots().Any(); pass++)  // and the objects that scripts make while they end
+                foreach (GameObject root in Roots().ToArray()) DestroyNow(root);
             s_Objects.Clear(); s_Behaviours.Clear(); s_Awoken.Clear(); s_Started.Clear();
             s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_EachFrame.Clear(); Exceptions.Clear();
             s_PendingScene = null; ActiveScene = ""; QuitRequested = false; s_FixedTime = 0f;
             Time.Reset();
+            PlayerPrefs.Reload();
         }
     }
 }

@@ -1,0 +1,110 @@
+using System.IO;
+using System.Linq;
+using MsgClass;
+using UnityEngine;
+using UnityEngine.Host;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 7: from the start to the main menu, against the stand-in servers.
+public class LoginTests
+{
+    static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
+
+    [Fact]
+    public void SavedSettingsAreAppliedAtLaunchAndDefaultsWrittenOnTheFirst()
+    {
+        Boot.Start(() => { PlayerPrefs.SetInt("NFLQuality", 1); PlayerPrefs.SetInt("NFLMusic", 0); PlayerPrefs.Save(); });
+
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
+        Assert.Equal(0, PlayerPrefs.GetInt("NFLMusic"));
+        Assert.Equal(1, PlayerPrefs.GetInt("NFLAudio"));
+        Assert.True(PlayerPrefs.HasKey("NFLSensitivity"));
+    }
+
+    [Fact]
+    public void AForcedUpdateBlocksTheLoaderAndNoUpdateLetsItGoOn()
+    {
+        Boot.Start(() => StandIns.Web.NewestVersion = "000101");
+        Boot.Until(() => Boot.Shown("NFLMain/m_TipsRoot/m_TipsOKBtn"));
+        Assert.Equal("A new version must be installed.", TextAt("NFLMain/m_TipsRoot/m_TipsContentText"));
+        Player.Frames(300);
+        Assert.Equal("Logo", Player.ActiveScene);
+        Boot.Click("NFLMain/m_TipsRoot/m_TipsOKBtn");
+        Assert.Contains(StandIns.Web.NewUrl, Application.OpenedUrls);
+
+        Boot.Start();
+        Boot.ToTitle();
+        Assert.Equal("Welcome, Commander!", Wars_Values.content);
+    }
+
+    [Fact]
+    public void TheBundleUpdateWritesTheChangedBundleAndSkipsTheUnchanged()
+    {
+        Boot.Start();
+        Boot.ToTitle();
+        string sandbox = Path.Combine(Application.persistentDataPath, "NFL");
+        var dataWritten = File.GetLastWriteTimeUtc(Path.Combine(sandbox, "data.assetbundle"));
+
+        string cfg = Directory.CreateTempSubdirectory("cfg-").FullName;
+        foreach (string f in Directory.GetFiles(Path.Combine(Resources.Folder, "Cfg"))) File.Copy(f, Path.Combine(cfg, Path.GetFileName(f)));
+        File.AppendAllText(Path.Combine(cfg, "WarsTipsCfg_EN.txt"), "6\tNew: fleet battles on weekends.\n");
+        StandIns.Web.Bundles["cfg"] = GameServer.WebServer.Zip(cfg);
+        StandIns.Web.ResourceVersion = "version3";
+        Boot.Launch();
+        Boot.ToTitle();
+
+        Assert.Equal(new[] { "cfg" }, Wars_Values.ab_handler.needLoadBundleInfoList.Select(b => b.BundleName));
+        Assert.Equal(StandIns.Web.Bundles["cfg"], File.ReadAllBytes(Path.Combine(sandbox, "cfg.assetbundle")));
+        Assert.Equal(dataWritten, File.GetLastWriteTimeUtc(Path.Combine(sandbox, "data.assetbundle")));
+        Assert.Equal("New: fleet battles on weekends.", Singleton<NorneDor.CfgMgr>.Instance.GetFromUniqueDic<NorneDor.WarsTipsCfg>(NorneDor.CfgType.WarsTips, 6).Descr);
+    }
+
+    [Fact]
+    public void ANewAccountReachesTheMainMenuWithItsNameAndFirstShip()
+    {
+        Boot.Start();
+        Boot.ToTitle();
+        Boot.Register("captain1", "secret1");
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
+        Boot.Type("m_InputField", "IronWolf");
+        Boot.Click("m_OkBtn");
+        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
+
+        Assert.Equal("IronWolf", TextAt("MainMenuPanel/PlayerNameText"));
+        Assert.Equal("Germany", TextAt("FirstNationPanel/NationCircular/OptionList0/NationName"));
+        Boot.Click("FirstNationPanel/ConfirmButton");
+        Boot.Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0);
+        Assert.Equal(Wars_Values.p_data.p_ships[0].shipName, TextAt("ShipButtonPrototype(Clone)/Name"));
+    }
+
+    [Fact]
+    public void TheWrongPasswordIsRefusedByTheWebLogin()
+    {
+        Boot.Start();
+        StandIns.Web.Accounts.Add(new GameServer.WebServer.Account { Name = "captain3", Password = "right", UserId = 3, PlayerId = 33 });
+        Boot.ToTitle();
+        Boot.Click("m_ClickRegionObj");
+        Boot.Type("m_AccountInput", "captain3");
+        Boot.Type("m_PasswordInput", "wrong");
+        Boot.Click("m_LoginBtn");
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText"));
+        Assert.Equal("Wrong account or password.", TextAt("m_ContentText"));
+        Assert.False(Boot.Shown("m_EnterGameBtn"));
+    }
+
+    [Fact]
+    public void ALoginOfTheSameAccountElsewhereSendsThePlayerBackToTheTitle()
+    {
+        Boot.Start();
+        Boot.ToTitle();
+        Boot.Register("captain2", "secret2");
+        var elsewhere = new SocketClientProxy();
+        elsewhere.ConnectAsync("127.0.0.1", StandIns.Game.Port,
+            s => elsewhere.Send(new Req_Login { playerID = Wars_Values.p_data.id, userID = 1 }, (int)CToSEventCode.Login, null, null, null, null), null);
+
+        Boot.Until(() => Player.ActiveScene == "TitleWars" && Boot.Shown("StartGamePanel/m_ClickRegionObj"));
+        Assert.Equal(Singleton<NorneDor.CfgMgr>.Instance.GetFromUniqueDic<NorneDor.CommonErrCodeCfg>(NorneDor.CfgType.CommonErrCode, -101012).Value, TextAt("m_ContentText"));
+        elsewhere.ShutDown();
+    }
+}
