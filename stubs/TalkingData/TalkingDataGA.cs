@@ -1,4 +1,4 @@
-// Stand-in for TalkingDataGA (TalkingData Game Analytics SDK): sessions and events are accepted and sent nowhere; the device id is kept for the run.
+// Stand-in for TalkingDataGA (TalkingData Game Analytics SDK): sessions are accepted, events kept in Events and sent nowhere; the device id is kept for the run.
 using System;
 using System.Collections.Generic;
 
@@ -16,5 +16,7 @@ public static class TalkingDataGA
 
     public static string GetDeviceId() { return s_DeviceId; }
 
-    public static void OnEvent(string actionId, Dictionary<string, object> parameters) { }
+    public static readonly List<string> Events = new List<string>();
+
+    public static void OnEvent(string actionId, Dictionary<string, object> parameters) { Events.Add(actionId); }
 }

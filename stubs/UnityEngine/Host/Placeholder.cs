@@ -1,4 +1,4 @@
-// Stand-in for the scenes, prefabs and art that are not written (Unity engine): blank objects carrying the game's scripts, their serialized fields filled.
+// Stand-in for the scenes, prefabs and art that are not written (Unity engine): blank objects carrying the game's scripts, their serialized fields filled, a renderer its blank material.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +24,7 @@ namespace UnityEngine.Host
             var go = new GameObject(name, true);
             foreach (Type t in scripts) if (go.GetComponent(t) == null) go.AddComponent(t);
             foreach (Component c in go.m_Components.ToArray()) Fill(c, depth);
+            foreach (Renderer r in go.GetComponents<Renderer>()) if (r.sharedMaterial == null) r.sharedMaterial = new Material { name = name };
             go.m_IsAsset = asset;
             return go;
         }

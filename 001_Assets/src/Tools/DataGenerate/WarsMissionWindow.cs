@@ -355,7 +355,7 @@ public class Wars_MissionData : MonoBehaviour {
     /// </summary>
     public void WriteToFile()
     {
-        bool hasData = false;
+        bool hasData = !System.IO.File.Exists("WarsMissionCfg.txt");
         using (System.IO.StreamWriter file = new System.IO.StreamWriter(System.IO.File.Open("WarsMissionCfg.txt", System.IO.FileMode.Append)))
         {
             if (hasData)
