@@ -300,6 +300,7 @@ namespace UnityEngine.Host
             s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_EachFrame.Clear(); Exceptions.Clear();
             s_PendingScene = null; ActiveScene = ""; QuitRequested = false; s_FixedTime = 0f;
             Time.Reset();
+            PlayerPrefs.Reload();
         }
     }
 }
