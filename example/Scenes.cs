@@ -1,5 +1,5 @@
-// The scenes, as the host builds them: which of the game's scripts each scene's objects carry (MAP §1.1, §1.2),
-// and the inspector settings the first scene holds. Scenes and art are not written; the objects are placeholders.
+// The scenes, as the host builds them: the objects each scene holds (MAP §1.1, §1.2), the game's scripts they carry and their
+// inspector values. Scenes and art are not written; the objects are placeholders.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,8 +13,8 @@ public static class Scenes
     public const string First = "Start";
 
     // "Parent/Name:Script+Script field=value ..." ("Name" alone: an object carrying the script of that name, if there is one; a leading "-":
-    // the object starts inactive; field=value: an inspector value of its scripts). Awake runs in this order. A script's view field (GameObject or component) takes the object of the scene named like
-    // the field (or like it without "m_"), the nearest below the script first; the fields left null get blank children (Placeholder.Fill).
+    // the object starts inactive; field=value: an inspector value of its scripts, JSON for lists). The roots wake in this order. A script's
+    // view fields take the scene objects named like them (Link); the fields left null get blank children (Placeholder.Fill).
     static readonly Dictionary<string, string[]> s_Objects = new Dictionary<string, string[]>
     {
         [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "SourceManager2", "EventSystem:EventSystem+EventSystemAlive",
@@ -125,9 +125,9 @@ public static class Scenes
         }
     }
 
-    // The scene's references: a view field takes the scene object named after it (the nearest below the script first; for uGUI's own
-    // fields, only below); a list or array
-    // of views left empty takes the objects named after it with a number ("OptionList0", "OptionList1", ...).
+    // The scene's references: a view field takes the scene object named after it, with or without "m_" (the nearest below the script
+    // first; for uGUI's own fields, only below); a list or array of views left empty takes the objects named after it with a number
+    // ("OptionList0", "OptionList1", ...).
     static void Link(Component c, IEnumerable<GameObject> scene)
     {
         for (Type t = c.GetType(); t != null && (t.Assembly.GetName().Name == "Assembly-CSharp" || t.Namespace == "UnityEngine.UI"); t = t.BaseType)
@@ -140,7 +140,8 @@ public static class Scenes
                 if (element == null && current == null && IsView(f.FieldType))
                 {
                     object one = View(f.FieldType, scene.Where(g => g != c.gameObject && (g.name == f.Name || "m_" + g.name == f.Name))
-                        .Where(g => t.Namespace != "UnityEngine.UI" || g.transform.IsChildOf(c.transform)).OrderBy(g => g.transform.IsChildOf(c.transform) ? 0 : 1).FirstOrDefault());
+                        .Where(g => t.Namespace != "UnityEngine.UI" || g.transform.IsChildOf(c.transform))
+                        .OrderBy(g => g.transform.IsChildOf(c.transform) ? 0 : 1).FirstOrDefault());
                     if (one != null) f.SetValue(c, one);
                 }
                 else if (element != null && IsView(element) && (current == null || ((System.Collections.ICollection)current).Count == 0))
