@@ -65,6 +65,7 @@ public static class Scenes
             "UI/MainMenuPanel/ShipScroll/Viewport/Content:HorizontalLayoutGroup", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content",
             "UI/MainMenuPanel/BattleButtonObj:Button", "UI/MainMenuPanel/BattleButtonObj/PVEText",
+            "UI/MainMenuPanel/SettingBtn:Text+InitConstantText m_Index=30011",
             "-UI/FirstNationPanel NationNInfoList=[{\"nationId\":0,\"firstShipClass\":0},{\"nationId\":1,\"firstShipClass\":3},{\"nationId\":2,\"firstShipClass\":6}]",
             "UI/FirstNationPanel/PlzSelect", "UI/FirstNationPanel/NationCircular",
             "UI/FirstNationPanel/NationCircular/OptionList0:NationPic", "UI/FirstNationPanel/NationCircular/OptionList0/NationName",
@@ -72,7 +73,11 @@ public static class Scenes
             "UI/FirstNationPanel/NationCircular/OptionList1/NationName", "UI/FirstNationPanel/NationCircular/OptionList1/Level",
             "UI/FirstNationPanel/NationCircular/OptionList2:NationPic", "UI/FirstNationPanel/NationCircular/OptionList2/NationName",
             "UI/FirstNationPanel/NationCircular/OptionList2/Level", "UI/FirstNationPanel/NationDesc", "UI/FirstNationPanel/ConfirmButton",
-            "UI/FirstNationPanel/ConfirmButton/Confirm", "-UI/ChangeNamePanel", "-UI/UserInfoPanel", "-UI/LvLimitPanel", "-UI/ChatPanel", "DelayHideChangeScenePanel" },
+            "UI/FirstNationPanel/ConfirmButton/Confirm", "-UI/ChangeNamePanel", "-UI/UserInfoPanel", "-UI/LvLimitPanel", "-UI/ChatPanel",
+            "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010", "UI/SettingPanel/m_QualitySelectBK",
+            "UI/SettingPanel/m_Qualitys0", "UI/SettingPanel/m_Qualitys1", "UI/SettingPanel/m_Qualitys2", "UI/SettingPanel/m_Qualitys3",
+            "UI/SettingPanel/m_OperateSelectBK", "UI/SettingPanel/m_Operations0", "UI/SettingPanel/m_Operations1", "UI/SettingPanel/m_Operations2",
+            "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK", "DelayHideChangeScenePanel" },
     };
 
     /// <summary>Where the stand-in servers listen; the first scene's settings point at them.</summary>

@@ -107,4 +107,18 @@ public class LoginTests
         Assert.Equal(Singleton<NorneDor.CfgMgr>.Instance.GetFromUniqueDic<NorneDor.CommonErrCodeCfg>(NorneDor.CfgType.CommonErrCode, -101012).Value, TextAt("m_ContentText"));
         elsewhere.ShutDown();
     }
+
+    [Fact]
+    public void ChangingTheAccountGoesBackToTheTitleWithTheSavedAccount()
+    {
+        Boot.Start();
+        Boot.ToTitle();
+        Boot.Register("captain4", "secret4");
+        Boot.Click("MainMenuPanel/SettingBtn");
+        Boot.Click("SettingPanel/m_ChangeAccountBtn");
+        Boot.Until(() => Player.ActiveScene == "TitleWars" && Boot.Shown("StartGamePanel/m_ClickRegionObj"));
+
+        Boot.Click("m_ClickRegionObj");
+        Assert.Equal("captain4", ScreenPrinter.Find("m_AccountInput").GetComponent<InputField>().text);
+    }
 }
