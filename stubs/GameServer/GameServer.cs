@@ -31,6 +31,10 @@ namespace GameServer
         TcpListener _listener;
 
         public int Port { get; private set; }
+        /// <summary>Settings: a nameless account must send its name with the login; the server is down for maintenance.</summary>
+        public bool NameAtLogin, Maintenance;
+
+        public const int NameRequired = -101103, InMaintenance = -101012; // the codes the client's login error flow knows
 
         public GameServer() { }
 
@@ -42,6 +46,15 @@ namespace GameServer
             Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
             new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer accept" }.Start();
             return Port;
+        }
+
+        /// <summary>Goes down for maintenance: every session is closed and logins are refused until it is over.</summary>
+        public void BeginMaintenance()
+        {
+            Maintenance = true;
+            Session[] open;
+            lock (_accounts) open = _sessions.ToArray();
+            foreach (Session s in open) s.Close();
         }
 
         public void Stop()

@@ -12,7 +12,17 @@ namespace GameServer
         public static void Login(Session s, Packet p)
         {
             Req_Login req = p.Read<Req_Login>();
+            if (s.Server.Maintenance)
+            {
+                s.Error(p, GameServer.InMaintenance);
+                return;
+            }
             Account a = s.Server.SignIn(req.playerID);
+            if (s.Server.NameAtLogin && a.Name == "" && string.IsNullOrEmpty(req.playerName))
+            {
+                s.Error(p, GameServer.NameRequired);
+                return;
+            }
             if (!string.IsNullOrEmpty(req.playerName) && a.Name == "")
             {
                 int error = a.NameError(req.playerName, s.Server);

@@ -63,8 +63,8 @@ static class Boot
         Until(() => Shown("StartGamePanel/m_ClickRegionObj") && !Shown("LoadingScene"));
     }
 
-    /// <summary>From the title: a new account registered and the game entered, to the main menu.</summary>
-    public static void Register(string account, string password)
+    /// <summary>From the title: a new account registered and the game entered, to the main menu (or only entered).</summary>
+    public static void Register(string account, string password, bool toMenu = true)
     {
         Click("m_ClickRegionObj");
         Click("m_GoRegisterBtn");
@@ -73,6 +73,7 @@ static class Boot
         Click("m_RegisterBtn");
         Until(() => Shown("m_EnterGameBtn"));
         Click("m_EnterGameBtn");
+        if (!toMenu) return;
         Until(() => Player.ActiveScene == "Menu");
         Until(() => !Shown("LoadingScene"));
     }

@@ -94,18 +94,33 @@ public class LoginTests
     }
 
     [Fact]
-    public void ALoginOfTheSameAccountElsewhereSendsThePlayerBackToTheTitle()
+    public void ANameRequiredAtLoginAsksForItAndLogsInWithIt()
+    {
+        Boot.Start();
+        StandIns.Game.NameAtLogin = true;
+        Boot.ToTitle();
+        Boot.Register("captain5", "secret5", false);
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
+        Assert.Equal("TitleWars", Player.ActiveScene);
+        Player.Frames(50); // a player takes a moment to choose a name
+        Boot.Type("m_InputField", "SeaHawk");
+        Boot.Click("m_OkBtn");
+        Boot.Until(() => Player.ActiveScene == "Menu" && Boot.Shown("FirstNationPanel/ConfirmButton"));
+
+        Assert.Equal("SeaHawk", TextAt("MainMenuPanel/PlayerNameText"));
+        Assert.Equal("SeaHawk", StandIns.Game.FindAccount(Wars_Values.p_data.id).Name);
+    }
+
+    [Fact]
+    public void MaintenanceSendsThePlayerBackToTheTitle()
     {
         Boot.Start();
         Boot.ToTitle();
         Boot.Register("captain2", "secret2");
-        var elsewhere = new SocketClientProxy();
-        elsewhere.ConnectAsync("127.0.0.1", StandIns.Game.Port,
-            s => elsewhere.Send(new Req_Login { playerID = Wars_Values.p_data.id, userID = 1 }, (int)CToSEventCode.Login, null, null, null, null), null);
+        StandIns.Game.BeginMaintenance();
 
         Boot.Until(() => Player.ActiveScene == "TitleWars" && Boot.Shown("StartGamePanel/m_ClickRegionObj"));
         Assert.Equal(Singleton<NorneDor.CfgMgr>.Instance.GetFromUniqueDic<NorneDor.CommonErrCodeCfg>(NorneDor.CfgType.CommonErrCode, -101012).Value, TextAt("m_ContentText"));
-        elsewhere.ShutDown();
     }
 
     [Fact]
