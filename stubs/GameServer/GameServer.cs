@@ -28,6 +28,9 @@ namespace GameServer
 
         readonly Dictionary<int, Account> _accounts = new Dictionary<int, Account>();
         readonly List<Session> _sessions = new List<Session>();
+        internal readonly List<Battle> Battles = new List<Battle>();
+        /// <summary>Held while a request is handled; a battle's clock takes it too.</summary>
+        internal object Lock { get { return _accounts; } }
         TcpListener _listener;
 
         public int Port { get; private set; }
@@ -61,7 +64,11 @@ namespace GameServer
         {
             _listener.Stop();
             Session[] open;
-            lock (_accounts) open = _sessions.ToArray();
+            lock (_accounts)
+            {
+                open = _sessions.ToArray();
+                foreach (Battle b in Battles) b.Dispose();
+            }
             foreach (Session s in open) s.Close();
         }
 

@@ -2,12 +2,28 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json;
 
 namespace GameServer
 {
     static class Tables
     {
         static readonly Dictionary<string, List<string[]>> Loaded = new Dictionary<string, List<string[]>>();
+        static readonly Dictionary<string, string[]> Headers = new Dictionary<string, string[]>();
+
+        /// <summary>The cell of a row of table name under the header column.</summary>
+        public static string Cell(string name, string[] row, string column) { return row[Array.IndexOf(Headers[name], column)]; }
+
+        /// <summary>The rows of table name whose ID (column 0) is id.</summary>
+        public static List<string[]> Rows(string name, int id) { return Rows(name).FindAll(r => r[0].Trim() == id.ToString()); }
+
+        /// <summary>A list cell of the tables ("[1,2]", "null" for none).</summary>
+        public static List<int> Ints(string cell)
+        {
+            var list = new List<int>();
+            foreach (string n in cell.Trim('[', ']').Split(',')) if (int.TryParse(n, out int v)) list.Add(v);
+            return list;
+        }
 
         /// <summary>The rows of table name (all its language files, e.g. BadWordsCfg_EN), empty if the data holds no such table.</summary>
         public static List<string[]> Rows(string name)
@@ -22,6 +38,7 @@ namespace GameServer
                     string stem = Path.GetFileNameWithoutExtension(file);
                     if (!stem.Equals(name, StringComparison.OrdinalIgnoreCase) && !stem.StartsWith(name + "_", StringComparison.OrdinalIgnoreCase)) continue;
                     string[] lines = File.ReadAllLines(file);
+                    if (lines.Length > 0) Headers[name] = lines[0].TrimEnd('\r').Split('\t');
                     for (int i = 1; i < lines.Length; i++)
                     {
                         if (lines[i].Trim().Length > 0) rows.Add(lines[i].TrimEnd('\r').Split('\t'));
@@ -31,6 +48,27 @@ namespace GameServer
             Loaded[name] = rows;
             return rows;
         }
+
+        /// <summary>The fields of static data index of a kind of DataPath ("shipData", "gunData"): Data/&lt;name&gt;.prefab, the script's JSON.</summary>
+        public static JsonElement Data(string kind, int index)
+        {
+            string key = kind + index;
+            if (!LoadedData.TryGetValue(key, out JsonElement data))
+            {
+                string name = Prefab("Logic/DataPath").GetProperty(kind)[index].GetString();
+                LoadedData[key] = data = Prefab("Data/" + name);
+            }
+            return data;
+        }
+
+        internal static JsonElement Prefab(string path)
+        {
+            using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(UnityEngine.Resources.Folder, path + ".prefab")));
+            foreach (JsonProperty script in doc.RootElement.EnumerateObject()) return script.Value.Clone();
+            return default;
+        }
+
+        static readonly Dictionary<string, JsonElement> LoadedData = new Dictionary<string, JsonElement>();
 
         /// <summary>The int in column of the row whose ID is id; 0 if there is none.</summary>
         public static int Int(string name, int id, int column)
