@@ -77,7 +77,38 @@ public static class Scenes
             "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010", "UI/SettingPanel/m_QualitySelectBK",
             "UI/SettingPanel/m_Qualitys0", "UI/SettingPanel/m_Qualitys1", "UI/SettingPanel/m_Qualitys2", "UI/SettingPanel/m_Qualitys3",
             "UI/SettingPanel/m_OperateSelectBK", "UI/SettingPanel/m_Operations0", "UI/SettingPanel/m_Operations1", "UI/SettingPanel/m_Operations2",
-            "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK", "DelayHideChangeScenePanel" },
+            "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK",
+            "-UI/BattleModeSelectPanel", "UI/BattleModeSelectPanel/m_MissionBtn:Text+InitConstantText m_Index=669", "UI/BattleModeSelectPanel/m_PvpBtn:Text+InitConstantText m_Index=670",
+            "UI/BattleModeSelectPanel/m_ReturnBtn:Text+InitConstantText m_Index=30005", "UI/BattleModeSelectPanel/m_GoldValue:Text", "UI/BattleModeSelectPanel/m_SilverValue:Text",
+            "-UI/BattleStartPanel", "UI/BattleStartPanel/m_TitleText:Text", "UI/BattleStartPanel/m_ReturnBtn:Text+InitConstantText m_Index=30005", "UI/BattleStartPanel/m_OilAmountText:Text", "UI/BattleStartPanel/m_SilverAmountText:Text",
+            "UI/BattleStartPanel/m_PuTongBtn", "UI/BattleStartPanel/m_PuTongBtn/Text:Text+InitConstantText m_Index=31003", "UI/BattleStartPanel/m_PuTongBtn/m_PuTongSelectObj", "UI/BattleStartPanel/m_EMengBtn", "UI/BattleStartPanel/m_EMengBtn/Text:Text+InitConstantText m_Index=31004", "UI/BattleStartPanel/m_EMengBtn/m_EMengSelectObj",
+            "-UI/BattleStartPanel/m_BattleMaskObj", "UI/BattleStartPanel/m_MissionPart", "UI/BattleStartPanel/m_MissionPart/m_MissionSelectTrans", "UI/BattleStartPanel/m_PvpPart", "UI/BattleStartPanel/m_PvpPart/m_PvpSelectTrans",
+            "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0/Icon", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0/Name:Text", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0/Lock", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0/Num:Image", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0/ClickBK",
+            "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1/Icon", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1/Name:Text", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1/Lock", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1/Num:Image", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1/ClickBK",
+            "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2/Icon", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2/Name:Text", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2/Lock", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2/Num:Image", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2/ClickBK",
+            "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList0", "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList0/Name:Text", "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList0/ClickBK", "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList1", "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList1/Name:Text", "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList1/ClickBK",
+            "UI/BattleStartPanel/m_ShipStateListTrans", "UI/BattleStartPanel/m_ShipStateListTrans/m_ShipStateItem", "UI/BattleStartPanel/m_ShipStateListTrans/m_ShipStateItem/Icon:RawImage", "UI/BattleStartPanel/m_ShipStateListTrans/m_ShipStateItem/PlayerName:Text", "UI/BattleStartPanel/m_ShipStateListTrans/m_CurPlayerFlagBK",
+            "UI/BattleStartPanel/m_ShipSelectListTrans", "UI/BattleStartPanel/m_ShipSelectListTrans/m_ShipItemParent", "UI/BattleStartPanel/m_ShipSelectListTrans/m_ShipSelectTrans", "-UI/BattleStartPanel/m_ShipItemPrefab", "UI/BattleStartPanel/m_ShipItemPrefab/ClassName:Text", "UI/BattleStartPanel/m_ShipItemPrefab/Icon:RawImage", "UI/BattleStartPanel/m_ShipItemPrefab/ClickBK",
+            "UI/BattleStartPanel/m_TongGuanText:Text", "UI/BattleStartPanel/m_MaxNumText:Text", "UI/BattleStartPanel/Con0", "UI/BattleStartPanel/Con0/m_FinishConTextList0:Text", "UI/BattleStartPanel/Con1", "UI/BattleStartPanel/Con1/m_FinishConTextList1:Text", "UI/BattleStartPanel/Con2", "UI/BattleStartPanel/Con2/m_FinishConTextList2:Text", "UI/BattleStartPanel/m_BattleDesc:Text",
+            "UI/BattleStartPanel/m_MissionGetParent", "UI/BattleStartPanel/m_MissionGetParent/Item0", "UI/BattleStartPanel/m_MissionGetParent/Item0/Icon:RawImage", "UI/BattleStartPanel/m_MissionGetParent/Item1", "UI/BattleStartPanel/m_MissionGetParent/Item1/Icon:RawImage", "UI/BattleStartPanel/m_MissionGetParent/Item2", "UI/BattleStartPanel/m_MissionGetParent/Item2/Icon:RawImage",
+            "UI/BattleStartPanel/m_PvpGetParent", "UI/BattleStartPanel/m_PvpGetParent/Item0", "UI/BattleStartPanel/m_PvpGetParent/Item1", "UI/BattleStartPanel/SilverCost", "UI/BattleStartPanel/SilverCost/m_SilverCostText:Text", "UI/BattleStartPanel/OilCost", "UI/BattleStartPanel/OilCost/m_OilCostText:Text",
+            "UI/BattleStartPanel/m_StartBattleBtn:Text+InitConstantText m_Index=31001", "-UI/BattleStartPanel/m_GatherBtn", "-UI/BattleStartPanel/m_PrepareBtn", "-UI/BattleStartPanel/m_CancelBtn", "-UI/BattleStartPanel/m_TopMaskObj", "-UI/BattleStartPanel/m_InviteMemberUI", "UI/BattleStartPanel/m_FastOilBtn", "UI/BattleStartPanel/m_FastSilverBtn",
+            "UI/BattleStartPanel/m_WipeBtn1:Text+InitConstantText m_Index=31002", "-UI/BattleStartPanel/m_WipeObj", "UI/BattleStartPanel/m_WipeObj/m_WipeTitle:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeCloseBtn:Text+InitConstantText m_Index=30005", "UI/BattleStartPanel/m_WipeObj/m_WipeMinusBtn:Text m_Text=-", "UI/BattleStartPanel/m_WipeObj/m_WipeTimesText:Text", "UI/BattleStartPanel/m_WipeObj/m_WipePlusBtn:Text m_Text=+",
+            "UI/BattleStartPanel/m_WipeObj/m_WipeNowHaveJuan:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeNowHaveOil:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeCostJuan:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeCostOil:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeWaitTime:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeBtn2:Text+InitConstantText m_Index=31002", "-UI/BattleStartPanel/m_WipeObj/m_WipeOtherObj", "UI/BattleStartPanel/m_WipeObj/m_WipeGetListGrid",
+            "-UI/BattleStartPanel/m_WipeOutGetItemPrefab", "UI/BattleStartPanel/m_WipeOutGetItemPrefab/Temp", "UI/BattleStartPanel/m_WipeOutGetItemPrefab/Temp/Order:Text", "UI/BattleStartPanel/m_WipeOutGetItemPrefab/Temp/GetStr:Text",
+            "-UI/CountDownTimePanel", "UI/CountDownTimePanel/m_BattleNameText:Text", "UI/CountDownTimePanel/m_PredictTimeText:Text", "UI/CountDownTimePanel/m_HasWaitTimeText:Text", "UI/CountDownTimePanel/m_CancelBtnImage:Image", "UI/CountDownTimePanel/m_CancelBtnImage/m_CancelText:Text", "-UI/CountDownTimePanel/m_BtnGrayImage:Image sprite={}", "-UI/CountDownTimePanel/m_BtnNormalImage:Image sprite={}",
+            "DelayHideChangeScenePanel" },
+        ["BattleMap01"] = new[] { "UI:UIManager", "Wars_SceneManage syncShips=[] syncPlanes=[] teamA=[] teamB=[]", "Wars_SceneManage/TestWave0",
+            "Wars_SceneManage/TestWave1",
+            "UI/ArmorSystem", "UI/ArmorSystem/Player_HPUI:Image", "UI/ArmorSystem/HPtext:Text", "UI/ArmorSystem/Deck0:Image", "UI/ArmorSystem/Deck1:Image", "UI/ArmorSystem/Deck2:Image", "UI/ArmorSystem/BeltLeft0:Image",
+            "UI/ArmorSystem/BeltLeft1:Image", "UI/ArmorSystem/BeltLeft2:Image", "UI/ArmorSystem/BeltRight0:Image", "UI/ArmorSystem/BeltRight1:Image", "UI/ArmorSystem/BeltRight2:Image", "UI/ArmorSystem/Fire_breaking_out:Image",
+            "UI/ArmorSystem/Left_time_fire:Text", "UI/ArmorSystem/Flooding_Water:Image", "UI/ArmorSystem/Left_time_Water:Text",
+            "UI/CtrlUI:WeaponControl HEAP=[{},{}]", "UI/CtrlUI/FireButton:Text m_Text=Fire", "UI/CtrlUI/ShootModeBtn:Image+Button", "UI/CtrlUI/AutoAim", "UI/CtrlUI/BulletTypeBtn:Image", "UI/CtrlUI/BulletType:Text",
+            "UI/CtrlUI/BulletCount:Text", "UI/CtrlUI/reloader:Image", "UI/CtrlUI/AimerSystem:GunAimer gunAimers=[] TorpAimers=[]", "-UI/CtrlUI/AimerSystem/gunAimIcon:GunAimObject", "UI/CtrlUI/AimerSystem/gunAimIcon/GunAim:Image",
+            "UI/CtrlUI/AimerSystem/gunAimIcon/GunAimReload:Image", "UI/CtrlUI/AimerSystem/gunAimIcon/GunReloadMask:Image",
+            "UI/WeaponIcon:BattleWeaponIcon m_WeaponIconSprites=[{},{},{},{},{}] m_WeaponIconOnSprites=[{},{},{},{},{}] m_AttackWeaponIconList=[{},{},{},{},{}]", "UI/WeaponIcon/m_WeaponButton:Image+Button",
+            "UI/WeaponIcon/m_WeaponBtnsParent", "-UI/WeaponIcon/m_WeaponBtnPrefab:Image", "UI/WeaponIcon/m_CurWeapon:Image",
+            "DelayHideChangeScenePanel" },
     };
 
     /// <summary>Where the stand-in servers listen; the first scene's settings point at them.</summary>
@@ -120,13 +151,17 @@ public static class Scenes
         foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent == null) go.SetActive(true);
     }
 
-    // An inspector value: plain (int, bool, string) or JSON (arrays, lists, serializable classes).
+    // An inspector value of a field or property: plain (int, bool, string) or JSON (arrays, lists, serializable classes, assets).
     static void Inspector(GameObject go, string[] value)
     {
         foreach (Component c in go.GetComponents<Component>())
         {
             FieldInfo f = c.GetType().GetField(value[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) f.SetValue(c, "[{".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], f.FieldType) : Convert.ChangeType(value[1], f.FieldType));
+            PropertyInfo p = f == null ? c.GetType().GetProperty(value[0]) : null;
+            Type type = f != null ? f.FieldType : p != null && p.CanWrite ? p.PropertyType : null;
+            if (type == null) continue;
+            object v = "[{".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], type) : Convert.ChangeType(value[1], type);
+            if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
         }
     }
 

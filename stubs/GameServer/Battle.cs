@@ -32,6 +32,7 @@ namespace GameServer
         public const int PvpShipsPerTeam = 3;
         public const int ShotReloadSlackMs = 300;
         public const int CollisionShare = 50;
+        public const int WinSilverPerCost = 2, WinExp = 100;     // a mission cleared pays twice its silver cost and 100 exp, times its AwardRate
         const int Mission = (int)BattleMode.Mission, ShellHit = 2, CloneShip = 1 << 7;
 
         static int s_NextId;
@@ -60,7 +61,7 @@ namespace GameServer
 
         // ---- entering: checks, matchmaking, start ----
 
-        /// <summary>2400: the error refusing the player, or 0 with the battle joined (a mission starts at once; a fleet battle waits for a second player until the room's time).</summary>
+        /// <summary>2400: the error refusing the player, or 0 with the battle joined (a fleet battle waits for a second player until the room's time).</summary>
         public static int Enter(GameServer server, Account a, Req_EnterBattle req, out Battle battle)
         {
             battle = null;
@@ -95,8 +96,13 @@ namespace GameServer
             seat.Dock = req.dockID;
             a.Battle = battle;
             a.Seat = seat;
-            if (battle.Type == Mission || battle.Players.Count() > 1) battle.Start();
             return 0;
+        }
+
+        /// <summary>After the answer to 2400: a mission starts at once, a fleet battle when a second player has joined.</summary>
+        public void StartIfMatched()
+        {
+            if (!Started && (Type == Mission || Players.Count() > 1)) Start();
         }
 
         public int WaitSeconds { get { return Math.Max(0, WaitUntil - Account.Now()); } }
@@ -477,15 +483,13 @@ namespace GameServer
             Close();
         }
 
-        /// <summary>A player's rewards: 10 exp a hit and 50 a ship sunk; a won mission adds its drop package (WarsPackageGoodsCfg, chance in %) and
-        /// counts as completed; a fleet battle pays its damage in silver and its sinkings in medals where WarsBattleCfg says so.</summary>
+        /// <summary>A player's rewards: 10 exp a hit and 50 a ship sunk; a won mission adds its rewards (MissionReward) and counts as completed; a fleet battle pays its damage in silver and its sinkings in medals where WarsBattleCfg says so.</summary>
         SettleInfo Reward(Account a, Seat s, bool won, List<DropGoodsInfo> drops)
         {
             SettleInfo settle = new SettleInfo { chgPlayerExp = s.Hits * 10 + s.Kills * 50 };
             if (Type == Mission && won)
             {
-                string[] m = Tables.Rows("WarsMissionCfg", MissionId).First();
-                PackageTo(a, Int(m, "DropPackageID"), settle, drops);
+                MissionReward(a, MissionId, settle, drops);
                 if (!a.CompletedMissions.Contains(MissionId)) a.CompletedMissions.Add(MissionId);
             }
             else if (Type != Mission && won)
@@ -498,8 +502,18 @@ namespace GameServer
             return settle;
         }
 
+        /// <summary>A mission cleared (won or swept): silver and exp by its cost and AwardRate, and its drop package.</summary>
+        internal static void MissionReward(Account a, int missionId, SettleInfo settle, List<DropGoodsInfo> drops)
+        {
+            string[] m = Tables.Rows("WarsMissionCfg", missionId).First();
+            float rate = float.Parse(Cell(m, "AwardRate"), System.Globalization.CultureInfo.InvariantCulture);
+            settle.chgNormalMoney += (int)(Int(m, "CostSilver") * WinSilverPerCost * rate);
+            settle.chgPlayerExp += (int)(WinExp * rate);
+            PackageTo(a, Int(m, "DropPackageID"), settle, drops);
+        }
+
         /// <summary>The goods of a drop package: money and exp into the settle, items into the bag and the drop list.</summary>
-        internal static void PackageTo(Account a, int package, SettleInfo settle, List<DropGoodsInfo> drops)
+        static void PackageTo(Account a, int package, SettleInfo settle, List<DropGoodsInfo> drops)
         {
             Random random = new Random();
             foreach (string[] g in Tables.Rows("WarsPackageGoodsCfg", package))

@@ -19,6 +19,7 @@ namespace GameServer
                 return;
             }
             s.Answer(p, new Ans_EnterBattle { waitTime = battle.WaitSeconds, waitPlayerNum = battle.Seats.Count(x => x.Account != null) });
+            battle.StartIfMatched();
         }
 
         // 2402: out of the queue or the battle; the answer names the player who left.
@@ -139,7 +140,7 @@ namespace GameServer
             for (int i = 0; i < req.sweepCount; i++)
             {
                 PerSweepMissionInfo sweep = new PerSweepMissionInfo { settleInfo = new SettleInfo() };
-                Battle.PackageTo(a, Cost(m, "DropPackageID"), sweep.settleInfo, sweep.dropGoodsInfos);
+                Battle.MissionReward(a, req.missionID, sweep.settleInfo, sweep.dropGoodsInfos);
                 Battle.Settle(a, sweep.settleInfo, a.Ship(req.dockID).shipClass);
                 ans.sweepInfos.Add(sweep);
             }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
-// .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component"); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// .prefab a placeholder prefab carrying the scripts (or Unity components) its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}}
+// giving the scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component"); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,7 +69,7 @@ namespace UnityEngine
                 string text = entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim();
                 JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
                 Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
-                    .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
+                    .Select(s => Placeholder.Script(s.Trim()) ?? Engine(s.Trim())).Where(t => t != null).ToArray();
                 asset = Placeholder.Asset(type, name, scripts);
                 GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
                 if (fields != null && go != null)
@@ -77,12 +77,19 @@ namespace UnityEngine
                     JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
                     foreach (JProperty p in fields.Properties())
                     {
-                        Component c = go.GetComponent(Placeholder.Script(p.Name));
+                        Component c = go.GetComponent(Placeholder.Script(p.Name) ?? Engine(p.Name));
                         if (c != null) reader.Populate(p.Value.CreateReader(), c);
                     }
                 }
             }
             return m_Loaded[key] = asset;
+        }
+
+        // A Unity component a prefab carries ("Rigidbody", "MeshRenderer"), null if the name is none.
+        static Type Engine(string name)
+        {
+            Type t = Type.GetType("UnityEngine." + name);
+            return t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract ? t : null;
         }
 
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the

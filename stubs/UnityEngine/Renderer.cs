@@ -3,10 +3,10 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        Material m_Material;
+        [SerializeField] Material m_Material;
         bool m_Instanced;
 
-        public bool enabled { get; set; } = true;
+        [field: SerializeField] public bool enabled { get; set; } = true;
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         public Material sharedMaterial { get { return m_Material; } set { m_Material = value; m_Instanced = false; } }
