@@ -108,6 +108,11 @@ public static class Scenes
             "UI/CtrlUI/AimerSystem/gunAimIcon/GunAimReload:Image", "UI/CtrlUI/AimerSystem/gunAimIcon/GunReloadMask:Image",
             "UI/WeaponIcon:BattleWeaponIcon m_WeaponIconSprites=[{},{},{},{},{}] m_WeaponIconOnSprites=[{},{},{},{},{}] m_AttackWeaponIconList=[{},{},{},{},{}]", "UI/WeaponIcon/m_WeaponButton:Image+Button",
             "UI/WeaponIcon/m_WeaponBtnsParent", "-UI/WeaponIcon/m_WeaponBtnPrefab:Image", "UI/WeaponIcon/m_CurWeapon:Image",
+            "UI/KillMessage", "UI/KillMessage/GridRoot", "-UI/KillMessage/MessageList0:KillMessageSlot", "UI/KillMessage/MessageList0/Message:Text", "-UI/KillMessage/MessageList1:KillMessageSlot",
+            "UI/KillMessage/MessageList1/Message:Text", "-UI/KillMessage/MessageList2:KillMessageSlot", "UI/KillMessage/MessageList2/Message:Text",
+            "-UI/KillMessage/HitMessage:KillMessageSlot _digitSpriteList=[{},{},{},{},{},{},{},{},{},{}]", "UI/KillMessage/HitMessage/Message:Text+InitConstantText m_Index=2163",
+            "UI/BattleRemainTime", "UI/BattleRemainTime/m_TimeText:Text", "UI/BattleResultTips", "-UI/BattleResultTips/m_SuccessObj:Text+InitConstantText m_Index=31005",
+            "-UI/BattleResultTips/m_FailObj:Text+InitConstantText m_Index=31006",
             "DelayHideChangeScenePanel" },
     };
 

@@ -16,7 +16,7 @@ public static class StandIns
         Game = new GameServer.GameServer();
         Web = new WebServer();
         Web.Servers.Add(new WebServer.Server { ServerID = 1007, Port = Game.Start(), ServerName = "Pacific" });
-        foreach (string bundle in new[] { "Cfg", "Data", "Logic", "Sound", "Conditions", "Skybox", "Objects", "Icons", "Included" })
+        foreach (string bundle in new[] { "Cfg", "Data", "Logic", "Sound", "Conditions", "Skybox", "Objects", "Icons", "Included", "Effects" })
             Web.Bundles[bundle.ToLowerInvariant()] = WebServer.Zip(Path.Combine(Resources.Folder, bundle));
         Scenes.WebUrl = Web.Url;
     }

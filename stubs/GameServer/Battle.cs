@@ -30,10 +30,9 @@ namespace GameServer
         public const int TickMs = 200;
         public const int PvpSeconds = 600;              // a fleet battle's time; a mission's is its MissionData missionTime
         public const int PvpShipsPerTeam = 3;
-        public const int ShotReloadSlackMs = 300;
         public const int CollisionShare = 50;
         public const int WinSilverPerCost = 2, WinExp = 100;     // a mission cleared pays twice its silver cost and 100 exp, times its AwardRate
-        const int Mission = (int)BattleMode.Mission, ShellHit = 2, CloneShip = 1 << 7;
+        const int Mission = (int)BattleMode.Mission, ShellHit = 2, Shown = 1 << 1, CloneShip = 1 << 7;   // status bits: Constant.AttackerInfo
 
         static int s_NextId;
         readonly GameServer _server;
@@ -239,7 +238,7 @@ namespace GameServer
             Ans_PlayerBattleInfo info = new Ans_PlayerBattleInfo
             {
                 playerID = s.PlayerId, playerName = s.Name, seatID = s.SeatId, team = s.Team, originTeamID = s.Team, fleetTag = "",
-                status = s.Account == null ? CloneShip : 0, ownerSeatID = s.SeatId, randomID = s.RandomId, pointID = -1, shipInfo = s.Ship,
+                status = Shown | (s.Account == null ? CloneShip : 0), ownerSeatID = s.SeatId, randomID = s.RandomId, pointID = -1, shipInfo = s.Ship,
                 syncInfo = new SyncInfo { positionInfo = s.Pos, controlInfo = s.Control }, battleData = new PlayerBattleData { damageToken = s.Damage, hits = s.Hits, shipSunk = s.Kills },
                 playerShipPlaneInfo = new PlayerShipPlaneInfo(),
             };
@@ -271,7 +270,7 @@ namespace GameServer
             foreach (Seat p in Players) if (p != s) Push(p, SToCEventCode.C_SyncPlayerInfo, ans);
         }
 
-        /// <summary>2407: a shot of a loaded barrel with ammunition left; every player is told (the shooter's shell flies from that answer), with the
+        /// <summary>2407: a shot of a barrel with ammunition left (the client keeps the reload); every player is told (the shooter's shell flies from that answer), with the
         /// shell's hit id and the shooter's place in the random table.</summary>
         public int Fire(Seat s, int set, int barrel, FirePosition pos)
         {
@@ -279,13 +278,11 @@ namespace GameServer
             if (gun == null || s.Sunk) return Session.Code(ServerErrorCode.ErrBattleFireGunNotFound);
             long[] last = s.LastFire[set];
             if (barrel < 0 || barrel >= last.Length) return Session.Code(ServerErrorCode.ErrBattleBarrelIDInvalid);
-            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             JsonElement data = Tables.Data("gunData", gun.gunNum);
-            if (now - last[barrel] < data.GetProperty("maxReload").GetSingle() * 1000 - ShotReloadSlackMs) return Session.Code(ServerErrorCode.ErrBattleGunCDTimeNotEnough);
             int ammo = data.GetProperty("gunType").GetInt32() == 0 ? s.AmmoSet[set] : 0;
             if ((ammo == 0 ? gun.bulletA : gun.bulletB) <= 0) return Session.Code(ServerErrorCode.ErrBattleBulletNumNotEnough);
             if (ammo == 0) gun.bulletA--; else gun.bulletB--;
-            last[barrel] = now;
+            last[barrel] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             _shots[++_nextHit] = (s, gun.gunNum);
             Ans_PlayerFireGun ans = new Ans_PlayerFireGun { shooterSeatID = s.SeatId, gunSetID = set, barrelID = barrel, ammoSetUsing = ammo, firePos = pos, hitID = _nextHit, randomID = s.RandomId };
             s.RandomId += 3;                            // ShootGunsNet draws three numbers of the table for the spread
@@ -442,7 +439,9 @@ namespace GameServer
                 float angle = gun.GetProperty("gunType").GetInt32() == 0 ? Elevation(gun, distance) : 0;
                 float dirX = (float)(Math.Sin(bearing * Math.PI / 180) * Math.Cos(angle)), dirZ = (float)(Math.Cos(bearing * Math.PI / 180) * Math.Cos(angle));
                 FirePosition pos = new FirePosition { posX = bot.Pos.posX, posY = 5, posZ = bot.Pos.posZ, dirX = dirX, dirY = (float)Math.Sin(angle), dirZ = dirZ };
-                for (int barrel = 0; barrel < bot.LastFire[g.setsID].Length; barrel++) Fire(bot, g.setsID, barrel, pos);
+                long[] last = bot.LastFire[g.setsID];
+                for (int barrel = 0; barrel < last.Length; barrel++)
+                    if (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - last[barrel] >= gun.GetProperty("maxReload").GetSingle() * 1000) Fire(bot, g.setsID, barrel, pos);
             }
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts (or Unity components) its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}}
-// giving the scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component"); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// giving the scripts with their serialized field values (a part of the prefab by its path, "Name", "Parent/Name", "Name@x,y,z" at a local position or "Name:Component"); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -93,7 +93,7 @@ namespace UnityEngine
         }
 
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
-        // prefab ("Name" or "Name:Component") holds that child object, made blank if the prefab has none.
+        // prefab ("Name", "Parent/Name", "Name@x,y,z", "Name:Component") holds that child object, made blank (at that position) if the prefab has none.
         static readonly SerializedFields s_Fields = new SerializedFields();
         class Part : JsonConverter
         {
@@ -105,12 +105,22 @@ namespace UnityEngine
             public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s)
             {
                 if (r.TokenType != JsonToken.String) return null;
-                string[] part = ((string)r.Value).Split(':');
-                Transform child = m_Root.transform.Find(part[0]);
-                if (child == null) { child = new GameObject(part[0], true).transform; child.SetParentRaw(m_Root.transform); child.gameObject.m_IsAsset = false; }
-                if (t == typeof(GameObject)) return child.gameObject;
+                string[] part = ((string)r.Value).Split(':'), at = part[0].Split('@');
+                Transform child = m_Root.transform;
+                foreach (string step in at[0].Split('/'))
+                {
+                    Transform next = child.Find(step);
+                    if (next == null) { next = new GameObject(step, true).transform; next.SetParentRaw(child); next.gameObject.m_IsAsset = false; }
+                    child = next;
+                }
+                if (at.Length > 1)
+                {
+                    float[] xyz = at[1].Split(',').Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                    child.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
+                }
                 Type kind = part.Length > 1 ? Type.GetType("UnityEngine." + part[1]) ?? Placeholder.Script(part[1]) : t;
-                return child.GetComponent(t) ?? child.gameObject.AddComponent(kind);
+                Component c = kind == typeof(GameObject) ? null : child.GetComponent(kind) ?? child.gameObject.AddComponent(kind);
+                return t == typeof(GameObject) ? child.gameObject : child.GetComponent(t) ?? c;
             }
         }
         class SerializedFields : DefaultContractResolver

@@ -66,4 +66,69 @@ public class BattleTests
         Assert.Equal("100%", TextAt("ArmorSystem/HPtext"));
         Assert.Equal(GameServer.Account.StartFuel - 5, a.Fuel);
     }
+
+    // The aim the battle camera gives: the bearing and distance of the target.
+    static void Aim(Wars_ShipLocalValue at)
+    {
+        Vector3 me = NFLSceneManager.player.transform.position, to = at.transform.position;
+        NFLSceneManager.player.faceAngle = (Mathf.Atan2(to.x - me.x, to.z - me.z) * Mathf.Rad2Deg + 360f) % 360f;
+        NFLSceneManager.player.shootAngle = Vector3.Distance(me, to);
+    }
+
+    static Wars_BulletsControl[] OwnShells()
+    {
+        return UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().Where(b => b.gameObject.activeInHierarchy && b.GetShootGunInfo().shipValue == NFLSceneManager.player).ToArray();
+    }
+
+    // Fires the main guns at target and reports each shell's contact with its hull (the stand-in has no physics world to find it).
+    static int Salvo(Wars_ShipLocalValue target)
+    {
+        Aim(target);
+        Wars_BulletsControl[] shells = null;
+        Boot.Until(() => (shells = OwnShells()).Length > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
+        Boot.Until(() => shells.All(b => b.GetComponent<Rigidbody>().detectCollisions));   // from now on the physics would report their contacts
+        foreach (Wars_BulletsControl shell in shells)
+            shell.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { point = target.transform.position, otherCollider = target.shipElements.clickBox } } });
+        return shells.Length;
+    }
+
+    static Wars_ShipLocalValue NearestEnemy()
+    {
+        return Wars_SceneManage._ins.playerObj.Values.Where(s => s.playerTeam != NFLSceneManager.player.playerTeam && !s.sunk)
+            .OrderBy(s => Vector3.Distance(s.transform.position, NFLSceneManager.player.transform.position)).FirstOrDefault();
+    }
+
+    [Fact]
+    public void AShellFiredAtAShipInRangeHitsItAndLowersItsHP()
+    {
+        ToMenu();
+        Wars_SceneManage scene = ToBattle();
+        Wars_ShipLocalValue target = NearestEnemy();
+
+        int shells = Salvo(target);
+
+        int hull = Wars_Values.GunInfo(0).damage / 2;     // half a shell's damage is spent on the part's armor
+        Boot.Until(() => target.hp == target.shipData.maxHp - shells * hull);
+        Assert.True(shells > 0 && !target.sunk);
+    }
+
+    [Fact]
+    public void SinkingTheLastEnemyWinsTheBattleAndReturnsToTheMenu()
+    {
+        GameServer.Account a = ToMenu(x => { x.Ships[0].shipClass = 2; x.Techs[0].shipClass = 2; });
+        ToBattle();
+        for (Wars_ShipLocalValue enemy; (enemy = NearestEnemy()) != null; )
+        {
+            int hp = enemy.hp;
+            Salvo(enemy);
+            Boot.Until(() => enemy.hp < hp && (enemy.hp > 0 || enemy.sunk));
+        }
+
+        Boot.Until(() => Boot.Shown("BattleResultTips/m_SuccessObj"));
+        Player.Frame();
+        Assert.Equal("Victory!", TextAt("BattleResultTips/m_SuccessObj"));
+        Boot.Until(() => Player.ActiveScene == "Menu");
+        Assert.Contains(1, a.CompletedMissions);
+        Assert.Equal(0, ReceiveDataHandler.battleResultQueue.Peek().psOverInfo.winTeam);
+    }
 }

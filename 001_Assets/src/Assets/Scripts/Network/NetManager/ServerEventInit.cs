@@ -157,6 +157,8 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
         //2402
         NetManager.AddListener(SToCEventCode.LeaveBattle, _receiveLeaveBattle);
         NetManager.AddErrorListener(SToCEventCode.LeaveBattle, _receiveLeaveBattleError);
+        //2409
+        NetManager.AddListener(SToCEventCode.Wreck, _receiveWreck);
         //2415
         NetManager.AddListener(SToCEventCode.ChangeAmmoSet, _receiveChangeAmmoSet);
         NetManager.AddErrorListener(SToCEventCode.ChangeAmmoSet, _receiveChangeAmmoSetError);
