@@ -11,8 +11,8 @@ namespace GameServer
     {
         public const int SweepTicket = 33901;           // BattleStartPanel.MWipeJuanCfgId
 
-        internal Battle Battle;
-        internal Seat Seat;
+        public Battle Battle;
+        public Seat Seat;
         /// <summary>The guns fitted on the ship of each dock; a dock not in it carries its class's default guns.</summary>
         public readonly Dictionary<int, List<PlayerShipGunInfo>> ShipGuns = new Dictionary<int, List<PlayerShipGunInfo>>();
 

@@ -10,7 +10,7 @@ using NorneDor;
 
 namespace GameServer
 {
-    sealed class Seat
+    public sealed class Seat
     {
         public int SeatId, Team, PlayerId, Dock = -1, Hp, MaxHp, RandomId, Damage, Hits, Kills, ArmorHp;
         public string Name;
@@ -25,7 +25,7 @@ namespace GameServer
         public bool Sunk { get { return Hp <= 0; } }
     }
 
-    sealed class Battle
+    public sealed class Battle
     {
         public const int TickMs = 200;
         public const int PvpSeconds = 600;              // a fleet battle's time; a mission's is its MissionData missionTime

@@ -131,4 +131,64 @@ public class BattleTests
         Assert.Contains(1, a.CompletedMissions);
         Assert.Equal(0, ReceiveDataHandler.battleResultQueue.Peek().psOverInfo.winTeam);
     }
+
+    [Fact]
+    public void AStartWithoutEnoughFuelIsRefused()
+    {
+        GameServer.Account a = ToMenu(x => x.Fuel = 3);
+        ToStartPanel("m_MissionBtn");
+        Boot.Click("m_MissionBtnsTransList0/ClickBK");
+        Boot.Click("BattleStartPanel/m_StartBattleBtn");
+
+        Assert.Equal("Not enough fuel.", TextAt("ErrorMessage/GridRoot/MessageList0"));
+        Player.Frames(30);
+        Assert.Equal("Menu", Player.ActiveScene);
+        Assert.Null(a.Battle);
+    }
+
+    [Fact]
+    public void CancellingMatchmakingReturnsToTheMenu()
+    {
+        GameServer.Account a = ToMenu();
+        ToStartPanel("m_PvpBtn");
+        Boot.Click("BattleStartPanel/m_StartBattleBtn");
+        Boot.Until(() => Boot.Shown("CountDownTimePanel/m_CancelBtnImage"));
+        Assert.Equal("Fleet battle", TextAt("CountDownTimePanel/m_BattleNameText"));
+        Assert.False(a.Battle.Started);
+
+        Boot.Until(() => TextAt("CountDownTimePanel/m_CancelBtnImage/m_CancelText") == "Cancel");   // grey for its first seconds
+        Boot.Click("CountDownTimePanel/m_CancelBtnImage");
+        Boot.Until(() => !Boot.Shown("CountDownTimePanel/m_CancelBtnImage"));
+        Assert.Null(a.Battle);
+        Assert.True(Boot.Shown("MainMenuPanel/BattleButtonObj"));
+        Assert.Equal("Menu", Player.ActiveScene);
+    }
+
+    [Fact]
+    public void ASweepOfAClearedMissionGivesItsResultsOneByOneInTime()
+    {
+        GameServer.Account a = ToMenu(x =>
+        {
+            x.Level = 5;
+            x.CompletedMissions.Add(1);
+            x.Goods.Add(new PlayerGoodsInfo { slotID = 0, goodsType = (int)NorneDor.GoodsType.ITEM, goodsID = GameServer.Account.SweepTicket, goodsNum = 3 });
+        });
+        ToStartPanel("m_MissionBtn");
+        Boot.Click("m_MissionBtnsTransList0/ClickBK");
+        Boot.Click("BattleStartPanel/m_WipeBtn1");
+        Boot.Click("m_WipeObj/m_WipePlusBtn");
+        Assert.Equal("2", TextAt("m_WipeObj/m_WipeTimesText"));
+        Assert.Equal("01:00", TextAt("m_WipeObj/m_WipeWaitTime"));     // WipeoutTime 30 s a sweep
+
+        Boot.Click("m_WipeObj/m_WipeBtn2");
+        Boot.Until(() => Boot.Shown("m_WipeOutGetItemPrefab(Clone)/Temp/GetStr"));
+        Assert.Single(ScreenPrinter.Active().Where(g => g.name == "m_WipeOutGetItemPrefab(Clone)"));
+        Assert.Contains("SilverX1000", TextAt("m_WipeOutGetItemPrefab(Clone)/Temp/GetStr"));
+        Boot.Until(() => ScreenPrinter.Active().Count(g => g.name == "m_WipeOutGetItemPrefab(Clone)") == 2);
+
+        Assert.Equal(1, a.Goods.Find(g => g.goodsID == GameServer.Account.SweepTicket).goodsNum);
+        Assert.Equal(GameServer.Account.StartFuel - 10, a.Fuel);
+        Assert.Equal(2, a.Goods.Find(g => g.goodsID == 101).goodsNum);      // a fuel can dropped by each sweep
+        Assert.Equal(GameServer.Account.StartNormalMoney + 2000, a.NormalMoney);
+    }
 }
