@@ -63,11 +63,12 @@ namespace GameServer
 
         public PlayerShipInfo Ship(int dock) { return Ships.Find(s => s.dock == dock); }
 
-        /// <summary>Adds chg to money or fuel and tells the client (2015).</summary>
+        /// <summary>Adds chg to money, medals, fuel, docks or item slots and tells the client (2015).</summary>
         internal void Change(GoodsType type, int chg)
         {
             if (chg == 0) return;
-            int num = type == GoodsType.GOLD_MONEY ? GoldMoney += chg : type == GoodsType.NORMAL_MONEY ? NormalMoney += chg : Fuel += chg;
+            int num = type == GoodsType.GOLD_MONEY ? GoldMoney += chg : type == GoodsType.NORMAL_MONEY ? NormalMoney += chg : type == GoodsType.MEDAL ? Medal += chg
+                : type == GoodsType.GOODS_SLOT ? ItemSlots += chg : type == GoodsType.DOCK_SLOT ? ActiveDocks += chg : Fuel += chg;
             if (Session != null)
             {
                 Session.Push((int)SToCEventCode.C_PlayerWarsInfoChg, new Ans_PlayerWarsInfoChg { goodsType = (int)type, num = num, chgNum = chg, param = type == GoodsType.FUEL ? LastRecoverFuelTime : 0 });

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component"); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component"; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -74,7 +74,7 @@ namespace UnityEngine
                 GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
                 if (fields != null && go != null)
                 {
-                    JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
+                    JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go, this) } });
                     foreach (JProperty p in fields.Properties())
                     {
                         Component c = go.GetComponent(Placeholder.Script(p.Name));
@@ -86,18 +86,20 @@ namespace UnityEngine
         }
 
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
-        // prefab ("Name" or "Name:Component") holds that child object, made blank if the prefab has none.
+        // prefab ("Name" or "Name:Component") holds that child object, made blank if the prefab has none; any other asset field names an asset of the bundle.
         static readonly SerializedFields s_Fields = new SerializedFields();
         class Part : JsonConverter
         {
             readonly GameObject m_Root;
-            public Part(GameObject root) { m_Root = root; }
-            public override bool CanConvert(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
+            readonly AssetBundle m_Bundle;
+            public Part(GameObject root, AssetBundle bundle) { m_Root = root; m_Bundle = bundle; }
+            public override bool CanConvert(Type t) { return typeof(Object).IsAssignableFrom(t); }
             public override bool CanWrite { get { return false; } }
             public override void WriteJson(JsonWriter w, object value, JsonSerializer s) { throw new NotSupportedException(); }
             public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s)
             {
                 if (r.TokenType != JsonToken.String) return null;
+                if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return m_Bundle.Load((string)r.Value, t);
                 string[] part = ((string)r.Value).Split(':');
                 Transform child = m_Root.transform.Find(part[0]);
                 if (child == null) { child = new GameObject(part[0], true).transform; child.SetParentRaw(m_Root.transform); child.gameObject.m_IsAsset = false; }
