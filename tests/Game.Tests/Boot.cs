@@ -24,17 +24,19 @@ static class Boot
     /// <summary>Starts the game again on the same device.</summary>
     public static void Launch()
     {
-        NewProgram();
         Player.Reset();
+        NewProgram();
         Player.SceneBuilder = Scenes.Build;
         Player.LoadScene(Scenes.First);
     }
 
     // What a new start of the program gives back (its statics outlive the objects here): no connection left open, no message box
-    // queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed).
+    // queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed), Unity IAP not set up.
     static void NewProgram()
     {
         NetManager.Disconnect();
+        foreach (string iap in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+            typeof(Purchaser).GetField(iap, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         foreach (string queue in new[] { "m_BoxInfoList", "m_BoxInfoTimerDic" })
         {
             object q = typeof(MessageBox).GetField(queue, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
@@ -76,5 +78,15 @@ static class Boot
         if (!toMenu) return;
         Until(() => Player.ActiveScene == "Menu");
         Until(() => !Shown("LoadingScene"));
+    }
+
+    /// <summary>From the title: the saved account logged in again, to the main menu.</summary>
+    public static void Login()
+    {
+        Click("m_ClickRegionObj");
+        Click("m_LoginBtn");
+        Until(() => Shown("m_EnterGameBtn"));
+        Click("m_EnterGameBtn");
+        Until(() => Player.ActiveScene == "Menu" && !Shown("LoadingScene"));
     }
 }
