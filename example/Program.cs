@@ -10,6 +10,7 @@ static class Program
     static int Main(string[] args)
     {
         Application.DataFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "PlayerData");
+        Scenes.NeedTutorial = args.Length > 1 && args[1] == "tutorial";
         Player.SleepPerFrameMs = 2;
         StandIns.Start();
         Player.SceneBuilder = Scenes.Build;
@@ -20,7 +21,7 @@ static class Program
             string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#")) continue;
             try { Run(words); }
-            catch (Exception e) { Console.WriteLine("! " + e.Message); }
+            catch (Exception e) { Console.WriteLine("! " + e); }
         }
         Application.Quit();
         StandIns.Stop();

@@ -17,7 +17,8 @@ public static class Scenes
     // view fields take the scene objects named like them (Link); the fields left null get blank children (Placeholder.Fill).
     static readonly Dictionary<string, string[]> s_Objects = new Dictionary<string, string[]>
     {
-        [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "SourceManager2", "EventSystem:EventSystem+EventSystemAlive",
+        [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "ErrorMessage/GridRoot", "-ErrorMessage/GridRoot/MessageList0:Text",
+            "-ErrorMessage/GridRoot/MessageList1:Text", "-ErrorMessage/GridRoot/MessageList2:Text", "-ErrorMessage/GridRoot/MessageList3:Text", "SourceManager2", "EventSystem:EventSystem+EventSystemAlive",
             "GameAnalysticsHandler", "AnalyticsHandler", "SDKHandler", "AssetBundleHandler",
             "MessageBox:MessageBox+CanvasGroup", "-MessageBox/m_RootObj", "MessageBox/m_RootObj/m_ScaleTrans", "MessageBox/m_RootObj/m_ScaleTrans/m_TitleText",
             "MessageBox/m_RootObj/m_ScaleTrans/m_WarningIcon", "MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans",
@@ -73,15 +74,61 @@ public static class Scenes
             "UI/FirstNationPanel/NationCircular/OptionList1/NationName", "UI/FirstNationPanel/NationCircular/OptionList1/Level",
             "UI/FirstNationPanel/NationCircular/OptionList2:NationPic", "UI/FirstNationPanel/NationCircular/OptionList2/NationName",
             "UI/FirstNationPanel/NationCircular/OptionList2/Level", "UI/FirstNationPanel/NationDesc", "UI/FirstNationPanel/ConfirmButton",
-            "UI/FirstNationPanel/ConfirmButton/Confirm", "-UI/ChangeNamePanel", "-UI/UserInfoPanel", "-UI/LvLimitPanel", "-UI/ChatPanel",
-            "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010", "UI/SettingPanel/m_QualitySelectBK",
+            "UI/FirstNationPanel/ConfirmButton/Confirm", "-UI/ChangeNamePanel", "-UI/UserInfoPanel", "-UI/ChatPanel",
+            "UI/LvLimitPanel _guidePlayManger=\"UI/GuidePlayManager\" _warGuidePlayManger=\"UI/WarGuidePlayManager\"", "-UI/LvLimitPanel/UIBody",
+            "UI/LvLimitPanel/UIBody/TitleText:Text", "-UI/LvLimitPanel/UIBody/ReleasedItemProtoType:ReleasedItem", "UI/LvLimitPanel/UIBody/ReleasedItemProtoType/Content:Text",
+            "UI/LvLimitPanel/UIBody/ConfirmBtn:Button", "UI/LvLimitPanel/UIBody/ConfirmBtn/ConfirmText:Text", "UI/LvLimitPanel/UIBody/CloseBtn:Button",
+            "UI/GuidePlayManager SpecialGuide=null LvGuideList=[{\"Lv\":1,\"ParagraphList\":[{\"PlayList\":[\"UI/GuidePlayManager/SettingGuide\"]},{\"PlayList\":[\"UI/GuidePlayManager/BattleGuide\"]}]}]",
+            "-UI/GuidePlayManager/SettingGuide:GuideBase MsgID=30160 TargetUI=\"UI/MainMenuPanel/SettingBtn\" TargetButton=\"UI/MainMenuPanel/SettingBtn\"",
+            "-UI/GuidePlayManager/BattleGuide:GuideBase MsgID=30161 TargetUI=\"UI/MainMenuPanel/BattleButtonObj\" TargetButton=\"UI/MainMenuPanel/BattleButtonObj\"",
+            "-UI/GuidePlayManager/BackgroundObj", "-UI/GuidePlayManager/PressFinger", "UI/GuidePlayManager/PressFinger/Text:Text+InitConstantText m_Index=30158",
+            "-UI/GuidePlayManager/OfficerCommentUI", "UI/GuidePlayManager/OfficerCommentUI/OfficerCommentText:Text",
+            "UI/WarGuidePlayManager SpecialGuide=null LvGuideList=[{\"Lv\":1,\"ParagraphList\":[]}] BackgroundObj=\"UI/GuidePlayManager/BackgroundObj\" PressFinger=\"UI/GuidePlayManager/PressFinger\"",
+            "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010", "UI/SettingPanel/m_TutorialBtn:Image",
+            "UI/SettingPanel/m_TutorialBtn/TutorialText:Text+InitConstantText m_Index=30151", "UI/SettingPanel/m_QualitySelectBK",
             "UI/SettingPanel/m_Qualitys0", "UI/SettingPanel/m_Qualitys1", "UI/SettingPanel/m_Qualitys2", "UI/SettingPanel/m_Qualitys3",
             "UI/SettingPanel/m_OperateSelectBK", "UI/SettingPanel/m_Operations0", "UI/SettingPanel/m_Operations1", "UI/SettingPanel/m_Operations2",
             "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK", "DelayHideChangeScenePanel" },
+        // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
+        // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
+        ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null", "TutorialSoundManager:TutorialSoundManager+AudioSource OfficerClips=[{},{},{},{},{},{},{},{},{},{},{},{},{}]",
+            "TutorialSoundManager/BackGroundMusic:AudioSource", "UI:UIManager", "-UI/Officer:TutorialOffiecrCtrl", "-UI/Dialog:TutorialDialog+Animation", "UI/Dialog/Text:Text",
+            "-UI/SceneEndMenu:TutorialSceneEndMenu", "UI/SceneEndMenu/Button_EnterGame:Button", "UI/SceneEndMenu/Button_EnterGame/Text:Text+InitConstantText m_Index=30007",
+            "-UI/ProgressMenu:TutorialProgressMenu", "UI/ProgressMenu/Button_GoingOn:Button", "UI/ProgressMenu/Button_GoingOn/Text:Text+InitConstantText m_Index=30152",
+            "UI/ProgressMenu/Button_Exit:Button", "UI/ProgressMenu/Button_Exit/Text:Text+InitConstantText m_Index=30153",
+            "UI/CtrlUI:WeaponControl", "UI/CtrlUI/FireButton:Image+Button", "UI/CtrlUI/FireButton/Text:Text+InitConstantText m_Index=30154",
+            "UI/CtrlUI/BulletTypeBtn:Image+Button", "UI/CtrlUI/BulletTypeBtn/BulletType:Text", "UI/Telescope:Image+Button",
+            "UI/Telescope/Text:Text+InitConstantText m_Index=30155", "-UI/finger", "UI/finger/Text:Text+InitConstantText m_Index=30158", "-UI/SkipBut:Button", "UI/SkipBut/Text:Text+InitConstantText m_Index=30150",
+            "-UI/ShipSpeedControl2 m_IsInTutorial=true", "UI/ShipSpeedControl2/m_SpeedBtns0", "UI/ShipSpeedControl2/m_SpeedBtns1",
+            "UI/ShipSpeedControl2/m_SpeedBtns2", "UI/ShipSpeedControl2/m_SpeedBtns3", "UI/ShipSpeedControl2/m_SpeedBtns4", "UI/ShipSpeedControl2/m_SpeedBtns5",
+            "UI/ShipSpeedControl2/m_SpeedBtns6", "UI/ShipSpeedControl2/m_SpeedBtns7", "UI/ShipSpeedControl2/m_SpeedBtns8", "UI/ShipSpeedControl2/m_SpeedBtns9", "UI/ShipSpeedControl2/Text:Text+InitConstantText m_Index=30156", "-UI/JoyStick", "UI/JoyStick/JoyBase",
+            "UI/JoyStick/JoyBase/JoyControl:DragUI", "UI/JoyStick/Text:Text+InitConstantText m_Index=30157", "-UI/SpeedControl", "-UI/TurningIndicator:TutorialTurningIndicator",
+            "-UI/TutorialOfficer:OfficerPanelCtrl Posts=[\"UI/TutorialOfficer/Post0\",\"UI/TutorialOfficer/Post1\"]", "UI/TutorialOfficer/Post0:RawImage",
+            "UI/TutorialOfficer/Post1:RawImage", "UI/TutorialOfficer/NameText:Text", "UI/TutorialOfficer/DialogText:Text", "UI/TutorialOfficer/TipText:Text",
+            "-UI/VictoryOfficer:OfficerPanelCtrl Posts=[\"UI/VictoryOfficer/Post0\",\"UI/VictoryOfficer/Post1\"]", "UI/VictoryOfficer/Post0:RawImage",
+            "UI/VictoryOfficer/Post1:RawImage", "UI/VictoryOfficer/NameText:Text", "UI/VictoryOfficer/DialogText:Text", "UI/VictoryOfficer/TipText:Text",
+            "Tutorial:TutorialPlayer StepList=[\"Tutorial/Briefing\",\"Tutorial/Helm\",\"Tutorial/Aim\",\"Tutorial/Fire\",\"Tutorial/Ammo\",\"Tutorial/Victory\"]",
+            "-Tutorial/Briefing:StepHelper StartPlayList=[\"Tutorial/Briefing/Officer\"]", "-Tutorial/Briefing/Officer:Step1_Officer Stepid=3 NextStep=Next",
+            "-Tutorial/Helm:StepHelper StartPlayList=[\"Tutorial/Helm/Officer\"]", "-Tutorial/Helm/Officer:Step1_Officer Stepid=4 NextStep=Next",
+            "Tutorial/Helm/RuddersChoicePanel:TutorialRudderChoicePanel", "Tutorial/Helm/RuddersChoicePanel/Rudder1:Button",
+            "Tutorial/Helm/RuddersChoicePanel/Rudder1/Text:Text+InitConstantText m_Index=30156", "Tutorial/Helm/RuddersChoicePanel/Rudder2:Button",
+            "Tutorial/Helm/RuddersChoicePanel/Rudder2/Text:Text+InitConstantText m_Index=30157",
+            "-Tutorial/Aim:StepHelper StartPlayList=[\"Tutorial/Aim/Officer\"]", "-Tutorial/Aim/Officer:Step1_Officer Stepid=5 NextStep=Continue NextPlayList=[\"Tutorial/Aim/Check\"]",
+            "-Tutorial/Aim/Check:PressTelescopeCheck UIButton=\"UI/Telescope\" NextStep=Next",
+            "-Tutorial/Fire:StepHelper StartPlayList=[\"Tutorial/Fire/Officer\"]", "-Tutorial/Fire/Officer:Step1_Officer Stepid=6 NextStep=Continue NextPlayList=[\"Tutorial/Fire/Check\"]",
+            "-Tutorial/Fire/Check:FireCheck CL1_shipPlayer=null NextStep=Next",
+            "-Tutorial/Ammo:StepHelper StartPlayList=[\"Tutorial/Ammo/Officer\"]", "-Tutorial/Ammo/Officer:Step1_Officer Stepid=7 NextStep=Continue NextPlayList=[\"Tutorial/Ammo/Check\"]",
+            "-Tutorial/Ammo/Check:PressUICheck UIButton=\"UI/CtrlUI/BulletTypeBtn\" NextStep=Next",
+            "-Tutorial/Victory:StepHelper StartPlayList=[\"Tutorial/Victory/Officer\"]",
+            "-Tutorial/Victory/Officer:Step6_Officer TutorialOfficer=\"UI/VictoryOfficer\" weaponCtrl=\"UI/CtrlUI\" Duration=15 NextStep=End",
+            "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60" },
     };
 
     /// <summary>Where the stand-in servers listen; the first scene's settings point at them.</summary>
     public static string WebUrl = "http://127.0.0.1";
+
+    /// <summary>GameSetting.IsNeedTutorial: a new player goes to the tutorial (on when the run asks for it), else to the menu.</summary>
+    public static bool NeedTutorial;
 
     public static void Build(string scene)
     {
@@ -89,6 +136,7 @@ public static class Scenes
         if (!s_Objects.TryGetValue(scene, out objects)) { Debug.LogWarning("The host has no objects for scene " + scene); return; }
         var made = new Dictionary<string, GameObject>();
         var hidden = new HashSet<GameObject>();
+        var values = new List<KeyValuePair<GameObject, string[]>>();
         foreach (string entry in objects)
         {
             string[] words = entry.TrimStart('-').Split(' ');
@@ -103,15 +151,17 @@ public static class Scenes
                 if (type != null) go.AddComponent(type);
             }
             if (path.Contains("/")) go.transform.SetParent(made[path.Substring(0, path.LastIndexOf('/'))].transform, false);
-            foreach (string value in words.Skip(1)) Inspector(go, value.Split('='));
+            foreach (string value in words.Skip(1)) values.Add(new KeyValuePair<GameObject, string[]>(go, value.Split(new[] { '=' }, 2)));
             if (entry.StartsWith("-")) hidden.Add(go);
             made[path] = go;
         }
+        var set = new Dictionary<Component, HashSet<string>>();
+        foreach (var value in values) Inspector(value.Key, value.Value, made, set);
         foreach (GameObject go in made.Values)
             foreach (Component c in go.GetComponents<Component>()) if (!(c is Transform)) Link(c, made.Values);
         foreach (GameObject go in made.Values)
         {
-            foreach (Component c in go.GetComponents<Component>()) if (!(c is Transform)) Placeholder.Fill(c);
+            foreach (Component c in go.GetComponents<Component>()) if (!(c is Transform)) Placeholder.Fill(c, set.TryGetValue(c, out var keep) ? keep : null);
             GameSetting setting = go.GetComponent<GameSetting>();
             if (setting != null) Settings(setting);
         }
@@ -120,14 +170,27 @@ public static class Scenes
         foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent == null) go.SetActive(true);
     }
 
-    // An inspector value: plain (int, bool, string) or JSON (arrays, lists, serializable classes).
-    static void Inspector(GameObject go, string[] value)
+    // An inspector value: plain (int, bool, string, enum), null (none set: left so), or JSON (arrays, lists, serializable classes; a string
+    // where an object is due names a scene object by its path, "Parent/Name").
+    static void Inspector(GameObject go, string[] value, Dictionary<string, GameObject> scene, Dictionary<Component, HashSet<string>> set)
     {
         foreach (Component c in go.GetComponents<Component>())
         {
             FieldInfo f = c.GetType().GetField(value[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) f.SetValue(c, "[{".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], f.FieldType) : Convert.ChangeType(value[1], f.FieldType));
+            if (f == null) continue;
+            f.SetValue(c, value[1] == "null" ? null : "[{\"".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], f.FieldType, new SceneObject(scene))
+                : f.FieldType.IsEnum ? Enum.Parse(f.FieldType, value[1]) : Convert.ChangeType(value[1], f.FieldType));
+            (set.TryGetValue(c, out var names) ? names : set[c] = new HashSet<string>()).Add(f.Name);
         }
+    }
+
+    class SceneObject : JsonConverter
+    {
+        readonly Dictionary<string, GameObject> m_Scene;
+        public SceneObject(Dictionary<string, GameObject> scene) { m_Scene = scene; }
+        public override bool CanConvert(Type type) { return IsView(type); }
+        public override object ReadJson(JsonReader reader, Type type, object existing, JsonSerializer serializer) { return reader.Value == null ? null : View(type, m_Scene[(string)reader.Value]); }
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { throw new NotSupportedException(); }
     }
 
     // The scene's references: a view field takes the scene object named after it, with or without "m_" (the nearest below the script
@@ -178,7 +241,7 @@ public static class Scenes
         s.IsUseOwnLogin = true;
         s.IsOpenSDK = false;
         s.version = "000100";
-        s.IsNeedTutorial = false;
+        s.IsNeedTutorial = NeedTutorial;
         s.LoadingTipsText = new[] { "Loading...", "加载中...", "読み込み中..." };
         s.DisConnectTipsText = new[] { "Disconnected from the server.", "与服务器断开连接。", "サーバーとの接続が切れました。" };
         s.CancelText = new[] { "Cancel", "取消", "キャンセル" };

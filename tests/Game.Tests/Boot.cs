@@ -10,13 +10,14 @@ using Xunit;
 /// <summary>Starts the game as the example does: the stand-in servers, a fresh player with its own data folder, the first scene.</summary>
 static class Boot
 {
-    /// <param name="device">Runs on the new device before the game starts (saved settings).</param>
+    /// <param name="device">Runs on the new device before the game starts (saved settings, Scenes.NeedTutorial).</param>
     public static void Start(Action device = null)
     {
         Player.Reset();
         Application.DataFolder = Directory.CreateTempSubdirectory("game-test-").FullName;
         Player.SleepPerFrameMs = 2;
         StandIns.Start();
+        Scenes.NeedTutorial = false;
         device?.Invoke();
         Launch();
     }
@@ -24,14 +25,14 @@ static class Boot
     /// <summary>Starts the game again on the same device.</summary>
     public static void Launch()
     {
-        NewProgram();
         Player.Reset();
+        NewProgram();
         Player.SceneBuilder = Scenes.Build;
         Player.LoadScene(Scenes.First);
     }
 
     // What a new start of the program gives back (its statics outlive the objects here): no connection left open, no message box
-    // queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed).
+    // queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended).
     static void NewProgram()
     {
         NetManager.Disconnect();

@@ -29,19 +29,19 @@ namespace UnityEngine.Host
             return go;
         }
 
-        /// <summary>Fills the serialized fields of c that are left null (views get blank child objects named after the field).</summary>
-        public static void Fill(Component c) { Fill(c, 2); }
+        /// <summary>Fills the serialized fields of c that are left null (views get blank child objects named after the field), but those named in keep.</summary>
+        public static void Fill(Component c, ICollection<string> keep = null) { Fill(c, 2, keep); }
 
-        static void Fill(Component c, int depth)
+        static void Fill(Component c, int depth, ICollection<string> keep = null)
         {
-            if (!(c is Transform)) FillFields(c, c.GetType(), c.transform, depth, 0);
+            if (!(c is Transform)) FillFields(c, c.GetType(), c.transform, depth, 0, keep);
         }
 
-        static void FillFields(object target, Type type, Transform parent, int depth, int nest)
+        static void FillFields(object target, Type type, Transform parent, int depth, int nest, ICollection<string> keep = null)
         {
             for (; type != null && type != typeof(object) && (type.Assembly != typeof(Object).Assembly || type.Namespace == "UnityEngine.UI"); type = type.BaseType)
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (Object.IsSerialized(f) && f.GetValue(target) == null)
+                    if (Object.IsSerialized(f) && f.GetValue(target) == null && (keep == null || !keep.Contains(f.Name)))
                     {
                         object value = Blank(f.FieldType, f.Name, parent, depth, nest);
                         if (value != null) f.SetValue(target, value);

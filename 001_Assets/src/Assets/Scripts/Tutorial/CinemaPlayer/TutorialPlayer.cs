@@ -1,4 +1,4 @@
-// 教学步骤播放器: 依次打开各步骤物体(其 StepHelper 开始该步骤的 CinemaPlayer), 记录玩家教学进度
+// 教学步骤播放器: 依次打开各步骤物体(其 StepHelper 开始该步骤的 CinemaPlayer), 记录玩家教学进度; 结束时交给场景的结束流程
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -57,7 +57,7 @@ public class TutorialPlayer : MonoBehaviour
         {
             EventClass.OnTutorialFinished();
         }
-        ChangeScenePanel.GoTo("Menu");
+        (NFLSceneManager._instance as TutorialManager).SceneToEnd();
     }
 
     private string _stepKey()
