@@ -17,7 +17,8 @@ public static class Scenes
     // view fields take the scene objects named like them (Link); the fields left null get blank children (Placeholder.Fill).
     static readonly Dictionary<string, string[]> s_Objects = new Dictionary<string, string[]>
     {
-        [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "SourceManager2", "EventSystem:EventSystem+EventSystemAlive",
+        [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "ErrorMessage/GridRoot", "-ErrorMessage/GridRoot/MessageList0:Text",
+            "-ErrorMessage/GridRoot/MessageList1:Text", "-ErrorMessage/GridRoot/MessageList2:Text", "-ErrorMessage/GridRoot/MessageList3:Text", "SourceManager2", "EventSystem:EventSystem+EventSystemAlive",
             "GameAnalysticsHandler", "AnalyticsHandler", "SDKHandler", "AssetBundleHandler",
             "MessageBox:MessageBox+CanvasGroup", "-MessageBox/m_RootObj", "MessageBox/m_RootObj/m_ScaleTrans", "MessageBox/m_RootObj/m_ScaleTrans/m_TitleText",
             "MessageBox/m_RootObj/m_ScaleTrans/m_WarningIcon", "MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans",
