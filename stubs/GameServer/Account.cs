@@ -57,7 +57,10 @@ namespace GameServer
             for (int i = 0; i < Nations; i++) NationLevel[i] = 1;
         }
 
-        public static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+        /// <summary>Seconds the server's clock runs ahead of this machine's (a setting, to bring on the day's turn).</summary>
+        public static int ClockOffset;
+
+        public static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ClockOffset; }
 
         public PlayerTechInfo Tech(int shipClass) { return Techs.Find(t => t.shipClass == shipClass); }
 

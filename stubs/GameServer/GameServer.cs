@@ -52,6 +52,12 @@ namespace GameServer
         public void BeginMaintenance()
         {
             Maintenance = true;
+            CloseSessions();
+        }
+
+        /// <summary>Drops every connection (a network cut): the clients reconnect.</summary>
+        public void CloseSessions()
+        {
             Session[] open;
             lock (_accounts) open = _sessions.ToArray();
             foreach (Session s in open) s.Close();

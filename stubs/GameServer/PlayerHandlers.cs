@@ -56,7 +56,6 @@ namespace GameServer
 
         // 1005 (sent by SettingPanel before it disconnects): the session no longer speaks for the account.
         [Command(CToSEventCode.S_Logout)]
-
         public static void Logout(Session s, Packet p)
         {
             s.Account.Session = null;
@@ -65,7 +64,6 @@ namespace GameServer
 
         // 2014: the answer shows the connection is alive (no body is read).
         [Command(CToSEventCode.S_HeartBeatData)]
-
         public static void HeartBeat(Session s, Packet p)
         {
             s.Answer(p, new Req_HeartBeatData());
@@ -73,7 +71,6 @@ namespace GameServer
 
         // 2031: server time in seconds (TimeSystem._receiveSyncTime).
         [Command(CToSEventCode.S_SyncTime)]
-
         public static void SyncTime(Session s, Packet p)
         {
             s.Answer(p, new Ans_SyncTime { time = Account.Now() });
@@ -81,7 +78,6 @@ namespace GameServer
 
         // 2000: the first name is free and sets progress NameSet; a rename (ChangeNamePanel) costs gold. The answer carries the new name.
         [Command(CToSEventCode.S_UpdatePlayerName)]
-
         public static void UpdatePlayerName(Session s, Packet p)
         {
             Req_UpdatePlayerName req = p.Read<Req_UpdatePlayerName>();
@@ -102,7 +98,6 @@ namespace GameServer
 
         // 2001: ServerEventMgr._receivePlayerWarsInfo copies these into Wars_Values.p_data.
         [Command(CToSEventCode.S_GetPlayerWarsInfo)]
-
         public static void GetPlayerWarsInfo(Session s, Packet p)
         {
             Account a = s.Account;
@@ -126,7 +121,6 @@ namespace GameServer
 
         // 2002: level and exp of every nation (indexes of PlayerData.p_nationData).
         [Command(CToSEventCode.S_GetPlayerNationInfo)]
-
         public static void GetPlayerNationInfo(Session s, Packet p)
         {
             Ans_GetPlayerNationInfo ans = new Ans_GetPlayerNationInfo();
@@ -139,7 +133,6 @@ namespace GameServer
 
         // 2004: the guide's progress (GuidePlayManager, MainMenuPanel) is kept and sent back.
         [Command(CToSEventCode.S_UpdatePlayerProgress)]
-
         public static void UpdatePlayerProgress(Session s, Packet p)
         {
             s.Account.Progress = p.Read<Req_UpdatePlayerProgress>().targetProgress;
@@ -148,7 +141,6 @@ namespace GameServer
 
         // 2005: Ans_GetPlayerTeamInfo needs a team; the player has joined none.
         [Command(CToSEventCode.S_GetPlayerTeamInfo)]
-
         public static void GetPlayerTeamInfo(Session s, Packet p)
         {
             s.Error(p, ServerErrorCode.ErrTeamPlayerNotJoin);
@@ -156,7 +148,6 @@ namespace GameServer
 
         // 2006: the dock taken into battle (-1: none); the answer carries it.
         [Command(CToSEventCode.S_ChangeShip)]
-
         public static void ChangeShip(Session s, Packet p)
         {
             Req_ChangeShip req = p.Read<Req_ChangeShip>();
@@ -171,7 +162,6 @@ namespace GameServer
 
         // 2016: unread mails.
         [Command(CToSEventCode.S_MailsCount)]
-
         public static void MailsCount(Session s, Packet p)
         {
             s.Answer(p, new Ans_MailsCount { total = s.Account.UnreadMails });

@@ -17,7 +17,6 @@ namespace GameServer
 
         // 2201: unlocks a class for gold (moneyType 1) or normal money (2); the answer is its PlayerTechInfo (ServerEventMgr._receiveUnlockShip).
         [Command(CToSEventCode.S_UnLockClassType)]
-
         public static void UnLockClassType(Session s, Packet p)
         {
             Req_UnLockClassType req = p.Read<Req_UnLockClassType>();
@@ -47,7 +46,6 @@ namespace GameServer
 
         // 2300: every ship in the docks (MainMenuPanel._receivePlayerShipInfoList).
         [Command(CToSEventCode.S_GetPlayerShipInfo)]
-
         public static void GetPlayerShipInfo(Session s, Packet p)
         {
             Ans_GetPlayerShipInfo ans = new Ans_GetPlayerShipInfo();
@@ -57,7 +55,6 @@ namespace GameServer
 
         // 2301: the ship in a dock; it has no guns, officers or planes fitted yet.
         [Command(CToSEventCode.S_GetPlayerShipDetail)]
-
         public static void GetPlayerShipDetail(Session s, Packet p)
         {
             int dock = p.Read<Req_GetPlayerShipDetail>().dockID;
@@ -79,7 +76,6 @@ namespace GameServer
         // 2303: a new ship of an unlocked class in a free dock, paid in normal money; the answer is its PlayerShipInfo.
         // The first ship (FirstNationPanel) moves the progress to NationSelected.
         [Command(CToSEventCode.S_CreateNewShip)]
-
         public static void CreateNewShip(Session s, Packet p)
         {
             Req_CreateNewShip req = p.Read<Req_CreateNewShip>();
@@ -107,7 +103,6 @@ namespace GameServer
 
         // 2351: paints and flags owned, for the ship in a dock or for every ship (dockID -1).
         [Command(CToSEventCode.S_GetPlayerAppearenceInfo)]
-
         public static void GetPlayerAppearanceInfo(Session s, Packet p)
         {
             int dock = p.Read<Req_GetPlayerAppearanceInfo>().dockID;

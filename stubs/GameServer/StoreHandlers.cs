@@ -19,7 +19,6 @@ namespace GameServer
 
         // 2504: how many of each store product the player has bought.
         [Command(CToSEventCode.S_GetProductBuyData)]
-
         public static void GetProductBuyData(Session s, Packet p)
         {
             Ans_GetProductBuyData ans = new Ans_GetProductBuyData();
@@ -29,7 +28,6 @@ namespace GameServer
 
         // 2508: the player's draws by draw type (the client adds the types not drawn yet).
         [Command(CToSEventCode.S_GetPlayerDrawInfo)]
-
         public static void GetPlayerDrawInfo(Session s, Packet p)
         {
             Ans_GetPlayerDrawInfo ans = new Ans_GetPlayerDrawInfo();

@@ -96,9 +96,10 @@ public class TimeSystem : MonoSingleton<TimeSystem>
         return m_LocalStartTime + Time.realtimeSinceStartup + m_TimeOffset;
     }
 
+    // The server's time zone less this device's, in seconds: a server time stamp read as local time gives the server's wall clock.
     public double GetTimeOffset()
     {
-        return m_TimeOffset;
+        return Wars_Values.p_data.timeOffset * 3600 - TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalSeconds;
     }
 
     public void FirstRequestServerTime()

@@ -355,6 +355,7 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
 
         Wars_Values.p_data.playerName = ans_login.playerName;
         Wars_Values.p_data.progress = ans_login.progress;
+        Wars_Values.p_data.timeOffset = ans_login.timeOffset;
 
         DebugHandler.Log("PlayerProgress:" + ans_login.progress);
         ClearTeamInfo();
