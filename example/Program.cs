@@ -21,7 +21,7 @@ static class Program
             string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#")) continue;
             try { Run(words); }
-            catch (Exception e) { Console.WriteLine("! " + e); }
+            catch (Exception e) { Console.WriteLine("! " + e.Message); }
         }
         Application.Quit();
         StandIns.Stop();
