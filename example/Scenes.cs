@@ -13,8 +13,9 @@ public static class Scenes
     public const string First = "Start";
 
     // "Parent/Name:Script+Script field=value ..." ("Name" alone: an object carrying the script of that name, if there is one; a leading "-":
-    // the object starts inactive; field=value: an inspector value of its scripts, JSON for lists). The roots wake in this order. A script's
-    // view fields take the scene objects named like them (Link); the fields left null get blank children (Placeholder.Fill).
+    // the object starts inactive; field=value: an inspector value of its scripts, JSON for lists, "Parent/Name" for a scene object, null for
+    // none). The roots wake in this order. A script's view fields take the scene objects named like them (Link); the fields left null and
+    // not set get blank children (Placeholder.Fill).
     static readonly Dictionary<string, string[]> s_Objects = new Dictionary<string, string[]>
     {
         [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "ErrorMessage/GridRoot", "-ErrorMessage/GridRoot/MessageList0:Text",
@@ -91,17 +92,19 @@ public static class Scenes
             "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK", "DelayHideChangeScenePanel" },
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
         // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
-        ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null", "TutorialSoundManager:TutorialSoundManager+AudioSource OfficerClips=[{},{},{},{},{},{},{},{},{},{},{},{},{}]",
-            "TutorialSoundManager/BackGroundMusic:AudioSource", "UI:UIManager", "-UI/Officer:TutorialOffiecrCtrl", "-UI/Dialog:TutorialDialog+Animation", "UI/Dialog/Text:Text",
+        ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null",
+            "TutorialSoundManager:TutorialSoundManager+AudioSource OfficerClips=[{},{},{},{},{},{},{},{},{},{},{},{},{}]", "TutorialSoundManager/BackGroundMusic:AudioSource", "UI:UIManager", "-UI/Officer:TutorialOffiecrCtrl", "-UI/Dialog:TutorialDialog+Animation", "UI/Dialog/Text:Text",
             "-UI/SceneEndMenu:TutorialSceneEndMenu", "UI/SceneEndMenu/Button_EnterGame:Button", "UI/SceneEndMenu/Button_EnterGame/Text:Text+InitConstantText m_Index=30007",
             "-UI/ProgressMenu:TutorialProgressMenu", "UI/ProgressMenu/Button_GoingOn:Button", "UI/ProgressMenu/Button_GoingOn/Text:Text+InitConstantText m_Index=30152",
             "UI/ProgressMenu/Button_Exit:Button", "UI/ProgressMenu/Button_Exit/Text:Text+InitConstantText m_Index=30153",
             "UI/CtrlUI:WeaponControl", "UI/CtrlUI/FireButton:Image+Button", "UI/CtrlUI/FireButton/Text:Text+InitConstantText m_Index=30154",
             "UI/CtrlUI/BulletTypeBtn:Image+Button", "UI/CtrlUI/BulletTypeBtn/BulletType:Text", "UI/Telescope:Image+Button",
-            "UI/Telescope/Text:Text+InitConstantText m_Index=30155", "-UI/finger", "UI/finger/Text:Text+InitConstantText m_Index=30158", "-UI/SkipBut:Button", "UI/SkipBut/Text:Text+InitConstantText m_Index=30150",
+            "UI/Telescope/Text:Text+InitConstantText m_Index=30155", "-UI/finger", "UI/finger/Text:Text+InitConstantText m_Index=30158", "-UI/SkipBut:Button",
+            "UI/SkipBut/Text:Text+InitConstantText m_Index=30150",
             "-UI/ShipSpeedControl2 m_IsInTutorial=true", "UI/ShipSpeedControl2/m_SpeedBtns0", "UI/ShipSpeedControl2/m_SpeedBtns1",
             "UI/ShipSpeedControl2/m_SpeedBtns2", "UI/ShipSpeedControl2/m_SpeedBtns3", "UI/ShipSpeedControl2/m_SpeedBtns4", "UI/ShipSpeedControl2/m_SpeedBtns5",
-            "UI/ShipSpeedControl2/m_SpeedBtns6", "UI/ShipSpeedControl2/m_SpeedBtns7", "UI/ShipSpeedControl2/m_SpeedBtns8", "UI/ShipSpeedControl2/m_SpeedBtns9", "UI/ShipSpeedControl2/Text:Text+InitConstantText m_Index=30156", "-UI/JoyStick", "UI/JoyStick/JoyBase",
+            "UI/ShipSpeedControl2/m_SpeedBtns6", "UI/ShipSpeedControl2/m_SpeedBtns7", "UI/ShipSpeedControl2/m_SpeedBtns8", "UI/ShipSpeedControl2/m_SpeedBtns9",
+            "UI/ShipSpeedControl2/Text:Text+InitConstantText m_Index=30156", "-UI/JoyStick", "UI/JoyStick/JoyBase",
             "UI/JoyStick/JoyBase/JoyControl:DragUI", "UI/JoyStick/Text:Text+InitConstantText m_Index=30157", "-UI/SpeedControl", "-UI/TurningIndicator:TutorialTurningIndicator",
             "-UI/TutorialOfficer:OfficerPanelCtrl Posts=[\"UI/TutorialOfficer/Post0\",\"UI/TutorialOfficer/Post1\"]", "UI/TutorialOfficer/Post0:RawImage",
             "UI/TutorialOfficer/Post1:RawImage", "UI/TutorialOfficer/NameText:Text", "UI/TutorialOfficer/DialogText:Text", "UI/TutorialOfficer/TipText:Text",
