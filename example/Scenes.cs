@@ -131,38 +131,43 @@ public static class Scenes
     static IEnumerable<string> StorePanels()
     {
         const string S = "UI/GameStorePanel", D = S + "/m_DrawCardUI", P = D + "/PoolPanel", I = "UI/InventoryPanel/UIBody";
-        var o = new List<string> { "UI/MainMenuPanel/ShopBtn:Button", "UI/MainMenuPanel/InventoryBtn:Button", "UI/MainMenuPanel/EnergyBtn:Button",
-            "-" + S, S + "/Btn_Return:Button", S + "/m_PropsScrollRect:ScrollRect", S + "/m_PropsScrollRect/m_PropsTrans", "-" + S + "/m_TempParent",
+        var o = new List<string> { "UI/MainMenuPanel/ShopBtn:Button", "UI/MainMenuPanel/InventoryBtn:Button", "UI/MainMenuPanel/EnergyBtn:Button", "-" + S,
+            S + "/Btn_Return:Button", S + "/m_PropsScrollRect:ScrollRect", S + "/m_PropsScrollRect/m_PropsTrans", "-" + S + "/m_TempParent",
             "-" + S + "/m_StorePropPrefab:StoreProp", S + "/m_StorePropPrefab/m_BuyBtnTrans:Button", S + "/m_StorePropPrefab/m_GiveBtn:Button",
             S + "/m_StorePropPrefab/InitPrice", S + "/m_StorePropPrefab/InitPrice/m_InitPriceText", "-" + S + "/m_SendGoodsPanel:SendGoodsPanel",
             S + "/m_SendGoodsPanel/m_SentBtn:Button", S + "/m_SendGoodsPanel/m_CancelBtn:Button", S + "/m_SendGoodsPanel/m_MinusBtn:Button",
             S + "/m_SendGoodsPanel/m_AddBtn:Button", "-" + D + ":DrawCardPanel", D + "/NormalPoolBtn:Button", D + "/PremiumPoolBtn:Button",
             "-" + D + "/SkipAllBtn:Button", D + "/SkipAllBtn/SkipText", "-" + D + "/AnimationBG", "-" + D + "/NormalAnimation:DrawCardAnimatorController",
             "-" + D + "/ItemAnimation:DrawCardAnimatorController", D + "/ItemAnimation/ItemAnimeIcon:AttachmentIcon",
-            "-" + D + "/RareAnimation:DrawCardAnimatorController", D + "/RareAnimation/SkipRareCardDisplay:Button",
-            D + "/RareAnimation/ResultLive2DParent", "-" + P + ":OfficerPoolPanel", P + "/GridPanel", "-" + P + "/GridPanel/ItemIconProtoType:AttachmentIcon",
-            P + "/TitleText", P + "/CloseBtn:Button", P + "/ConfirmBtn:Button", P + "/ConfirmBtn/ConfirmText", P + "/BottomUI", P + "/BottomUI/AgainBtn:Button", P + "/BottomUI/AgainBtn/AgainText",
+            "-" + D + "/RareAnimation:DrawCardAnimatorController", D + "/RareAnimation/SkipRareCardDisplay:Button", D + "/RareAnimation/ResultLive2DParent",
+            "-" + P + ":OfficerPoolPanel", P + "/GridPanel", "-" + P + "/GridPanel/ItemIconProtoType:AttachmentIcon", P + "/TitleText", P + "/CloseBtn:Button",
+            P + "/ConfirmBtn:Button", P + "/ConfirmBtn/ConfirmText", P + "/BottomUI", P + "/BottomUI/AgainBtn:Button", P + "/BottomUI/AgainBtn/AgainText",
             P + "/BottomUI/CostText", "-UI/ConfirmBuyPanel", "UI/ConfirmBuyPanel/m_MinusBtn:Button", "UI/ConfirmBuyPanel/m_AddBtn:Button",
-            "UI/ConfirmBuyPanel/m_ConfirmBtn:Button", "UI/ConfirmBuyPanel/m_CancelBtn:Button", "-UI/FastBuyEnergyPanel", "UI/FastBuyEnergyPanel/m_ConfirmBtn:Button",
-            "UI/FastBuyEnergyPanel/m_CancelBtn:Button", "UI/GetItemTipsPanel", "-UI/GetItemTipsPanel/UIBody", "UI/GetItemTipsPanel/UIBody/TitleText",
-            "UI/GetItemTipsPanel/UIBody/ContinueText", "UI/GetItemTipsPanel/UIBody/CloseBtn:Button", "UI/GetItemTipsPanel/UIBody/Grid",
-            "-UI/GetItemTipsPanel/UIBody/Grid/ItemIconProtoType:AttachmentIcon", "UI/InventoryPanel", "-" + I, I + "/PreviousPage",
-            I + "/PreviousPage/PreviousButton:Button", I + "/NextPage", I + "/NextPage/NextButton:Button", I + "/PageNum", I + "/RefreshBtn:Button",
-            I + "/BuySlotBtn:Button", I + "/SelectEffect", "-" + I + "/DescriptionUI:ItemDescription", I + "/DescriptionUI/TitleText", I + "/DescriptionUI/UseButton:Button",
-            I + "/DescriptionUI/UseButton/UseText", I + "/DescriptionUI/DropButton:Button", I + "/DescriptionUI/DropButton/DropText", "-UI/ItemOperatePanel", "UI/ItemOperatePanel/TitleText",
-            "UI/ItemOperatePanel/MinusBtn:Button", "UI/ItemOperatePanel/AddBtn:Button", "UI/ItemOperatePanel/ConfirmBtn:Button", "UI/ItemOperatePanel/CancelBtn:Button" };
-        for (int i = 0; i < 8; i++) o.AddRange(new[] { S + "/Bottom_Buttons" + i, S + "/Bottom_Buttons" + i + "/Tab:Image+Text+InitConstantText m_Index=" + (30101 + i) });
-        foreach (string b in new[] { "NormalDraw1", "NormalDraw10", "PremiumDraw1", "PremiumDraw10" }) o.AddRange(new[] { D + "/" + b + "Btn:Button", D + "/" + b + "Btn/" + b });
-        for (int i = 0; i < 5; i++) o.AddRange(new[] { D + "/Live2DCamera" + i + ":Camera", D + "/OfficerIconList" + i + ":RawImage", D + "/Live2DParentList" + i });
+            "UI/ConfirmBuyPanel/m_ConfirmBtn:Button", "UI/ConfirmBuyPanel/m_CancelBtn:Button", "-UI/FastBuyEnergyPanel",
+            "UI/FastBuyEnergyPanel/m_ConfirmBtn:Button", "UI/FastBuyEnergyPanel/m_CancelBtn:Button", "UI/GetItemTipsPanel", "-UI/GetItemTipsPanel/UIBody",
+            "UI/GetItemTipsPanel/UIBody/TitleText", "UI/GetItemTipsPanel/UIBody/ContinueText", "UI/GetItemTipsPanel/UIBody/CloseBtn:Button",
+            "UI/GetItemTipsPanel/UIBody/Grid", "-UI/GetItemTipsPanel/UIBody/Grid/ItemIconProtoType:AttachmentIcon", "UI/InventoryPanel", "-" + I,
+            I + "/PreviousPage", I + "/PreviousPage/PreviousButton:Button", I + "/NextPage", I + "/NextPage/NextButton:Button", I + "/PageNum",
+            I + "/RefreshBtn:Button", I + "/BuySlotBtn:Button", I + "/SelectEffect", "-" + I + "/DescriptionUI:ItemDescription", I + "/DescriptionUI/TitleText",
+            I + "/DescriptionUI/UseButton:Button", I + "/DescriptionUI/UseButton/UseText", I + "/DescriptionUI/DropButton:Button",
+            I + "/DescriptionUI/DropButton/DropText", "-UI/ItemOperatePanel", "UI/ItemOperatePanel/TitleText", "UI/ItemOperatePanel/MinusBtn:Button",
+            "UI/ItemOperatePanel/AddBtn:Button", "UI/ItemOperatePanel/ConfirmBtn:Button", "UI/ItemOperatePanel/CancelBtn:Button" };
+        for (int i = 0; i < 8; i++)
+            o.AddRange(new[] { S + "/Bottom_Buttons" + i, S + "/Bottom_Buttons" + i + "/Tab:Image+Text+InitConstantText m_Index=" + (30101 + i) });
+        foreach (string b in new[] { "NormalDraw1", "NormalDraw10", "PremiumDraw1", "PremiumDraw10" })
+            o.AddRange(new[] { D + "/" + b + "Btn:Button", D + "/" + b + "Btn/" + b });
+        for (int i = 0; i < 5; i++)
+            o.AddRange(new[] { D + "/Live2DCamera" + i + ":Camera", D + "/OfficerIconList" + i + ":RawImage", D + "/Live2DParentList" + i });
         for (int i = 0; i < 12; i++) o.Add(I + "/InventoryList" + i + ":IconBody");
         // OfficerIcon: its star prototypes and its labels under the marks that show them; hidden inside an item icon until it shows an officer.
         foreach (string icon in new[] { D + "/RareAnimation/RareAnimeIcon", D + "/NormalAnimation/NormalAnimeIcon", "-" + P + "/GridPanel/OfficerIconProtoType",
-            "-" + D + "/ItemAnimation/ItemAnimeIcon/OfficerComponent", "-" + P + "/GridPanel/ItemIconProtoType/OfficerComponent", "-UI/GetItemTipsPanel/UIBody/Grid/ItemIconProtoType/OfficerComponent" })
+            "-" + D + "/ItemAnimation/ItemAnimeIcon/OfficerComponent", "-" + P + "/GridPanel/ItemIconProtoType/OfficerComponent",
+            "-UI/GetItemTipsPanel/UIBody/Grid/ItemIconProtoType/OfficerComponent" })
         {
             string x = icon.TrimStart('-');
-            o.AddRange(new[] { icon + ":OfficerIcon", x + "/GoldStarPrototype:Image", x + "/GrayStarPrototype:Image", "-" + x + "/SelectedIcon", x + "/SelectedIcon/SelectedText",
-                "-" + x + "/InUseIcon", x + "/InUseIcon/InUseText", "-" + x + "/IsNewIcon:Image", x + "/IsNewIcon/NewText", x + "/HideIconObj", x + "/HideIconObj/ClickToSelectText",
-                x + "/HideIconObj/LockedText" });
+            o.AddRange(new[] { icon + ":OfficerIcon", x + "/GoldStarPrototype:Image", x + "/GrayStarPrototype:Image", "-" + x + "/SelectedIcon",
+                x + "/SelectedIcon/SelectedText", "-" + x + "/InUseIcon", x + "/InUseIcon/InUseText", "-" + x + "/IsNewIcon:Image", x + "/IsNewIcon/NewText",
+                x + "/HideIconObj", x + "/HideIconObj/ClickToSelectText", x + "/HideIconObj/LockedText" });
         }
         return o;
     }

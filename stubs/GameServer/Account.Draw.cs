@@ -65,7 +65,8 @@ namespace GameServer
         /// <summary>One goods of a pool, at random by the rows' Rate (WarsRandomPackageGoodsCfg: 2 Type, 3 GoodsID, 4 MinNum, 5 MaxNum, 6 Rate).</summary>
         static GoodsInfo FromPot(int pot)
         {
-            List<int[]> rows = Tables.Rows("WarsRandomPackageGoodsCfg").Where(r => r[0] == pot.ToString()).Select(r => r.Skip(2).Select(c => Convert.ToInt32(c)).ToArray()).ToList();
+            List<int[]> rows = Tables.Rows("WarsRandomPackageGoodsCfg").Where(r => r[0] == pot.ToString())
+                .Select(r => r.Skip(2).Select(c => Convert.ToInt32(c)).ToArray()).ToList();
             int roll = Random.Shared.Next(rows.Sum(r => r[4]));
             int[] got = rows.First(r => (roll -= r[4]) < 0);
             return new GoodsInfo { goodsType = got[0], goodsID = got[1], goodsNum = Random.Shared.Next(got[2], got[3] + 1) };

@@ -21,7 +21,8 @@ namespace GameServer
         /// <summary>The goods as the account takes them: an item used at once (WarsItemCfg.IsImmediateUse) is its package.</summary>
         static IEnumerable<GoodsInfo> Expand(GoodsType type, int id, int num)
         {
-            if (type != GoodsType.ITEM || Tables.Int("WarsItemCfg", id, 4) == 0) return new[] { new GoodsInfo { goodsType = (int)type, goodsID = id, goodsNum = num } };
+            if (type != GoodsType.ITEM || Tables.Int("WarsItemCfg", id, 4) == 0)
+                return new[] { new GoodsInfo { goodsType = (int)type, goodsID = id, goodsNum = num } };
             return Package(Tables.Int("WarsItemCfg", id, 1), num);
         }
 
@@ -42,7 +43,8 @@ namespace GameServer
             });
             if (slots > ItemSlots - Items().Count() || Officers.Count + goods.Where(g => g.goodsType == (int)GoodsType.OFFICER).Sum(g => g.goodsNum) > OfficerSlots)
                 return Session.Code(ServerErrorCode.ErrSlotNotEnought);
-            if (ItemSlots + goods.Where(g => g.goodsType == (int)GoodsType.GOODS_SLOT).Sum(g => g.goodsNum) > MaxItemSlots) return Session.Code(ServerErrorCode.ErrItemSlotTooMany);
+            if (ItemSlots + goods.Where(g => g.goodsType == (int)GoodsType.GOODS_SLOT).Sum(g => g.goodsNum) > MaxItemSlots)
+                return Session.Code(ServerErrorCode.ErrItemSlotTooMany);
             return 0;
         }
 

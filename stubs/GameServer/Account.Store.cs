@@ -12,7 +12,7 @@ namespace GameServer
     {
         public const int FuelRecoverSeconds = 360;      // FuelSystem.RecoverEnergyInterval: one fuel each
 
-        /// <summary>Buys count of a product for this account or, as a gift, for another: 0 or the error code. Takes the price, gives the goods, tells both.</summary>
+        /// <summary>Buys count of a product for this account or, as a gift, another: 0 or the error code. Takes the price, gives the goods, tells both.</summary>
         internal int Buy(Req_BuyProduct req, Account to)
         {
             // WarsStoreCfg: 3 ItemID, 4 ItemNum, 5 NormalPrice, 6 goldPrice, 10 BuyLimitParam, 12 BitFlag (0 gift, 2 daily), 13 MedalPrice, 19 MaxBuyNum
@@ -26,11 +26,13 @@ namespace GameServer
             int perDay = Limit(limit, "buyCountOfDay"), inAll = Limit(limit, "buyCountOfSum");
             ProductBuyData bought = Bought(row);
             int before = limit.EnumerateObject().Any() ? bought.buyNum : 0;
-            if (req.count < 1 || before + req.count > col[19] || (perDay > 0 && bought.buyNum + req.count > perDay) || (inAll > 0 && bought.buyNum + req.count > inAll))
+            if (req.count < 1 || before + req.count > col[19] || (perDay > 0 && bought.buyNum + req.count > perDay)
+                || (inAll > 0 && bought.buyNum + req.count > inAll))
                 return Session.Code(ServerErrorCode.ErrBuyProductCountError);
             // CommonFunc.CountStorePropPrice: the price list by the number bought, else the one price
             int[] prices = limit.TryGetProperty("priceArr", out JsonElement arr) ? arr.EnumerateArray().Select(p => p.GetInt32()).ToArray() : new int[0];
-            int total = req.count * (prices.Length > 0 ? prices[Math.Min(bought.buyNum, prices.Length - 1)] : col[money == GoodsType.GOLD_MONEY ? 6 : money == GoodsType.MEDAL ? 13 : 5]);
+            int price = prices.Length > 0 ? prices[Math.Min(bought.buyNum, prices.Length - 1)] : col[money == GoodsType.GOLD_MONEY ? 6 : money == GoodsType.MEDAL ? 13 : 5];
+            int total = req.count * price;
             int have = money == GoodsType.GOLD_MONEY ? GoldMoney : money == GoodsType.MEDAL ? Medal : NormalMoney;
             if (have < total)
             {
@@ -79,7 +81,11 @@ namespace GameServer
             int add = Math.Max(0, Math.Min(steps, StartFuel - Fuel));
             LastRecoverFuelTime = Fuel + add >= StartFuel ? now : LastRecoverFuelTime + steps * FuelRecoverSeconds;
             Fuel += add;
-            if (Session != null) Session.Push((int)SToCEventCode.C_PlayerWarsInfoChg, new Ans_PlayerWarsInfoChg { goodsType = (int)GoodsType.FUEL, num = Fuel, chgNum = add, param = LastRecoverFuelTime });
+            if (Session != null)
+            {
+                Session.Push((int)SToCEventCode.C_PlayerWarsInfoChg,
+                    new Ans_PlayerWarsInfoChg { goodsType = (int)GoodsType.FUEL, num = Fuel, chgNum = add, param = LastRecoverFuelTime });
+            }
         }
     }
 }
