@@ -78,7 +78,9 @@ public static class Scenes
             "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010", "UI/SettingPanel/m_QualitySelectBK",
             "UI/SettingPanel/m_Qualitys0", "UI/SettingPanel/m_Qualitys1", "UI/SettingPanel/m_Qualitys2", "UI/SettingPanel/m_Qualitys3",
             "UI/SettingPanel/m_OperateSelectBK", "UI/SettingPanel/m_Operations0", "UI/SettingPanel/m_Operations1", "UI/SettingPanel/m_Operations2",
-            "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK", "DelayHideChangeScenePanel" },
+            "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK",
+            "-UI/ArmorPanel", "UI/ArmorPanel/m_ValueTexts0", "UI/ArmorPanel/m_ValueTexts1", "UI/ArmorPanel/m_ValueTexts2", "UI/ArmorPanel/m_ValueTexts3", "UI/ArmorPanel/m_ValueTexts4", "UI/ArmorPanel/m_ValueTexts5", "UI/ArmorPanel/m_AddBtnObjs0", "UI/ArmorPanel/m_AddBtnObjs1", "UI/ArmorPanel/m_AddBtnObjs2", "UI/ArmorPanel/m_AddBtnObjs3", "UI/ArmorPanel/m_AddBtnObjs4", "UI/ArmorPanel/m_AddBtnObjs5", "UI/ArmorPanel/m_AddBtnObjs6", "UI/ArmorPanel/m_AddBtnObjs7", "UI/ArmorPanel/m_MinusBtnObjs0", "UI/ArmorPanel/m_MinusBtnObjs1", "UI/ArmorPanel/m_MinusBtnObjs2", "UI/ArmorPanel/m_MinusBtnObjs3", "UI/ArmorPanel/m_MinusBtnObjs4", "UI/ArmorPanel/m_MinusBtnObjs5", "UI/ArmorPanel/m_MinusBtnObjs6", "UI/ArmorPanel/m_MinusBtnObjs7", "UI/ArmorPanel/Lines0", "UI/ArmorPanel/Lines1", "UI/ArmorPanel/Lines2", "UI/ArmorPanel/Lines3", "UI/ArmorPanel/Lines4", "UI/ArmorPanel/Lines5",
+            "DelayHideChangeScenePanel" },
     };
 
     /// <summary>Where the stand-in servers listen; the first scene's settings point at them.</summary>
