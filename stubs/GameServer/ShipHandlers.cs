@@ -37,7 +37,7 @@ namespace GameServer
                     return;
                 }
                 a.Change(gold ? GoodsType.GOLD_MONEY : GoodsType.NORMAL_MONEY, -price);
-                tech = new PlayerTechInfo { shipClass = req.targetClass };
+                tech = Account.NewTech(req.targetClass);
                 a.Techs.Add(tech);
             }
             s.Answer(p, tech);
