@@ -107,7 +107,7 @@ public static class Scenes
             "UI/ShipPartPanel/m_ItemGrid:GridLayoutGroup", "UI/ShipPartPanel/m_ItemGrid/m_ShipItemParent", "-UI/ShipPartPanel/m_DevelopPartObj",
             "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartTitle:Text", "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartDesc:Text",
             "UI/ShipPartPanel/m_DevelopPartObj/m_NeedCostValue:Text", "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj",
-            "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj/m_NowCostValue1:Text", "UI/ShipPartPanel/m_DevelopPartObj/m_ExpLessTips",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj/m_NowCostValue1:Text", "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj/Cost2", "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj/Cost2/m_NowCostIcon2:Image", "UI/ShipPartPanel/m_DevelopPartObj/m_ExpLessTips",
             "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartConfirm", "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartCancel",
             "-UI/ShipPartPanel/m_InstallPartBox", "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartName:Text",
             "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartPropertyName:Text", "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartMoneyValue:Text",

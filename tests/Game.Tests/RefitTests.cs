@@ -43,4 +43,44 @@ public class RefitTests
         Assert.Equal(42, Wars_Values.p_data.p_ships[0].armor.beltArmorM);
         Assert.Equal("Armor updated.", TextAt("ErrorMessage/GridRoot/MessageList0"));
     }
+
+    /// <summary>The game started again on this device and the saved account signed in, to the main menu.</summary>
+    static void SignInAgain(string account)
+    {
+        Boot.Launch();
+        Boot.ToTitle();
+        Boot.Click("m_ClickRegionObj");
+        Boot.Type("m_AccountInput", account);
+        Boot.Type("m_PasswordInput", "secret");
+        Boot.Click("m_LoginBtn");
+        Boot.Until(() => Boot.Shown("m_EnterGameBtn"));
+        Boot.Click("m_EnterGameBtn");
+        Boot.Until(() => Player.ActiveScene == "Menu" && Wars_Values.p_data.p_ships[0].shipClass == 0 && !Boot.Shown("LoadingScene"));
+        Player.Frames(10);
+    }
+
+    const string Parts = "ShipPartPanel/m_ItemGrid/m_ShipItemParent/";
+
+    [Fact]
+    public void APartIsDevelopedWithTheClassExperienceThenInstalledAndItsPrerequisiteComesFirst()
+    {
+        ToMenuWithShip("parts1");
+        Server.Tech(0).exp = 700;
+        SignInAgain("parts1");
+        Boot.Click("MainMenuPanel/PartBtn");
+        NetManager.Send(new Req_UnLockParts { classType = 0, partType = 0, partSet = 1, option = 0 }, CToSEventCode.REQ_UnLockParts);
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText"));
+        Assert.Equal("The part's conditions are not met.", TextAt("m_ContentText"));
+        Boot.Click("m_OkBtn");
+
+        Boot.Click(Parts + "PartItem0/ClickBK");
+        Assert.Equal("500", TextAt("m_DevelopPartObj/m_NeedCostValue"));
+        Boot.Click("m_DevelopPartConfirm");
+        Boot.Until(() => Boot.Shown("m_InstallPartBox/m_InstallPartConfirm"));
+        Assert.Equal("200", TextAt("ShipPartPanel/m_ShipExpValueText"));
+        Boot.Click("m_InstallPartConfirm");
+        Boot.Until(() => TextAt("ShipPartPanel/Properties0/Row/m_PropertyValueList0") == "+1%");
+        Assert.Equal(1, Server.Tech(0).installPart[0]);
+        Assert.Equal(49000, Server.NormalMoney);
+    }
 }
