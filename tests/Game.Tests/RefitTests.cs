@@ -1,4 +1,5 @@
 using System.Linq;
+using GameServer;
 using MsgClass;
 using UnityEngine.Host;
 using UnityEngine.UI;
@@ -8,7 +9,7 @@ using Xunit;
 public class RefitTests
 {
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
-    static GameServer.Account Server { get { return StandIns.Game.FindAccount(Wars_Values.p_data.id); } }
+    static Account Server { get { return StandIns.Game.FindAccount(Wars_Values.p_data.id); } }
 
     /// <summary>A new player at the main menu with the first ship of nation (0 Germany: a Z1 destroyer) in dock 0.</summary>
     static void ToMenuWithShip(string account)
@@ -82,5 +83,39 @@ public class RefitTests
         Boot.Until(() => TextAt("ShipPartPanel/Properties0/Row/m_PropertyValueList0") == "+1%");
         Assert.Equal(1, Server.Tech(0).installPart[0]);
         Assert.Equal(49000, Server.NormalMoney);
+    }
+
+    static void Request(object req, CToSEventCode cmd)
+    {
+        NetManager.Send(req, cmd);
+        Player.Frames(20);
+    }
+
+    [Fact]
+    public void AShellLoadOverTheDisplacementIsRefusedAndOneWithinIsSaved()
+    {
+        ToMenuWithShip("guns1");
+        Server.NormalMoney = 1000000;
+        Request(new Req_ModifyArmor { dockID = 0, armorValues = { 130, 130, 132, 1, 0, 0 } }, CToSEventCode.Req_ModifyArmor);
+        Assert.Equal(3777, Server.Ship(0).displacement);
+        Request(new Req_ModifyGun { dockID = 0, setID = 0, gunNum = 0, bulletA = 100, bulletB = 100 }, CToSEventCode.ModifyGun);
+        Assert.Equal(50, Server.Guns[0][0].bulletB);
+
+        Request(new Req_ModifyGun { dockID = 0, setID = 0, gunNum = 0, bulletA = 100, bulletB = 60 }, CToSEventCode.ModifyGun);
+        Assert.Equal(60, Server.Guns[0][0].bulletB);
+        Assert.Equal(3778, Server.Ship(0).displacement);
+    }
+
+    [Fact]
+    public void ABoughtPaintIsAppliedToTheShip()
+    {
+        ToMenuWithShip("paint1");
+        Request(new Req_ChangeAppearance { dockID = 0, appearanceID = 1 }, CToSEventCode.CGChangeAppearanceReq);
+        Assert.Equal(-1, Server.Ship(0).camouflage);
+        Request(new Req_BuyAppearance { dockID = 0, appearanceID = 1, moneyType = 2 }, CToSEventCode.CGBuyAppearanceReq);
+        Assert.Equal(30000, Server.NormalMoney);
+        Assert.Contains(Server.Appearances, x => x.appearanceID == 1 && x.expireTime > Account.Now());
+        Request(new Req_ChangeAppearance { dockID = 0, appearanceID = 1 }, CToSEventCode.CGChangeAppearanceReq);
+        Assert.Equal(1, Server.Ship(0).camouflage);
     }
 }
