@@ -14,7 +14,7 @@ namespace GameServer
         /// <summary>The planes and plane weapons of the ship in each dock.</summary>
         public readonly Dictionary<int, PlayerShipPlaneInfo> Planes = new Dictionary<int, PlayerShipPlaneInfo>();
 
-        /// <summary>A new ship as its class is delivered: the default armor and guns with their default shells (Wars_ObjectData.shipData[0]; shells counted in binds, as RefitPanel loads a new gun), its own paint and flag (-1).</summary>
+        /// <summary>A new ship as its class is delivered: the default armor and guns with their default shells (Wars_ObjectData.shipData[0]; shells counted in binds, as RefitPanel loads a new gun).</summary>
         internal void Outfit(PlayerShipInfo ship)
         {
             JObject hull = ShipData.Ship(ship.shipClass)["shipData"][0] as JObject;
@@ -33,7 +33,6 @@ namespace GameServer
             Guns[ship.dock] = guns;
             Planes[ship.dock] = new PlayerShipPlaneInfo();
             ship.displacement = Displacement(ship);
-            ship.camouflage = ship.flagID = -1;
         }
 
         /// <summary>The ship's displacement as CommonFunc.GetCurrentShipDis counts it: hull, guns and shells, armor, planes and their weapons in thousandths.</summary>

@@ -118,4 +118,19 @@ public class RefitTests
         Request(new Req_ChangeAppearance { dockID = 0, appearanceID = 1 }, CToSEventCode.CGChangeAppearanceReq);
         Assert.Equal(1, Server.Ship(0).camouflage);
     }
+
+    [Fact]
+    public void APlaneLoadoutOverTheDeckSpaceIsRefusedAndOneWithinIsSaved()
+    {
+        ToMenuWithShip("planes1");
+        Server.NormalMoney = 1000000;
+        Request(new Req_UnLockClassType { targetClass = 2, moneyType = 2 }, CToSEventCode.S_UnLockClassType);
+        Request(new Req_CreateNewShip { dockID = 1, targetShipClass = 2, shipName = "Hipper" }, CToSEventCode.S_CreateNewShip);
+        Request(new Req_ModifyPlane { dockID = 1, planeInfo = { new PlaneInfo { planeID = 0, planeCount = 4 } } }, CToSEventCode.S_ModifyPlane);
+        Assert.Empty(Server.Planes[1].planeInfo);
+
+        Request(new Req_ModifyPlane { dockID = 1, planeInfo = { new PlaneInfo { planeID = 0, planeCount = 3 } }, planeWeaponInfo = { new PlaneWeaponInfo { planeWeaponID = 0, planeWeaponCount = 6 } } }, CToSEventCode.S_ModifyPlane);
+        Assert.Equal(60, Server.Planes[1].planeSpace);
+        Assert.Equal(6, Server.Planes[1].planeWeaponInfo[0].planeWeaponCount);
+    }
 }
