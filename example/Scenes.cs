@@ -65,7 +65,8 @@ public static class Scenes
         ["Menu"] = new[] { "MenuSceneCondition RandomConditionList=[0,1,2]", "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
             "UI/MainMenuPanel/PlayerLevelText", "UI/MainMenuPanel/ShipScroll:ScrollRect", "UI/MainMenuPanel/ShipScroll/Viewport",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content:HorizontalLayoutGroup", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype",
-            "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content",
+            "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Name:Text",
+            "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/ShipMod:RawImage",
             "UI/MainMenuPanel/BattleButtonObj:Button", "UI/MainMenuPanel/BattleButtonObj/PVEText",
             "UI/MainMenuPanel/SettingBtn:Text+InitConstantText m_Index=30011",
             "-UI/FirstNationPanel NationNInfoList=[{\"nationId\":0,\"firstShipClass\":0},{\"nationId\":1,\"firstShipClass\":3},{\"nationId\":2,\"firstShipClass\":6}]",
@@ -89,7 +90,50 @@ public static class Scenes
             "UI/SettingPanel/m_TutorialBtn/TutorialText:Text+InitConstantText m_Index=30151", "UI/SettingPanel/m_QualitySelectBK",
             "UI/SettingPanel/m_Qualitys0", "UI/SettingPanel/m_Qualitys1", "UI/SettingPanel/m_Qualitys2", "UI/SettingPanel/m_Qualitys3",
             "UI/SettingPanel/m_OperateSelectBK", "UI/SettingPanel/m_Operations0", "UI/SettingPanel/m_Operations1", "UI/SettingPanel/m_Operations2",
-            "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK", "DelayHideChangeScenePanel" }.Concat(StorePanels()).ToArray(),
+            "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK",
+            "-UI/ArmorPanel", "UI/ArmorPanel/m_ValueTexts0", "UI/ArmorPanel/m_ValueTexts1", "UI/ArmorPanel/m_ValueTexts2", "UI/ArmorPanel/m_ValueTexts3",
+            "UI/ArmorPanel/m_ValueTexts4", "UI/ArmorPanel/m_ValueTexts5", "UI/ArmorPanel/m_AddBtnObjs0", "UI/ArmorPanel/m_AddBtnObjs1",
+            "UI/ArmorPanel/m_AddBtnObjs2", "UI/ArmorPanel/m_AddBtnObjs3", "UI/ArmorPanel/m_AddBtnObjs4", "UI/ArmorPanel/m_AddBtnObjs5",
+            "UI/ArmorPanel/m_AddBtnObjs6", "UI/ArmorPanel/m_AddBtnObjs7", "UI/ArmorPanel/m_MinusBtnObjs0", "UI/ArmorPanel/m_MinusBtnObjs1",
+            "UI/ArmorPanel/m_MinusBtnObjs2", "UI/ArmorPanel/m_MinusBtnObjs3", "UI/ArmorPanel/m_MinusBtnObjs4", "UI/ArmorPanel/m_MinusBtnObjs5",
+            "UI/ArmorPanel/m_MinusBtnObjs6", "UI/ArmorPanel/m_MinusBtnObjs7", "UI/ArmorPanel/Lines0", "UI/ArmorPanel/Lines1", "UI/ArmorPanel/Lines2",
+            "UI/ArmorPanel/Lines3", "UI/ArmorPanel/Lines4", "UI/ArmorPanel/Lines5", "-UI/ShipPartPanel", "UI/ShipPartPanel/m_TypeNames0",
+            "UI/ShipPartPanel/m_TypeNames1", "UI/ShipPartPanel/m_TypeNames2", "UI/ShipPartPanel/m_TypeNames3", "UI/ShipPartPanel/Properties0",
+            "UI/ShipPartPanel/Properties0/Row", "UI/ShipPartPanel/Properties0/Row/m_PropertyNameList0:Text",
+            "UI/ShipPartPanel/Properties0/Row/m_PropertyValueList0:Text", "UI/ShipPartPanel/Properties1", "UI/ShipPartPanel/Properties1/Row",
+            "UI/ShipPartPanel/Properties1/Row/m_PropertyNameList1:Text", "UI/ShipPartPanel/Properties1/Row/m_PropertyValueList1:Text",
+            "UI/ShipPartPanel/Properties2", "UI/ShipPartPanel/Properties2/Row", "UI/ShipPartPanel/Properties2/Row/m_PropertyNameList2:Text",
+            "UI/ShipPartPanel/Properties2/Row/m_PropertyValueList2:Text", "UI/ShipPartPanel/Properties3", "UI/ShipPartPanel/Properties3/Row",
+            "UI/ShipPartPanel/Properties3/Row/m_PropertyNameList3:Text", "UI/ShipPartPanel/Properties3/Row/m_PropertyValueList3:Text",
+            "UI/ShipPartPanel/m_ShipTypesImageList0:Image", "UI/ShipPartPanel/m_ShipTypesImageList1:Image", "UI/ShipPartPanel/m_ShipTypesImageList2:Image",
+            "UI/ShipPartPanel/m_ShipTypesImageList3:Image", "UI/ShipPartPanel/m_ShipTypesImageList4:Image", "UI/ShipPartPanel/m_ShipTypesImageList5:Image",
+            "UI/ShipPartPanel/m_ShipTypesImageList6:Image", "UI/ShipPartPanel/m_ShipTypesImageList7:Image", "UI/ShipPartPanel/m_ShipTypesImageList8:Image",
+            "UI/ShipPartPanel/m_ClassShipTrans", "UI/ShipPartPanel/m_ClassShipTrans/GoldShip", "UI/ShipPartPanel/m_ClassShipTrans/ShipMod:RawImage",
+            "UI/ShipPartPanel/m_ClassShipTrans/ClassName:Text", "UI/ShipPartPanel/m_ClassShipTrans/Year:Text",
+            "UI/ShipPartPanel/m_ClassShipTrans/ShipType:Image", "-UI/ShipPartPanel/m_NotShowTrans", "UI/ShipPartPanel/m_NotShowTrans/Exp",
+            "UI/ShipPartPanel/m_NotShowTrans/Exp/Gold:Image", "UI/ShipPartPanel/m_NotShowTrans/Exp/Normal:Image",
+            "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel", "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/0:Image",
+            "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/1:Image", "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/2:Image",
+            "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/3:Image", "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/4:Image",
+            "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/5:Image", "-UI/ShipPartPanel/m_ShipPartItemPrefab", "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK",
+            "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/NotInstalled", "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/Installed",
+            "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/Icon:RawImage", "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/Name:Text",
+            "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/Mask", "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/Lock",
+            "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/JinDu", "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/JinDu/Image:Image",
+            "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/JinDu/Text:Text", "UI/ShipPartPanel/m_ItemGrid:GridLayoutGroup",
+            "UI/ShipPartPanel/m_ItemGrid/m_ShipItemParent", "-UI/ShipPartPanel/m_DevelopPartObj", "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartTitle:Text",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartDesc:Text", "UI/ShipPartPanel/m_DevelopPartObj/m_NeedCostValue:Text",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj", "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj/m_NowCostValue1:Text",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj/Cost2", "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj/Cost2/m_NowCostIcon2:Image",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_ExpLessTips", "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartConfirm",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartCancel", "-UI/ShipPartPanel/m_InstallPartBox",
+            "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartName:Text", "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartPropertyName:Text",
+            "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartMoneyValue:Text", "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartConfirm",
+            "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartCancel", "-UI/ShipPartPanel/m_ExchangeExpsObj",
+            "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsCostValue:Text", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsInput:Text",
+            "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
+            "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
+            "DelayHideChangeScenePanel" }.Concat(StorePanels()).ToArray(),
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
         // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
         ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null",
@@ -127,7 +171,8 @@ public static class Scenes
             "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60" },
     };
 
-    // The Menu scene's store (tabs, goods, gift, draws), quick fuel, got-items popup, inventory and item panels (MAP G14-G16).
+    // The Menu scene's store (tabs, goods, gift, draws), quick fuel, got-items popup, inventory and item panels (MAP G14-G16); each part
+    // named like another panel's (Icon, TitleText, CloseBtn...) stands below its own script.
     static IEnumerable<string> StorePanels()
     {
         const string S = "UI/GameStorePanel", D = S + "/m_DrawCardUI", P = D + "/PoolPanel", I = "UI/InventoryPanel/UIBody";
@@ -149,23 +194,24 @@ public static class Scenes
             "UI/GetItemTipsPanel/UIBody/Grid", "-UI/GetItemTipsPanel/UIBody/Grid/ItemIconProtoType:AttachmentIcon", "UI/InventoryPanel", "-" + I,
             I + "/PreviousPage", I + "/PreviousPage/PreviousButton:Button", I + "/NextPage", I + "/NextPage/NextButton:Button", I + "/PageNum",
             I + "/RefreshBtn:Button", I + "/BuySlotBtn:Button", I + "/SelectEffect", "-" + I + "/DescriptionUI:ItemDescription", I + "/DescriptionUI/TitleText",
-            I + "/DescriptionUI/UseButton:Button", I + "/DescriptionUI/UseButton/UseText", I + "/DescriptionUI/DropButton:Button",
-            I + "/DescriptionUI/DropButton/DropText", "-UI/ItemOperatePanel", "UI/ItemOperatePanel/TitleText", "UI/ItemOperatePanel/MinusBtn:Button",
-            "UI/ItemOperatePanel/AddBtn:Button", "UI/ItemOperatePanel/ConfirmBtn:Button", "UI/ItemOperatePanel/CancelBtn:Button" };
+            I + "/DescriptionUI/Icon:RawImage", I + "/DescriptionUI/UseButton:Button", I + "/DescriptionUI/UseButton/UseText",
+            I + "/DescriptionUI/DropButton:Button", I + "/DescriptionUI/DropButton/DropText", "-UI/ItemOperatePanel", "UI/ItemOperatePanel/TitleText",
+            "UI/ItemOperatePanel/Icon:RawImage", "UI/ItemOperatePanel/MinusBtn:Button", "UI/ItemOperatePanel/AddBtn:Button",
+            "UI/ItemOperatePanel/ConfirmBtn:Button", "UI/ItemOperatePanel/CancelBtn:Button" };
         for (int i = 0; i < 8; i++)
             o.AddRange(new[] { S + "/Bottom_Buttons" + i, S + "/Bottom_Buttons" + i + "/Tab:Image+Text+InitConstantText m_Index=" + (30101 + i) });
         foreach (string b in new[] { "NormalDraw1", "NormalDraw10", "PremiumDraw1", "PremiumDraw10" })
             o.AddRange(new[] { D + "/" + b + "Btn:Button", D + "/" + b + "Btn/" + b });
         for (int i = 0; i < 5; i++)
             o.AddRange(new[] { D + "/Live2DCamera" + i + ":Camera", D + "/OfficerIconList" + i + ":RawImage", D + "/Live2DParentList" + i });
-        for (int i = 0; i < 12; i++) o.Add(I + "/InventoryList" + i + ":IconBody");
+        for (int i = 0; i < 12; i++) o.AddRange(new[] { I + "/InventoryList" + i + ":IconBody", I + "/InventoryList" + i + "/Icon:RawImage" });
         // OfficerIcon: its star prototypes and its labels under the marks that show them; hidden inside an item icon until it shows an officer.
         foreach (string icon in new[] { D + "/RareAnimation/RareAnimeIcon", D + "/NormalAnimation/NormalAnimeIcon", "-" + P + "/GridPanel/OfficerIconProtoType",
             "-" + D + "/ItemAnimation/ItemAnimeIcon/OfficerComponent", "-" + P + "/GridPanel/ItemIconProtoType/OfficerComponent",
             "-UI/GetItemTipsPanel/UIBody/Grid/ItemIconProtoType/OfficerComponent" })
         {
             string x = icon.TrimStart('-');
-            o.AddRange(new[] { icon + ":OfficerIcon", x + "/GoldStarPrototype:Image", x + "/GrayStarPrototype:Image", "-" + x + "/SelectedIcon",
+            o.AddRange(new[] { icon + ":OfficerIcon", x + "/Icon:RawImage", x + "/GoldStarPrototype:Image", x + "/GrayStarPrototype:Image", "-" + x + "/SelectedIcon",
                 x + "/SelectedIcon/SelectedText", "-" + x + "/InUseIcon", x + "/InUseIcon/InUseText", "-" + x + "/IsNewIcon:Image", x + "/IsNewIcon/NewText",
                 x + "/HideIconObj", x + "/HideIconObj/ClickToSelectText", x + "/HideIconObj/LockedText" });
         }
