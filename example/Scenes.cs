@@ -13,12 +13,13 @@ public static class Scenes
     public const string First = "Start";
 
     // "Parent/Name:Script+Script field=value ..." ("Name" alone: an object carrying the script of that name, if there is one; a leading "-":
-    // the object starts inactive; field=value: an inspector value of its scripts, JSON for lists). The roots wake in this order. A script's
-    // view fields take the scene objects named like them (Link); the fields left null get blank children (Placeholder.Fill).
+    // the object starts inactive; field=value: an inspector value of its scripts, JSON for lists, "Parent/Name" for a scene object, null for
+    // none). The roots wake in this order. A script's view fields take the scene objects named like them (Link); the fields left null and
+    // not set get blank children (Placeholder.Fill).
     static readonly Dictionary<string, string[]> s_Objects = new Dictionary<string, string[]>
     {
         [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "ErrorMessage/GridRoot", "-ErrorMessage/GridRoot/MessageList0:Text",
-            "-ErrorMessage/GridRoot/MessageList1:Text", "-ErrorMessage/GridRoot/MessageList2:Text", "SourceManager2", "EventSystem:EventSystem+EventSystemAlive",
+            "-ErrorMessage/GridRoot/MessageList1:Text", "-ErrorMessage/GridRoot/MessageList2:Text", "-ErrorMessage/GridRoot/MessageList3:Text", "SourceManager2", "EventSystem:EventSystem+EventSystemAlive",
             "GameAnalysticsHandler", "AnalyticsHandler", "SDKHandler", "AssetBundleHandler",
             "MessageBox:MessageBox+CanvasGroup", "-MessageBox/m_RootObj", "MessageBox/m_RootObj/m_ScaleTrans", "MessageBox/m_RootObj/m_ScaleTrans/m_TitleText",
             "MessageBox/m_RootObj/m_ScaleTrans/m_WarningIcon", "MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans",
@@ -64,7 +65,8 @@ public static class Scenes
         ["Menu"] = new[] { "MenuSceneCondition RandomConditionList=[0,1,2]", "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
             "UI/MainMenuPanel/PlayerLevelText", "UI/MainMenuPanel/ShipScroll:ScrollRect", "UI/MainMenuPanel/ShipScroll/Viewport",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content:HorizontalLayoutGroup", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype",
-            "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content",
+            "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Name:Text",
+            "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/ShipMod:RawImage",
             "UI/MainMenuPanel/BattleButtonObj:Button", "UI/MainMenuPanel/BattleButtonObj/PVEText",
             "UI/MainMenuPanel/SettingBtn:Text+InitConstantText m_Index=30011",
             "-UI/FirstNationPanel NationNInfoList=[{\"nationId\":0,\"firstShipClass\":0},{\"nationId\":1,\"firstShipClass\":3},{\"nationId\":2,\"firstShipClass\":6}]",
@@ -74,11 +76,63 @@ public static class Scenes
             "UI/FirstNationPanel/NationCircular/OptionList1/NationName", "UI/FirstNationPanel/NationCircular/OptionList1/Level",
             "UI/FirstNationPanel/NationCircular/OptionList2:NationPic", "UI/FirstNationPanel/NationCircular/OptionList2/NationName",
             "UI/FirstNationPanel/NationCircular/OptionList2/Level", "UI/FirstNationPanel/NationDesc", "UI/FirstNationPanel/ConfirmButton",
-            "UI/FirstNationPanel/ConfirmButton/Confirm", "-UI/ChangeNamePanel", "-UI/UserInfoPanel", "-UI/LvLimitPanel", "-UI/ChatPanel",
-            "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010", "UI/SettingPanel/m_QualitySelectBK",
+            "UI/FirstNationPanel/ConfirmButton/Confirm", "-UI/ChangeNamePanel", "-UI/UserInfoPanel", "-UI/ChatPanel",
+            "UI/LvLimitPanel _guidePlayManger=\"UI/GuidePlayManager\" _warGuidePlayManger=\"UI/WarGuidePlayManager\"", "-UI/LvLimitPanel/UIBody",
+            "UI/LvLimitPanel/UIBody/TitleText:Text", "-UI/LvLimitPanel/UIBody/ReleasedItemProtoType:ReleasedItem", "UI/LvLimitPanel/UIBody/ReleasedItemProtoType/Content:Text",
+            "UI/LvLimitPanel/UIBody/ConfirmBtn:Button", "UI/LvLimitPanel/UIBody/ConfirmBtn/ConfirmText:Text", "UI/LvLimitPanel/UIBody/CloseBtn:Button",
+            "UI/GuidePlayManager SpecialGuide=null LvGuideList=[{\"Lv\":1,\"ParagraphList\":[{\"PlayList\":[\"UI/GuidePlayManager/SettingGuide\"]},{\"PlayList\":[\"UI/GuidePlayManager/BattleGuide\"]}]}]",
+            "-UI/GuidePlayManager/SettingGuide:GuideBase MsgID=30160 TargetUI=\"UI/MainMenuPanel/SettingBtn\" TargetButton=\"UI/MainMenuPanel/SettingBtn\"",
+            "-UI/GuidePlayManager/BattleGuide:GuideBase MsgID=30161 TargetUI=\"UI/MainMenuPanel/BattleButtonObj\" TargetButton=\"UI/MainMenuPanel/BattleButtonObj\"",
+            "-UI/GuidePlayManager/BackgroundObj", "-UI/GuidePlayManager/PressFinger", "UI/GuidePlayManager/PressFinger/Text:Text+InitConstantText m_Index=30158",
+            "-UI/GuidePlayManager/OfficerCommentUI", "UI/GuidePlayManager/OfficerCommentUI/OfficerCommentText:Text",
+            "UI/WarGuidePlayManager SpecialGuide=null LvGuideList=[{\"Lv\":1,\"ParagraphList\":[]}] BackgroundObj=\"UI/GuidePlayManager/BackgroundObj\" PressFinger=\"UI/GuidePlayManager/PressFinger\"",
+            "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010", "UI/SettingPanel/m_TutorialBtn:Image",
+            "UI/SettingPanel/m_TutorialBtn/TutorialText:Text+InitConstantText m_Index=30151", "UI/SettingPanel/m_QualitySelectBK",
             "UI/SettingPanel/m_Qualitys0", "UI/SettingPanel/m_Qualitys1", "UI/SettingPanel/m_Qualitys2", "UI/SettingPanel/m_Qualitys3",
             "UI/SettingPanel/m_OperateSelectBK", "UI/SettingPanel/m_Operations0", "UI/SettingPanel/m_Operations1", "UI/SettingPanel/m_Operations2",
             "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK",
+            "-UI/ArmorPanel", "UI/ArmorPanel/m_ValueTexts0", "UI/ArmorPanel/m_ValueTexts1", "UI/ArmorPanel/m_ValueTexts2", "UI/ArmorPanel/m_ValueTexts3",
+            "UI/ArmorPanel/m_ValueTexts4", "UI/ArmorPanel/m_ValueTexts5", "UI/ArmorPanel/m_AddBtnObjs0", "UI/ArmorPanel/m_AddBtnObjs1",
+            "UI/ArmorPanel/m_AddBtnObjs2", "UI/ArmorPanel/m_AddBtnObjs3", "UI/ArmorPanel/m_AddBtnObjs4", "UI/ArmorPanel/m_AddBtnObjs5",
+            "UI/ArmorPanel/m_AddBtnObjs6", "UI/ArmorPanel/m_AddBtnObjs7", "UI/ArmorPanel/m_MinusBtnObjs0", "UI/ArmorPanel/m_MinusBtnObjs1",
+            "UI/ArmorPanel/m_MinusBtnObjs2", "UI/ArmorPanel/m_MinusBtnObjs3", "UI/ArmorPanel/m_MinusBtnObjs4", "UI/ArmorPanel/m_MinusBtnObjs5",
+            "UI/ArmorPanel/m_MinusBtnObjs6", "UI/ArmorPanel/m_MinusBtnObjs7", "UI/ArmorPanel/Lines0", "UI/ArmorPanel/Lines1", "UI/ArmorPanel/Lines2",
+            "UI/ArmorPanel/Lines3", "UI/ArmorPanel/Lines4", "UI/ArmorPanel/Lines5", "-UI/ShipPartPanel", "UI/ShipPartPanel/m_TypeNames0",
+            "UI/ShipPartPanel/m_TypeNames1", "UI/ShipPartPanel/m_TypeNames2", "UI/ShipPartPanel/m_TypeNames3", "UI/ShipPartPanel/Properties0",
+            "UI/ShipPartPanel/Properties0/Row", "UI/ShipPartPanel/Properties0/Row/m_PropertyNameList0:Text",
+            "UI/ShipPartPanel/Properties0/Row/m_PropertyValueList0:Text", "UI/ShipPartPanel/Properties1", "UI/ShipPartPanel/Properties1/Row",
+            "UI/ShipPartPanel/Properties1/Row/m_PropertyNameList1:Text", "UI/ShipPartPanel/Properties1/Row/m_PropertyValueList1:Text",
+            "UI/ShipPartPanel/Properties2", "UI/ShipPartPanel/Properties2/Row", "UI/ShipPartPanel/Properties2/Row/m_PropertyNameList2:Text",
+            "UI/ShipPartPanel/Properties2/Row/m_PropertyValueList2:Text", "UI/ShipPartPanel/Properties3", "UI/ShipPartPanel/Properties3/Row",
+            "UI/ShipPartPanel/Properties3/Row/m_PropertyNameList3:Text", "UI/ShipPartPanel/Properties3/Row/m_PropertyValueList3:Text",
+            "UI/ShipPartPanel/m_ShipTypesImageList0:Image", "UI/ShipPartPanel/m_ShipTypesImageList1:Image", "UI/ShipPartPanel/m_ShipTypesImageList2:Image",
+            "UI/ShipPartPanel/m_ShipTypesImageList3:Image", "UI/ShipPartPanel/m_ShipTypesImageList4:Image", "UI/ShipPartPanel/m_ShipTypesImageList5:Image",
+            "UI/ShipPartPanel/m_ShipTypesImageList6:Image", "UI/ShipPartPanel/m_ShipTypesImageList7:Image", "UI/ShipPartPanel/m_ShipTypesImageList8:Image",
+            "UI/ShipPartPanel/m_ClassShipTrans", "UI/ShipPartPanel/m_ClassShipTrans/GoldShip", "UI/ShipPartPanel/m_ClassShipTrans/ShipMod:RawImage",
+            "UI/ShipPartPanel/m_ClassShipTrans/ClassName:Text", "UI/ShipPartPanel/m_ClassShipTrans/Year:Text",
+            "UI/ShipPartPanel/m_ClassShipTrans/ShipType:Image", "-UI/ShipPartPanel/m_NotShowTrans", "UI/ShipPartPanel/m_NotShowTrans/Exp",
+            "UI/ShipPartPanel/m_NotShowTrans/Exp/Gold:Image", "UI/ShipPartPanel/m_NotShowTrans/Exp/Normal:Image",
+            "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel", "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/0:Image",
+            "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/1:Image", "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/2:Image",
+            "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/3:Image", "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/4:Image",
+            "UI/ShipPartPanel/m_NotShowTrans/InstalledLevel/5:Image", "-UI/ShipPartPanel/m_ShipPartItemPrefab", "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK",
+            "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/NotInstalled", "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/Installed",
+            "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/Icon:RawImage", "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/Name:Text",
+            "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/Mask", "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/Lock",
+            "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/JinDu", "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/JinDu/Image:Image",
+            "UI/ShipPartPanel/m_ShipPartItemPrefab/ClickBK/JinDu/Text:Text", "UI/ShipPartPanel/m_ItemGrid:GridLayoutGroup",
+            "UI/ShipPartPanel/m_ItemGrid/m_ShipItemParent", "-UI/ShipPartPanel/m_DevelopPartObj", "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartTitle:Text",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartDesc:Text", "UI/ShipPartPanel/m_DevelopPartObj/m_NeedCostValue:Text",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj", "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj/m_NowCostValue1:Text",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj/Cost2", "UI/ShipPartPanel/m_DevelopPartObj/m_NowCostObj/Cost2/m_NowCostIcon2:Image",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_ExpLessTips", "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartConfirm",
+            "UI/ShipPartPanel/m_DevelopPartObj/m_DevelopPartCancel", "-UI/ShipPartPanel/m_InstallPartBox",
+            "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartName:Text", "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartPropertyName:Text",
+            "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartMoneyValue:Text", "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartConfirm",
+            "UI/ShipPartPanel/m_InstallPartBox/m_InstallPartCancel", "-UI/ShipPartPanel/m_ExchangeExpsObj",
+            "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsCostValue:Text", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsInput:Text",
+            "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
+            "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
             "-UI/BattleModeSelectPanel", "UI/BattleModeSelectPanel/m_MissionBtn:Text+InitConstantText m_Index=669", "UI/BattleModeSelectPanel/m_PvpBtn:Text+InitConstantText m_Index=670",
             "UI/BattleModeSelectPanel/m_ReturnBtn:Text+InitConstantText m_Index=30005", "UI/BattleModeSelectPanel/m_GoldValue:Text", "UI/BattleModeSelectPanel/m_SilverValue:Text",
             "-UI/BattleStartPanel", "UI/BattleStartPanel/m_TitleText:Text", "UI/BattleStartPanel/m_ReturnBtn:Text+InitConstantText m_Index=30005", "UI/BattleStartPanel/m_OilAmountText:Text", "UI/BattleStartPanel/m_SilverAmountText:Text",
@@ -98,7 +152,7 @@ public static class Scenes
             "UI/BattleStartPanel/m_WipeObj/m_WipeNowHaveJuan:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeNowHaveOil:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeCostJuan:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeCostOil:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeWaitTime:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeBtn2:Text+InitConstantText m_Index=31002", "-UI/BattleStartPanel/m_WipeObj/m_WipeOtherObj", "UI/BattleStartPanel/m_WipeObj/m_WipeGetListGrid",
             "-UI/BattleStartPanel/m_WipeOutGetItemPrefab", "UI/BattleStartPanel/m_WipeOutGetItemPrefab/Temp", "UI/BattleStartPanel/m_WipeOutGetItemPrefab/Temp/Order:Text", "UI/BattleStartPanel/m_WipeOutGetItemPrefab/Temp/GetStr:Text",
             "-UI/CountDownTimePanel", "UI/CountDownTimePanel/m_BattleNameText:Text", "UI/CountDownTimePanel/m_PredictTimeText:Text", "UI/CountDownTimePanel/m_HasWaitTimeText:Text", "UI/CountDownTimePanel/m_CancelBtnImage:Image", "UI/CountDownTimePanel/m_CancelBtnImage/m_CancelText:Text", "-UI/CountDownTimePanel/m_BtnGrayImage:Image sprite={}", "-UI/CountDownTimePanel/m_BtnNormalImage:Image sprite={}",
-            "DelayHideChangeScenePanel" },
+            "DelayHideChangeScenePanel" }.Concat(StorePanels()).ToArray(),
         ["BattleMap01"] = new[] { "UI:UIManager", "Wars_SceneManage syncShips=[] syncPlanes=[] teamA=[] teamB=[]", "Wars_SceneManage/TestWave0",
             "Wars_SceneManage/TestWave1",
             "UI/ArmorSystem", "UI/ArmorSystem/Player_HPUI:Image", "UI/ArmorSystem/HPtext:Text", "UI/ArmorSystem/Deck0:Image", "UI/ArmorSystem/Deck1:Image", "UI/ArmorSystem/Deck2:Image", "UI/ArmorSystem/BeltLeft0:Image",
@@ -115,10 +169,95 @@ public static class Scenes
             "UI/BattleRemainTime", "UI/BattleRemainTime/m_TimeText:Text", "UI/BattleResultTips", "-UI/BattleResultTips/m_SuccessObj:Text+InitConstantText m_Index=31005",
             "-UI/BattleResultTips/m_FailObj:Text+InitConstantText m_Index=31006",
             "DelayHideChangeScenePanel" },
+        // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
+        // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
+        ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null",
+            "TutorialSoundManager:TutorialSoundManager+AudioSource OfficerClips=[{},{},{},{},{},{},{},{},{},{},{},{},{}]", "TutorialSoundManager/BackGroundMusic:AudioSource", "UI:UIManager", "-UI/Officer:TutorialOffiecrCtrl", "-UI/Dialog:TutorialDialog+Animation", "UI/Dialog/Text:Text",
+            "-UI/SceneEndMenu:TutorialSceneEndMenu", "UI/SceneEndMenu/Button_EnterGame:Button", "UI/SceneEndMenu/Button_EnterGame/Text:Text+InitConstantText m_Index=30007",
+            "-UI/ProgressMenu:TutorialProgressMenu", "UI/ProgressMenu/Button_GoingOn:Button", "UI/ProgressMenu/Button_GoingOn/Text:Text+InitConstantText m_Index=30152",
+            "UI/ProgressMenu/Button_Exit:Button", "UI/ProgressMenu/Button_Exit/Text:Text+InitConstantText m_Index=30153",
+            "UI/CtrlUI:WeaponControl", "UI/CtrlUI/FireButton:Image+Button", "UI/CtrlUI/FireButton/Text:Text+InitConstantText m_Index=30154",
+            "UI/CtrlUI/BulletTypeBtn:Image+Button", "UI/CtrlUI/BulletTypeBtn/BulletType:Text", "UI/Telescope:Image+Button",
+            "UI/Telescope/Text:Text+InitConstantText m_Index=30155", "-UI/finger", "UI/finger/Text:Text+InitConstantText m_Index=30158", "-UI/SkipBut:Button",
+            "UI/SkipBut/Text:Text+InitConstantText m_Index=30150",
+            "-UI/ShipSpeedControl2 m_IsInTutorial=true", "UI/ShipSpeedControl2/m_SpeedBtns0", "UI/ShipSpeedControl2/m_SpeedBtns1",
+            "UI/ShipSpeedControl2/m_SpeedBtns2", "UI/ShipSpeedControl2/m_SpeedBtns3", "UI/ShipSpeedControl2/m_SpeedBtns4", "UI/ShipSpeedControl2/m_SpeedBtns5",
+            "UI/ShipSpeedControl2/m_SpeedBtns6", "UI/ShipSpeedControl2/m_SpeedBtns7", "UI/ShipSpeedControl2/m_SpeedBtns8", "UI/ShipSpeedControl2/m_SpeedBtns9",
+            "UI/ShipSpeedControl2/Text:Text+InitConstantText m_Index=30156", "-UI/JoyStick", "UI/JoyStick/JoyBase",
+            "UI/JoyStick/JoyBase/JoyControl:DragUI", "UI/JoyStick/Text:Text+InitConstantText m_Index=30157", "-UI/SpeedControl", "-UI/TurningIndicator:TutorialTurningIndicator",
+            "-UI/TutorialOfficer:OfficerPanelCtrl Posts=[\"UI/TutorialOfficer/Post0\",\"UI/TutorialOfficer/Post1\"]", "UI/TutorialOfficer/Post0:RawImage",
+            "UI/TutorialOfficer/Post1:RawImage", "UI/TutorialOfficer/NameText:Text", "UI/TutorialOfficer/DialogText:Text", "UI/TutorialOfficer/TipText:Text",
+            "-UI/VictoryOfficer:OfficerPanelCtrl Posts=[\"UI/VictoryOfficer/Post0\",\"UI/VictoryOfficer/Post1\"]", "UI/VictoryOfficer/Post0:RawImage",
+            "UI/VictoryOfficer/Post1:RawImage", "UI/VictoryOfficer/NameText:Text", "UI/VictoryOfficer/DialogText:Text", "UI/VictoryOfficer/TipText:Text",
+            "Tutorial:TutorialPlayer StepList=[\"Tutorial/Briefing\",\"Tutorial/Helm\",\"Tutorial/Aim\",\"Tutorial/Fire\",\"Tutorial/Ammo\",\"Tutorial/Victory\"]",
+            "-Tutorial/Briefing:StepHelper StartPlayList=[\"Tutorial/Briefing/Officer\"]", "-Tutorial/Briefing/Officer:Step1_Officer Stepid=3 NextStep=Next",
+            "-Tutorial/Helm:StepHelper StartPlayList=[\"Tutorial/Helm/Officer\"]", "-Tutorial/Helm/Officer:Step1_Officer Stepid=4 NextStep=Next",
+            "Tutorial/Helm/RuddersChoicePanel:TutorialRudderChoicePanel", "Tutorial/Helm/RuddersChoicePanel/Rudder1:Button",
+            "Tutorial/Helm/RuddersChoicePanel/Rudder1/Text:Text+InitConstantText m_Index=30156", "Tutorial/Helm/RuddersChoicePanel/Rudder2:Button",
+            "Tutorial/Helm/RuddersChoicePanel/Rudder2/Text:Text+InitConstantText m_Index=30157",
+            "-Tutorial/Aim:StepHelper StartPlayList=[\"Tutorial/Aim/Officer\"]", "-Tutorial/Aim/Officer:Step1_Officer Stepid=5 NextStep=Continue NextPlayList=[\"Tutorial/Aim/Check\"]",
+            "-Tutorial/Aim/Check:PressTelescopeCheck UIButton=\"UI/Telescope\" NextStep=Next",
+            "-Tutorial/Fire:StepHelper StartPlayList=[\"Tutorial/Fire/Officer\"]", "-Tutorial/Fire/Officer:Step1_Officer Stepid=6 NextStep=Continue NextPlayList=[\"Tutorial/Fire/Check\"]",
+            "-Tutorial/Fire/Check:FireCheck CL1_shipPlayer=null NextStep=Next",
+            "-Tutorial/Ammo:StepHelper StartPlayList=[\"Tutorial/Ammo/Officer\"]", "-Tutorial/Ammo/Officer:Step1_Officer Stepid=7 NextStep=Continue NextPlayList=[\"Tutorial/Ammo/Check\"]",
+            "-Tutorial/Ammo/Check:PressUICheck UIButton=\"UI/CtrlUI/BulletTypeBtn\" NextStep=Next",
+            "-Tutorial/Victory:StepHelper StartPlayList=[\"Tutorial/Victory/Officer\"]",
+            "-Tutorial/Victory/Officer:Step6_Officer TutorialOfficer=\"UI/VictoryOfficer\" weaponCtrl=\"UI/CtrlUI\" Duration=15 NextStep=End",
+            "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60" },
     };
+
+    // The Menu scene's store (tabs, goods, gift, draws), quick fuel, got-items popup, inventory and item panels (MAP G14-G16); each part
+    // named like another panel's (Icon, TitleText, CloseBtn...) stands below its own script.
+    static IEnumerable<string> StorePanels()
+    {
+        const string S = "UI/GameStorePanel", D = S + "/m_DrawCardUI", P = D + "/PoolPanel", I = "UI/InventoryPanel/UIBody";
+        var o = new List<string> { "UI/MainMenuPanel/ShopBtn:Button", "UI/MainMenuPanel/InventoryBtn:Button", "UI/MainMenuPanel/EnergyBtn:Button", "-" + S,
+            S + "/Btn_Return:Button", S + "/m_PropsScrollRect:ScrollRect", S + "/m_PropsScrollRect/m_PropsTrans", "-" + S + "/m_TempParent",
+            "-" + S + "/m_StorePropPrefab:StoreProp", S + "/m_StorePropPrefab/m_BuyBtnTrans:Button", S + "/m_StorePropPrefab/m_GiveBtn:Button",
+            S + "/m_StorePropPrefab/InitPrice", S + "/m_StorePropPrefab/InitPrice/m_InitPriceText", "-" + S + "/m_SendGoodsPanel:SendGoodsPanel",
+            S + "/m_SendGoodsPanel/m_SentBtn:Button", S + "/m_SendGoodsPanel/m_CancelBtn:Button", S + "/m_SendGoodsPanel/m_MinusBtn:Button",
+            S + "/m_SendGoodsPanel/m_AddBtn:Button", "-" + D + ":DrawCardPanel", D + "/NormalPoolBtn:Button", D + "/PremiumPoolBtn:Button",
+            "-" + D + "/SkipAllBtn:Button", D + "/SkipAllBtn/SkipText", "-" + D + "/AnimationBG", "-" + D + "/NormalAnimation:DrawCardAnimatorController",
+            "-" + D + "/ItemAnimation:DrawCardAnimatorController", D + "/ItemAnimation/ItemAnimeIcon:AttachmentIcon",
+            "-" + D + "/RareAnimation:DrawCardAnimatorController", D + "/RareAnimation/SkipRareCardDisplay:Button", D + "/RareAnimation/ResultLive2DParent",
+            "-" + P + ":OfficerPoolPanel", P + "/GridPanel", "-" + P + "/GridPanel/ItemIconProtoType:AttachmentIcon", P + "/TitleText", P + "/CloseBtn:Button",
+            P + "/ConfirmBtn:Button", P + "/ConfirmBtn/ConfirmText", P + "/BottomUI", P + "/BottomUI/AgainBtn:Button", P + "/BottomUI/AgainBtn/AgainText",
+            P + "/BottomUI/CostText", "-UI/ConfirmBuyPanel", "UI/ConfirmBuyPanel/m_MinusBtn:Button", "UI/ConfirmBuyPanel/m_AddBtn:Button",
+            "UI/ConfirmBuyPanel/m_ConfirmBtn:Button", "UI/ConfirmBuyPanel/m_CancelBtn:Button", "-UI/FastBuyEnergyPanel",
+            "UI/FastBuyEnergyPanel/m_ConfirmBtn:Button", "UI/FastBuyEnergyPanel/m_CancelBtn:Button", "UI/GetItemTipsPanel", "-UI/GetItemTipsPanel/UIBody",
+            "UI/GetItemTipsPanel/UIBody/TitleText", "UI/GetItemTipsPanel/UIBody/ContinueText", "UI/GetItemTipsPanel/UIBody/CloseBtn:Button",
+            "UI/GetItemTipsPanel/UIBody/Grid", "-UI/GetItemTipsPanel/UIBody/Grid/ItemIconProtoType:AttachmentIcon", "UI/InventoryPanel", "-" + I,
+            I + "/PreviousPage", I + "/PreviousPage/PreviousButton:Button", I + "/NextPage", I + "/NextPage/NextButton:Button", I + "/PageNum",
+            I + "/RefreshBtn:Button", I + "/BuySlotBtn:Button", I + "/SelectEffect", "-" + I + "/DescriptionUI:ItemDescription", I + "/DescriptionUI/TitleText",
+            I + "/DescriptionUI/Icon:RawImage", I + "/DescriptionUI/UseButton:Button", I + "/DescriptionUI/UseButton/UseText",
+            I + "/DescriptionUI/DropButton:Button", I + "/DescriptionUI/DropButton/DropText", "-UI/ItemOperatePanel", "UI/ItemOperatePanel/TitleText",
+            "UI/ItemOperatePanel/Icon:RawImage", "UI/ItemOperatePanel/MinusBtn:Button", "UI/ItemOperatePanel/AddBtn:Button",
+            "UI/ItemOperatePanel/ConfirmBtn:Button", "UI/ItemOperatePanel/CancelBtn:Button" };
+        for (int i = 0; i < 8; i++)
+            o.AddRange(new[] { S + "/Bottom_Buttons" + i, S + "/Bottom_Buttons" + i + "/Tab:Image+Text+InitConstantText m_Index=" + (30101 + i) });
+        foreach (string b in new[] { "NormalDraw1", "NormalDraw10", "PremiumDraw1", "PremiumDraw10" })
+            o.AddRange(new[] { D + "/" + b + "Btn:Button", D + "/" + b + "Btn/" + b });
+        for (int i = 0; i < 5; i++)
+            o.AddRange(new[] { D + "/Live2DCamera" + i + ":Camera", D + "/OfficerIconList" + i + ":RawImage", D + "/Live2DParentList" + i });
+        for (int i = 0; i < 12; i++) o.AddRange(new[] { I + "/InventoryList" + i + ":IconBody", I + "/InventoryList" + i + "/Icon:RawImage" });
+        // OfficerIcon: its star prototypes and its labels under the marks that show them; hidden inside an item icon until it shows an officer.
+        foreach (string icon in new[] { D + "/RareAnimation/RareAnimeIcon", D + "/NormalAnimation/NormalAnimeIcon", "-" + P + "/GridPanel/OfficerIconProtoType",
+            "-" + D + "/ItemAnimation/ItemAnimeIcon/OfficerComponent", "-" + P + "/GridPanel/ItemIconProtoType/OfficerComponent",
+            "-UI/GetItemTipsPanel/UIBody/Grid/ItemIconProtoType/OfficerComponent" })
+        {
+            string x = icon.TrimStart('-');
+            o.AddRange(new[] { icon + ":OfficerIcon", x + "/Icon:RawImage", x + "/GoldStarPrototype:Image", x + "/GrayStarPrototype:Image", "-" + x + "/SelectedIcon",
+                x + "/SelectedIcon/SelectedText", "-" + x + "/InUseIcon", x + "/InUseIcon/InUseText", "-" + x + "/IsNewIcon:Image", x + "/IsNewIcon/NewText",
+                x + "/HideIconObj", x + "/HideIconObj/ClickToSelectText", x + "/HideIconObj/LockedText" });
+        }
+        return o;
+    }
 
     /// <summary>Where the stand-in servers listen; the first scene's settings point at them.</summary>
     public static string WebUrl = "http://127.0.0.1";
+
+    /// <summary>GameSetting.IsNeedTutorial: a new player goes to the tutorial (on when the run asks for it), else to the menu.</summary>
+    public static bool NeedTutorial;
 
     public static void Build(string scene)
     {
@@ -126,6 +265,7 @@ public static class Scenes
         if (!s_Objects.TryGetValue(scene, out objects)) { Debug.LogWarning("The host has no objects for scene " + scene); return; }
         var made = new Dictionary<string, GameObject>();
         var hidden = new HashSet<GameObject>();
+        var values = new List<KeyValuePair<GameObject, string[]>>();
         foreach (string entry in objects)
         {
             string[] words = entry.TrimStart('-').Split(' ');
@@ -140,15 +280,17 @@ public static class Scenes
                 if (type != null) go.AddComponent(type);
             }
             if (path.Contains("/")) go.transform.SetParent(made[path.Substring(0, path.LastIndexOf('/'))].transform, false);
-            foreach (string value in words.Skip(1)) Inspector(go, value.Split('='));
+            foreach (string value in words.Skip(1)) values.Add(new KeyValuePair<GameObject, string[]>(go, value.Split(new[] { '=' }, 2)));
             if (entry.StartsWith("-")) hidden.Add(go);
             made[path] = go;
         }
+        var set = new Dictionary<Component, HashSet<string>>();
+        foreach (var value in values) Inspector(value.Key, value.Value, made, set);
         foreach (GameObject go in made.Values)
             foreach (Component c in go.GetComponents<Component>()) if (!(c is Transform)) Link(c, made.Values);
         foreach (GameObject go in made.Values)
         {
-            foreach (Component c in go.GetComponents<Component>()) if (!(c is Transform)) Placeholder.Fill(c);
+            foreach (Component c in go.GetComponents<Component>()) if (!(c is Transform)) Placeholder.Fill(c, set.TryGetValue(c, out var keep) ? keep : null);
             GameSetting setting = go.GetComponent<GameSetting>();
             if (setting != null) Settings(setting);
         }
@@ -157,8 +299,9 @@ public static class Scenes
         foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent == null) go.SetActive(true);
     }
 
-    // An inspector value of a field or property: plain (int, bool, string) or JSON (arrays, lists, serializable classes, assets).
-    static void Inspector(GameObject go, string[] value)
+    // An inspector value of a field or property: plain (int, bool, string, enum), null (none set: left so), or JSON (arrays, lists, serializable
+    // classes, assets; a string where an object is due names a scene object by its path, "Parent/Name").
+    static void Inspector(GameObject go, string[] value, Dictionary<string, GameObject> scene, Dictionary<Component, HashSet<string>> set)
     {
         foreach (Component c in go.GetComponents<Component>())
         {
@@ -166,9 +309,20 @@ public static class Scenes
             PropertyInfo p = f == null ? c.GetType().GetProperty(value[0]) : null;
             Type type = f != null ? f.FieldType : p != null && p.CanWrite ? p.PropertyType : null;
             if (type == null) continue;
-            object v = "[{".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], type) : Convert.ChangeType(value[1], type);
+            object v = value[1] == "null" ? null : "[{\"".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], type, new SceneObject(scene))
+                : type.IsEnum ? Enum.Parse(type, value[1]) : Convert.ChangeType(value[1], type);
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+            if (f != null) (set.TryGetValue(c, out var names) ? names : set[c] = new HashSet<string>()).Add(f.Name);
         }
+    }
+
+    class SceneObject : JsonConverter
+    {
+        readonly Dictionary<string, GameObject> m_Scene;
+        public SceneObject(Dictionary<string, GameObject> scene) { m_Scene = scene; }
+        public override bool CanConvert(Type type) { return IsView(type); }
+        public override object ReadJson(JsonReader reader, Type type, object existing, JsonSerializer serializer) { return reader.Value == null ? null : View(type, m_Scene[(string)reader.Value]); }
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { throw new NotSupportedException(); }
     }
 
     // The scene's references: a view field takes the scene object named after it, with or without "m_" (the nearest below the script
@@ -219,7 +373,7 @@ public static class Scenes
         s.IsUseOwnLogin = true;
         s.IsOpenSDK = false;
         s.version = "000100";
-        s.IsNeedTutorial = false;
+        s.IsNeedTutorial = NeedTutorial;
         s.LoadingTipsText = new[] { "Loading...", "加载中...", "読み込み中..." };
         s.DisConnectTipsText = new[] { "Disconnected from the server.", "与服务器断开连接。", "サーバーとの接続が切れました。" };
         s.CancelText = new[] { "Cancel", "取消", "キャンセル" };

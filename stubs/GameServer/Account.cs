@@ -57,17 +57,21 @@ namespace GameServer
             for (int i = 0; i < Nations; i++) NationLevel[i] = 1;
         }
 
-        public static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+        /// <summary>Seconds the server's clock runs ahead of this machine's (a setting, to bring on the day's turn).</summary>
+        public static int ClockOffset;
+
+        public static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ClockOffset; }
 
         public PlayerTechInfo Tech(int shipClass) { return Techs.Find(t => t.shipClass == shipClass); }
 
         public PlayerShipInfo Ship(int dock) { return Ships.Find(s => s.dock == dock); }
 
-        /// <summary>Adds chg to money or fuel and tells the client (2015).</summary>
+        /// <summary>Adds chg to money, medals, fuel, docks or item slots and tells the client (2015).</summary>
         internal void Change(GoodsType type, int chg)
         {
             if (chg == 0) return;
-            int num = type == GoodsType.GOLD_MONEY ? GoldMoney += chg : type == GoodsType.NORMAL_MONEY ? NormalMoney += chg : Fuel += chg;
+            int num = type == GoodsType.GOLD_MONEY ? GoldMoney += chg : type == GoodsType.NORMAL_MONEY ? NormalMoney += chg : type == GoodsType.MEDAL ? Medal += chg
+                : type == GoodsType.GOODS_SLOT ? ItemSlots += chg : type == GoodsType.DOCK_SLOT ? ActiveDocks += chg : Fuel += chg;
             if (Session != null)
             {
                 Session.Push((int)SToCEventCode.C_PlayerWarsInfoChg, new Ans_PlayerWarsInfoChg { goodsType = (int)type, num = num, chgNum = chg, param = type == GoodsType.FUEL ? LastRecoverFuelTime : 0 });

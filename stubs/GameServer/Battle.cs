@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
+using Newtonsoft.Json.Linq;
 using System.Threading;
 using MsgClass;
 using NorneDor;
@@ -90,7 +90,7 @@ namespace GameServer
                     battle.WaitUntil = Account.Now() + (room == null ? 0 : int.Parse(Tables.Cell("WarsBattleRoomCfg", room, "MaxWaitTime")));
                 }
             }
-            Seat seat = battle.AddSeat(a.Name, a.PlayerId, battle.Type == Mission ? 0 : battle.Seats.Count(s => s.Account != null) % 2, a.Ship(req.dockID), a.Guns(req.dockID));
+            Seat seat = battle.AddSeat(a.Name, a.PlayerId, battle.Type == Mission ? 0 : battle.Seats.Count(s => s.Account != null) % 2, a.Ship(req.dockID), a.Guns[req.dockID]);
             seat.Account = a;
             seat.Dock = req.dockID;
             a.Battle = battle;
@@ -108,17 +108,17 @@ namespace GameServer
 
         Seat AddSeat(string name, int playerId, int team, PlayerShipInfo ship, List<PlayerShipGunInfo> guns)
         {
-            JsonElement data = Tables.Data("shipData", ship.shipClass);
-            JsonElement values = data.GetProperty("shipData")[0];
-            Seat seat = new Seat { SeatId = Seats.Count, Team = team, PlayerId = playerId, Name = name, Ship = ship, Guns = guns, RandomId = _random.Next(10000) };
-            seat.MaxHp = seat.Hp = data.GetProperty("maxHp").GetInt32();
-            seat.ArmorHp = values.TryGetProperty("ArmorHP", out JsonElement armorHp) ? armorHp.GetInt32() : 50;   // Wars_ObjectData.ShipValues.ArmorHP
+            JObject data = ShipData.Ship(ship.shipClass);
+            JToken values = data["shipData"][0];
+            Seat seat = new Seat { SeatId = Seats.Count, Team = team, PlayerId = playerId, Name = name, Ship = ship, Guns = guns.Where(g => g.gunNum >= 0).ToList(), RandomId = _random.Next(10000) };
+            seat.MaxHp = seat.Hp = (int)data["maxHp"];
+            seat.ArmorHp = (int?)values["ArmorHP"] ?? 50;   // Wars_ObjectData.ShipValues.ArmorHP
             foreach (int armor in new[] { ship.deckArmorF, ship.deckArmorM, ship.deckArmorR, ship.beltArmorF, ship.beltArmorM, ship.beltArmorR, ship.beltArmorF, ship.beltArmorM, ship.beltArmorR })
                 seat.PartHp.Add(armor * seat.ArmorHp);
-            foreach (PlayerShipGunInfo g in guns)
+            foreach (PlayerShipGunInfo g in seat.Guns)
             {
                 seat.AmmoSet[g.setsID] = 0;
-                seat.LastFire[g.setsID] = new long[Math.Max(1, Tables.Data("gunData", g.gunNum).GetProperty("barrelCount").GetInt32())];
+                seat.LastFire[g.setsID] = new long[Math.Max(1, (int)ShipData.Gun(g.gunNum)["barrelCount"])];
             }
             Seats.Add(seat);
             return seat;
@@ -153,11 +153,11 @@ namespace GameServer
         Seat AddBot(int shipClass, int team, string npcName)
         {
             PlayerShipInfo ship = new PlayerShipInfo { dock = -1, shipClass = shipClass, shipName = npcName };
-            JsonElement values = Tables.Data("shipData", shipClass).GetProperty("shipData")[0];
-            ship.deckArmorF = ship.deckArmorR = values.GetProperty("defaultArmorDeck")[0].GetInt32();
-            ship.deckArmorM = values.GetProperty("defaultArmorDeck")[1].GetInt32();
-            ship.beltArmorF = ship.beltArmorR = values.GetProperty("defaultArmorBelt")[0].GetInt32();
-            ship.beltArmorM = values.GetProperty("defaultArmorBelt")[1].GetInt32();
+            JToken values = ShipData.Ship(shipClass)["shipData"][0];
+            ship.deckArmorF = ship.deckArmorR = (int)values["defaultArmorDeck"][0];
+            ship.deckArmorM = (int)values["defaultArmorDeck"][1];
+            ship.beltArmorF = ship.beltArmorR = (int)values["defaultArmorBelt"][0];
+            ship.beltArmorM = (int)values["defaultArmorBelt"][1];
             return AddSeat(npcName, -1000 - Seats.Count, team, ship, Account.DefaultGuns(shipClass));
         }
 
@@ -219,9 +219,9 @@ namespace GameServer
 
         int MissionTime()
         {
-            foreach (JsonElement nation in Tables.Prefab("Logic/MissionData").GetProperty("nationMission").EnumerateArray())
-                foreach (JsonElement m in nation.GetProperty("missions").EnumerateArray())
-                    if (m.GetProperty("ID").GetInt32() == MissionId) return m.GetProperty("missionTime").GetInt32();
+            foreach (JToken nation in Tables.Prefab("Logic/MissionData")["nationMission"])
+                foreach (JToken m in nation["missions"])
+                    if ((int)m["ID"] == MissionId) return (int)m["missionTime"];
             return PvpSeconds;
         }
 
@@ -278,8 +278,7 @@ namespace GameServer
             if (gun == null || s.Sunk) return Session.Code(ServerErrorCode.ErrBattleFireGunNotFound);
             long[] last = s.LastFire[set];
             if (barrel < 0 || barrel >= last.Length) return Session.Code(ServerErrorCode.ErrBattleBarrelIDInvalid);
-            JsonElement data = Tables.Data("gunData", gun.gunNum);
-            int ammo = data.GetProperty("gunType").GetInt32() == 0 ? s.AmmoSet[set] : 0;
+            int ammo = (int)ShipData.Gun(gun.gunNum)["gunType"] == 0 ? s.AmmoSet[set] : 0;
             if ((ammo == 0 ? gun.bulletA : gun.bulletB) <= 0) return Session.Code(ServerErrorCode.ErrBattleBulletNumNotEnough);
             if (ammo == 0) gun.bulletA--; else gun.bulletB--;
             last[barrel] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -326,7 +325,7 @@ namespace GameServer
         /// <summary>The damage of a shell: its gun's damage, times the mission stage's rate on the bots' side.</summary>
         int Damage(Seat shooter, int gun)
         {
-            float damage = Tables.Data("gunData", gun).GetProperty("damage").GetInt32();
+            float damage = (int)ShipData.Gun(gun)["damage"];
             string[] stage = Type == Mission && shooter.Account == null ? Tables.Rows("WarsMissionStageCfg", MissionId).Find(r => r[1] == Stage.ToString()) : null;
             if (stage != null) damage *= float.Parse(Tables.Cell("WarsMissionStageCfg", stage, "DamageRate"), System.Globalization.CultureInfo.InvariantCulture);
             return (int)damage;
@@ -422,34 +421,34 @@ namespace GameServer
             if (target == null) return;
             float dt = TickMs / 1000f, distance = Distance(bot, target);
             float bearing = (float)(Math.Atan2(target.Pos.posX - bot.Pos.posX, target.Pos.posZ - bot.Pos.posZ) * 180 / Math.PI);
-            JsonElement data = Tables.Data("shipData", bot.Ship.shipClass);
-            float range = bot.Guns.Max(g => Tables.Data("gunData", g.gunNum).GetProperty("Range").GetSingle());
+            JObject data = ShipData.Ship(bot.Ship.shipClass);
+            float range = bot.Guns.Max(g => (float)ShipData.Gun(g.gunNum)["Range"]);
             float heading = distance > range * 2 / 3 ? bearing : bearing + 90;
             float turn = Math.Clamp(Delta(bot.Pos.rotY, heading), -1f, 1f);
-            bot.Pos.rotY = (bot.Pos.rotY + turn * data.GetProperty("shipData")[0].GetProperty("maxturnAngle").GetSingle() * dt + 360) % 360;
-            float speed = data.GetProperty("maxSpeed").GetSingle() / 2;
+            bot.Pos.rotY = (bot.Pos.rotY + turn * (float)data["shipData"][0]["maxturnAngle"] * dt + 360) % 360;
+            float speed = (float)data["maxSpeed"] / 2;
             bot.Pos.posX += (float)Math.Sin(bot.Pos.rotY * Math.PI / 180) * speed * 0.26f * dt;   // Wars_ShipManager: 0.26 m/s a knot
             bot.Pos.posZ += (float)Math.Cos(bot.Pos.rotY * Math.PI / 180) * speed * 0.26f * dt;
             bot.Control = new ControlInfo { speed = 0.5f, turn = turn, shootDis = distance, focus = bearing };
             Relay(bot);
             foreach (PlayerShipGunInfo g in bot.Guns)
             {
-                JsonElement gun = Tables.Data("gunData", g.gunNum);
-                if (distance > gun.GetProperty("Range").GetSingle()) continue;
-                float angle = gun.GetProperty("gunType").GetInt32() == 0 ? Elevation(gun, distance) : 0;
+                JObject gun = ShipData.Gun(g.gunNum);
+                if (distance > (float)gun["Range"]) continue;
+                float angle = (int)gun["gunType"] == 0 ? Elevation(gun, distance) : 0;
                 float dirX = (float)(Math.Sin(bearing * Math.PI / 180) * Math.Cos(angle)), dirZ = (float)(Math.Cos(bearing * Math.PI / 180) * Math.Cos(angle));
                 FirePosition pos = new FirePosition { posX = bot.Pos.posX, posY = 5, posZ = bot.Pos.posZ, dirX = dirX, dirY = (float)Math.Sin(angle), dirZ = dirZ };
                 long[] last = bot.LastFire[g.setsID];
                 for (int barrel = 0; barrel < last.Length; barrel++)
-                    if (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - last[barrel] >= gun.GetProperty("maxReload").GetSingle() * 1000) Fire(bot, g.setsID, barrel, pos);
+                    if (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - last[barrel] >= (float)gun["maxReload"] * 1000) Fire(bot, g.setsID, barrel, pos);
             }
         }
 
         /// <summary>The elevation (radians) that lays a shell at distance: the muzzle speed of Wars_GlobalGunData.GetShootForceOfThisWeapon at its range.</summary>
-        static float Elevation(JsonElement gun, float distance)
+        static float Elevation(JObject gun, float distance)
         {
-            double max = gun.GetProperty("maxShootAngle").GetSingle() * Math.PI / 180, g = 9.81;
-            double v2 = g * gun.GetProperty("Range").GetSingle() / (2 * Math.Sin(max) * Math.Cos(max));
+            double max = (float)gun["maxShootAngle"] * Math.PI / 180, g = 9.81;
+            double v2 = g * (float)gun["Range"] / (2 * Math.Sin(max) * Math.Cos(max));
             return (float)(Math.Asin(Math.Min(1, g * distance / v2)) / 2);
         }
 
@@ -511,7 +510,7 @@ namespace GameServer
             PackageTo(a, Int(m, "DropPackageID"), settle, drops);
         }
 
-        /// <summary>The goods of a drop package: money and exp into the settle, items into the bag and the drop list.</summary>
+        /// <summary>The goods of a drop package (chance in %): money and exp into the settle, items into the bag (if it has room) and the drop list.</summary>
         static void PackageTo(Account a, int package, SettleInfo settle, List<DropGoodsInfo> drops)
         {
             Random random = new Random();
@@ -528,7 +527,12 @@ namespace GameServer
                     case GoodsType.Exp: settle.chgPlayerExp += num; break;
                     case GoodsType.FUEL: a.Change(GoodsType.FUEL, num); break;
                     case GoodsType.ITEM:
-                        if (a.ChangeItem(id, num)) drops.Add(new DropGoodsInfo { goodsType = (int)GoodsType.ITEM, goodsID = id, goodsNum = num });
+                        GoodsInfo[] item = { new GoodsInfo { goodsType = (int)GoodsType.ITEM, goodsID = id, goodsNum = num } };
+                        if (a.RoomError(item) != 0) break;
+                        List<PlayerGoodsInfo> changed = new List<PlayerGoodsInfo>();
+                        a.Give(item, changed, new List<GoodsInfo>());
+                        a.PushGoods(changed, new List<GoodsInfo>());
+                        drops.Add(new DropGoodsInfo { goodsType = (int)GoodsType.ITEM, goodsID = id, goodsNum = num });
                         break;
                 }
             }
@@ -538,7 +542,7 @@ namespace GameServer
         /// and the ship class earn the player's exp.</summary>
         internal static void Settle(Account a, SettleInfo settle, int shipClass)
         {
-            int nation = Tables.Data("shipData", shipClass).GetProperty("nationID").GetInt32();
+            int nation = (int)ShipData.Ship(shipClass)["nationID"];
             settle.chgNationExp = settle.chgTechExp = settle.chgPlayerExp;
             a.NormalMoney += settle.chgNormalMoney;
             a.GoldMoney += settle.chgGoldMoney;

@@ -1,5 +1,6 @@
 // Stand-in for the game's server: matchmaking, the battle and the sweep of a cleared mission (2400-2428); the battle itself is Battle.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using MsgClass;
 using NorneDor;
@@ -134,7 +135,9 @@ namespace GameServer
                 s.Error(p, error);
                 return;
             }
-            a.ChangeItem(Account.SweepTicket, -Cost(m, "TipSweepFare") * req.sweepCount);
+            List<PlayerGoodsInfo> changed = new List<PlayerGoodsInfo>();
+            a.TakeItem(Account.SweepTicket, Cost(m, "TipSweepFare") * req.sweepCount, changed);
+            a.PushGoods(changed, new List<GoodsInfo>());
             a.Change(GoodsType.FUEL, -Cost(m, "TipFuel") * req.sweepCount);
             Ans_SweepMission ans = new Ans_SweepMission();
             for (int i = 0; i < req.sweepCount; i++)

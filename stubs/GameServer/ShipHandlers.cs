@@ -17,7 +17,6 @@ namespace GameServer
 
         // 2201: unlocks a class for gold (moneyType 1) or normal money (2); the answer is its PlayerTechInfo (ServerEventMgr._receiveUnlockShip).
         [Command(CToSEventCode.S_UnLockClassType)]
-
         public static void UnLockClassType(Session s, Packet p)
         {
             Req_UnLockClassType req = p.Read<Req_UnLockClassType>();
@@ -38,7 +37,7 @@ namespace GameServer
                     return;
                 }
                 a.Change(gold ? GoodsType.GOLD_MONEY : GoodsType.NORMAL_MONEY, -price);
-                tech = new PlayerTechInfo { shipClass = req.targetClass };
+                tech = Account.NewTech(req.targetClass);
                 a.Techs.Add(tech);
             }
             s.Answer(p, tech);
@@ -47,7 +46,6 @@ namespace GameServer
 
         // 2300: every ship in the docks (MainMenuPanel._receivePlayerShipInfoList).
         [Command(CToSEventCode.S_GetPlayerShipInfo)]
-
         public static void GetPlayerShipInfo(Session s, Packet p)
         {
             Ans_GetPlayerShipInfo ans = new Ans_GetPlayerShipInfo();
@@ -55,9 +53,8 @@ namespace GameServer
             s.Answer(p, ans);
         }
 
-        // 2301: the ship in a dock and the guns fitted on it; it has no officers or planes yet.
+        // 2301: the ship in a dock, its guns and planes.
         [Command(CToSEventCode.S_GetPlayerShipDetail)]
-
         public static void GetPlayerShipDetail(Session s, Packet p)
         {
             int dock = p.Read<Req_GetPlayerShipDetail>().dockID;
@@ -72,16 +69,15 @@ namespace GameServer
                 dock = dock,
                 shipClass = ship.shipClass,
                 statusInfo = new PlayerShipStatusInfo(),
-                playerShipPlaneInfo = new PlayerShipPlaneInfo(),
+                playerShipPlaneInfo = s.Account.Planes[dock],
             };
-            ans.shipGunInfos.AddRange(s.Account.Guns(dock));
+            ans.shipGunInfos.AddRange(s.Account.Guns[dock]);
             s.Answer(p, ans);
         }
 
         // 2303: a new ship of an unlocked class in a free dock, paid in normal money; the answer is its PlayerShipInfo.
         // The first ship (FirstNationPanel) moves the progress to NationSelected.
         [Command(CToSEventCode.S_CreateNewShip)]
-
         public static void CreateNewShip(Session s, Packet p)
         {
             Req_CreateNewShip req = p.Read<Req_CreateNewShip>();
@@ -101,6 +97,7 @@ namespace GameServer
             }
             a.Change(GoodsType.NORMAL_MONEY, -price);
             PlayerShipInfo ship = new PlayerShipInfo { dock = req.dockID, shipClass = req.targetShipClass, shipName = req.shipName, buildDate = Account.Now() };
+            a.Outfit(ship);
             a.Ships.Add(ship);
             a.SelectedDock = req.dockID;
             s.Answer(p, ship);
@@ -109,7 +106,6 @@ namespace GameServer
 
         // 2351: paints and flags owned, for the ship in a dock or for every ship (dockID -1).
         [Command(CToSEventCode.S_GetPlayerAppearenceInfo)]
-
         public static void GetPlayerAppearanceInfo(Session s, Packet p)
         {
             int dock = p.Read<Req_GetPlayerAppearanceInfo>().dockID;

@@ -2,7 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.Json;
+using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
@@ -49,26 +49,12 @@ namespace GameServer
             return rows;
         }
 
-        /// <summary>The fields of static data index of a kind of DataPath ("shipData", "gunData"): Data/&lt;name&gt;.prefab, the script's JSON.</summary>
-        public static JsonElement Data(string kind, int index)
+        /// <summary>The script's fields of a data prefab under Resources (e.g. "Logic/MissionData").</summary>
+        internal static JObject Prefab(string path)
         {
-            string key = kind + index;
-            if (!LoadedData.TryGetValue(key, out JsonElement data))
-            {
-                string name = Prefab("Logic/DataPath").GetProperty(kind)[index].GetString();
-                LoadedData[key] = data = Prefab("Data/" + name);
-            }
-            return data;
+            foreach (JProperty script in JObject.Parse(File.ReadAllText(Path.Combine(UnityEngine.Resources.Folder, path + ".prefab"))).Properties()) return (JObject)script.Value;
+            return null;
         }
-
-        internal static JsonElement Prefab(string path)
-        {
-            using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(UnityEngine.Resources.Folder, path + ".prefab")));
-            foreach (JsonProperty script in doc.RootElement.EnumerateObject()) return script.Value.Clone();
-            return default;
-        }
-
-        static readonly Dictionary<string, JsonElement> LoadedData = new Dictionary<string, JsonElement>();
 
         /// <summary>The int in column of the row whose ID is id; 0 if there is none.</summary>
         public static int Int(string name, int id, int column)

@@ -11,27 +11,24 @@ public class BattleTests
 {
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
 
-    // A player at the main menu whose first ship (a Z1 in dock 0) is ready to sail: a new account, its name, progress and ship set
-    // on the server, and the game started again and signed in with the saved account.
+    // A player at the main menu with the first ship of Germany (a Z1 in dock 0), ready to sail: a new account named and its nation chosen,
+    // the setup applied to its state on the server, and the game started again and signed in (the nation made progress 2).
     static GameServer.Account ToMenu(Action<GameServer.Account> setup = null)
     {
         Boot.Start();
         Boot.ToTitle();
         Boot.Register("captain" + Environment.TickCount % 100000, "secret");
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
+        Boot.Type("m_InputField", "Wolf");
+        Boot.Click("m_OkBtn");
+        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
+        Boot.Click("FirstNationPanel/ConfirmButton");
+        Boot.Until(() => Wars_Values.p_data.p_ships[0].guns[0].gunID >= 0);
         GameServer.Account a = StandIns.Game.FindAccount(Wars_Values.p_data.id);
-        a.Name = "Wolf";
-        a.Progress = (int)WarsProgress.NationSelected;
-        a.Techs.Add(new PlayerTechInfo { shipClass = 0 });
-        a.Ships.Add(new PlayerShipInfo { dock = 0, shipClass = 0, shipName = "Z1", deckArmorM = 20, beltArmorM = 40 });
-        a.SelectedDock = 0;
         setup?.Invoke(a);
         Boot.Launch();
         Boot.ToTitle();
-        Boot.Click("m_ClickRegionObj");
-        Boot.Click("m_LoginBtn");
-        Boot.Until(() => Boot.Shown("m_EnterGameBtn"));
-        Boot.Click("m_EnterGameBtn");
-        Boot.Until(() => Player.ActiveScene == "Menu" && !Boot.Shown("LoadingScene"));
+        Boot.Login();
         Boot.Click("ShipButtonPrototype(Clone)");
         Boot.Until(() => Wars_Values.p_data.p_ships[0].guns[0].gunID >= 0);
         return a;
@@ -115,7 +112,7 @@ public class BattleTests
     [Fact]
     public void SinkingTheLastEnemyWinsTheBattleAndReturnsToTheMenu()
     {
-        GameServer.Account a = ToMenu(x => { x.Ships[0].shipClass = 2; x.Techs[0].shipClass = 2; });
+        GameServer.Account a = ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns to sink two destroyers sooner
         ToBattle();
         for (Wars_ShipLocalValue enemy; (enemy = NearestEnemy()) != null; )
         {
@@ -182,7 +179,7 @@ public class BattleTests
 
         Boot.Click("m_WipeObj/m_WipeBtn2");
         Boot.Until(() => Boot.Shown("m_WipeOutGetItemPrefab(Clone)/Temp/GetStr"));
-        Assert.Single(ScreenPrinter.Active().Where(g => g.name == "m_WipeOutGetItemPrefab(Clone)"));
+        Assert.Single(ScreenPrinter.Active(), g => g.name == "m_WipeOutGetItemPrefab(Clone)");
         Assert.Contains("SilverX1000", TextAt("m_WipeOutGetItemPrefab(Clone)/Temp/GetStr"));
         Boot.Until(() => ScreenPrinter.Active().Count(g => g.name == "m_WipeOutGetItemPrefab(Clone)") == 2);
 
