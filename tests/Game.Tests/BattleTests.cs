@@ -188,4 +188,18 @@ public class BattleTests
         Assert.Equal(2, a.Goods.Find(g => g.goodsID == 101).goodsNum);      // a fuel can dropped by each sweep
         Assert.Equal(GameServer.Account.StartNormalMoney + 2000, a.NormalMoney);
     }
+
+    [Fact]
+    public void LeavingTheBattleReturnsToTheMenuAsALoss()
+    {
+        GameServer.Account a = ToMenu(x => x.Level = 4);     // leaving is open from level 4
+        ToBattle();
+        Boot.Click("UI/ExitBattle");
+        Boot.Click("BattleSettingPanel/m_ExitBattleBtn");
+        Boot.Until(() => Player.ActiveScene == "Menu" && ReceiveDataHandler.battleResultQueue.Count == 1);
+
+        Assert.Null(a.Battle);
+        Assert.Equal(1, ReceiveDataHandler.battleResultQueue.Peek().psOverInfo.winTeam);
+        Assert.True(ReceiveDataHandler.battleResultQueue.Peek().isAdvancedExit);
+    }
 }
