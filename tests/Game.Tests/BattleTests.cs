@@ -202,4 +202,44 @@ public class BattleTests
         Assert.Equal(1, ReceiveDataHandler.battleResultQueue.Peek().psOverInfo.winTeam);
         Assert.True(ReceiveDataHandler.battleResultQueue.Peek().isAdvancedExit);
     }
+
+    [Fact]
+    public void TheServerRefusesABattleOrASweepThePlayerCannotPayFor()
+    {
+        GameServer.Account a = ToMenu(x => { x.Fuel = 3; x.CompletedMissions.Add(1); x.Level = 5; });
+        NetManager.Send(new Req_EnterBattle { battleType = (int)BattleMode.Mission, dockID = 0, nationID = 0, missionID = 1 }, CToSEventCode.S_EnterBattle);
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText"));
+        Assert.Equal("Not enough fuel.", TextAt("m_ContentText"));
+        Boot.Click("m_OkBtn");
+
+        NetManager.Send(new Req_SweepMission { dockID = 0, missionID = 1, nationID = 0, sweepCount = 1 }, CToSEventCode.S_SweepMission);
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText"));
+        Assert.Equal("Not enough items.", TextAt("m_ContentText"));     // no sweep ticket
+        Assert.Null(a.Battle);
+        Assert.Equal(3, a.Fuel);
+    }
+
+    [Fact]
+    public void PositionsAreSyncedBothWays()
+    {
+        GameServer.Account a = ToMenu();
+        ToBattle();
+        NFLSceneManager.player.shipManager.ChangeShipSpeed(20f);           // the throttle
+        Boot.Until(() => a.Seat.Control.speed > 0f);                        // 2406 out
+        Assert.Equal(NFLSceneManager.player.objectSpeed, a.Seat.Control.speed);
+
+        Wars_ShipLocalValue bot = NearestEnemy();
+        float z = bot.posZ;
+        Boot.Until(() => bot.posZ != z);                                    // 2406 in: the server moves its bots
+    }
+
+    [Fact]
+    public void AmmunitionChangedToAPIsLoadedOnTheServer()
+    {
+        GameServer.Account a = ToMenu();
+        ToBattle();
+        Boot.Click("CtrlUI/BulletTypeBtn");
+        Boot.Until(() => a.Seat.AmmoSet[0] == 1 && a.Seat.AmmoSet[1] == 1);
+        Assert.Equal("AP", TextAt("CtrlUI/BulletType"));
+    }
 }
