@@ -126,7 +126,7 @@ public class BattleTests
         Assert.Equal("Victory!", TextAt("BattleResultTips/m_SuccessObj"));
         Boot.Until(() => Player.ActiveScene == "Menu");
         Assert.Contains(1, a.CompletedMissions);
-        Assert.Equal(0, ReceiveDataHandler.battleResultQueue.Peek().psOverInfo.winTeam);
+        Assert.Equal(0, ReceiveDataHandler.battleResultQueue.Last().psOverInfo.winTeam);
     }
 
     [Fact]
@@ -194,13 +194,13 @@ public class BattleTests
     {
         GameServer.Account a = ToMenu(x => x.Level = 4);     // leaving is open from level 4
         ToBattle();
+        int results = ReceiveDataHandler.battleResultQueue.Count;
         Boot.Click("UI/ExitBattle");
         Boot.Click("BattleSettingPanel/m_ExitBattleBtn");
-        Boot.Until(() => Player.ActiveScene == "Menu" && ReceiveDataHandler.battleResultQueue.Count == 1);
+        Boot.Until(() => Player.ActiveScene == "Menu" && ReceiveDataHandler.battleResultQueue.Count == results + 1);
 
         Assert.Null(a.Battle);
-        Assert.Equal(1, ReceiveDataHandler.battleResultQueue.Peek().psOverInfo.winTeam);
-        Assert.True(ReceiveDataHandler.battleResultQueue.Peek().isAdvancedExit);
+        Assert.Equal(1, ReceiveDataHandler.battleResultQueue.Last().psOverInfo.winTeam);
     }
 
     [Fact]

@@ -31,11 +31,16 @@ static class Boot
         Player.LoadScene(Scenes.First);
     }
 
-    // What a new start of the program gives back (its statics outlive the objects here): no connection left open, no message box
+    // What a new start of the program gives back (its statics outlive the objects here): no connection left open nor its answers queued, no message box
     // queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended), Unity IAP not set up.
     static void NewProgram()
     {
         NetManager.Disconnect();
+        foreach (string queue in new[] { "_dataList", "_connectList" })
+        {
+            object q = typeof(NetManager).GetField(queue, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            q.GetType().GetMethod("Clear").Invoke(q, null);
+        }
         foreach (string iap in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(Purchaser).GetField(iap, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         foreach (string queue in new[] { "m_BoxInfoList", "m_BoxInfoTimerDic" })
