@@ -168,7 +168,7 @@ public static class Scenes
             "-UI/KillMessage/HitMessage:KillMessageSlot _digitSpriteList=[{},{},{},{},{},{},{},{},{},{}]", "UI/KillMessage/HitMessage/Message:Text+InitConstantText m_Index=2163",
             "UI/BattleRemainTime", "UI/BattleRemainTime/m_TimeText:Text", "UI/BattleResultTips", "-UI/BattleResultTips/m_SuccessObj:Text+InitConstantText m_Index=31005",
             "-UI/BattleResultTips/m_FailObj:Text+InitConstantText m_Index=31006",
-            "UI/ExitBattle:Text+InitConstantText+ExitBattle m_Index=30011", "-UI/BattleSettingPanel m_SceneManage=\"Wars_SceneManage\"",
+            "UI/ExitBattle:Text+InitConstantText+ExitBattle m_Index=30011 m_SceneManage=\"Wars_SceneManage\"", "-UI/BattleSettingPanel m_SceneManage=\"Wars_SceneManage\"",
             "UI/BattleSettingPanel/m_ExitBattleBtn:Text+InitConstantText m_Index=31007", "UI/BattleSettingPanel/m_CloseBtn:Text+InitConstantText m_Index=30005",
             "UI/BattleSettingPanel/m_Qualitys0", "UI/BattleSettingPanel/m_Qualitys1", "UI/BattleSettingPanel/m_Qualitys2", "UI/BattleSettingPanel/m_Qualitys3",
             "UI/BattleSettingPanel/m_Operations0", "UI/BattleSettingPanel/m_Operations1", "UI/BattleSettingPanel/m_Operations2",

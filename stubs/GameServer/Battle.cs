@@ -20,6 +20,9 @@ namespace GameServer
         public readonly List<int> PartHp = new List<int>();
         public readonly Dictionary<int, int> AmmoSet = new Dictionary<int, int>();
         public readonly Dictionary<int, long[]> LastFire = new Dictionary<int, long[]>();   // per gun set, per barrel, ms
+        public readonly Dictionary<int, int> SkillUsed = new Dictionary<int, int>();        // skill id -> server time used
+        public int BurnUntil, BurnPart;
+        public Seat BurnedBy;
         public PositionInfo Pos = new PositionInfo();
         public ControlInfo Control = new ControlInfo();
         public bool Sunk { get { return Hp <= 0; } }
@@ -31,15 +34,16 @@ namespace GameServer
         public const int PvpSeconds = 600;              // a fleet battle's time; a mission's is its MissionData missionTime
         public const int PvpShipsPerTeam = 3;
         public const int CollisionShare = 50;
-        public const int WinSilverPerCost = 2, WinExp = 100;     // a mission cleared pays twice its silver cost and 100 exp, times its AwardRate
+        public const int WinSilverPerCost = 2, WinExp = 100;
+        public const int BurnSeconds = 10, BurnPerMille = 5;    // a fire burns 10 s and takes 0.5% of the ship's HP a second     // a mission cleared pays twice its silver cost and 100 exp, times its AwardRate
         const int Mission = (int)BattleMode.Mission, ShellHit = 2, Shown = 1 << 1, CloneShip = 1 << 7;   // status bits: Constant.AttackerInfo
 
         static int s_NextId;
         readonly GameServer _server;
         readonly Timer _timer;
         readonly Random _random = new Random();
-        readonly Dictionary<int, (Seat Shooter, int Gun)> _shots = new Dictionary<int, (Seat, int)>();   // hit id of each shell in flight
-        int _nextHit;
+        readonly Dictionary<int, (Seat Shooter, int Gun, int Ammo)> _shots = new Dictionary<int, (Seat, int, int)>();   // hit id of each shell in flight
+        int _nextHit, _ticks;
         public readonly int Id, Type, MissionId, NationId;
         public int Stage = 1, SceneId, Condition, EndTime, WaitUntil;
         public bool Started, Over;
@@ -136,9 +140,10 @@ namespace GameServer
                 {
                     string[] ai = Tables.Rows("WarsAICfg", int.Parse(Tables.Cell("WarsMissionAICfg", row, "MissionAIID"))).First();
                     List<int> classes = Tables.Ints(Tables.Cell("WarsAICfg", ai, "ShipClass"));
+                    List<int> guns = Tables.Cell("WarsAICfg", ai, "UseDefault") == "TRUE" ? null : Tables.Ints(Tables.Cell("WarsAICfg", ai, "Guns"));
                     for (int i = 0; i < int.Parse(Tables.Cell("WarsMissionAICfg", row, "UseAINumber")); i++)
                     {
-                        Seat bot = AddBot(classes[i % classes.Count], 1, Tables.Cell("WarsAICfg", ai, "AIShipName"));
+                        Seat bot = AddBot(classes[i % classes.Count], 1, Tables.Cell("WarsAICfg", ai, "AIShipName"), guns == null ? -1 : guns[i % guns.Count]);
                         bot.MaxHp = bot.Hp = (int)Math.Ceiling(bot.MaxHp * hpRate);
                     }
                 }
@@ -147,10 +152,11 @@ namespace GameServer
             List<int> pvpClasses = Tables.Ints(Tables.Cell("WarsMultiPvpCfg", Tables.Rows("WarsMultiPvpCfg", SceneId).First(), "AIShipClass"));
             for (int team = 0; team < 2; team++)
                 for (int n = Seats.Count(s => s.Team == team); n < PvpShipsPerTeam; n++)
-                    AddBot(pvpClasses[_random.Next(pvpClasses.Count)], team, (1 + _random.Next(Tables.Rows("NPCName").Count)).ToString());
+                    AddBot(pvpClasses[_random.Next(pvpClasses.Count)], team, (1 + _random.Next(Tables.Rows("NPCName").Count)).ToString(), -1);
         }
 
-        Seat AddBot(int shipClass, int team, string npcName)
+        /// <summary>A bot of a class with its default guns, or gun (not -1) on each of its main gun sets.</summary>
+        Seat AddBot(int shipClass, int team, string npcName, int gun)
         {
             PlayerShipInfo ship = new PlayerShipInfo { dock = -1, shipClass = shipClass, shipName = npcName };
             JToken values = ShipData.Ship(shipClass)["shipData"][0];
@@ -158,7 +164,10 @@ namespace GameServer
             ship.deckArmorM = (int)values["defaultArmorDeck"][1];
             ship.beltArmorF = ship.beltArmorR = (int)values["defaultArmorBelt"][0];
             ship.beltArmorM = (int)values["defaultArmorBelt"][1];
-            return AddSeat(npcName, -1000 - Seats.Count, team, ship, Account.DefaultGuns(shipClass));
+            List<PlayerShipGunInfo> guns = Account.DefaultGuns(shipClass);
+            foreach (PlayerShipGunInfo g in guns)
+                if (gun >= 0 && (bool)ShipData.Ship(shipClass)["gunSets"][g.setsID]["mainGun"]) g.gunNum = gun;
+            return AddSeat(npcName, -1000 - Seats.Count, team, ship, guns);
         }
 
         /// <summary>Takes the entry cost, places the fleets facing each other across the map and sends each player 2401.</summary>
@@ -282,7 +291,7 @@ namespace GameServer
             if ((ammo == 0 ? gun.bulletA : gun.bulletB) <= 0) return Session.Code(ServerErrorCode.ErrBattleBulletNumNotEnough);
             if (ammo == 0) gun.bulletA--; else gun.bulletB--;
             last[barrel] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-            _shots[++_nextHit] = (s, gun.gunNum);
+            _shots[++_nextHit] = (s, gun.gunNum, ammo);
             Ans_PlayerFireGun ans = new Ans_PlayerFireGun { shooterSeatID = s.SeatId, gunSetID = set, barrelID = barrel, ammoSetUsing = ammo, firePos = pos, hitID = _nextHit, randomID = s.RandomId };
             s.RandomId += 3;                            // ShootGunsNet draws three numbers of the table for the spread
             foreach (Seat p in Players) Push(p, SToCEventCode.C_PlayerFireGun, ans);
@@ -319,6 +328,40 @@ namespace GameServer
             ans.shipHP.Add(target.Hp);
             foreach (Seat p in Players) Push(p, SToCEventCode.C_ConfirmHit, ans);
             if (target.Sunk) Sink(target, shooter);
+            else if (shot.Ammo == 0 && _random.NextDouble() < ((float?)ShipData.Gun(shot.Gun)["debuffRate"] ?? 0f)) Burn(target, shooter, part);
+            return 0;
+        }
+
+        /// <summary>An HE shell set the ship on fire (2425): it burns for BurnSeconds, losing HP each second (2426, Tick).</summary>
+        void Burn(Seat target, Seat shooter, int part)
+        {
+            target.BurnUntil = Account.Now() + BurnSeconds;
+            target.BurnPart = part;
+            target.BurnedBy = shooter;
+            DebuffInfo fire = new DebuffInfo { shooterSeatID = shooter.SeatId, targetSeatID = target.SeatId, debuffType = 1, hitPart = part, endTime = target.BurnUntil };
+            foreach (Seat p in Players) Push(p, SToCEventCode.C_Debuff, new Ans_Debuff { debuffInfo = fire });
+        }
+
+        void Burning(Seat s)
+        {
+            int loss = Math.Min(s.Hp, s.MaxHp * BurnPerMille / 1000);
+            s.Hp -= loss;
+            Ans_ShipHPChange ans = new Ans_ShipHPChange { seatID = s.SeatId, changeHP = loss, debuffType = 1 };
+            ans.partHP.AddRange(s.PartHp);
+            ans.shipHP.Add(s.Hp);
+            foreach (Seat p in Players) Push(p, SToCEventCode.C_ShipHPChange, ans);
+            if (s.Sunk) Sink(s, s.BurnedBy);
+        }
+
+        /// <summary>2430: a skill of WarsSkillCfg out of its cool-down (SkillCD seconds); every player is told (2430).</summary>
+        public int UseSkill(Seat s, int skillId)
+        {
+            string[] skill = Tables.Rows("WarsSkillCfg", skillId).FirstOrDefault();
+            if (skill == null || s.Sunk) return Session.Code(ServerErrorCode.ErrParameter);
+            if (s.SkillUsed.TryGetValue(skillId, out int used) && Account.Now() - used < int.Parse(Tables.Cell("WarsSkillCfg", skill, "SkillCD"))) return Session.Code(ServerErrorCode.ErrParameter);
+            s.SkillUsed[skillId] = Account.Now();
+            Ans_UseSkill ans = new Ans_UseSkill { seatID = s.SeatId, skillInfo = new SkillInfo { skillID = skillId, skillStatus = 1, skillStartTime = Account.Now() } };
+            foreach (Seat p in Players) Push(p, SToCEventCode.C_BattleSkill, ans);
             return 0;
         }
 
@@ -412,6 +455,8 @@ namespace GameServer
                 return;
             }
             foreach (Seat bot in Seats.Where(s => s.Account == null && !s.Sunk).ToList()) MoveBot(bot);
+            if (++_ticks % (1000 / TickMs) == 0)
+                foreach (Seat s in Seats.Where(s => !s.Sunk && s.BurnUntil > Account.Now()).ToList()) if (!Over) Burning(s);
         }
 
         /// <summary>A bot steers for the nearest enemy at half speed, keeps at two thirds of its guns' range, aims at it and fires each loaded gun in range.</summary>

@@ -95,6 +95,16 @@ namespace GameServer
             else s.Answer(p, req);
         }
 
+        // 2430: a skill of the player's ship; every player is told.
+        [Command(CToSEventCode.S_BattleSkill)]
+        public static void UseSkill(Session s, Packet p)
+        {
+            Req_UseSkill req = p.Read<Req_UseSkill>();
+            if (!InBattle(s, p)) return;
+            int error = s.Account.Battle.UseSkill(s.Account.Seat, req.skillID);
+            if (error != 0) s.Error(p, error);
+        }
+
         // 2417: when the battle's time runs out (server time, seconds).
         [Command(CToSEventCode.S_RefreshRemainTime)]
         public static void RefreshRemainTime(Session s, Packet p)

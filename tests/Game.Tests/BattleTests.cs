@@ -124,9 +124,9 @@ public class BattleTests
         Boot.Until(() => Boot.Shown("BattleResultTips/m_SuccessObj"));
         Player.Frame();
         Assert.Equal("Victory!", TextAt("BattleResultTips/m_SuccessObj"));
+        Assert.Equal(0, ReceiveDataHandler.battleResultQueue.Last().psOverInfo.winTeam);
         Boot.Until(() => Player.ActiveScene == "Menu");
         Assert.Contains(1, a.CompletedMissions);
-        Assert.Equal(0, ReceiveDataHandler.battleResultQueue.Last().psOverInfo.winTeam);
     }
 
     [Fact]
@@ -197,10 +197,10 @@ public class BattleTests
         int results = ReceiveDataHandler.battleResultQueue.Count;
         Boot.Click("UI/ExitBattle");
         Boot.Click("BattleSettingPanel/m_ExitBattleBtn");
-        Boot.Until(() => Player.ActiveScene == "Menu" && ReceiveDataHandler.battleResultQueue.Count == results + 1);
-
-        Assert.Null(a.Battle);
+        Boot.Until(() => ReceiveDataHandler.battleResultQueue.Count == results + 1);   // the result, shown by the menu
         Assert.Equal(1, ReceiveDataHandler.battleResultQueue.Last().psOverInfo.winTeam);
+        Boot.Until(() => Player.ActiveScene == "Menu");
+        Assert.Null(a.Battle);
     }
 
     [Fact]

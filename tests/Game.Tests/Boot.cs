@@ -36,6 +36,7 @@ static class Boot
     static void NewProgram()
     {
         NetManager.Disconnect();
+        typeof(NetManager).GetField("_socket", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);   // its listeners with it
         foreach (string queue in new[] { "_dataList", "_connectList" })
         {
             object q = typeof(NetManager).GetField(queue, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);

@@ -24,20 +24,16 @@ public static class ReceiveDataHandler
     public static int currentBattleID;
     public static Queue<BattleStartResultInfo> battleResultQueue = new Queue<BattleStartResultInfo>();
 
-    static ReceiveDataHandler()
-    {
-        NetManager.AddListener(SToCEventCode.BattleOver, _receiveBattleOver);
-    }
-
     public static int GetPlayerSeatId()
     {
         Ans_PlayerBattleInfo info = battleStartInfoDic[currentBattleID].psInfoList.Find(t => t.playerID == Wars_Values.p_data.id);
         return info == null ? -1 : info.seatID;
     }
 
-    static void _receiveBattleOver(SessionData sd)
+    /// <summary>2414, registered by ServerEventMgr.Init: the player's settle applied and the result queued for the menu.</summary>
+    public static void ReceiveBattleOver(SessionData sd)
     {
-        DebugHandler.Log("2414 ReceiveDataHandler._receiveBattleOver");
+        DebugHandler.Log("2414 ReceiveDataHandler.ReceiveBattleOver");
         Ans_BattleOver msg = sd.getData<Ans_BattleOver>();
         BattleStartInfo startInfo;
         if (msg == null || !battleStartInfoDic.TryGetValue(currentBattleID, out startInfo))

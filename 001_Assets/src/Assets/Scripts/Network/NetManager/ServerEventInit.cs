@@ -159,6 +159,8 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
         NetManager.AddErrorListener(SToCEventCode.LeaveBattle, _receiveLeaveBattleError);
         //2409
         NetManager.AddListener(SToCEventCode.Wreck, _receiveWreck);
+        //2414
+        NetManager.AddListener(SToCEventCode.BattleOver, ReceiveDataHandler.ReceiveBattleOver);
         //2415
         NetManager.AddListener(SToCEventCode.ChangeAmmoSet, _receiveChangeAmmoSet);
         NetManager.AddErrorListener(SToCEventCode.ChangeAmmoSet, _receiveChangeAmmoSetError);
