@@ -12,6 +12,7 @@ static class Program
         Application.DataFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "PlayerData");
         Player.SleepPerFrameMs = 2;
         StandIns.Start();
+        if (StandIns.Web != null) Console.WriteLine("# GAME_WEB_URL=" + StandIns.Web.Url + " (a second example started with it joins these servers)");
         Player.SceneBuilder = Scenes.Build;
         Player.LoadScene(Scenes.First);
         string line;

@@ -15,6 +15,37 @@ public static class Scenes
     // "Parent/Name:Script+Script field=value ..." ("Name" alone: an object carrying the script of that name, if there is one; a leading "-":
     // the object starts inactive; field=value: an inspector value of its scripts, JSON for lists). The roots wake in this order. A script's
     // view fields take the scene objects named like them (Link); the fields left null get blank children (Placeholder.Fill).
+    // The menu's team panel, chat window and bar, and marquee ("{0}...*N": the objects of a list, numbered 0 to N-1).
+    static readonly string[] s_Social = new[] { "-UI/NewTeamPanel", "UI/NewTeamPanel/LeftBtnsObj", "UI/NewTeamPanel/PartsUIBKObj",
+        "UI/NewTeamPanel/LeftBtnsObj/CreateTeamBtn:Image", "UI/NewTeamPanel/LeftBtnsObj/CreateTeamBtn/Icon:Image", "UI/NewTeamPanel/LeftBtnsObj/CreateTeamBtn/Text:Text",
+        "UI/NewTeamPanel/LeftBtnsObj/JoinTeamBtn:Image", "UI/NewTeamPanel/LeftBtnsObj/JoinTeamBtn/Icon:Image", "UI/NewTeamPanel/LeftBtnsObj/JoinTeamBtn/Text:Text",
+        "UI/NewTeamPanel/LeftBtnsObj/RecomTeamBtn:Image", "UI/NewTeamPanel/LeftBtnsObj/RecomTeamBtn/Icon:Image", "UI/NewTeamPanel/LeftBtnsObj/RecomTeamBtn/Text:Text",
+        "UI/NewTeamPanel/CreateTeamUIObj", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamNameInput:InputField", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamNameInput/Placeholder:Text",
+        "UI/NewTeamPanel/CreateTeamUIObj/IsOpenTeamToggle:Toggle", "UI/NewTeamPanel/CreateTeamUIObj/IsUsePwToggle:Toggle", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamCodeObj",
+        "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamCodeObj/CreateTeamCodeInput:InputField", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamCodeObj/CreateTeamCodeInput/Placeholder:Text",
+        "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamConfirm", "UI/NewTeamPanel/JoinTeamUIObj", "UI/NewTeamPanel/JoinTeamUIObj/JoinTeamIdInput:InputField",
+        "UI/NewTeamPanel/JoinTeamUIObj/JoinTeamIdInput/Placeholder:Text", "UI/NewTeamPanel/JoinTeamUIObj/JoinTeamConfirm", "UI/NewTeamPanel/RecomTeamUIObj",
+        "UI/NewTeamPanel/RecomTeamUIObj/RefreshTeamBtn", "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}*5",
+        "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/TeamName:Text*5", "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/TeamLeader:Text*5",
+        "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/HasCode*5", "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/ClickBK*5",
+        "UI/NewTeamPanel/TeamMemberUIObj", "UI/NewTeamPanel/TeamMemberUIObj/TeamNameText:Text", "UI/NewTeamPanel/TeamMemberUIObj/TeamCodeText:Text",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemNumText:Text", "UI/NewTeamPanel/TeamMemberUIObj/TeamIDText:Text", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}*6", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/NameText:Text*6",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/LeaderIcon*6", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/KickBtn*6",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/IDText:Text*6", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/LvText:Text*6",
+        "UI/NewTeamPanel/TeamMemberUIObj/LeaderBtnObj", "UI/NewTeamPanel/TeamMemberUIObj/LeaderBtnObj/TeamMemInviteBtn", "UI/NewTeamPanel/TeamMemberUIObj/LeaderBtnObj/TeamMemDissolveBtn",
+        "UI/NewTeamPanel/TeamMemberUIObj/MemberBtnObj", "UI/NewTeamPanel/TeamMemberUIObj/MemberBtnObj/ExitTeamBtn",
+        "-UI/NewTeamPanel/InviteMemberUIObj", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemInput:InputField", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemInput/Placeholder:Text",
+        "UI/NewTeamPanel/InviteMemberUIObj/InviteMemConfirmObj", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemCancelObj", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemClose",
+        "-UI/NewTeamPanel/TeamCodeUIObj", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeInput:InputField", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeInput/Placeholder:Text",
+        "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeCancel", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeClose", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeConfirm",
+        "UI/MainMenuPanel/ChatBtn:InitChat", "-UI/MainMenuPanel/ChatBtn/prompt", "UI/ChatPanel/WorldBtn:WorldButInit", "-UI/SMSPanelForMenu:SMSPanel",
+        "UI/SMSPanelForMenu/other1Text:LayoutElement", "UI/SMSPanelForMenu/other1Text/Text:Text", "UI/SMSPanelForMenu/other2Text:LayoutElement",
+        "UI/SMSPanelForMenu/other2Text/Text:Text", "UI/SMSPanelForMenu/other3Text:LayoutElement", "UI/SMSPanelForMenu/other3Text/Text:Text",
+        "UI/Horseracelamp:Horseracelamp+Image", "UI/Horseracelamp/Content:Text" }
+        .SelectMany(e => e.Contains("{0}") ? Enumerable.Range(0, e[e.Length - 1] - '0').Select(i => string.Format(e.Substring(0, e.Length - 2), i))
+            : new[] { e }).ToArray();
+
     static readonly Dictionary<string, string[]> s_Objects = new Dictionary<string, string[]>
     {
         [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "ErrorMessage/GridRoot", "-ErrorMessage/GridRoot/MessageList0:Text",
@@ -78,7 +109,7 @@ public static class Scenes
             "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010", "UI/SettingPanel/m_QualitySelectBK",
             "UI/SettingPanel/m_Qualitys0", "UI/SettingPanel/m_Qualitys1", "UI/SettingPanel/m_Qualitys2", "UI/SettingPanel/m_Qualitys3",
             "UI/SettingPanel/m_OperateSelectBK", "UI/SettingPanel/m_Operations0", "UI/SettingPanel/m_Operations1", "UI/SettingPanel/m_Operations2",
-            "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK", "DelayHideChangeScenePanel" },
+            "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK", "DelayHideChangeScenePanel" }.Concat(s_Social).ToArray(),
     };
 
     /// <summary>Where the stand-in servers listen; the first scene's settings point at them.</summary>

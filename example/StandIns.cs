@@ -1,6 +1,6 @@
 // The stand-in servers on 127.0.0.1, started as the example and the tests start them: the game server, and the web server whose login
 // lists it and whose CDN serves the bundles made from the data under Resources/ (tables, data, sound and art); the first scene's settings
-// point at the web server.
+// point at the web server (or at the one GAME_WEB_URL names).
 using System.IO;
 using GameServer;
 using UnityEngine;
@@ -13,6 +13,13 @@ public static class StandIns
     public static void Start()
     {
         Stop();
+        // GAME_WEB_URL (the web server of an example still running): this start joins its servers rather than starting its own.
+        string url = System.Environment.GetEnvironmentVariable("GAME_WEB_URL");
+        if (!string.IsNullOrEmpty(url))
+        {
+            Scenes.WebUrl = url;
+            return;
+        }
         Game = new GameServer.GameServer();
         Account.ClockOffset = 0;
         Web = new WebServer();

@@ -131,6 +131,9 @@ namespace GameServer
             return a;
         }
 
+        /// <summary>Every account (the caller holds the server's lock, as the handlers do).</summary>
+        internal IEnumerable<Account> Accounts { get { return _accounts.Values; } }
+
         internal bool NameTaken(string name, Account except)
         {
             foreach (Account a in _accounts.Values)

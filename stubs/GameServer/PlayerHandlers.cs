@@ -1,4 +1,4 @@
-// Stand-in for the game's server: sign-in and the player's own data (1001 1005 2014 2031 2000 2001 2002 2004 2005 2006 2016).
+// Stand-in for the game's server: sign-in and the player's own data (1001 1005 2014 2031 2000 2001 2002 2004 2016).
 using System;
 using MsgClass;
 using NorneDor;
@@ -52,6 +52,7 @@ namespace GameServer
                 timeOffset = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalHours,
             });
             SocialHandlers.PushActInfo(s);
+            TeamHandlers.PushTeam(a);
         }
 
         // 1005 (sent by SettingPanel before it disconnects): the session no longer speaks for the account.
@@ -114,6 +115,7 @@ namespace GameServer
                 activeDocks = a.ActiveDocks,
                 progress = a.Progress,
                 createTime = a.CreateTime,
+                speaker = a.Speakers,
             };
             ans.completedMissionIDs.AddRange(a.CompletedMissions);
             s.Answer(p, ans);
@@ -137,27 +139,6 @@ namespace GameServer
         {
             s.Account.Progress = p.Read<Req_UpdatePlayerProgress>().targetProgress;
             s.Answer(p, new Ans_UpdatePlayerProgress { progress = s.Account.Progress });
-        }
-
-        // 2005: Ans_GetPlayerTeamInfo needs a team; the player has joined none.
-        [Command(CToSEventCode.S_GetPlayerTeamInfo)]
-        public static void GetPlayerTeamInfo(Session s, Packet p)
-        {
-            s.Error(p, ServerErrorCode.ErrTeamPlayerNotJoin);
-        }
-
-        // 2006: the dock taken into battle (-1: none); the answer carries it.
-        [Command(CToSEventCode.S_ChangeShip)]
-        public static void ChangeShip(Session s, Packet p)
-        {
-            Req_ChangeShip req = p.Read<Req_ChangeShip>();
-            if (req.dockID != -1 && s.Account.Ship(req.dockID) == null)
-            {
-                s.Error(p, ServerErrorCode.ErrPlayerDockHasNoShip);
-                return;
-            }
-            s.Account.SelectedDock = req.dockID;
-            s.Answer(p, new Req_ChangeShip { dockID = req.dockID });
         }
 
         // 2016: unread mails.

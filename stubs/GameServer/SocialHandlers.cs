@@ -1,4 +1,4 @@
-// Stand-in for the game's server: activities, achievements and chat (2603/2601 2700 2801 2802).
+// Stand-in for the game's server: activities and achievements (2603/2601 2700).
 using MsgClass;
 
 namespace GameServer
@@ -26,20 +26,6 @@ namespace GameServer
             Ans_AchieveList ans = new Ans_AchieveList();
             ans.rows.AddRange(s.Account.Achieves);
             s.Answer(p, ans);
-        }
-
-        // 2801: whether the player hears the menu chat (ChatSwitch 1/0); the protocol has no answer to it.
-        [Command(CToSEventCode.S_JoinChatChannel)]
-        public static void JoinChatChannel(Session s, Packet p)
-        {
-            s.Account.MenuChat = p.Read<Req_JoinChatChannel>().option;
-        }
-
-        // 2802: when the player's chat ban ends (0: not banned, -1: for ever).
-        [Command(CToSEventCode.S_GetChatBanInfo)]
-        public static void ChatBanInfo(Session s, Packet p)
-        {
-            s.Answer(p, new Ans_ChatData { chatInfo = new ChatDataInfo { silenceTime = s.Account.SilenceTime } });
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component"); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component+Component"); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,29 +64,32 @@ namespace UnityEngine
             if (m_Loaded.TryGetValue(key, out Object found) && found != null) return found;
             Object asset;
             if (type == typeof(TextAsset)) asset = new TextAsset(entry.Value) { name = name };
-            else
-            {
-                string text = entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim();
-                JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
-                Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
-                    .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
-                asset = Placeholder.Asset(type, name, scripts);
-                GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
-                if (fields != null && go != null)
-                {
-                    JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
-                    foreach (JProperty p in fields.Properties())
-                    {
-                        Component c = go.GetComponent(Placeholder.Script(p.Name));
-                        if (c != null) reader.Populate(p.Value.CreateReader(), c);
-                    }
-                }
-            }
+            else asset = Prefab(name, type, entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim());
             return m_Loaded[key] = asset;
         }
 
+        /// <summary>A placeholder asset of type from the text of a .prefab (also Resources' .prefab files).</summary>
+        internal static Object Prefab(string name, Type type, string text)
+        {
+            JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
+            Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
+            Object asset = Placeholder.Asset(type, name, scripts);
+            GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
+            if (fields != null && go != null)
+            {
+                JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
+                foreach (JProperty p in fields.Properties())
+                {
+                    Component c = go.GetComponent(Placeholder.Script(p.Name));
+                    if (c != null) reader.Populate(p.Value.CreateReader(), c);
+                }
+            }
+            return asset;
+        }
+
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
-        // prefab ("Name" or "Name:Component") holds that child object, made blank if the prefab has none.
+        // prefab ("Name", or "Name:Component+Component" with the components it carries) holds that child object, made blank if the prefab has none.
         static readonly SerializedFields s_Fields = new SerializedFields();
         class Part : JsonConverter
         {
@@ -101,9 +104,13 @@ namespace UnityEngine
                 string[] part = ((string)r.Value).Split(':');
                 Transform child = m_Root.transform.Find(part[0]);
                 if (child == null) { child = new GameObject(part[0], true).transform; child.SetParentRaw(m_Root.transform); child.gameObject.m_IsAsset = false; }
+                foreach (string k in part.Length > 1 ? part[1].Split('+') : new string[0])
+                {
+                    Type kind = Type.GetType("UnityEngine." + k) ?? Placeholder.Script(k);
+                    if (kind != null && child.GetComponent(kind) == null) child.gameObject.AddComponent(kind);
+                }
                 if (t == typeof(GameObject)) return child.gameObject;
-                Type kind = part.Length > 1 ? Type.GetType("UnityEngine." + part[1]) ?? Placeholder.Script(part[1]) : t;
-                return child.GetComponent(t) ?? child.gameObject.AddComponent(kind);
+                return child.GetComponent(t) ?? child.gameObject.AddComponent(t);
             }
         }
         class SerializedFields : DefaultContractResolver

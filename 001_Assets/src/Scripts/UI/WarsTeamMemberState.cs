@@ -2,6 +2,6 @@ namespace NorneDor
 {
     public enum WarsTeamMemberState
     {
-        Ready = 0,
+        Ready = 1,
     }
 }

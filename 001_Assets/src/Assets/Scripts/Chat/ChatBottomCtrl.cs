@@ -1,4 +1,4 @@
-// 聊天窗口底部: 输入框、发送按钮与私聊对象
+// 聊天窗口底部: 输入框、发送按钮(消息或GM指令)与私聊对象
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -43,6 +43,13 @@ public class ChatBottomCtrl : MonoBehaviour
 
     void _onSendBtnClick(GameObject obj)
     {
+        //GM指令: "/指令 玩家名 参数"
+        if (InputFieldObj.text.StartsWith("/"))
+        {
+            string[] words = InputFieldObj.text.Substring(1).Split(new char[] { ' ' }, 3);
+            Singleton<ServerEventMgr>.Instance.RequestAdminCmdInfo(0, words.Length > 1 ? words[1] : string.Empty, words[0], words.Length > 2 ? words[2] : string.Empty, ChatPanel._ins.GetCurChannel());
+            return;
+        }
         if (Wars_Values.p_data.ChatBanTimeStamp != 0)
         {
             MonoSingleton<ErrorMessage>.Instance.SetErrorMsg(Wars_Values.stringsDic[5730]);

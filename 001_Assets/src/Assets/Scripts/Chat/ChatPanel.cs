@@ -93,7 +93,8 @@ public class ChatPanel : BaseUIClass
 
     void _updateChatChannelEvent(Ans_Chat chatInfo)
     {
-        if (!gameObject.activeSelf || chatInfo.channel != GroupChannels[_curGroup])
+        //系统消息显示在当前页签
+        if (!gameObject.activeSelf || chatInfo.channel != GroupChannels[_curGroup] && chatInfo.channel != (int)ChatChannelID.Chat_CHANNEL9)
         {
             return;
         }
