@@ -330,6 +330,7 @@ public class SocketTcp
                         SessionData data=null;
                         lock(returnListKey)
                         {
+                            if (returnList.Count == 0) break;
                             data = returnList[0];
                             returnList.RemoveAt(0);
                         }

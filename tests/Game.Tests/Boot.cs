@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using MsgClass;
 using BindingFlags = System.Reflection.BindingFlags;
 using UnityEngine;
 using UnityEngine.Host;
@@ -76,5 +78,54 @@ static class Boot
         if (!toMenu) return;
         Until(() => Player.ActiveScene == "Menu");
         Until(() => !Shown("LoadingScene"));
+    }
+
+    /// <summary>A new device (device: its settings) and account, to the menu with a name and first ship.</summary>
+    public static void Captain(string account, string name, Action device = null)
+    {
+        Start(device);
+        ToTitle();
+        Register(account, "secret");
+        Until(() => Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
+        Type("m_InputField", name);
+        Click("m_OkBtn");
+        Until(() => Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
+        Click("FirstNationPanel/ConfirmButton");
+        Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0);
+    }
+}
+
+/// <summary>A second player on its own connection: it sends what the game's panels send and keeps what it is sent.</summary>
+sealed class SecondPlayer
+{
+    public readonly int Id;
+    public readonly List<int> Errors = new List<int>();
+    readonly SocketClientProxy m_Socket = new SocketClientProxy();
+    readonly HashSet<int> m_Sent = new HashSet<int>();
+
+    // Signs in as a new account and hears the world channel, as the game does after its login.
+    public SecondPlayer(int id, string name)
+    {
+        Id = id;
+        var login = Hears<Ans_Login>(SToCEventCode.Login);
+        m_Socket.ConnectAsync("127.0.0.1", StandIns.Game.Port, s => Send(new Req_Login { playerID = id, playerName = name }, CToSEventCode.S_Login), null);
+        Boot.Until(() => login.Count == 1);
+        Send(new Req_JoinChatChannel { option = 1 }, CToSEventCode.S_JoinChatChannel);
+    }
+
+    public GameServer.Account Account { get { return StandIns.Game.FindAccount(Id); } }
+
+    public void Send(object message, CToSEventCode cmd)
+    {
+        if (m_Sent.Add((int)cmd)) m_Socket.AddErrListener((int)cmd, sd => Errors.Add(sd.getData<ErrorMes>().errorCode));
+        m_Socket.Send(message, (int)cmd, null, null, null, null);
+    }
+
+    // The messages of cmd sent to it from now on.
+    public List<T> Hears<T>(SToCEventCode cmd)
+    {
+        var list = new List<T>();
+        m_Socket.AddListener((int)cmd, sd => list.Add(sd.getData<T>()));
+        return list;
     }
 }

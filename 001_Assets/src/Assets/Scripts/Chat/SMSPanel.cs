@@ -92,7 +92,7 @@ public class SMSPanel : BaseUIClass
         //显示菜单界面信息滚动条    
         if (Wars_Values.p_data.world_AnsChatForMenu!=null)
         {
-            other1Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.world_AnsChatForMenu);
+            other1Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.world_AnsChatForMenu);
             other1Text.SetActive(true);
         }
         else
@@ -115,7 +115,7 @@ public class SMSPanel : BaseUIClass
         else if (Wars_Values.p_data.other_AnsChatsForMenu.Count == 1)
         {
 
-            other2Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[0]);
+            other2Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[0]);
             other2Text.SetActive(true);
             //3
             if (other3Text.activeSelf)
@@ -125,9 +125,9 @@ public class SMSPanel : BaseUIClass
         }
         else if (Wars_Values.p_data.other_AnsChatsForMenu.Count == 2)
         {
-            other2Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[0]);
+            other2Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[0]);
             other2Text.SetActive(true);
-            other3Text.GetComponentInChildren<Text>().text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[1]);
+            other3Text.GetComponentInChildren<Text>(true).text = GetShowMsg(Wars_Values.p_data.other_AnsChatsForMenu[1]);
             other3Text.SetActive(true);
         }
         //显示完毕后，暂时不计算新的设置大小 
