@@ -10,6 +10,7 @@ static class Program
     static int Main(string[] args)
     {
         Application.DataFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "PlayerData");
+        Scenes.NeedTutorial = args.Length > 1 && args[1] == "tutorial";
         Player.SleepPerFrameMs = 2;
         StandIns.Start();
         if (StandIns.Web != null) Console.WriteLine("# GAME_WEB_URL=" + StandIns.Web.Url + " (a second example started with it joins these servers)");
