@@ -64,9 +64,9 @@ public class GuideTests
         Boot.Start();
         Boot.ToTitle();
         Boot.Register("ensign3", "secret");
-        Boot.Click("MainMenuPanel/OpenTeam_Bn");
+        Boot.Click("MainMenuPanel/SciencetreeBtn");
 
-        Assert.Equal("Reach level 3 to unlock this.", TextAt("ErrorMessage/GridRoot/MessageList0"));
-        Assert.False(Boot.Shown("NewTeamPanel"));
+        Assert.Equal("Reach level 2 to unlock this.", TextAt("ErrorMessage/GridRoot/MessageList0"));
+        Assert.False(Boot.Shown("TechTreePanel"));
     }
 }

@@ -127,8 +127,7 @@ public class TeamTests
         var status = bob.Hears<Ans_TeamMemberChangeStatus>(SToCEventCode.TeamMemberChangeStatus);
         Joins(BobsTeam(bob), 0);
         bob.Send(new Req_GatherAllTeamMember { battleType = 1, missionID = 1 }, CToSEventCode.S_GatherAllTeamMember);
-        Boot.Until(() => TextAt("BattleButtonObj/PVEText") == "Join the battle");
-        Assert.Contains("Gather!", Toasts());
+        Boot.Until(() => TextAt("BattleButtonObj/PVEText") == "Join the battle" && Toasts().Contains("Gather!"));
         NetManager.Send(new Req_TeamMemberChangeStatus { bit = 0, option = 1 }, CToSEventCode.TeamMemberChangeStatus); // as MainMenuPanel.OnEnterMission
         Boot.Until(() => status.Any(s => s.memberID == 1 && s.status == 1));
 
