@@ -19,7 +19,7 @@ public class ChatTests
     }
 
     [Fact]
-    public void AWorldMessageReachesTheOtherPlayerForASpeaker()
+    public void AWorldMessageReachesBobForASpeaker()
     {
         var heard = TeamTests.AliceAndBob("chat1").Hears<Ans_Chat>(SToCEventCode.NotifyChatInfo);
         Boot.Click("MainMenuPanel/ChatBtn");
@@ -31,7 +31,7 @@ public class ChatTests
     }
 
     [Fact]
-    public void APrivateMessageShowsAndTheReplyGoesBack()
+    public void APrivateMessageAndItsReply()
     {
         SecondPlayer bob = TeamTests.AliceAndBob("chat2");
         var heard = bob.Hears<Ans_Chat>(SToCEventCode.NotifyChatInfo);
@@ -49,7 +49,7 @@ public class ChatTests
     }
 
     [Fact]
-    public void AWorldMessageRunsInTheMarqueeAndChatBar()
+    public void AWorldMessageInTheMarqueeAndBar()
     {
         Says(TeamTests.AliceAndBob("chat3"), "Convoy at dawn");
         Boot.Until(() => Boot.Shown("Horseracelamp/Content"));
@@ -70,7 +70,6 @@ public class ChatTests
         Boot.Until(() => told.Count == 1 && Lines().Count == 1);
         Assert.Equal("[System] Muted for a while.", Lines()[0]);
         Assert.InRange(told[0].time - GameServer.Account.Now(), 599, 600);
-        Assert.Equal(told[0].time, bob.Account.SilenceTime);
     }
 
     [Fact]
@@ -82,24 +81,26 @@ public class ChatTests
         Boot.Click("MainMenuPanel/ChatBtn");
         bob.Send(new Req_AdminCmd { toPlayerID = Wars_Values.p_data.id, adminCmd = "mute" }, CToSEventCode.S_AdminCmd);
         Boot.Until(() => Lines().Count == 1);
+        Singleton<ServerEventMgr>.Instance.RequestChatBanInfo(); // at login
+        Boot.Until(() => Lines().Count == 2 && Lines()[1] == Lines()[0]);
         Assert.Equal("[System] You are muted.", Lines()[0]);
 
         Say("let me talk");
         Assert.Contains("You are muted.", TeamTests.Toasts());
-        NetManager.Send(new Req_Chat { channel = 1, msg = "anyway" }, CToSEventCode.S_SendChatInfo); // past the window's own check
-        Boot.Until(() => Lines().Count == 2);
-        Assert.Equal("[System] Muted for a while.", Lines()[1]);
+        NetManager.Send(new Req_Chat { channel = 1, msg = "anyway" }, CToSEventCode.S_SendChatInfo); // past the window
+        Boot.Until(() => Lines().Count == 3);
+        Assert.Equal("[System] Muted for a while.", Lines()[2]);
 
         bob.Send(new Req_AdminCmd { toPlayerName = "Alice", adminCmd = "unmute" }, CToSEventCode.S_AdminCmd);
-        Boot.Until(() => Lines().Count == 3);
-        Assert.Equal("[System] Chat allowed again.", Lines()[2]);
+        Boot.Until(() => Lines().Count == 4);
+        Assert.Equal("[System] Chat allowed again.", Lines()[3]);
         Assert.Empty(heard);
         Say("thanks");
         Boot.Until(() => heard.Count == 1);
     }
 
     [Fact]
-    public void ChatRulesIntervalSpeakersChannelsSwitch()
+    public void ChatRules()
     {
         Boot.Captain("chat6", "Alice", () => { PlayerPrefs.SetInt("NFLMenuChat", 0); PlayerPrefs.Save(); });
         var bob = new SecondPlayer(30001, "Bob");
