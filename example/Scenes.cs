@@ -12,6 +12,37 @@ public static class Scenes
 {
     public const string First = "Start";
 
+    // The menu's team panel, chat window and bar, and marquee ("{0}...*N": the objects of a list, numbered 0 to N-1).
+    static readonly string[] s_Social = new[] { "-UI/NewTeamPanel", "UI/NewTeamPanel/LeftBtnsObj", "UI/NewTeamPanel/PartsUIBKObj",
+        "UI/NewTeamPanel/LeftBtnsObj/CreateTeamBtn:Image", "UI/NewTeamPanel/LeftBtnsObj/CreateTeamBtn/Icon:Image", "UI/NewTeamPanel/LeftBtnsObj/CreateTeamBtn/Text:Text",
+        "UI/NewTeamPanel/LeftBtnsObj/JoinTeamBtn:Image", "UI/NewTeamPanel/LeftBtnsObj/JoinTeamBtn/Icon:Image", "UI/NewTeamPanel/LeftBtnsObj/JoinTeamBtn/Text:Text",
+        "UI/NewTeamPanel/LeftBtnsObj/RecomTeamBtn:Image", "UI/NewTeamPanel/LeftBtnsObj/RecomTeamBtn/Icon:Image", "UI/NewTeamPanel/LeftBtnsObj/RecomTeamBtn/Text:Text",
+        "UI/NewTeamPanel/CreateTeamUIObj", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamNameInput:InputField", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamNameInput/Placeholder:Text",
+        "UI/NewTeamPanel/CreateTeamUIObj/IsOpenTeamToggle:Toggle", "UI/NewTeamPanel/CreateTeamUIObj/IsUsePwToggle:Toggle", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamCodeObj",
+        "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamCodeObj/CreateTeamCodeInput:InputField", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamCodeObj/CreateTeamCodeInput/Placeholder:Text",
+        "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamConfirm", "UI/NewTeamPanel/JoinTeamUIObj", "UI/NewTeamPanel/JoinTeamUIObj/JoinTeamIdInput:InputField",
+        "UI/NewTeamPanel/JoinTeamUIObj/JoinTeamIdInput/Placeholder:Text", "UI/NewTeamPanel/JoinTeamUIObj/JoinTeamConfirm", "UI/NewTeamPanel/RecomTeamUIObj",
+        "UI/NewTeamPanel/RecomTeamUIObj/RefreshTeamBtn", "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}*5",
+        "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/TeamName:Text*5", "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/TeamLeader:Text*5",
+        "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/HasCode*5", "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/ClickBK*5",
+        "UI/NewTeamPanel/TeamMemberUIObj", "UI/NewTeamPanel/TeamMemberUIObj/TeamNameText:Text", "UI/NewTeamPanel/TeamMemberUIObj/TeamCodeText:Text",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemNumText:Text", "UI/NewTeamPanel/TeamMemberUIObj/TeamIDText:Text", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}*6", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/NameText:Text*6",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/LeaderIcon*6", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/KickBtn*6",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/IDText:Text*6", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/LvText:Text*6",
+        "UI/NewTeamPanel/TeamMemberUIObj/LeaderBtnObj", "UI/NewTeamPanel/TeamMemberUIObj/LeaderBtnObj/TeamMemInviteBtn", "UI/NewTeamPanel/TeamMemberUIObj/LeaderBtnObj/TeamMemDissolveBtn",
+        "UI/NewTeamPanel/TeamMemberUIObj/MemberBtnObj", "UI/NewTeamPanel/TeamMemberUIObj/MemberBtnObj/ExitTeamBtn",
+        "-UI/NewTeamPanel/InviteMemberUIObj", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemInput:InputField", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemInput/Placeholder:Text",
+        "UI/NewTeamPanel/InviteMemberUIObj/InviteMemConfirmObj", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemCancelObj", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemClose",
+        "-UI/NewTeamPanel/TeamCodeUIObj", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeInput:InputField", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeInput/Placeholder:Text",
+        "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeCancel", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeClose", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeConfirm",
+        "UI/MainMenuPanel/ChatBtn:InitChat", "-UI/MainMenuPanel/ChatBtn/prompt", "UI/ChatPanel/WorldBtn:WorldButInit", "-UI/SMSPanelForMenu:SMSPanel",
+        "UI/SMSPanelForMenu/other1Text:LayoutElement", "UI/SMSPanelForMenu/other1Text/Text:Text", "UI/SMSPanelForMenu/other2Text:LayoutElement",
+        "UI/SMSPanelForMenu/other2Text/Text:Text", "UI/SMSPanelForMenu/other3Text:LayoutElement", "UI/SMSPanelForMenu/other3Text/Text:Text",
+        "UI/Horseracelamp:Horseracelamp+Image", "UI/Horseracelamp/Content:Text" }
+        .SelectMany(e => e.Contains("{0}") ? Enumerable.Range(0, e[e.Length - 1] - '0').Select(i => string.Format(e.Substring(0, e.Length - 2), i))
+            : new[] { e }).ToArray();
+
     // "Parent/Name:Script+Script field=value ..." ("Name" alone: an object carrying the script of that name, if there is one; a leading "-":
     // the object starts inactive; field=value: an inspector value of its scripts, JSON for lists, "Parent/Name" for a scene object, null for
     // none). The roots wake in this order. A script's view fields take the scene objects named like them (Link); the fields left null and
@@ -133,7 +164,7 @@ public static class Scenes
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsCostValue:Text", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsInput:Text",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
-            "DelayHideChangeScenePanel" }.Concat(StorePanels()).ToArray(),
+            "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).ToArray(),
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
         // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
         ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null",
@@ -179,7 +210,7 @@ public static class Scenes
         var o = new List<string> { "UI/MainMenuPanel/ShopBtn:Button", "UI/MainMenuPanel/InventoryBtn:Button", "UI/MainMenuPanel/EnergyBtn:Button", "-" + S,
             S + "/Btn_Return:Button", S + "/m_PropsScrollRect:ScrollRect", S + "/m_PropsScrollRect/m_PropsTrans", "-" + S + "/m_TempParent",
             "-" + S + "/m_StorePropPrefab:StoreProp", S + "/m_StorePropPrefab/m_BuyBtnTrans:Button", S + "/m_StorePropPrefab/m_GiveBtn:Button",
-            S + "/m_StorePropPrefab/InitPrice", S + "/m_StorePropPrefab/InitPrice/m_InitPriceText", "-" + S + "/m_SendGoodsPanel:SendGoodsPanel",
+            S + "/m_StorePropPrefab/m_NameText", S + "/m_StorePropPrefab/InitPrice", S + "/m_StorePropPrefab/InitPrice/m_InitPriceText", "-" + S + "/m_SendGoodsPanel:SendGoodsPanel",
             S + "/m_SendGoodsPanel/m_SentBtn:Button", S + "/m_SendGoodsPanel/m_CancelBtn:Button", S + "/m_SendGoodsPanel/m_MinusBtn:Button",
             S + "/m_SendGoodsPanel/m_AddBtn:Button", "-" + D + ":DrawCardPanel", D + "/NormalPoolBtn:Button", D + "/PremiumPoolBtn:Button",
             "-" + D + "/SkipAllBtn:Button", D + "/SkipAllBtn/SkipText", "-" + D + "/AnimationBG", "-" + D + "/NormalAnimation:DrawCardAnimatorController",
@@ -288,7 +319,7 @@ public static class Scenes
     }
 
     // The scene's references: a view field takes the scene object named after it, with or without "m_" (the nearest below the script
-    // first; for uGUI's own fields, only below); a list or array of views left empty takes the objects named after it with a number
+    // first, else the only one of that name in the scene; for uGUI's own fields, only below); a list or array of views left empty takes the objects named after it with a number
     // ("OptionList0", "OptionList1", ...).
     static void Link(Component c, IEnumerable<GameObject> scene)
     {
@@ -301,9 +332,9 @@ public static class Scenes
                 object current = f.GetValue(c);
                 if (element == null && current == null && IsView(f.FieldType))
                 {
-                    object one = View(f.FieldType, scene.Where(g => g != c.gameObject && (g.name == f.Name || "m_" + g.name == f.Name))
-                        .Where(g => t.Namespace != "UnityEngine.UI" || g.transform.IsChildOf(c.transform))
-                        .OrderBy(g => g.transform.IsChildOf(c.transform) ? 0 : 1).FirstOrDefault());
+                    var named = scene.Where(g => g != c.gameObject && (g.name == f.Name || "m_" + g.name == f.Name)).ToList();
+                    var below = named.Where(g => g.transform.IsChildOf(c.transform)).ToList();
+                    object one = View(f.FieldType, below.Count > 0 || t.Namespace == "UnityEngine.UI" || named.Count != 1 ? below.FirstOrDefault() : named[0]);
                     if (one != null) f.SetValue(c, one);
                 }
                 else if (element != null && IsView(element) && (current == null || ((System.Collections.ICollection)current).Count == 0))
