@@ -34,7 +34,6 @@ namespace GameServer
         public int OfficerSlots = StartOfficerSlots;
         public int CreateTime;
         public int SelectedDock = -1;
-        public int UnreadMails;
         public int SilenceTime;
         public int MenuChat;
         public readonly int[] NationLevel = new int[Nations];
@@ -63,11 +62,11 @@ namespace GameServer
 
         public PlayerShipInfo Ship(int dock) { return Ships.Find(s => s.dock == dock); }
 
-        /// <summary>Adds chg to money or fuel and tells the client (2015).</summary>
+        /// <summary>Adds chg to money, medals or fuel and tells the client (2015).</summary>
         internal void Change(GoodsType type, int chg)
         {
             if (chg == 0) return;
-            int num = type == GoodsType.GOLD_MONEY ? GoldMoney += chg : type == GoodsType.NORMAL_MONEY ? NormalMoney += chg : Fuel += chg;
+            int num = type == GoodsType.GOLD_MONEY ? GoldMoney += chg : type == GoodsType.NORMAL_MONEY ? NormalMoney += chg : type == GoodsType.MEDAL ? Medal += chg : Fuel += chg;
             if (Session != null)
             {
                 Session.Push((int)SToCEventCode.C_PlayerWarsInfoChg, new Ans_PlayerWarsInfoChg { goodsType = (int)type, num = num, chgNum = chg, param = type == GoodsType.FUEL ? LastRecoverFuelTime : 0 });
