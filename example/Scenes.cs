@@ -94,7 +94,10 @@ public static class Scenes
             "UI/GetItemTipsPanel", "-UI/GetItemTipsPanel/UIBody", "UI/GetItemTipsPanel/UIBody/TitleText", "UI/GetItemTipsPanel/UIBody/ContinueText",
             "UI/GetItemTipsPanel/UIBody/CloseBtn", "-UI/GetItemTipsPanel/UIBody/ItemIconProtoType:AttachmentIcon",
             "-UI/GetItemTipsPanel/UIBody/ItemIconProtoType/OfficerComponent:OfficerIcon", "UI/GetItemTipsPanel/UIBody/ItemIconProtoType/OfficerComponent/GoldStarPrototype:Image",
-            "UI/GetItemTipsPanel/UIBody/ItemIconProtoType/OfficerComponent/GrayStarPrototype:Image", "DelayHideChangeScenePanel" },
+            "UI/GetItemTipsPanel/UIBody/ItemIconProtoType/OfficerComponent/GrayStarPrototype:Image",
+            "-UI/TasksPanel", "UI/TasksPanel/Top_Buttons0:Image", "UI/TasksPanel/Top_Buttons0/Logo", "UI/TasksPanel/Top_Buttons0/Text:Text m_Text=Daily",
+            "-UI/TasksPanel/Top_Buttons0/Prompt:Text m_Text=!", "UI/TasksPanel/Top_Buttons1:Image", "UI/TasksPanel/Top_Buttons1/Logo",
+            "UI/TasksPanel/Top_Buttons1/Text:Text m_Text=Achievements", "-UI/TasksPanel/Top_Buttons1/Prompt:Text m_Text=!", "TaskManager", "DelayHideChangeScenePanel" },
     };
 
     /// <summary>Where the stand-in servers listen; the first scene's settings point at them.</summary>

@@ -44,8 +44,6 @@ namespace GameServer
         public readonly List<PlayerGoodsInfo> Goods = new List<PlayerGoodsInfo>();
         public readonly List<ProductBuyData> BuyData = new List<ProductBuyData>();
         public readonly List<PlayerDrawInfo> Draws = new List<PlayerDrawInfo>();
-        public readonly List<PlayerActInfo> Acts = new List<PlayerActInfo>();
-        public readonly List<AchieveRow> Achieves = new List<AchieveRow>();
         public readonly List<int> CompletedMissions = new List<int>();
         internal Session Session;
 

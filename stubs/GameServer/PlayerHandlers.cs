@@ -51,8 +51,8 @@ namespace GameServer
                 progress = a.Progress,
                 timeOffset = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalHours,
             });
-            SocialHandlers.PushActInfo(s);
-            a.NotifyNewMails();
+            a.LoggedIn();
+            ActivityHandlers.PushActInfo(s);
         }
 
         // 1005 (sent by SettingPanel before it disconnects): the session no longer speaks for the account.

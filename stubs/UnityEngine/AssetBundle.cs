@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component"); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component", also for an object field); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,25 +64,28 @@ namespace UnityEngine
             if (m_Loaded.TryGetValue(key, out Object found) && found != null) return found;
             Object asset;
             if (type == typeof(TextAsset)) asset = new TextAsset(entry.Value) { name = name };
-            else
+            else asset = Prefab(type, name, entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim());
+            return m_Loaded[key] = asset;
+        }
+
+        // A prefab asset (also Resources' .prefab files) of the scripts or fields its text gives, as the comment at the top says.
+        internal static Object Prefab(Type type, string name, string text)
+        {
+            JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
+            Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
+            Object asset = Placeholder.Asset(type, name, scripts);
+            GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
+            if (fields != null && go != null)
             {
-                string text = entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim();
-                JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
-                Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
-                    .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
-                asset = Placeholder.Asset(type, name, scripts);
-                GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
-                if (fields != null && go != null)
+                JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
+                foreach (JProperty p in fields.Properties())
                 {
-                    JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
-                    foreach (JProperty p in fields.Properties())
-                    {
-                        Component c = go.GetComponent(Placeholder.Script(p.Name));
-                        if (c != null) reader.Populate(p.Value.CreateReader(), c);
-                    }
+                    Component c = go.GetComponent(Placeholder.Script(p.Name));
+                    if (c != null) reader.Populate(p.Value.CreateReader(), c);
                 }
             }
-            return m_Loaded[key] = asset;
+            return asset;
         }
 
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
@@ -101,9 +104,10 @@ namespace UnityEngine
                 string[] part = ((string)r.Value).Split(':');
                 Transform child = m_Root.transform.Find(part[0]);
                 if (child == null) { child = new GameObject(part[0], true).transform; child.SetParentRaw(m_Root.transform); child.gameObject.m_IsAsset = false; }
-                if (t == typeof(GameObject)) return child.gameObject;
+                if (t == typeof(GameObject) && part.Length == 1) return child.gameObject;
                 Type kind = part.Length > 1 ? Type.GetType("UnityEngine." + part[1]) ?? Placeholder.Script(part[1]) : t;
-                return child.GetComponent(t) ?? child.gameObject.AddComponent(kind);
+                Component c = child.GetComponent(t == typeof(GameObject) ? kind : t) ?? child.gameObject.AddComponent(kind);
+                return t == typeof(GameObject) ? (object)c.gameObject : c;
             }
         }
         class SerializedFields : DefaultContractResolver

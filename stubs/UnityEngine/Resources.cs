@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources (Unity engine): TextAssets are read from the files under Resources/, anything else is a placeholder (Host.Placeholder).
+// Stand-in for UnityEngine.Resources (Unity engine): TextAssets are read from the files under Resources/, prefabs from its .prefab files (as AssetBundle reads them), anything else is a placeholder (Host.Placeholder).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,8 +26,11 @@ namespace UnityEngine
                 string file = Path.Combine(Folder, path + ext);
                 if (File.Exists(file)) { bytes = File.ReadAllBytes(file); break; }
             }
+            string prefab = Path.Combine(Folder, path + ".prefab");
             Object asset = (type == typeof(TextAsset) || type == typeof(Object)) && bytes != null
                 ? new TextAsset(bytes) { name = Path.GetFileName(path) }
+                : File.Exists(prefab) && type != typeof(TextAsset)
+                ? AssetBundle.Prefab(type == typeof(Object) ? typeof(GameObject) : type, Path.GetFileName(path), File.ReadAllText(prefab).Trim())
                 : Placeholder.Asset(type, path);
             if (asset != null) s_Loaded[key] = asset;
             return asset;

@@ -1,0 +1,73 @@
+using System;
+using System.Linq;
+using UnityEngine.Host;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 9 (MAP G12): tasks and achievements against the stand-in game server.
+public class TaskTests
+{
+    static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
+
+    static string[] Shown(string what) { return ScreenPrinter.Active().Where(g => g.name == what).Select(g => g.GetComponent<Text>().text).ToArray(); }
+
+    static GameServer.Account OpenTasks(string account)
+    {
+        GameServer.Account a = MailTests.ToMenu(account);
+        Boot.Click("MainMenuPanel/OpenTask_Bn");
+        Boot.Until(() => Boot.Shown("TaskItemUI(Clone)/RewardBut")); // the list as the server has it
+        return a;
+    }
+
+    [Fact]
+    public void AFinishedTasksRewardIsClaimedOnceAndASecondClaimIsRefused()
+    {
+        GameServer.Account a = OpenTasks("tasker1");
+        Assert.Equal(new[] { "Daily login" }, Shown("TaskName"));
+        Boot.Click("TasksPanel/Top_Buttons1");
+        Assert.Equal(new[] { "Flagship", "Tutorial", "Shipwright", "First blood", "Hunter" }, Shown("TaskName"));
+        Assert.Equal("1/1", TextAt("TaskItemUI(Clone)/PopMenu_ProgressText"));
+
+        Boot.Click("TaskItemUI(Clone)/RewardBut");
+        Boot.Until(() => Boot.Shown("GetItemTipsPanel/UIBody/TitleText"));
+        Assert.Equal("Flagship", Shown("TaskName").Last());
+        Assert.Equal(GameServer.Account.Rewarded, a.Achieves.Single(r => r.id == 5).status);
+        Assert.Equal(50500, Wars_Values.p_data.p_moneyN);
+
+        bool refused = false;
+        NetManager.AddErrorListener(2701, sd => refused = true);
+        TaskManager._ins.RequestAchieveWard(5);
+        Boot.Until(() => refused);
+        Player.Frames(10);
+        Assert.Equal(50500, a.NormalMoney);
+    }
+
+    [Fact]
+    public void ATaskReportedDoneCanBeClaimed()
+    {
+        GameServer.Account a = OpenTasks("tasker2");
+        Boot.Click("TasksPanel/Top_Buttons1");
+        Singleton<ServerEventMgr>.Instance.RequestAchieveCompleted(TaskType.Tutorial);
+        Boot.Until(() => Shown("TaskName").Take(2).SequenceEqual(new[] { "Tutorial", "Flagship" }) && ScreenPrinter.Active().Count(g => g.name == "RewardBut") == 2);
+        Assert.Equal(GameServer.Account.Completed, a.Achieves.Single(r => r.id == (int)TaskType.Tutorial).status);
+    }
+
+    [Fact]
+    public void TheDailyTasksStartAgainAtTheServersDayTurn()
+    {
+        GameServer.Account a = OpenTasks("tasker3");
+        Boot.Click("TaskItemUI(Clone)/RewardBut");
+        Boot.Until(() => a.Achieves.Single(r => r.id == 6).status == GameServer.Account.Rewarded);
+
+        GameServer.Account.ClockOffset = (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds + 60;
+        MonoSingleton<TimeSystem>.Instance.RequestServerTime();
+        Player.Frames(30);
+        MsgClass.AchieveRow before = Wars_Values.AchieveDic[6];
+        Boot.Click("MainMenuPanel/OpenTask_Bn");
+        Boot.Until(() => Wars_Values.AchieveDic[6] != before);
+        Player.Frames(2);
+        Assert.Equal("0/1", TextAt("TaskItemUI(Clone)/PopMenu_ProgressText"));
+        Assert.False(Boot.Shown("TaskItemUI(Clone)/RewardBut"));
+        Assert.Equal(GameServer.Account.NotCompleted, a.Achieves.Single(r => r.id == 6).status);
+    }
+}
