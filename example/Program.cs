@@ -33,11 +33,13 @@ static class Program
         {
             case "frames": Player.Frames(int.Parse(w[1])); break;
             case "click": if (!Pointer.Click(ScreenPrinter.Find(w[1]))) Console.WriteLine("! the tap did not land on " + w[1]); break;
+            case "press": if (!Pointer.Press(ScreenPrinter.Find(w[1]))) Console.WriteLine("! the finger did not land on " + w[1]); break;
+            case "release": Pointer.Release(); break;
             case "type": Pointer.Type(ScreenPrinter.Find(w[1]), w.Length > 2 ? w[2] : ""); break;
             case "key": Devices.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Player.Frame(); Devices.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
             case "screen": ScreenPrinter.Print(Console.Out); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("! commands: frames N, click PATH, type PATH TEXT, key NAME, screen, quit"); break;
+            default: Console.WriteLine("! commands: frames N, click PATH, press PATH, release, type PATH TEXT, key NAME, screen, quit"); break;
         }
     }
 }

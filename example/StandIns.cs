@@ -16,6 +16,7 @@ public static class StandIns
         Game = new GameServer.GameServer();
         Account.ClockOffset = 0;
         Web = new WebServer();
+        Web.EmailBound = id => Game.Update(id, a => a.BindEmail());
         Web.Servers.Add(new WebServer.Server { ServerID = 1007, Port = Game.Start(), ServerName = "Pacific" });
         foreach (string bundle in new[] { "Cfg", "Data", "Logic", "Sound", "Conditions", "Skybox", "Objects", "Icons" })
             Web.Bundles[bundle.ToLowerInvariant()] = WebServer.Zip(Path.Combine(Resources.Folder, bundle));

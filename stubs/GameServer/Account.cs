@@ -67,6 +67,7 @@ namespace GameServer
         internal void Change(GoodsType type, int chg)
         {
             if (chg == 0) return;
+            if (type == GoodsType.GOLD_MONEY && chg < 0) SpentGold(-chg);
             int num = type == GoodsType.GOLD_MONEY ? GoldMoney += chg : type == GoodsType.NORMAL_MONEY ? NormalMoney += chg : type == GoodsType.MEDAL ? Medal += chg : Fuel += chg;
             if (Session != null)
             {

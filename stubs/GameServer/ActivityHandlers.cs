@@ -1,4 +1,4 @@
-// Stand-in for the game's server: activities (2600 2603; the 2601 and 2602 pushes).
+// Stand-in for the game's server: activities (2600 2603; the 2601 push, and the 2602 pushes in Account.Activity).
 using MsgClass;
 
 namespace GameServer
@@ -15,7 +15,18 @@ namespace GameServer
         public static void PushActInfo(Session s)
         {
             Ans_getPlayerActInfo ans = new Ans_getPlayerActInfo();
+            ans.actInfo.AddRange(s.Account.ActInfos());
             s.Push((int)SToCEventCode.C_GetPlayerActInfo, ans);
+        }
+
+        // 2600: an activity's reward (param: its number, 1 on); actID 0 is a gift code (SettingPanel), and this server knows none.
+        [Command(CToSEventCode.S_GetActAward)]
+        public static void GetActAward(Session s, Packet p)
+        {
+            Req_getActAward req = p.Read<Req_getActAward>();
+            int error = req.actID == 0 ? Session.Code(ServerErrorCode.ErrCDKeyNoExist) : s.Account.ClaimAct(req.actID, req.param);
+            if (error != 0) s.Error(p, error);
+            else s.Answer(p, req);
         }
     }
 }

@@ -77,6 +77,12 @@ namespace GameServer
             lock (_accounts) return _accounts.TryGetValue(playerId, out Account a) ? a : null;
         }
 
+        /// <summary>Changes a player's account from outside (the web server), as a handler would.</summary>
+        public void Update(int playerId, Action<Account> change)
+        {
+            lock (_accounts) if (_accounts.TryGetValue(playerId, out Account a)) change(a);
+        }
+
         void AcceptLoop()
         {
             try

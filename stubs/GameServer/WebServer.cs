@@ -26,6 +26,8 @@ namespace GameServer
         /// <summary>The game servers the login hands out.</summary>
         public readonly List<Server> Servers = new List<Server>();
         public readonly List<Account> Accounts = new List<Account>();
+        /// <summary>Told the player id of an account whose e-mail was bound (the game server's bind activity).</summary>
+        public Action<int> EmailBound;
 
         readonly HttpListener m_Listener = new HttpListener();
         readonly object m_Lock = new object();
@@ -131,7 +133,7 @@ namespace GameServer
                             code = 0,
                             data = new
                             {
-                                userId = a.UserId, playerId = a.PlayerId, key = a.Key,
+                                userId = a.UserId, playerId = a.PlayerId, key = a.Key, email = a.Email ?? "", emailStatus = a.Email == null ? "0" : "1",
                                 servers = Servers.Select(s => new { s.ServerID, s.Host, s.Port, s.ServerName }).ToArray(),
                             },
                         });
@@ -144,6 +146,7 @@ namespace GameServer
                         if (!email.Contains('@') || email.StartsWith("@") || !email.Substring(email.IndexOf('@')).Contains('.')) return Json(new { ret = -3 });
                         if (Accounts.Any(x => x != a && x.Email == email)) return Json(new { ret = -4 });
                         a.Email = email;
+                        EmailBound?.Invoke(a.PlayerId);
                         return Json(new { ret = 0 });
                     }
                 case "/pay/common/getPayInfo":

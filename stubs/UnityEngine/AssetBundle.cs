@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component", also for an object field); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component", also for an object field; a key
+// "Name:Component" gives a part's own values); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -81,7 +82,7 @@ namespace UnityEngine
                 JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
                 foreach (JProperty p in fields.Properties())
                 {
-                    Component c = go.GetComponent(Placeholder.Script(p.Name));
+                    Component c = p.Name.Contains(':') ? reader.Deserialize<Component>(new JValue(p.Name).CreateReader()) : go.GetComponent(Placeholder.Script(p.Name));
                     if (c != null) reader.Populate(p.Value.CreateReader(), c);
                 }
             }
@@ -106,7 +107,8 @@ namespace UnityEngine
                 if (child == null) { child = new GameObject(part[0], true).transform; child.SetParentRaw(m_Root.transform); child.gameObject.m_IsAsset = false; }
                 if (t == typeof(GameObject) && part.Length == 1) return child.gameObject;
                 Type kind = part.Length > 1 ? Type.GetType("UnityEngine." + part[1]) ?? Placeholder.Script(part[1]) : t;
-                Component c = child.GetComponent(t == typeof(GameObject) ? kind : t) ?? child.gameObject.AddComponent(kind);
+                Component c = child.GetComponent(kind);
+                if (c == null) Placeholder.Fill(c = child.gameObject.AddComponent(kind));
                 return t == typeof(GameObject) ? (object)c.gameObject : c;
             }
         }

@@ -8,8 +8,14 @@ namespace UnityEngine.Host
 {
     public static class Pointer
     {
+        static PointerEventData s_Held;
+        static GameObject s_HeldOn;
+
         /// <summary>Taps the object: enter, down, up, click, exit. False when the tap cannot land on it.</summary>
-        public static bool Click(GameObject target)
+        public static bool Click(GameObject target) { return Press(target) && Release(); }
+
+        /// <summary>Puts the finger down on the object (enter, down) and keeps it there until Release. False when it cannot land on it.</summary>
+        public static bool Press(GameObject target)
         {
             if (!Reachable(target)) return false;
             EventSystem es = EventSystem.current;
@@ -20,13 +26,24 @@ namespace UnityEngine.Host
             es.m_Over[0] = target;
             if (HandlerOf<Selectable>(target) != es.currentSelectedGameObject) es.currentSelectedGameObject = null;
             for (Transform t = target.transform; t != null; t = t.parent) Send<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(data));
-            GameObject press = SendUp<IPointerDownHandler>(target, h => h.OnPointerDown(data)) ?? HandlerOf<IPointerClickHandler>(target);
-            data.pointerPress = press;
+            data.pointerPress = SendUp<IPointerDownHandler>(target, h => h.OnPointerDown(data)) ?? HandlerOf<IPointerClickHandler>(target);
+            s_Held = data;
+            s_HeldOn = target;
+            return true;
+        }
+
+        /// <summary>Lifts the finger put down by Press: up, click, exit. False when none is down.</summary>
+        public static bool Release()
+        {
+            PointerEventData data = s_Held;
+            if (data == null) return false;
+            s_Held = null;
+            GameObject target = s_HeldOn, press = data.pointerPress;
             Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
             if (press != null && press == HandlerOf<IPointerClickHandler>(target)) Send<IPointerClickHandler>(press, h => h.OnPointerClick(data));
             data.pointerPress = null;
             SendUp<IPointerExitHandler>(target, h => h.OnPointerExit(data));
-            es.m_Over.Remove(0);
+            EventSystem.current.m_Over.Remove(0);
             return true;
         }
 

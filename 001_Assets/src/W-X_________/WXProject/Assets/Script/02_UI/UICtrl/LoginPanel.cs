@@ -186,6 +186,8 @@ public class LoginPanel : BaseUIClass
         NetManager.loginInfo.version = GameSetting.ins.version;
         NetManager.loginInfo.resourceVer = Wars_Values.resourceVer;
         NetManager.loginInfo.userInfo.UserID = userId;
+        GamePlayUtility.GetJsonString(ref NetManager.loginInfo.userInfo.Email, data, "email");
+        GamePlayUtility.GetJsonString(ref NetManager.loginInfo.userInfo.EmailStatus, data, "emailStatus");
         NetManager.loginInfo.playerInfo.UserID = userId;
         NetManager.loginInfo.playerInfo.PlayerID = playerId;
         Wars_Values.p_data.id = System.Convert.ToInt32(playerId);
