@@ -83,4 +83,24 @@ public class ActivityTests
         Assert.False(Boot.Shown("PopNoticePanel/PopPanel"));
         Assert.Equal("Monthly sign-in", TextAt("ActivityTip(Clone)/text"));
     }
+
+    [Fact]
+    public void ARewardNotReachedIsRefused()
+    {
+        GameServer.Account a = MailTests.ToMenu("active5");
+        int refused = 0;
+        NetManager.AddErrorListener(2600, sd => refused++);
+        ServerEventMgr server = Singleton<ServerEventMgr>.Instance;
+        server.RequestGetActAward(12, "2", 3);   // 3 days logged in: the player has 1
+        server.RequestGetActAward(13, "1", 4);   // 5 minutes at sea: not yet
+        server.RequestGetActAward(11, "1", 11);
+        server.RequestGetActAward(11, "2", 11);  // the second day's sign-in on the first
+        Boot.Until(() => refused == 3);
+        Assert.Equal(1, a.Acts[11].finishTask);
+
+        GameServer.Account.ClockOffset = 5 * 60 + 1;
+        server.RequestGetActAward(13, "1", 4);
+        Boot.Until(() => a.Acts[13].finishTask == 1);
+        Assert.Equal(3, refused);
+    }
 }

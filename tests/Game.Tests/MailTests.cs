@@ -67,4 +67,22 @@ public class MailTests
         Assert.Equal(1, a.Mails.Count(m => m.status == GameServer.Account.Read));
         Assert.Contains(left, a.Mails);
     }
+
+    [Fact]
+    public void AReadMailIsDeletedWithTheReadOnes()
+    {
+        GameServer.Account a = ToMenu("mailer3");
+        a.SendMail(GameServer.Account.SystemMail, "", "3", "3");
+        Boot.Click("MainMenuPanel/OpenMail_Bn");
+        Boot.Until(() => Boot.Shown("MailProtoType(Clone)/LetterTitle"));
+        Assert.Equal("Maintenance", TextAt("MailProtoType(Clone)/LetterTitle"));
+        Boot.Click("MailProtoType(Clone)");
+        Boot.Until(() => a.Mails.Count(m => m.status == GameServer.Account.Read) == 1);
+
+        Boot.Click("DeleteAllBtn");
+        Boot.Until(() => Wars_Values.p_data.MailDic.Count == 1);
+        Assert.Single(a.Mails);
+        Assert.Equal("Welcome aboard", TextAt("MailProtoType(Clone)/LetterTitle"));
+        Assert.Equal(1, ScreenPrinter.Active().Count(g => g.name == "MailProtoType(Clone)"));
+    }
 }

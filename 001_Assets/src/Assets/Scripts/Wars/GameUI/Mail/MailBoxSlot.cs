@@ -207,12 +207,12 @@ public class MailBoxSlot : BaseUIClass
 		{
 			_allInfo.status = (int)NetMailState.GotAtt;
 
+			_requestReadMails();
+
 			Wars_Values.p_data.UnreadMailCount--;
 			Wars_Values.p_data.SetAndSortDisplayMail();
 
 			UIManager.ins.GetCompByName<MailBoxPanel>("MailBoxPanel").UpdateUI();
-
-			_requestReadMails();
 		}
 	}
 	
