@@ -38,8 +38,6 @@ namespace GameServer
             }
         }
 
-        static int Day(int time) { return (int)(DateTimeOffset.FromUnixTimeSeconds(time).ToLocalTime().DateTime.Date - DateTime.UnixEpoch).TotalDays; }
-
         /// <summary>Every activity's progress, brought up to date (a new day starts the daily ones again).</summary>
         public List<PlayerActInfo> ActInfos()
         {

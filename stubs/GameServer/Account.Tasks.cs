@@ -18,8 +18,10 @@ namespace GameServer
         public int LoginDays;
         int _achieveDay, _loginDay;
 
-        /// <summary>The server's day number (its local calendar, as the client's day turn).</summary>
-        public static int Today() { return (int)(DateTimeOffset.FromUnixTimeSeconds(Now()).ToLocalTime().DateTime.Date - DateTime.UnixEpoch).TotalDays; }
+        /// <summary>The server's day number of a time (its local calendar, as the client's day turn).</summary>
+        public static int Day(int time) { return (int)(DateTimeOffset.FromUnixTimeSeconds(time).ToLocalTime().DateTime.Date - DateTime.UnixEpoch).TotalDays; }
+
+        public static int Today() { return Day(Now()); }
 
         static string[] AchieveCfg(int id) { return Tables.Rows("WarsAchieveCfg").First(r => r[0] == id.ToString()); }
 
