@@ -27,7 +27,7 @@ namespace GameServer
         }
 
         /// <summary>What an item's package gives (WarsPackageGoodsCfg: Type, GoodsID, MaxNum as the client shows it), times num.</summary>
-        static IEnumerable<GoodsInfo> Package(int packageId, int num)
+        internal static List<GoodsInfo> Package(int packageId, int num = 1)
         {
             return Tables.Rows("WarsPackageGoodsCfg").Where(r => r[0] == packageId.ToString())
                 .SelectMany(r => Expand((GoodsType)Convert.ToInt32(r[2]), Convert.ToInt32(r[3]), Convert.ToInt32(r[5]) * num)).ToList();
@@ -63,6 +63,7 @@ namespace GameServer
                             dock = -1, setsID = -1, lastShipClass = -1, createTime = Now() });
                     }
                 }
+                else if (g.goodsType == (int)GoodsType.Exp) Exp += g.goodsNum;
                 else Change((GoodsType)g.goodsType, g.goodsNum);
             }
         }

@@ -51,7 +51,8 @@ namespace GameServer
                 progress = a.Progress,
                 timeOffset = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalHours,
             });
-            SocialHandlers.PushActInfo(s);
+            a.LoggedIn();
+            ActivityHandlers.PushActInfo(s);
             TeamHandlers.PushTeam(a);
         }
 

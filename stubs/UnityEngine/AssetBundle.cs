@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component+Component"; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component+Component", also for an object field; a key
+// "Name:Component" gives a part's own values; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D,
+// .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -81,7 +83,7 @@ namespace UnityEngine
                 JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go, bundle) } });
                 foreach (JProperty p in fields.Properties())
                 {
-                    Component c = go.GetComponent(Placeholder.Script(p.Name));
+                    Component c = p.Name.Contains(':') ? reader.Deserialize<Component>(new JValue(p.Name).CreateReader()) : go.GetComponent(Placeholder.Script(p.Name));
                     if (c != null) reader.Populate(p.Value.CreateReader(), c);
                 }
             }
@@ -107,13 +109,20 @@ namespace UnityEngine
                 string[] part = ((string)r.Value).Split(':');
                 Transform child = m_Root.transform.Find(part[0]);
                 if (child == null) { child = new GameObject(part[0], true).transform; child.SetParentRaw(m_Root.transform); child.gameObject.m_IsAsset = false; }
+                Component named = null;
                 foreach (string k in part.Length > 1 ? part[1].Split('+') : new string[0])
                 {
                     Type kind = Type.GetType("UnityEngine." + k) ?? Placeholder.Script(k);
-                    if (kind != null && child.GetComponent(kind) == null) child.gameObject.AddComponent(kind);
+                    if (kind == null) continue;
+                    Component c = child.GetComponent(kind);
+                    if (c == null) Placeholder.Fill(c = child.gameObject.AddComponent(kind));
+                    if (named == null) named = c;
                 }
                 if (t == typeof(GameObject)) return child.gameObject;
-                return child.GetComponent(t) ?? child.gameObject.AddComponent(t);
+                if (named != null && t.IsInstanceOfType(named)) return named;
+                Component found = child.GetComponent(t);
+                if (found == null) Placeholder.Fill(found = child.gameObject.AddComponent(t));
+                return found;
             }
         }
         class SerializedFields : DefaultContractResolver
