@@ -13,6 +13,7 @@ static class Program
         Player.SleepPerFrameMs = 2;
         StandIns.Start();
         Player.SceneBuilder = Scenes.Build;
+        Placeholder.Parts = Scenes.Parts;
         Player.LoadScene(Scenes.First);
         string line;
         while (!Player.QuitRequested && (line = Console.ReadLine()) != null)

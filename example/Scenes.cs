@@ -80,6 +80,46 @@ public static class Scenes
             "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK", "DelayHideChangeScenePanel" },
     };
 
+    // The parts of the game's prefabs that a blank placeholder can't guess, by script ("Path/Name:Component", "-": starts hidden): an officer
+    // icon's star prototypes are images and its badges hold their texts; a panel's views lie in the body it shows and hides.
+    static readonly Dictionary<string, string[]> s_Parts = new Dictionary<string, string[]>
+    {
+        ["OfficerIcon"] = new[] { "GoldStarPrototype:Image", "GrayStarPrototype:Image", "-IsNewIcon:Image", "IsNewIcon/NewText:Text", "-InUseIcon",
+            "InUseIcon/InUseText:Text", "-SelectedIcon", "SelectedIcon/SelectedText:Text", "-HideIconObj", "HideIconObj/ClickToSelectText:Text",
+            "HideIconObj/LockedText:Text" },
+        ["OfficerInventoryPanel"] = new[] { "PanelBody", "PanelBody/FilterField", "PanelBody/FilterField/FilterButton", "PanelBody/FilterField/FilterJobText:Text",
+            "PanelBody/FilterField/FilterCountryText:Text", "PanelBody/SortField", "PanelBody/SortField/SortButton", "PanelBody/SortField/NowSortText:Text",
+            "PanelBody/NormalBottomUI", "PanelBody/NormalBottomUI/GoDraw", "PanelBody/NormalBottomUI/GoDraw/GoDrawCardText:Text",
+            "PanelBody/NormalBottomUI/GoCollectionBook", "PanelBody/NormalBottomUI/GoCollectionBook/GoCollectionBookText:Text",
+            "PanelBody/NormalBottomUI/GoDismissBtn", "PanelBody/NormalBottomUI/GoDismissBtn/Dismiss:Text", "-PanelBody/DismissBottomUI",
+            "PanelBody/DismissBottomUI/DismissSelect:Text", "PanelBody/DismissBottomUI/DismissNumber:Text", "PanelBody/DismissBottomUI/DismissConfirmBtn",
+            "PanelBody/DismissBottomUI/DismissConfirmBtn/DismissConfirmBtnText:Text", "PanelBody/DismissBottomUI/DismissCancelBtn",
+            "PanelBody/DismissBottomUI/DismissCancelBtn/DismissCancelBtnText:Text", "-PanelBody/IconPrototype:OfficerIcon", "-DismissUI:DismissPanel" },
+        ["IDCardPanel"] = new[] { "BlackBK", "Body", "Body/IDCardTitle:Text", "Body/DetailBtn", "Body/DetailBtn/DetailText:Text", "Body/UpgradeBtn",
+            "Body/UpgradeBtn/UpgradeText:Text", "Body/TabPic0:Image", "Body/TabPic1:Image", "Body/CancelButton", "Body/HalfBodyIcon:OfficerIcon", "Body/DetailUI",
+            "Body/DetailUI/Title:Text", "Body/DetailUI/LevelText:Text", "Body/DetailUI/JobText:Text", "Body/DetailUI/NationText:Text",
+            "Body/DetailUI/SkillfulText:Text", "Body/DetailUI/SkillfulShipText:Text", "Body/DetailUI/ExpValue:Text", "Body/DetailUI/SkillfulValue:Text",
+            "Body/DetailUI/ForMaterialText:Text", "Body/DetailUI/Property0/PropertyTextList0:Text", "Body/DetailUI/Property0/PropertyQualityTextList0:Text",
+            "Body/DetailUI/Property1/PropertyTextList1:Text", "Body/DetailUI/Property1/PropertyQualityTextList1:Text", "Body/DetailUI/AboardButton",
+            "Body/DetailUI/AboardButton/AboardText:Text", "Body/DetailUI/GoShipButton", "Body/DetailUI/GoShipButton/GoShipText:Text", "Body/UpgradeUI",
+            "Body/UpgradeUI/BeforeIcon:OfficerIcon", "Body/UpgradeUI/AfterIcon:OfficerIcon", "Body/UpgradeUI/UpgradeTitle:Text", "Body/UpgradeUI/MaterialTitle:Text",
+            "Body/UpgradeUI/LevelText2:Text", "Body/UpgradeUI/Property0/PropertyTextList20:Text", "Body/UpgradeUI/Property1/PropertyTextList21:Text",
+            "Body/UpgradeUI/CostText:Text", "Body/UpgradeUI/Cost:Text", "Body/UpgradeUI/LevelRequireText:Text", "Body/UpgradeUI/LevelRequire:Text",
+            "Body/UpgradeUI/OfficerMaterialIcon:OfficerIcon", "Body/UpgradeUI/SelectOfficerButton", "Body/UpgradeUI/SelectOfficerButton/SelectBtnText:Text",
+            "Body/UpgradeUI/ConfirmUpgradeButton", "Body/UpgradeUI/ConfirmUpgradeButton/ConfirmUpgradeButtonText:Text", "-SelectMUI:SelectMaterialPanel",
+            "-SKWarningUI:SkillfulWarningPanel" },
+        ["SelectMaterialPanel"] = new[] { "-IconProtoType:OfficerIcon" },
+        ["AttachmentIcon"] = new[] { "-OfficerComponent:OfficerIcon" },
+        ["ShipOfficerPanel"] = new[] { "_tabList0", "_tabList0/Tab1Text:Text", "_tabList1", "_tabList1/Tab2Text:Text", "-OfficerSlotPrototype:OfficerSlotPanel" },
+        ["OfficerSlotPanel"] = new[] { "HalfBodyPic:OfficerIcon", "InfoBoard", "InfoBoard/LvText:Text", "InfoBoard/SkillfulText:Text", "InfoBoard/SkillfulValue:Text",
+            "InfoBoard/ExpValue:Text", "InfoBoard/SkillText:Text", "InfoBoard/Property0/PropertyTextList0:Text", "InfoBoard/Property1/PropertyTextList1:Text",
+            "RemoveOfficer", "RemoveOfficer/RemoveOfficerText:Text", "ChangeOfficer", "ChangeOfficer/ChangeOfficerText:Text" },
+        ["CollectionBookPanel"] = new[] { "Body", "Body/Unlocked:Text", "Body/UnlockedNumber:Text", "Body/FilterButton", "Body/FilterButton/FilterJobText:Text",
+            "Body/FilterButton/FilterCountryText:Text", "-Body/IconPrototype:OfficerIcon" },
+    };
+
+    public static string[] Parts(string script) { return s_Parts.TryGetValue(script, out string[] parts) ? parts : null; }
+
     /// <summary>Where the stand-in servers listen; the first scene's settings point at them.</summary>
     public static string WebUrl = "http://127.0.0.1";
 

@@ -20,10 +20,12 @@ public static class ScreenPrinter
         }
     }
 
-    /// <summary>The active object at path ("/Root/Child", or its last names).</summary>
+    /// <summary>The active object at path ("/Root/Child", or its last names; "path#2": the second of those shown at path).</summary>
     public static GameObject Find(string path)
     {
-        GameObject go = Active().FirstOrDefault(g => PathOf(g) == path || PathOf(g).EndsWith("/" + path.TrimStart('/')));
+        int nth = path.Contains("#") ? int.Parse(path.Substring(path.LastIndexOf('#') + 1)) : 1;
+        path = path.Split('#')[0];
+        GameObject go = Active().Where(g => PathOf(g) == path || PathOf(g).EndsWith("/" + path.TrimStart('/'))).Skip(nth - 1).FirstOrDefault();
         if (go == null) throw new System.ArgumentException("nothing active at " + path);
         return go;
     }

@@ -55,6 +55,7 @@ namespace GameServer
             PlayerId = playerId;
             CreateTime = LastRecoverFuelTime = Now();
             for (int i = 0; i < Nations; i++) NationLevel[i] = 1;
+            foreach (int officerId in StartOfficers) AddOfficer(officerId);
         }
 
         public static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }

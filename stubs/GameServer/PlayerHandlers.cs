@@ -52,6 +52,7 @@ namespace GameServer
                 timeOffset = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalHours,
             });
             SocialHandlers.PushActInfo(s);
+            OfficerHandlers.PushOfficerInfo(s);
         }
 
         // 1005 (sent by SettingPanel before it disconnects): the session no longer speaks for the account.

@@ -55,7 +55,7 @@ namespace GameServer
             s.Answer(p, ans);
         }
 
-        // 2301: the ship in a dock; it has no guns, officers or planes fitted yet.
+        // 2301: the ship in a dock and the officers aboard; it has no guns or planes fitted yet.
         [Command(CToSEventCode.S_GetPlayerShipDetail)]
 
         public static void GetPlayerShipDetail(Session s, Packet p)
@@ -67,13 +67,15 @@ namespace GameServer
                 s.Error(p, ServerErrorCode.ErrPlayerDockHasNoShip);
                 return;
             }
-            s.Answer(p, new Ans_GetPlayerShipDetail
+            Ans_GetPlayerShipDetail ans = new Ans_GetPlayerShipDetail
             {
                 dock = dock,
                 shipClass = ship.shipClass,
                 statusInfo = new PlayerShipStatusInfo(),
                 playerShipPlaneInfo = new PlayerShipPlaneInfo(),
-            });
+            };
+            ans.officerInfo.AddRange(s.Account.Officers.FindAll(o => o.dock == dock));
+            s.Answer(p, ans);
         }
 
         // 2303: a new ship of an unlocked class in a free dock, paid in normal money; the answer is its PlayerShipInfo.

@@ -27,6 +27,7 @@ static class Boot
         NewProgram();
         Player.Reset();
         Player.SceneBuilder = Scenes.Build;
+        Placeholder.Parts = Scenes.Parts;
         Player.LoadScene(Scenes.First);
     }
 

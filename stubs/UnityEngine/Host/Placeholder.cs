@@ -12,6 +12,10 @@ namespace UnityEngine.Host
         static Dictionary<string, Type> s_Scripts;
         static int s_Assemblies;
 
+        /// <summary>The host's parts of a script's prefab that a blank placeholder can't guess, by script name: "Path/Name:Component", "-" for
+        /// one that starts hidden. The script's fields named like a part (a list: the part's name with a number) take it.</summary>
+        public static Func<string, string[]> Parts;
+
         /// <summary>A blank object carrying scriptType (may be null), its serialized fields filled two levels down.
         /// An asset is not in the scene (a prefab template); a scene object still needs Player.Awaken.</summary>
         public static GameObject Make(string name, Type scriptType, bool asset)
@@ -34,7 +38,36 @@ namespace UnityEngine.Host
 
         static void Fill(Component c, int depth)
         {
-            if (!(c is Transform)) FillFields(c, c.GetType(), c.transform, depth, 0);
+            if (c is Transform) return;
+            foreach (string part in Parts?.Invoke(c.GetType().Name) ?? new string[0]) MakePart(c.transform, part, depth);
+            FillFields(c, c.GetType(), c.transform, depth, 0);
+        }
+
+        static void MakePart(Transform t, string part, int depth)
+        {
+            string[] words = part.TrimStart('-').Split(':');
+            foreach (string name in words[0].Split('/'))
+            {
+                Transform child = Enumerable.Range(0, t.childCount).Select(t.GetChild).FirstOrDefault(x => x.name == name);
+                if (child == null) { child = new GameObject(name, true).transform; child.SetParentRaw(t); child.gameObject.m_IsAsset = false; }
+                t = child;
+            }
+            if (part.StartsWith("-")) t.gameObject.m_ActiveSelf = false;
+            Type kind = words.Length < 2 ? null : typeof(Object).Assembly.GetType("UnityEngine." + words[1]) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + words[1]) ?? Script(words[1]);
+            if (kind != null && t.GetComponent(kind) == null) Fill(t.gameObject.AddComponent(kind), depth);
+        }
+
+        // The parts below a script named like its field, nearest first, not inside another script's parts.
+        static IEnumerable<Transform> PartsNamed(Transform root, Func<string, bool> named)
+        {
+            var queue = new Queue<Transform>(Enumerable.Range(0, root.childCount).Select(root.GetChild));
+            while (queue.Count > 0)
+            {
+                Transform t = queue.Dequeue();
+                if (named(t.name)) yield return t;
+                if (!t.gameObject.m_Components.Any(c => c is MonoBehaviour && c.GetType().Assembly != typeof(Object).Assembly))
+                    for (int i = 0; i < t.childCount; i++) queue.Enqueue(t.GetChild(i));
+            }
         }
 
         static void FillFields(object target, Type type, Transform parent, int depth, int nest)
@@ -43,10 +76,32 @@ namespace UnityEngine.Host
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (Object.IsSerialized(f) && f.GetValue(target) == null)
                     {
-                        object value = Blank(f.FieldType, f.Name, parent, depth, nest);
+                        object value = Part(f, type, parent, depth) ?? Blank(f.FieldType, f.Name, parent, depth, nest);
                         if (value != null) f.SetValue(target, value);
                     }
         }
+
+        // A view field's part (a list: its parts named with a number, not those of a longer field's name), or null.
+        static object Part(FieldInfo f, Type owner, Transform parent, int depth)
+        {
+            Type element = f.FieldType.IsArray ? f.FieldType.GetElementType()
+                : f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) ? f.FieldType.GetGenericArguments()[0] : null;
+            Type view = element ?? f.FieldType;
+            if (view != typeof(GameObject) && !typeof(Component).IsAssignableFrom(view)) return null;
+            string[] longer = owner.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Select(o => o.Name).Where(o => o.Length > f.Name.Length && o.StartsWith(f.Name)).ToArray();
+            List<object> found = PartsNamed(parent, n => element == null ? n == f.Name
+                : n.Length > f.Name.Length && n.StartsWith(f.Name) && n.Substring(f.Name.Length).All(char.IsDigit) && !longer.Any(n.StartsWith))
+                .Take(element == null ? 1 : int.MaxValue).Select(t => view == typeof(GameObject) ? t.gameObject : (object)(t.GetComponent(view)
+                    ?? (view.IsAbstract ? null : Filled(t.gameObject.AddComponent(view), depth - 1)))).Where(v => v != null).ToList();
+            if (found.Count == 0) return null;
+            if (element == null) return found[0];
+            var list = (IList)(f.FieldType.IsArray ? Array.CreateInstance(element, found.Count) : Activator.CreateInstance(f.FieldType));
+            for (int i = 0; i < found.Count; i++) if (f.FieldType.IsArray) list[i] = found[i]; else list.Add(found[i]);
+            return list;
+        }
+
+        static Component Filled(Component c, int depth) { Fill(c, depth); return c; }
 
         static object Blank(Type type, string name, Transform parent, int depth, int nest)
         {
