@@ -58,7 +58,10 @@ namespace GameServer
             foreach (int officerId in StartOfficers) AddOfficer(officerId);
         }
 
-        public static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+        /// <summary>Seconds the server's clock runs ahead of this machine's (a setting, to bring on the day's turn).</summary>
+        public static int ClockOffset;
+
+        public static int Now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ClockOffset; }
 
         public PlayerTechInfo Tech(int shipClass) { return Techs.Find(t => t.shipClass == shipClass); }
 
