@@ -10,6 +10,7 @@ static class Program
     static int Main(string[] args)
     {
         Application.DataFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "PlayerData");
+        Scenes.NeedTutorial = args.Length > 1 && args[1] == "tutorial";
         Player.SleepPerFrameMs = 2;
         StandIns.Start();
         Player.SceneBuilder = Scenes.Build;
