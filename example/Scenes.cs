@@ -161,6 +161,22 @@ public static class Scenes
         ["OfficerSlotPanel"] = new[] { "HalfBodyPic:OfficerIcon", "InfoBoard", "InfoBoard/LvText:Text", "InfoBoard/SkillfulText:Text", "InfoBoard/SkillfulValue:Text",
             "InfoBoard/ExpValue:Text", "InfoBoard/SkillText:Text", "InfoBoard/Property0/PropertyTextList0:Text", "InfoBoard/Property1/PropertyTextList1:Text",
             "RemoveOfficer", "RemoveOfficer/RemoveOfficerText:Text", "ChangeOfficer", "ChangeOfficer/ChangeOfficerText:Text" },
+        ["TechTreePanel"] = Enumerable.Range(0, 3).SelectMany(i => new[] { "m_NationTransList" + i, "m_NationTransList" + i + "/BK:Button",
+            "m_NationTransList" + i + "/Icon:Image", "m_NationTransList" + i + "/Name:Text", "m_NationTransList" + i + "/Year:Text",
+            "-m_NationGridList" + i + ":VerticalLayoutGroup", "m_NationGridList" + i + "/Ships" + i }).Append(". m_NationOrderInfoList=["
+            + string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"nationID\":" + i + ",\"nationIcon\":\"m_NationTransList" + i + "/Icon\"}")) + "]").ToArray(),
+        ["TechTreeShipItem"] = new[] { "m_ClickBK:Button", "m_LockObj", "m_LockObj/Lock:Text+InitConstantText m_Index=2246" },
+        ["ShipUnlockPanel"] = Enumerable.Range(0, 10).Select(i => "m_ShipPropertyList" + i + ":Text").Concat(new[] { "m_ShipClassName:Text", "m_UnlockBtn:Button",
+            "m_UnlockBtn/Text:Text+InitConstantText m_Index=2171", "m_BuyBtn:Button", "m_BuyBtn/Text:Text+InitConstantText m_Index=2172", "-m_BuyWinObj",
+            "m_BuyWinObj/m_BuyWinTitle:Text", "m_BuyWinObj/m_BuyWinNowHave:Text", "m_BuyWinObj/m_BuyWinPrice:Text", "m_BuyWinObj/m_BuyWinSurplus:Text",
+            "m_BuyWinObj/m_BuyWinCancel", "m_BuyWinObj/m_BuyWinBuyBtn:Button", "-m_UnlockWinObj", "m_UnlockWinObj/m_UnlockWinTitle:Text",
+            "m_UnlockWinObj/m_UnlockGoldTrans", "m_UnlockWinObj/m_UnlockGoldTrans/m_UnlockWinClickBkG:Button", "m_UnlockWinObj/m_UnlockGoldTrans/m_UnlockWinPriceG:Text",
+            "m_UnlockWinObj/m_UnlockGoldTrans/m_UnlockWinSurplusG:Text", "m_UnlockWinObj/m_UnlockSilverObj", "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinClickBkN:Button",
+            "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinPriceNYuanText:Text", "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinPriceNYuanValue:Text",
+            "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinSurplusN:Text", "m_UnlockWinObj/m_UnlockSilverTips", "m_UnlockWinObj/m_Prompt:Text",
+            "m_UnlockWinObj/m_UnlockWinClose", "m_UnlockWinObj/m_UnlockWinConfirmBtn:Button", "m_UnlockWinObj/m_UnlockBtn_Gray" }).ToArray(),
+        ["DetailShipInfoPanel"] = Enumerable.Range(0, 15).SelectMany(i => new[] { "Row" + i + "/InfoTitleText" + i + ":Text", "Row" + i + "/InfoValueText" + i + ":Text" })
+            .Concat(new[] { "ShipName:Text", "SellBtn:Button", "SellBtn/ShipBtnText:Text" }).ToArray(),
         ["CollectionBookPanel"] = new[] { "Body", "Body/Unlocked:Text", "Body/UnlockedNumber:Text", "Body/FilterButton", "Body/FilterButton/FilterJobText:Text",
             "Body/FilterButton/FilterCountryText:Text", "-Body/IconPrototype:OfficerIcon" },
     };

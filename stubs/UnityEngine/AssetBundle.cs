@@ -88,7 +88,7 @@ namespace UnityEngine
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
         // prefab ("Name" or "Name:Component") holds that child object, made blank if the prefab has none.
         static readonly SerializedFields s_Fields = new SerializedFields();
-        class Part : JsonConverter
+        internal class Part : JsonConverter
         {
             readonly GameObject m_Root;
             public Part(GameObject root) { m_Root = root; }

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json;
 
 namespace UnityEngine.Host
 {
@@ -12,8 +13,9 @@ namespace UnityEngine.Host
         static Dictionary<string, Type> s_Scripts;
         static int s_Assemblies;
 
-        /// <summary>The host's parts of a script's prefab that a blank placeholder can't guess, by script name: "Path/Name:Component", "-" for
-        /// one that starts hidden. The script's fields named like a part (a list: the part's name with a number) take it.</summary>
+        /// <summary>The host's parts of a script's prefab that a blank placeholder can't guess, by script name: "Path/Name:Component+Component
+        /// field=value" ("." the script's own object; a JSON value may name parts), "-" for one that starts hidden. Such a script's fields named
+        /// like a part (a list: the part's name with a number) take it.</summary>
         public static Func<string, string[]> Parts;
 
         /// <summary>A blank object carrying scriptType (may be null), its serialized fields filled two levels down.
@@ -43,18 +45,31 @@ namespace UnityEngine.Host
             FillFields(c, c.GetType(), c.transform, depth, 0, keep);
         }
 
-        static void MakePart(Transform t, string part, int depth)
+        static void MakePart(Transform root, string part, int depth)
         {
-            string[] words = part.TrimStart('-').Split(':');
-            foreach (string name in words[0].Split('/'))
+            string[] values = part.TrimStart('-').Split(' '), words = values[0].Split(':');
+            Transform t = root;
+            foreach (string name in words[0].Split('/').Where(n => n != "."))
             {
                 Transform child = Enumerable.Range(0, t.childCount).Select(t.GetChild).FirstOrDefault(x => x.name == name);
                 if (child == null) { child = new GameObject(name, true).transform; child.SetParentRaw(t); child.gameObject.m_IsAsset = false; }
                 t = child;
             }
             if (part.StartsWith("-")) t.gameObject.m_ActiveSelf = false;
-            Type kind = words.Length < 2 ? null : typeof(Object).Assembly.GetType("UnityEngine." + words[1]) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + words[1]) ?? Script(words[1]);
-            if (kind != null && t.GetComponent(kind) == null) Fill(t.gameObject.AddComponent(kind), depth);
+            var added = new List<Component>();
+            foreach (string script in words.Length < 2 ? new string[0] : words[1].Split('+'))
+            {
+                Type kind = typeof(Object).Assembly.GetType("UnityEngine." + script) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + script) ?? Script(script);
+                if (kind != null) added.Add(t.GetComponent(kind) ?? t.gameObject.AddComponent(kind));
+            }
+            foreach (string[] value in values.Skip(1).Select(v => v.Split(new[] { '=' }, 2)))
+                foreach (Component c in t.gameObject.m_Components)
+                {
+                    FieldInfo f = c.GetType().GetField(value[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (f != null) f.SetValue(c, "[{".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], f.FieldType, new AssetBundle.Part(root.gameObject))
+                        : Convert.ChangeType(value[1], f.FieldType));
+                }
+            foreach (Component c in added) Fill(c, depth);
         }
 
         // The parts below a script named like its field, nearest first, not inside another script's parts.
@@ -76,7 +91,7 @@ namespace UnityEngine.Host
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (Object.IsSerialized(f) && f.GetValue(target) == null && (keep == null || !keep.Contains(f.Name)))
                     {
-                        object value = Part(f, type, parent, depth) ?? Blank(f.FieldType, f.Name, parent, depth, nest);
+                        object value = (nest == 0 && Parts?.Invoke(target.GetType().Name) != null ? Part(f, type, parent, depth) : null) ?? Blank(f.FieldType, f.Name, parent, depth, nest);
                         if (value != null) f.SetValue(target, value);
                     }
         }
