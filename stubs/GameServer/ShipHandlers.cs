@@ -37,7 +37,7 @@ namespace GameServer
                     return;
                 }
                 a.Change(gold ? GoodsType.GOLD_MONEY : GoodsType.NORMAL_MONEY, -price);
-                tech = new PlayerTechInfo { shipClass = req.targetClass };
+                tech = Account.NewTech(req.targetClass);
                 a.Techs.Add(tech);
             }
             s.Answer(p, tech);
@@ -53,7 +53,7 @@ namespace GameServer
             s.Answer(p, ans);
         }
 
-        // 2301: the ship in a dock and the officers aboard; it has no guns or planes fitted yet.
+        // 2301: the ship in a dock, its guns and planes, the officers aboard.
         [Command(CToSEventCode.S_GetPlayerShipDetail)]
         public static void GetPlayerShipDetail(Session s, Packet p)
         {
@@ -69,8 +69,9 @@ namespace GameServer
                 dock = dock,
                 shipClass = ship.shipClass,
                 statusInfo = new PlayerShipStatusInfo(),
-                playerShipPlaneInfo = new PlayerShipPlaneInfo(),
+                playerShipPlaneInfo = s.Account.Planes[dock],
             };
+            ans.shipGunInfos.AddRange(s.Account.Guns[dock]);
             ans.officerInfo.AddRange(s.Account.Officers.FindAll(o => o.dock == dock));
             s.Answer(p, ans);
         }
@@ -97,6 +98,7 @@ namespace GameServer
             }
             a.Change(GoodsType.NORMAL_MONEY, -price);
             PlayerShipInfo ship = new PlayerShipInfo { dock = req.dockID, shipClass = req.targetShipClass, shipName = req.shipName, buildDate = Account.Now() };
+            a.Outfit(ship);
             a.Ships.Add(ship);
             a.SelectedDock = req.dockID;
             s.Answer(p, ship);
