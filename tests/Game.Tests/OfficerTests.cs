@@ -139,8 +139,9 @@ public class OfficerTests
         Boot.Click("m_LoginBtn");
         Boot.Until(() => Boot.Shown("m_EnterGameBtn"));
         Boot.Click("m_EnterGameBtn");
-        Player.FramesUntil(() => Player.ActiveScene == "Menu" && Wars_Values.p_data.p_ships[0].ready, 3000);
-        System.Console.Error.WriteLine("DEBUG " + Player.ActiveScene); ScreenPrinter.Print(System.Console.Error); foreach (var e in Player.Exceptions) System.Console.Error.WriteLine("EXC " + e);
+        Boot.Until(() => Player.ActiveScene == "Menu" && Wars_Values.p_data.p_ships[0].shipClass == 0 && !Boot.Shown("LoadingScene"));
+        Boot.Click("ShipButtonPrototype(Clone)");
+        Boot.Until(() => Wars_Values.p_data.p_ships[0].ready);
         Assert.Equal("Karl Weber", Wars_Values.p_data.p_ships[0].officers[0].OfficerName);
 
         Boot.Click("MainMenuPanel/AboardShipBtn");

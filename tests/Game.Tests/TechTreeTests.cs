@@ -60,8 +60,7 @@ public class TechTreeTests
         Boot.Click("m_UnlockWinClose");
         Boot.Click("ShipUnlockPanel/m_UnlockBtn");
         Boot.Click("m_UnlockWinConfirmBtn");
-        Boot.Until(() => Boot.Shown("ShipUnlockPanel/m_BuyBtn"));
-        Assert.Equal(800, Wars_Values.p_data.p_moneyG);
+        Boot.Until(() => Boot.Shown("ShipUnlockPanel/m_BuyBtn") && Wars_Values.p_data.p_moneyG == 800);
         Assert.NotNull(Server.Tech(4));
         Assert.Equal("New ship class unlocked!", TextAt("m_ContentText"));
         Boot.Click("m_OkBtn");
@@ -85,11 +84,10 @@ public class TechTreeTests
         Assert.Equal("The name contains words that are not allowed.", TextAt("ErrorMessage/GridRoot/MessageList0"));
         Boot.Type("m_InputField", "Ajax");
         Boot.Click("m_OkBtn");
-        Boot.Until(() => Wars_Values.p_data.p_ships[1].shipName == "Ajax");
-        Assert.Equal(200000 - 50000, Wars_Values.p_data.p_moneyN);
+        Boot.Until(() => Wars_Values.p_data.p_ships[1].shipName == "Ajax" && Wars_Values.p_data.p_moneyN == 200000 - 50000);
         Assert.Equal(4, Server.Ship(1).shipClass);
         Player.Frames(30);
-        Boot.Click("m_OkBtn"); ScreenPrinter.Print(System.Console.Error);
+        Boot.Click("m_OkBtn");
         Assert.Equal("Ajax", TextAt("ShipButtonPrototype(Clone)/Name#2"));
 
         Boot.Click("MainMenuPanel/ShipDetailBtn");
@@ -100,8 +98,7 @@ public class TechTreeTests
         Boot.Click("DetailShipInfoPanel/SellBtn");
         Assert.Equal("Sell for " + price + " silver\nSelling cannot be undone.", TextAt("m_ContentText"));
         Boot.Click("m_OkBtn");
-        Boot.Until(() => Wars_Values.p_data.p_ships[1].shipClass == -1);
+        Boot.Until(() => Wars_Values.p_data.p_ships[1].shipClass == -1 && Wars_Values.p_data.p_moneyN == 200000 - 50000 + price);
         Assert.Null(Server.Ship(1));
-        Assert.Equal(200000 - 50000 + price, Wars_Values.p_data.p_moneyN);
     }
 }
