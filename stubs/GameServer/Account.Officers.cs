@@ -13,7 +13,6 @@ namespace GameServer
         /// <summary>A new commander's crew (WarsOfficerCfg rows): a gunner and an engineer of the first nation and two midshipmen.</summary>
         public static readonly int[] StartOfficers = { 1, 3, 10, 10 };
 
-        public readonly List<PlayerOfficerInfo> Officers = new List<PlayerOfficerInfo>();
         public readonly List<int> Collection = new List<int>();
         public readonly List<int> NewCollection = new List<int>();
         int _lastOfficerDataId;

@@ -76,7 +76,7 @@ public class NetworkTests
         int buyData = 0;
         DelegateSessionData listener = sd => buyData++;
         EventClass.AddListener((SToCEventCode)MyCmd.ANS_GET_PRODUCTBUYDATA, listener);
-        UIManager.ins.GetCompByName<GameStorePanel>("GameStorePanel"); // the store is open
+        UIManager.ins.GetCompByName<GameStorePanel>("GameStorePanel").gameObject.SetActive(true); // the store is open
         Wars_Values.p_data.DrawInfoDic[1] = new PlayerDrawInfo { drawType = 1, lastFreeDrawTime = GameServer.Account.Now() - 60 };
         GameServer.Account.ClockOffset = (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds - 5;
         MonoSingleton<TimeSystem>.Instance.RequestServerTime();

@@ -49,13 +49,14 @@ namespace UnityEngine.Host
         {
             string[] values = part.TrimStart('-').Split(' '), words = values[0].Split(':');
             Transform t = root;
+            bool made = false;
             foreach (string name in words[0].Split('/').Where(n => n != "."))
             {
                 Transform child = Enumerable.Range(0, t.childCount).Select(t.GetChild).FirstOrDefault(x => x.name == name);
-                if (child == null) { child = new GameObject(name, true).transform; child.SetParentRaw(t); child.gameObject.m_IsAsset = false; }
+                if (made = child == null) { child = new GameObject(name, true).transform; child.SetParentRaw(t); child.gameObject.m_IsAsset = false; }
                 t = child;
             }
-            if (part.StartsWith("-")) t.gameObject.m_ActiveSelf = false;
+            if (made && part.StartsWith("-")) t.gameObject.m_ActiveSelf = false;
             var added = new List<Component>();
             foreach (string script in words.Length < 2 ? new string[0] : words[1].Split('+'))
             {
@@ -66,7 +67,7 @@ namespace UnityEngine.Host
                 foreach (Component c in t.gameObject.m_Components)
                 {
                     FieldInfo f = c.GetType().GetField(value[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    if (f != null) f.SetValue(c, "[{".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], f.FieldType, new AssetBundle.Part(root.gameObject))
+                    if (f != null) f.SetValue(c, "[{".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], f.FieldType, new AssetBundle.Part(root.gameObject, null))
                         : Convert.ChangeType(value[1], f.FieldType));
                 }
             foreach (Component c in added) Fill(c, depth);
