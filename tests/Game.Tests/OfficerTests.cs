@@ -164,6 +164,6 @@ public class OfficerTests
         Boot.Click("IDCardPanel/Body/CancelButton");
         Boot.Click("ReturnPanel/ReturnBtn");
         Boot.Click("GoDraw");
-        Assert.Equal("Standard draw", TextAt("GameStorePanel/m_DrawCardUI/NormalTitle"));
+        Assert.Equal("Standard draw ticket", TextAt("GameStorePanel/m_PropsScrollRect/m_PropsTrans/m_StorePropPrefab(Clone)/m_NameText#2"));
     }
 }

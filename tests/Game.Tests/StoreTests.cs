@@ -211,7 +211,7 @@ public class StoreTests
         Boot.Until(() => Boot.Shown("m_DrawCardUI/SkipAllBtn"));
         Boot.Click("m_DrawCardUI/SkipAllBtn");
         Assert.Equal(10, ScreenPrinter.Active().Count(g => g.name == "OfficerIconProtoType(Clone)"));
-        Assert.Equal(10, Server.Officers.Count);
+        Assert.Equal(GameServer.Account.StartOfficers.Length + 10, Server.Officers.Count);
         Assert.Equal("0", TextAt("m_DrawCardUI/NormalPaper"));
         Assert.False(Boot.Shown("m_DrawCardUI/RareAnimation"));
     }
@@ -230,12 +230,12 @@ public class StoreTests
         Boot.Click("m_DrawCardUI/NormalDraw1Btn");
         Boot.Until(() => Boot.Shown("m_DrawCardUI/RareAnimation/RareAnimeIcon/OfficerName"));
         Assert.Contains(TextAt("RareAnimeIcon/OfficerName"), pool);
-        Boot.Click("m_DrawCardUI/RareAnimation/ResultLive2DParent/live2d_" + Server.Officers[0].officerID + "(Clone)/Head");
+        Boot.Click("m_DrawCardUI/RareAnimation/ResultLive2DParent/live2d_" + Server.Officers.Last().officerID + "(Clone)/Head");
         Boot.Click("m_DrawCardUI/SkipAllBtn");
         Boot.Click("PoolPanel/ConfirmBtn");
         Assert.Equal("Free draws today: 0/1", TextAt("m_DrawCardUI/NormalFreeTime"));
         Boot.Click("m_DrawCardUI/NormalDraw1Btn");
         Assert.Equal("Standard draw ticket", TextAt("ConfirmBuyPanel/m_NameText"));
-        Assert.Single(Server.Officers);
+        Assert.Equal(GameServer.Account.StartOfficers.Length + 1, Server.Officers.Count);
     }
 }
