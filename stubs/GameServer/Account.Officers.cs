@@ -1,9 +1,6 @@
 // Stand-in for the game's server: one player's officers and the officers ever owned (the collection book).
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using MsgClass;
-using NorneDor;
 
 namespace GameServer
 {
@@ -39,23 +36,6 @@ namespace GameServer
             if (Collection.Contains(officerId)) return;
             Collection.Add(officerId);
             NewCollection.Add(officerId);
-        }
-
-        internal int GoodsCount(int goodsId) { return Goods.FindAll(g => g.goodsType == (int)GoodsType.ITEM && g.goodsID == goodsId).Sum(g => g.goodsNum); }
-
-        /// <summary>Takes number items of goodsId from the bag's slots and tells the client the slots changed (2503).</summary>
-        internal void TakeGoods(int goodsId, int number)
-        {
-            Ans_UpdateGoods ans = new Ans_UpdateGoods();
-            foreach (PlayerGoodsInfo g in Goods.FindAll(g => g.goodsType == (int)GoodsType.ITEM && g.goodsID == goodsId))
-            {
-                int taken = Math.Min(number, g.goodsNum);
-                g.goodsNum -= taken;
-                number -= taken;
-                if (g.goodsNum == 0) Goods.Remove(g);
-                ans.playerGoodsInfo.Add(g);
-            }
-            if (Session != null) Session.Push((int)SToCEventCode.C_UpdateGoods, ans);
         }
 
         /// <summary>The officers' table (WarsOfficerCfg: ID, Job, OfficerName, Code, Nation, LvLimit, Rank, RankLimit, ..., TransferItem, TransferID, DismissalPackage, ...).</summary>

@@ -80,6 +80,11 @@ namespace GameServer
             Account a = s.Account;
             PlayerOfficerInfo officer = a.Officer(req.transDataID);
             List<PlayerOfficerInfo> materials = req.costDataIDs.Distinct().Select(a.Officer).ToList();
+            List<string[]> costs = officer == null ? new List<string[]>()
+                : Tables.Rows("WarsOfficerTransferCfg").FindAll(r => r[0] == Account.OfficerCfg(officer.officerID, Column.TransferItem).ToString());
+            List<string[]> Costs(GoodsType type) { return costs.FindAll(r => r[1] == ((int)type).ToString()); }
+            int Sum(GoodsType type) { return Costs(type).Sum(r => int.Parse(r[3])); }
+            bool Material(PlayerOfficerInfo o, int id) { return o.officerID == id || Account.OfficerCfg(o.officerID, Column.Job) == 0 && Account.OfficerCfg(o.officerID, Column.Rank) == Account.OfficerCfg(id, Column.Rank); }
             ServerErrorCode error = ServerErrorCode.Success;
             if (officer == null || materials.Contains(null)) error = ServerErrorCode.ErrOfficerNoExsit;
             else if (materials.Contains(officer)) error = ServerErrorCode.ErrTransOfficerUseOfOwn;
@@ -87,30 +92,11 @@ namespace GameServer
             else if (Account.OfficerCfg(officer.officerID, Column.Rank) >= Account.OfficerCfg(officer.officerID, Column.RankLimit)
                 || Account.OfficerCfg(officer.officerID, Column.TransferID) <= 0) error = ServerErrorCode.ErrTransOfficerRankIsUpper;
             else if (officer.level < Account.OfficerCfg(officer.officerID, Column.LvLimit)) error = ServerErrorCode.ErrTransOfficerLevelNotEnough;
-            int gold = 0, silver = 0, officersNeeded = 0;
-            Dictionary<int, int> items = new Dictionary<int, int>();
-            string transferItem = Account.OfficerCfg(officer?.officerID ?? -1, Column.TransferItem).ToString();
-            foreach (string[] row in Tables.Rows("WarsOfficerTransferCfg").Where(r => error == ServerErrorCode.Success && r[0] == transferItem))
-            {
-                int goodsId = int.Parse(row[2]), number = int.Parse(row[3]);
-                switch ((GoodsType)int.Parse(row[1]))
-                {
-                    case GoodsType.GOLD_MONEY: gold += number; break;
-                    case GoodsType.NORMAL_MONEY: silver += number; break;
-                    case GoodsType.ITEM: items[goodsId] = number; break;
-                    case GoodsType.OFFICER:
-                        officersNeeded += number;
-                        int rank = Account.OfficerCfg(goodsId, Column.Rank);
-                        if (materials.Any(o => o.officerID != goodsId && (Account.OfficerCfg(o.officerID, Column.Job) != 0 || Account.OfficerCfg(o.officerID, Column.Rank) != rank)))
-                            error = ServerErrorCode.ErrOfficerNoEnough;
-                        break;
-                }
-            }
-            if (error != ServerErrorCode.Success) { }
-            else if (materials.Count != officersNeeded) error = ServerErrorCode.ErrOfficerNoEnough;
-            else if (items.Any(i => a.GoodsCount(i.Key) < i.Value)) error = ServerErrorCode.ErrTransOfficerItemError;
-            else if (a.GoldMoney < gold) error = ServerErrorCode.ErrPlayerGoldMoneyNotEnough;
-            else if (a.NormalMoney < silver) error = ServerErrorCode.ErrPlayerNoEnoughNormalMoney;
+            else if (materials.Count != Sum(GoodsType.OFFICER) || materials.Any(o => !Costs(GoodsType.OFFICER).Any(r => Material(o, int.Parse(r[2])))))
+                error = ServerErrorCode.ErrOfficerNoEnough;
+            else if (Costs(GoodsType.ITEM).Any(r => a.ItemCount(int.Parse(r[2])) < int.Parse(r[3]))) error = ServerErrorCode.ErrTransOfficerItemError;
+            else if (a.GoldMoney < Sum(GoodsType.GOLD_MONEY)) error = ServerErrorCode.ErrPlayerGoldMoneyNotEnough;
+            else if (a.NormalMoney < Sum(GoodsType.NORMAL_MONEY)) error = ServerErrorCode.ErrPlayerNoEnoughNormalMoney;
             if (error != ServerErrorCode.Success)
             {
                 s.Error(p, error);
@@ -124,9 +110,11 @@ namespace GameServer
             Ans_TransRank ans = new Ans_TransRank { transDataID = officer.dataID, officerInfo = officer };
             ans.costDataIDs.AddRange(materials.Select(o => o.dataID));
             s.Answer(p, ans);
-            a.Change(GoodsType.GOLD_MONEY, -gold);
-            a.Change(GoodsType.NORMAL_MONEY, -silver);
-            foreach (KeyValuePair<int, int> i in items) a.TakeGoods(i.Key, i.Value);
+            a.Change(GoodsType.GOLD_MONEY, -Sum(GoodsType.GOLD_MONEY));
+            a.Change(GoodsType.NORMAL_MONEY, -Sum(GoodsType.NORMAL_MONEY));
+            List<PlayerGoodsInfo> changed = new List<PlayerGoodsInfo>();
+            foreach (string[] r in Costs(GoodsType.ITEM)) a.TakeItem(int.Parse(r[2]), int.Parse(r[3]), changed);
+            a.PushGoods(changed, new List<GoodsInfo>());
         }
 
         // 2313: an officer takes a post on the ship in a dock (upType 1: officer posts, 2: the pilots of its squadrons), of the ship's nation; the one
