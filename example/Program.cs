@@ -13,6 +13,7 @@ static class Program
         Scenes.NeedTutorial = args.Length > 1 && args[1] == "tutorial";
         Player.SleepPerFrameMs = 2;
         StandIns.Start();
+        if (StandIns.Web != null) Console.WriteLine("# GAME_WEB_URL=" + StandIns.Web.Url + " (a second example started with it joins these servers)");
         Player.SceneBuilder = Scenes.Build;
         Placeholder.Parts = Scenes.Parts;
         Player.LoadScene(Scenes.First);
