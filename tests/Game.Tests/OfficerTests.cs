@@ -14,8 +14,8 @@ public class OfficerTests
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
     static Account Server { get { return StandIns.Game.FindAccount(Wars_Values.p_data.id); } }
 
-    /// <summary>A new account with its first ship, at the main menu; the player and tech data asked again (2200, 2001) as after a login.</summary>
-    public static void ToMenuWithShip(string account)
+    /// <summary>A new account with its first ship, at the main menu, at a level; the player and tech data asked again (2200, 2001) as after a login.</summary>
+    public static void ToMenuWithShip(string account, int level = 1)
     {
         Boot.Start();
         Boot.ToTitle();
@@ -26,6 +26,7 @@ public class OfficerTests
         Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
         Boot.Click("FirstNationPanel/ConfirmButton");
         Boot.Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0);
+        Server.Level = level;
         Refresh();
     }
 

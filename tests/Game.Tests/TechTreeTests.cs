@@ -24,7 +24,7 @@ public class TechTreeTests
     [Fact]
     public void TheTreeShowsANationsShipsAndAShipsFigures()
     {
-        OfficerTests.ToMenuWithShip("tech1");
+        OfficerTests.ToMenuWithShip("tech1", 2);
         Boot.Click("MainMenuPanel/SciencetreeBtn");
         Assert.Equal("Germany", TextAt("TechTreePanel/m_NationTransList0/Name"));
         Assert.Equal("Koenigsberg", TextAt("TechTreePanel/m_NationGridList0/Ships0/Koenigsberg/m_ClassName"));
@@ -39,7 +39,7 @@ public class TechTreeTests
     [Fact]
     public void AnUnlockWithoutTheMoneyIsRefusedAndWithItTheTreeShowsTheClassUnlocked()
     {
-        OfficerTests.ToMenuWithShip("tech2");
+        OfficerTests.ToMenuWithShip("tech2", 2);
         Server.GoldMoney = 100;
         OfficerTests.Refresh();
         Boot.Click("MainMenuPanel/SciencetreeBtn");
@@ -71,10 +71,9 @@ public class TechTreeTests
     [Fact]
     public void ABoughtShipComesIntoTheDockAndASoldOneLeavesIt()
     {
-        OfficerTests.ToMenuWithShip("tech3");
+        OfficerTests.ToMenuWithShip("tech3", DetailShipInfoPanel.SellLimitLv);
         Server.Techs.Add(new PlayerTechInfo { shipClass = 4 });
         Server.NormalMoney = 200000;
-        Server.Level = 4;
         OfficerTests.Refresh();
         OpenLeander();
         Boot.Click("ShipUnlockPanel/m_BuyBtn");
