@@ -15,6 +15,7 @@ static class Program
         StandIns.Start();
         if (StandIns.Web != null) Console.WriteLine("# GAME_WEB_URL=" + StandIns.Web.Url + " (a second example started with it joins these servers)");
         Player.SceneBuilder = Scenes.Build;
+        Placeholder.Parts = Scenes.Parts;
         Player.LoadScene(Scenes.First);
         string line;
         while (!Player.QuitRequested && (line = Console.ReadLine()) != null)

@@ -276,6 +276,62 @@ public static class Scenes
             "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60" },
     };
 
+    // The parts of the game's prefabs that a blank placeholder can't guess, by script ("Path/Name:Component", "-": starts hidden): an officer
+    // icon's star prototypes are images and its badges hold their texts; a panel's views lie in the body it shows and hides.
+    static readonly Dictionary<string, string[]> s_Parts = new Dictionary<string, string[]>
+    {
+        ["OfficerIcon"] = new[] { "GoldStarPrototype:Image", "GrayStarPrototype:Image", "-IsNewIcon:Image", "IsNewIcon/NewText:Text", "-InUseIcon",
+            "InUseIcon/InUseText:Text", "-SelectedIcon", "SelectedIcon/SelectedText:Text", "-HideIconObj", "HideIconObj/ClickToSelectText:Text",
+            "HideIconObj/LockedText:Text" },
+        ["OfficerInventoryPanel"] = new[] { "PanelBody", "PanelBody/FilterField", "PanelBody/FilterField/FilterButton", "PanelBody/FilterField/FilterJobText:Text",
+            "PanelBody/FilterField/FilterCountryText:Text", "PanelBody/SortField", "PanelBody/SortField/SortButton", "PanelBody/SortField/NowSortText:Text",
+            "PanelBody/NormalBottomUI", "PanelBody/NormalBottomUI/GoDraw", "PanelBody/NormalBottomUI/GoDraw/GoDrawCardText:Text",
+            "PanelBody/NormalBottomUI/GoCollectionBook", "PanelBody/NormalBottomUI/GoCollectionBook/GoCollectionBookText:Text",
+            "PanelBody/NormalBottomUI/GoDismissBtn", "PanelBody/NormalBottomUI/GoDismissBtn/Dismiss:Text", "-PanelBody/DismissBottomUI",
+            "PanelBody/DismissBottomUI/DismissSelect:Text", "PanelBody/DismissBottomUI/DismissNumber:Text", "PanelBody/DismissBottomUI/DismissConfirmBtn",
+            "PanelBody/DismissBottomUI/DismissConfirmBtn/DismissConfirmBtnText:Text", "PanelBody/DismissBottomUI/DismissCancelBtn",
+            "PanelBody/DismissBottomUI/DismissCancelBtn/DismissCancelBtnText:Text", "-PanelBody/IconPrototype:OfficerIcon", "-DismissUI:DismissPanel" },
+        ["IDCardPanel"] = new[] { "BlackBK", "Body", "Body/IDCardTitle:Text", "Body/DetailBtn", "Body/DetailBtn/DetailText:Text", "Body/UpgradeBtn",
+            "Body/UpgradeBtn/UpgradeText:Text", "Body/TabPic0:Image", "Body/TabPic1:Image", "Body/CancelButton", "Body/HalfBodyIcon:OfficerIcon", "Body/DetailUI",
+            "Body/DetailUI/Title:Text", "Body/DetailUI/LevelText:Text", "Body/DetailUI/JobText:Text", "Body/DetailUI/NationText:Text",
+            "Body/DetailUI/SkillfulText:Text", "Body/DetailUI/SkillfulShipText:Text", "Body/DetailUI/ExpValue:Text", "Body/DetailUI/SkillfulValue:Text",
+            "Body/DetailUI/ForMaterialText:Text", "Body/DetailUI/Property0/PropertyTextList0:Text", "Body/DetailUI/Property0/PropertyQualityTextList0:Text",
+            "Body/DetailUI/Property1/PropertyTextList1:Text", "Body/DetailUI/Property1/PropertyQualityTextList1:Text", "Body/DetailUI/AboardButton",
+            "Body/DetailUI/AboardButton/AboardText:Text", "Body/DetailUI/GoShipButton", "Body/DetailUI/GoShipButton/GoShipText:Text", "Body/UpgradeUI",
+            "Body/UpgradeUI/BeforeIcon:OfficerIcon", "Body/UpgradeUI/AfterIcon:OfficerIcon", "Body/UpgradeUI/UpgradeTitle:Text", "Body/UpgradeUI/MaterialTitle:Text",
+            "Body/UpgradeUI/LevelText2:Text", "Body/UpgradeUI/Property0/PropertyTextList20:Text", "Body/UpgradeUI/Property1/PropertyTextList21:Text",
+            "Body/UpgradeUI/CostText:Text", "Body/UpgradeUI/Cost:Text", "Body/UpgradeUI/LevelRequireText:Text", "Body/UpgradeUI/LevelRequire:Text",
+            "Body/UpgradeUI/OfficerMaterialIcon:OfficerIcon", "Body/UpgradeUI/SelectOfficerButton", "Body/UpgradeUI/SelectOfficerButton/SelectBtnText:Text",
+            "Body/UpgradeUI/ConfirmUpgradeButton", "Body/UpgradeUI/ConfirmUpgradeButton/ConfirmUpgradeButtonText:Text", "-SelectMUI:SelectMaterialPanel",
+            "-SKWarningUI:SkillfulWarningPanel" },
+        ["SelectMaterialPanel"] = new[] { "-IconProtoType:OfficerIcon" },
+        ["AttachmentIcon"] = new[] { "-OfficerComponent:OfficerIcon" },
+        ["ShipOfficerPanel"] = new[] { "_tabList0", "_tabList0/Tab1Text:Text", "_tabList1", "_tabList1/Tab2Text:Text", "-OfficerSlotPrototype:OfficerSlotPanel" },
+        ["OfficerSlotPanel"] = new[] { "HalfBodyPic:OfficerIcon", "InfoBoard", "InfoBoard/LvText:Text", "InfoBoard/SkillfulText:Text", "InfoBoard/SkillfulValue:Text",
+            "InfoBoard/ExpValue:Text", "InfoBoard/SkillText:Text", "InfoBoard/Property0/PropertyTextList0:Text", "InfoBoard/Property1/PropertyTextList1:Text",
+            "RemoveOfficer", "RemoveOfficer/RemoveOfficerText:Text", "ChangeOfficer", "ChangeOfficer/ChangeOfficerText:Text" },
+        ["TechTreePanel"] = Enumerable.Range(0, 3).SelectMany(i => new[] { "m_NationTransList" + i, "m_NationTransList" + i + "/BK:Button",
+            "m_NationTransList" + i + "/Icon:Image", "m_NationTransList" + i + "/Name:Text", "m_NationTransList" + i + "/Year:Text",
+            "-m_NationGridList" + i + ":VerticalLayoutGroup", "m_NationGridList" + i + "/Ships" + i }).Append(". m_NationOrderInfoList=["
+            + string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"nationID\":" + i + ",\"nationIcon\":\"m_NationTransList" + i + "/Icon\"}")) + "]").ToArray(),
+        ["TechTreeShipItem"] = new[] { "m_ClickBK:Button", "m_LockObj", "m_LockObj/Lock:Text+InitConstantText m_Index=2246" },
+        ["ShipUnlockPanel"] = Enumerable.Range(0, 10).Select(i => "m_ShipPropertyList" + i + ":Text").Concat(new[] { "m_ShipClassName:Text", "m_UnlockBtn:Button",
+            "m_UnlockBtn/Text:Text+InitConstantText m_Index=2171", "m_BuyBtn:Button", "m_BuyBtn/Text:Text+InitConstantText m_Index=2172", "-m_BuyWinObj",
+            "m_BuyWinObj/m_BuyWinTitle:Text", "m_BuyWinObj/m_BuyWinNowHave:Text", "m_BuyWinObj/m_BuyWinPrice:Text", "m_BuyWinObj/m_BuyWinSurplus:Text",
+            "m_BuyWinObj/m_BuyWinCancel", "m_BuyWinObj/m_BuyWinBuyBtn:Button", "-m_UnlockWinObj", "m_UnlockWinObj/m_UnlockWinTitle:Text",
+            "m_UnlockWinObj/m_UnlockGoldTrans", "m_UnlockWinObj/m_UnlockGoldTrans/m_UnlockWinClickBkG:Button", "m_UnlockWinObj/m_UnlockGoldTrans/m_UnlockWinPriceG:Text",
+            "m_UnlockWinObj/m_UnlockGoldTrans/m_UnlockWinSurplusG:Text", "m_UnlockWinObj/m_UnlockSilverObj", "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinClickBkN:Button",
+            "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinPriceNYuanText:Text", "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinPriceNYuanValue:Text",
+            "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinSurplusN:Text", "m_UnlockWinObj/m_UnlockSilverTips", "m_UnlockWinObj/m_Prompt:Text",
+            "m_UnlockWinObj/m_UnlockWinClose", "m_UnlockWinObj/m_UnlockWinConfirmBtn:Button", "m_UnlockWinObj/m_UnlockBtn_Gray" }).ToArray(),
+        ["DetailShipInfoPanel"] = Enumerable.Range(0, 15).SelectMany(i => new[] { "Row" + i + "/InfoTitleText" + i + ":Text", "Row" + i + "/InfoValueText" + i + ":Text" })
+            .Concat(new[] { "ShipName:Text", "SellBtn:Button", "SellBtn/ShipBtnText:Text" }).ToArray(),
+        ["CollectionBookPanel"] = new[] { "Body", "Body/Unlocked:Text", "Body/UnlockedNumber:Text", "Body/FilterButton", "Body/FilterButton/FilterJobText:Text",
+            "Body/FilterButton/FilterCountryText:Text", "-Body/IconPrototype:OfficerIcon" },
+    };
+
+    public static string[] Parts(string script) { return s_Parts.TryGetValue(script, out string[] parts) ? parts : null; }
+
     // The Menu scene's store (tabs, goods, gift, draws), quick fuel, got-items popup, inventory and item panels (MAP G14-G16); each part
     // named like another panel's (Icon, TitleText, CloseBtn...) stands below its own script.
     static IEnumerable<string> StorePanels()

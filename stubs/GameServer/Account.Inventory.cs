@@ -57,11 +57,7 @@ namespace GameServer
                 if (g.goodsType == (int)GoodsType.ITEM) AddItem(g.goodsID, g.goodsNum, changed);
                 else if (g.goodsType == (int)GoodsType.OFFICER)
                 {
-                    for (int i = 0; i < g.goodsNum; i++)
-                    {
-                        Officers.Add(new PlayerOfficerInfo { dataID = Officers.Count == 0 ? 1 : Officers.Max(o => o.dataID) + 1, officerID = g.goodsID, level = 1,
-                            dock = -1, setsID = -1, lastShipClass = -1, createTime = Now() });
-                    }
+                    for (int i = 0; i < g.goodsNum; i++) AddOfficer(g.goodsID);
                 }
                 else if (g.goodsType == (int)GoodsType.Exp) Exp += g.goodsNum;
                 else Change((GoodsType)g.goodsType, g.goodsNum);

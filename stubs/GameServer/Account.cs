@@ -52,6 +52,7 @@ namespace GameServer
             PlayerId = playerId;
             CreateTime = LastRecoverFuelTime = Now();
             for (int i = 0; i < Nations; i++) NationLevel[i] = 1;
+            foreach (int officerId in StartOfficers) AddOfficer(officerId);
         }
 
         /// <summary>Seconds the server's clock runs ahead of this machine's (a setting, to bring on the day's turn).</summary>

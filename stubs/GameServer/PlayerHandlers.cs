@@ -53,6 +53,7 @@ namespace GameServer
             });
             a.LoggedIn();
             ActivityHandlers.PushActInfo(s);
+            OfficerHandlers.PushOfficerInfo(s);
             TeamHandlers.PushTeam(a);
         }
 

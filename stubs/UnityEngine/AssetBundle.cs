@@ -94,7 +94,7 @@ namespace UnityEngine
         // prefab ("Name", or "Name:Component+Component" with the components it carries) holds that child object, made blank if the prefab has none;
         // any other asset field names an asset of the bundle.
         static readonly SerializedFields s_Fields = new SerializedFields();
-        class Part : JsonConverter
+        internal class Part : JsonConverter
         {
             readonly GameObject m_Root;
             readonly AssetBundle m_Bundle;

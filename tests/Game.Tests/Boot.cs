@@ -30,6 +30,7 @@ static class Boot
         Player.Reset();
         NewProgram();
         Player.SceneBuilder = Scenes.Build;
+        Placeholder.Parts = Scenes.Parts;
         Player.LoadScene(Scenes.First);
     }
 
