@@ -12,6 +12,37 @@ public static class Scenes
 {
     public const string First = "Start";
 
+    // The menu's team panel, chat window and bar, and marquee ("{0}...*N": the objects of a list, numbered 0 to N-1).
+    static readonly string[] s_Social = new[] { "-UI/NewTeamPanel", "UI/NewTeamPanel/LeftBtnsObj", "UI/NewTeamPanel/PartsUIBKObj",
+        "UI/NewTeamPanel/LeftBtnsObj/CreateTeamBtn:Image", "UI/NewTeamPanel/LeftBtnsObj/CreateTeamBtn/Icon:Image", "UI/NewTeamPanel/LeftBtnsObj/CreateTeamBtn/Text:Text",
+        "UI/NewTeamPanel/LeftBtnsObj/JoinTeamBtn:Image", "UI/NewTeamPanel/LeftBtnsObj/JoinTeamBtn/Icon:Image", "UI/NewTeamPanel/LeftBtnsObj/JoinTeamBtn/Text:Text",
+        "UI/NewTeamPanel/LeftBtnsObj/RecomTeamBtn:Image", "UI/NewTeamPanel/LeftBtnsObj/RecomTeamBtn/Icon:Image", "UI/NewTeamPanel/LeftBtnsObj/RecomTeamBtn/Text:Text",
+        "UI/NewTeamPanel/CreateTeamUIObj", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamNameInput:InputField", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamNameInput/Placeholder:Text",
+        "UI/NewTeamPanel/CreateTeamUIObj/IsOpenTeamToggle:Toggle", "UI/NewTeamPanel/CreateTeamUIObj/IsUsePwToggle:Toggle", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamCodeObj",
+        "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamCodeObj/CreateTeamCodeInput:InputField", "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamCodeObj/CreateTeamCodeInput/Placeholder:Text",
+        "UI/NewTeamPanel/CreateTeamUIObj/CreateTeamConfirm", "UI/NewTeamPanel/JoinTeamUIObj", "UI/NewTeamPanel/JoinTeamUIObj/JoinTeamIdInput:InputField",
+        "UI/NewTeamPanel/JoinTeamUIObj/JoinTeamIdInput/Placeholder:Text", "UI/NewTeamPanel/JoinTeamUIObj/JoinTeamConfirm", "UI/NewTeamPanel/RecomTeamUIObj",
+        "UI/NewTeamPanel/RecomTeamUIObj/RefreshTeamBtn", "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}*5",
+        "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/TeamName:Text*5", "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/TeamLeader:Text*5",
+        "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/HasCode*5", "UI/NewTeamPanel/RecomTeamUIObj/m_RemTeamPageTransList{0}/ClickBK*5",
+        "UI/NewTeamPanel/TeamMemberUIObj", "UI/NewTeamPanel/TeamMemberUIObj/TeamNameText:Text", "UI/NewTeamPanel/TeamMemberUIObj/TeamCodeText:Text",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemNumText:Text", "UI/NewTeamPanel/TeamMemberUIObj/TeamIDText:Text", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}*6", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/NameText:Text*6",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/LeaderIcon*6", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/KickBtn*6",
+        "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/IDText:Text*6", "UI/NewTeamPanel/TeamMemberUIObj/TeamMemGrid/m_MemsTransList{0}/LvText:Text*6",
+        "UI/NewTeamPanel/TeamMemberUIObj/LeaderBtnObj", "UI/NewTeamPanel/TeamMemberUIObj/LeaderBtnObj/TeamMemInviteBtn", "UI/NewTeamPanel/TeamMemberUIObj/LeaderBtnObj/TeamMemDissolveBtn",
+        "UI/NewTeamPanel/TeamMemberUIObj/MemberBtnObj", "UI/NewTeamPanel/TeamMemberUIObj/MemberBtnObj/ExitTeamBtn",
+        "-UI/NewTeamPanel/InviteMemberUIObj", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemInput:InputField", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemInput/Placeholder:Text",
+        "UI/NewTeamPanel/InviteMemberUIObj/InviteMemConfirmObj", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemCancelObj", "UI/NewTeamPanel/InviteMemberUIObj/InviteMemClose",
+        "-UI/NewTeamPanel/TeamCodeUIObj", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeInput:InputField", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeInput/Placeholder:Text",
+        "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeCancel", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeClose", "UI/NewTeamPanel/TeamCodeUIObj/TeamCodeConfirm",
+        "UI/MainMenuPanel/ChatBtn:InitChat", "-UI/MainMenuPanel/ChatBtn/prompt", "UI/ChatPanel/WorldBtn:WorldButInit", "-UI/SMSPanelForMenu:SMSPanel",
+        "UI/SMSPanelForMenu/other1Text:LayoutElement", "UI/SMSPanelForMenu/other1Text/Text:Text", "UI/SMSPanelForMenu/other2Text:LayoutElement",
+        "UI/SMSPanelForMenu/other2Text/Text:Text", "UI/SMSPanelForMenu/other3Text:LayoutElement", "UI/SMSPanelForMenu/other3Text/Text:Text",
+        "UI/Horseracelamp:Horseracelamp+Image", "UI/Horseracelamp/Content:Text" }
+        .SelectMany(e => e.Contains("{0}") ? Enumerable.Range(0, e[e.Length - 1] - '0').Select(i => string.Format(e.Substring(0, e.Length - 2), i))
+            : new[] { e }).ToArray();
+
     // "Parent/Name:Script+Script field=value ..." ("Name" alone: an object carrying the script of that name, if there is one; a leading "-":
     // the object starts inactive; field=value: an inspector value of its scripts, JSON for lists, "Parent/Name" for a scene object, null for
     // none). The roots wake in this order. A script's view fields take the scene objects named like them (Link); the fields left null and
@@ -62,7 +93,7 @@ public static class Scenes
             "-UI/LoginPanel/m_ServerPart:ServerPart", "UI/LoginPanel/m_ServerPart/m_ServerListParent", "-UI/LoginPanel/m_ServerPart/m_ServerItemPrototype:Text",
             "UI/ExitLogin", "-UI/ExitLogin/SystemMenuBK", "-UI/ExitLogin/SystemMenu", "UI/ExitLogin/SystemMenu/Exit:Text+InitConstantText m_Index=30008",
             "UI/ExitLogin/SystemMenu/RetrurnGame:Text+InitConstantText m_Index=30009", "HideChangeScenePanel" },
-        ["Menu"] = new[] { "MenuSceneCondition RandomConditionList=[0,1,2]", "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
+        ["Menu"] = new[] { "TaskManager", "MenuSceneCondition RandomConditionList=[0,1,2]", "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
             "UI/MainMenuPanel/PlayerLevelText", "UI/MainMenuPanel/ShipScroll:ScrollRect", "UI/MainMenuPanel/ShipScroll/Viewport",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content:HorizontalLayoutGroup", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Name:Text",
@@ -91,6 +122,80 @@ public static class Scenes
             "UI/SettingPanel/m_Qualitys0", "UI/SettingPanel/m_Qualitys1", "UI/SettingPanel/m_Qualitys2", "UI/SettingPanel/m_Qualitys3",
             "UI/SettingPanel/m_OperateSelectBK", "UI/SettingPanel/m_Operations0", "UI/SettingPanel/m_Operations1", "UI/SettingPanel/m_Operations2",
             "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK",
+            "-UI/MainMenuPanel/MailNotify:Text m_Text=!", "UI/MailBoxPanel", "-UI/MailBoxPanel/MailPanelBody", "UI/MailBoxPanel/MailPanelBody/NoMailText",
+            "UI/MailBoxPanel/MailPanelBody/DeleteAllBtn", "UI/MailBoxPanel/MailPanelBody/DeleteAllBtn/DelText", "UI/MailBoxPanel/MailPanelBody/DrawAllBtn",
+            "UI/MailBoxPanel/MailPanelBody/DrawAllBtn/DrawText", "-UI/MailBoxPanel/MailPanelBody/MailProtoType", "-UI/MailBoxPanel/MailPanelBody/Mail:MailPanel",
+            "UI/MailBoxPanel/MailPanelBody/Mail/Content", "-UI/MailBoxPanel/MailPanelBody/Mail/DrawedIcon", "UI/MailBoxPanel/MailPanelBody/Mail/DrawedIcon/DrawedText",
+            "UI/MailBoxPanel/MailPanelBody/Mail/DrawBtn", "UI/MailBoxPanel/MailPanelBody/Mail/DrawBtn/DrawBtnText", "UI/MailBoxPanel/MailPanelBody/Mail/DeleteBtn",
+            "UI/MailBoxPanel/MailPanelBody/Mail/DeleteBtn/DeleteBtnText",
+            "UI/MailBoxPanel/MailPanelBody/Mail/Attachment0:AttachmentIcon", "-UI/MailBoxPanel/MailPanelBody/Mail/Attachment0/OfficerComponent:OfficerIcon",
+            "UI/MailBoxPanel/MailPanelBody/Mail/Attachment0/OfficerComponent/GoldStarPrototype:Image",
+            "UI/MailBoxPanel/MailPanelBody/Mail/Attachment0/OfficerComponent/GrayStarPrototype:Image",
+            "UI/MailBoxPanel/MailPanelBody/Mail/Attachment1:AttachmentIcon", "-UI/MailBoxPanel/MailPanelBody/Mail/Attachment1/OfficerComponent:OfficerIcon",
+            "UI/MailBoxPanel/MailPanelBody/Mail/Attachment1/OfficerComponent/GoldStarPrototype:Image",
+            "UI/MailBoxPanel/MailPanelBody/Mail/Attachment1/OfficerComponent/GrayStarPrototype:Image",
+            "UI/GetItemTipsPanel", "-UI/GetItemTipsPanel/UIBody", "UI/GetItemTipsPanel/UIBody/TitleText", "UI/GetItemTipsPanel/UIBody/ContinueText",
+            "UI/GetItemTipsPanel/UIBody/CloseBtn", "-UI/GetItemTipsPanel/UIBody/ItemIconProtoType:AttachmentIcon",
+            "-UI/GetItemTipsPanel/UIBody/ItemIconProtoType/OfficerComponent:OfficerIcon", "UI/GetItemTipsPanel/UIBody/ItemIconProtoType/OfficerComponent/GoldStarPrototype:Image",
+            "UI/GetItemTipsPanel/UIBody/ItemIconProtoType/OfficerComponent/GrayStarPrototype:Image",
+            "-UI/TasksPanel", "UI/TasksPanel/Top_Buttons0:Image", "UI/TasksPanel/Top_Buttons0/Logo", "UI/TasksPanel/Top_Buttons0/Text:Text m_Text=Daily",
+            "-UI/TasksPanel/Top_Buttons0/Prompt:Text m_Text=!", "UI/TasksPanel/Top_Buttons1:Image", "UI/TasksPanel/Top_Buttons1/Logo",
+            "UI/TasksPanel/Top_Buttons1/Text:Text m_Text=Achievements", "-UI/TasksPanel/Top_Buttons1/Prompt:Text m_Text=!",
+            "-UI/MainMenuPanel/EventNotify:Text m_Text=!", "-UI/ActivityPanel", "UI/ActivityPanel/CloseBut:Button", "UI/ActivityPanel/Activities_Content",
+            "-UI/ActivityPanel/Type1", "UI/ActivityPanel/Type1/actDetail:ActivityDetail", "UI/ActivityPanel/Type1/RewardItems_Content",
+            "-UI/ActivityPanel/Type2", "UI/ActivityPanel/Type2/ActOilBgSetting", "UI/ActivityPanel/Type2/SpecialRewardItem:ActivitySpecialRewardItem",
+            "UI/ActivityPanel/Type2/SpecialRewardItem/Act_Tip", "UI/ActivityPanel/Type2/SpecialRewardItem/ActReward_Name",
+            "UI/ActivityPanel/Type2/SpecialRewardItem/But_NotCompleted:Text m_Text=Locked",
+            "UI/ActivityPanel/Type2/SpecialRewardItem/But_NotRewarded:Text m_Text=Wait",
+            "UI/ActivityPanel/Type2/SpecialRewardItem/But_AllowRewarded:Button+Text m_Text=Claim",
+            "UI/ActivityPanel/Type2/SpecialRewardItem/But_IsRewarded:Text m_Text=Claimed", "-UI/ActivityPanel/Type3",
+            "UI/ActivityPanel/Type3/firstPay:FirstPay", "UI/ActivityPanel/Type3/firstPay/ChargeBtn:Button+Text m_Text=Recharge",
+            "UI/ActivityPanel/Type3/firstPay/RewardBtn:Button+Text m_Text=Claim", "UI/ActivityPanel/Type3/firstPay/Rewarded:Text m_Text=Claimed",
+            "UI/ActivityPanel/Type3/firstPay/FisrtRewardObjList0:ActivityRewardUI", "UI/ActivityPanel/Type3/firstPay/FisrtRewardObjList1:ActivityRewardUI",
+            "UI/ActivityPanel/Type3/firstPay/SecondRewardObjList0:ActivityRewardUI", "UI/ActivityPanel/Type3/firstPay/SecondRewardObjList1:ActivityRewardUI",
+            "UI/ActivityPanel/Type3/firstPay/First_GrayBtn:Button", "UI/ActivityPanel/Type3/firstPay/First_GrayBtn/Text",
+            "UI/ActivityPanel/Type3/firstPay/First_GreenBtn:Button", "UI/ActivityPanel/Type3/firstPay/First_GreenBtn/Text",
+            "UI/ActivityPanel/Type3/firstPay/Sceond_GrayBtn:Button", "UI/ActivityPanel/Type3/firstPay/Sceond_GrayBtn/Text",
+            "UI/ActivityPanel/Type3/firstPay/Sceond_GreenBtn:Button", "UI/ActivityPanel/Type3/firstPay/Sceond_GreenBtn/Text",
+            "UI/ActivityPanel/Type3/firstPay/Third_GrayBtn:Button", "UI/ActivityPanel/Type3/firstPay/Third_GrayBtn/Text",
+            "UI/ActivityPanel/Type3/firstPay/Third_GreenBtn:Button", "UI/ActivityPanel/Type3/firstPay/Third_GreenBtn/Text",
+            "UI/ActivityPanel/Type3/firstPay/First_Purchased:Text m_Text=Bought", "UI/ActivityPanel/Type3/firstPay/Sceond_Purchased:Text m_Text=Bought",
+            "UI/ActivityPanel/Type3/firstPay/Third_Purchased:Text m_Text=Bought", "-UI/ActivityPanel/Type4",
+            "UI/ActivityPanel/Type4/cardActCtrl:CardActivityCtrl", "UI/ActivityPanel/Type4/cardActCtrl/RewardList0:CardReward",
+            "UI/ActivityPanel/Type4/cardActCtrl/But_FirstGet:Button+Text m_Text=Buy", "-UI/ActivityPanel/Type4/cardActCtrl/But_Reward:Button+Text m_Text=Claim",
+            "-UI/ActivityPanel/Type4/cardActCtrl/But_IsRewarded:Text m_Text=Claimed", "-UI/ActivityPanel/Type5",
+            "UI/ActivityPanel/Type5/monthSignCtrl:MonthSignCtrl", "UI/ActivityPanel/Type5/monthSignCtrl/DayRewardList0:ActivityRewardUI",
+            "UI/ActivityPanel/Type5/monthSignCtrl/DayRewardList1:ActivityRewardUI", "UI/ActivityPanel/Type5/monthSignCtrl/DayRewardList2:ActivityRewardUI",
+            "UI/ActivityPanel/Type5/monthSignCtrl/DayRewardList3:ActivityRewardUI", "UI/ActivityPanel/Type5/monthSignCtrl/DayRewardList4:ActivityRewardUI",
+            "UI/ActivityPanel/Type5/monthSignCtrl/SignedMarkList0:Text m_Text=Signed",
+            "UI/ActivityPanel/Type5/monthSignCtrl/SignedMarkList1:Text m_Text=Signed",
+            "UI/ActivityPanel/Type5/monthSignCtrl/SignedMarkList2:Text m_Text=Signed",
+            "UI/ActivityPanel/Type5/monthSignCtrl/SignedMarkList3:Text m_Text=Signed",
+            "UI/ActivityPanel/Type5/monthSignCtrl/SignedMarkList4:Text m_Text=Signed", "UI/ActivityPanel/Type5/monthSignCtrl/But_Sign:Button+Text m_Text=Sign",
+            "UI/ActivityPanel/Type5/monthSignCtrl/But_IsSigned:Text m_Text=Tomorrow", "-UI/ActivityPanel/Type6",
+            "UI/ActivityPanel/Type6/mailBindRewardItem:MialBindRewardItem", "UI/ActivityPanel/Type6/mailBindRewardItem/But1_NotCompleted:Text m_Text=Locked",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/But1_NotRewarded:Text m_Text=Wait",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/But1_AllowRewarded:Button+Text m_Text=Claim",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/But1_IsRewarded:Text m_Text=Claimed",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/reward1UIObjs0:ActivityRewardUI",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/rewrad2UIObjs:ActivityRewardUI", "UI/ActivityPanel/Type6/mailBindRewardItem/TogleButton2:Button",
+            "-UI/ActivityPanel/Type6/mailBindRewardItem/Gou2:Text m_Text=x", "UI/ActivityPanel/Type6/mailBindRewardItem/reward3UIObjs:ActivityRewardUI",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/TogleButton3:Button", "-UI/ActivityPanel/Type6/mailBindRewardItem/Gou3:Text m_Text=x",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/But2_NotCompleted:Text m_Text=Locked",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/But2_NotRewarded:Text m_Text=Wait",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/But2_AllowRewarded:Button+Text m_Text=Claim",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/But2_IsRewarded:Text m_Text=Claimed",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/EamilInputField:InputField", "UI/ActivityPanel/Type6/mailBindRewardItem/PlayerEmailText",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/But_Bind:Button+Text m_Text=Bind", "UI/ActivityPanel/Type6/mailBindRewardItem/Agree",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/Agree/ToggleBtn:Button", "UI/ActivityPanel/Type6/mailBindRewardItem/Agree/Gou:Text m_Text=x",
+            "UI/ActivityPanel/Type6/mailBindRewardItem/URL:Text", "UI/ActivityPanel/Type6/mailBindRewardItem/URL/UnderLine:Text",
+            "-UI/ActivityPanel/activityConfirmBuyPanel:ActivityConfirmBuyPanel", "UI/ActivityPanel/activityConfirmBuyPanel/Desc",
+            "UI/ActivityPanel/activityConfirmBuyPanel/Confirm_But:Button", "UI/ActivityPanel/activityConfirmBuyPanel/Cancel_But:Button",
+            "-UI/ActivityGoToStoreCheckPanel:GoToStoreCheckPanel", "UI/ActivityGoToStoreCheckPanel/Confirm_But:Button",
+            "UI/ActivityGoToStoreCheckPanel/Cancel_But:Button",
+            "ActivityManager", "UI/PopNoticePanel", "-UI/PopNoticePanel/PopPanel", "UI/PopNoticePanel/PopPanel/ButGo:Button+Text m_Text=Go",
+            "UI/PopNoticePanel/PopPanel/ButNext:Button+Text m_Text=Next", "UI/PopNoticePanel/PopPanel/ButClose:Button+Text m_Text=Close",
+            "UI/PopNoticePanel/PopPanel/Choiced",
             "-UI/ArmorPanel", "UI/ArmorPanel/m_ValueTexts0", "UI/ArmorPanel/m_ValueTexts1", "UI/ArmorPanel/m_ValueTexts2", "UI/ArmorPanel/m_ValueTexts3",
             "UI/ArmorPanel/m_ValueTexts4", "UI/ArmorPanel/m_ValueTexts5", "UI/ArmorPanel/m_AddBtnObjs0", "UI/ArmorPanel/m_AddBtnObjs1",
             "UI/ArmorPanel/m_AddBtnObjs2", "UI/ArmorPanel/m_AddBtnObjs3", "UI/ArmorPanel/m_AddBtnObjs4", "UI/ArmorPanel/m_AddBtnObjs5",
@@ -133,46 +238,8 @@ public static class Scenes
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsCostValue:Text", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsInput:Text",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
-            "-UI/BattleModeSelectPanel", "UI/BattleModeSelectPanel/m_MissionBtn:Text+InitConstantText m_Index=669", "UI/BattleModeSelectPanel/m_PvpBtn:Text+InitConstantText m_Index=670",
-            "UI/BattleModeSelectPanel/m_ReturnBtn:Text+InitConstantText m_Index=30005", "UI/BattleModeSelectPanel/m_GoldValue:Text", "UI/BattleModeSelectPanel/m_SilverValue:Text",
-            "-UI/BattleStartPanel", "UI/BattleStartPanel/m_TitleText:Text", "UI/BattleStartPanel/m_ReturnBtn:Text+InitConstantText m_Index=30005", "UI/BattleStartPanel/m_OilAmountText:Text", "UI/BattleStartPanel/m_SilverAmountText:Text",
-            "UI/BattleStartPanel/m_PuTongBtn", "UI/BattleStartPanel/m_PuTongBtn/Text:Text+InitConstantText m_Index=31003", "UI/BattleStartPanel/m_PuTongBtn/m_PuTongSelectObj", "UI/BattleStartPanel/m_EMengBtn", "UI/BattleStartPanel/m_EMengBtn/Text:Text+InitConstantText m_Index=31004", "UI/BattleStartPanel/m_EMengBtn/m_EMengSelectObj",
-            "-UI/BattleStartPanel/m_BattleMaskObj", "UI/BattleStartPanel/m_MissionPart", "UI/BattleStartPanel/m_MissionPart/m_MissionSelectTrans", "UI/BattleStartPanel/m_PvpPart", "UI/BattleStartPanel/m_PvpPart/m_PvpSelectTrans",
-            "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0/Icon", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0/Name:Text", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0/Lock", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0/Num:Image", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList0/ClickBK",
-            "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1/Icon", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1/Name:Text", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1/Lock", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1/Num:Image", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList1/ClickBK",
-            "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2/Icon", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2/Name:Text", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2/Lock", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2/Num:Image", "UI/BattleStartPanel/m_MissionPart/m_MissionBtnsTransList2/ClickBK",
-            "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList0", "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList0/Name:Text", "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList0/ClickBK", "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList1", "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList1/Name:Text", "UI/BattleStartPanel/m_PvpPart/m_PvpBtnsTransList1/ClickBK",
-            "UI/BattleStartPanel/m_ShipStateListTrans", "UI/BattleStartPanel/m_ShipStateListTrans/m_ShipStateItem", "UI/BattleStartPanel/m_ShipStateListTrans/m_ShipStateItem/Icon:RawImage", "UI/BattleStartPanel/m_ShipStateListTrans/m_ShipStateItem/PlayerName:Text", "UI/BattleStartPanel/m_ShipStateListTrans/m_CurPlayerFlagBK",
-            "UI/BattleStartPanel/m_ShipSelectListTrans", "UI/BattleStartPanel/m_ShipSelectListTrans/m_ShipItemParent", "UI/BattleStartPanel/m_ShipSelectListTrans/m_ShipSelectTrans", "-UI/BattleStartPanel/m_ShipItemPrefab", "UI/BattleStartPanel/m_ShipItemPrefab/ClassName:Text", "UI/BattleStartPanel/m_ShipItemPrefab/Icon:RawImage", "UI/BattleStartPanel/m_ShipItemPrefab/ClickBK",
-            "UI/BattleStartPanel/m_TongGuanText:Text", "UI/BattleStartPanel/m_MaxNumText:Text", "UI/BattleStartPanel/Con0", "UI/BattleStartPanel/Con0/m_FinishConTextList0:Text", "UI/BattleStartPanel/Con1", "UI/BattleStartPanel/Con1/m_FinishConTextList1:Text", "UI/BattleStartPanel/Con2", "UI/BattleStartPanel/Con2/m_FinishConTextList2:Text", "UI/BattleStartPanel/m_BattleDesc:Text",
-            "UI/BattleStartPanel/m_MissionGetParent", "UI/BattleStartPanel/m_MissionGetParent/Item0", "UI/BattleStartPanel/m_MissionGetParent/Item0/Icon:RawImage", "UI/BattleStartPanel/m_MissionGetParent/Item1", "UI/BattleStartPanel/m_MissionGetParent/Item1/Icon:RawImage", "UI/BattleStartPanel/m_MissionGetParent/Item2", "UI/BattleStartPanel/m_MissionGetParent/Item2/Icon:RawImage",
-            "UI/BattleStartPanel/m_PvpGetParent", "UI/BattleStartPanel/m_PvpGetParent/Item0", "UI/BattleStartPanel/m_PvpGetParent/Item1", "UI/BattleStartPanel/SilverCost", "UI/BattleStartPanel/SilverCost/m_SilverCostText:Text", "UI/BattleStartPanel/OilCost", "UI/BattleStartPanel/OilCost/m_OilCostText:Text",
-            "UI/BattleStartPanel/m_StartBattleBtn:Text+InitConstantText m_Index=31001", "-UI/BattleStartPanel/m_GatherBtn", "-UI/BattleStartPanel/m_PrepareBtn", "-UI/BattleStartPanel/m_CancelBtn", "-UI/BattleStartPanel/m_TopMaskObj", "-UI/BattleStartPanel/m_InviteMemberUI", "UI/BattleStartPanel/m_FastOilBtn", "UI/BattleStartPanel/m_FastSilverBtn",
-            "UI/BattleStartPanel/m_WipeBtn1:Text+InitConstantText m_Index=31002", "-UI/BattleStartPanel/m_WipeObj", "UI/BattleStartPanel/m_WipeObj/m_WipeTitle:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeCloseBtn:Text+InitConstantText m_Index=30005", "UI/BattleStartPanel/m_WipeObj/m_WipeMinusBtn:Text m_Text=-", "UI/BattleStartPanel/m_WipeObj/m_WipeTimesText:Text", "UI/BattleStartPanel/m_WipeObj/m_WipePlusBtn:Text m_Text=+",
-            "UI/BattleStartPanel/m_WipeObj/m_WipeNowHaveJuan:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeNowHaveOil:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeCostJuan:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeCostOil:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeWaitTime:Text", "UI/BattleStartPanel/m_WipeObj/m_WipeBtn2:Text+InitConstantText m_Index=31002", "-UI/BattleStartPanel/m_WipeObj/m_WipeOtherObj", "UI/BattleStartPanel/m_WipeObj/m_WipeGetListGrid",
-            "-UI/BattleStartPanel/m_WipeOutGetItemPrefab", "UI/BattleStartPanel/m_WipeOutGetItemPrefab/Temp", "UI/BattleStartPanel/m_WipeOutGetItemPrefab/Temp/Order:Text", "UI/BattleStartPanel/m_WipeOutGetItemPrefab/Temp/GetStr:Text",
-            "-UI/CountDownTimePanel", "UI/CountDownTimePanel/m_BattleNameText:Text", "UI/CountDownTimePanel/m_PredictTimeText:Text", "UI/CountDownTimePanel/m_HasWaitTimeText:Text", "UI/CountDownTimePanel/m_CancelBtnImage:Image", "UI/CountDownTimePanel/m_CancelBtnImage/m_CancelText:Text", "-UI/CountDownTimePanel/m_BtnGrayImage:Image sprite={}", "-UI/CountDownTimePanel/m_BtnNormalImage:Image sprite={}",
-            "DelayHideChangeScenePanel" }.Concat(StorePanels()).ToArray(),
-        ["BattleMap01"] = new[] { "UI:UIManager", "Wars_SceneManage syncShips=[] syncPlanes=[] teamA=[] teamB=[]", "Wars_SceneManage/TestWave0",
-            "Wars_SceneManage/TestWave1",
-            "UI/ArmorSystem", "UI/ArmorSystem/Player_HPUI:Image", "UI/ArmorSystem/HPtext:Text", "UI/ArmorSystem/Deck0:Image", "UI/ArmorSystem/Deck1:Image", "UI/ArmorSystem/Deck2:Image", "UI/ArmorSystem/BeltLeft0:Image",
-            "UI/ArmorSystem/BeltLeft1:Image", "UI/ArmorSystem/BeltLeft2:Image", "UI/ArmorSystem/BeltRight0:Image", "UI/ArmorSystem/BeltRight1:Image", "UI/ArmorSystem/BeltRight2:Image", "UI/ArmorSystem/Fire_breaking_out:Image",
-            "UI/ArmorSystem/Left_time_fire:Text", "UI/ArmorSystem/Flooding_Water:Image", "UI/ArmorSystem/Left_time_Water:Text",
-            "UI/CtrlUI:WeaponControl HEAP=[{},{}]", "UI/CtrlUI/FireButton:Text m_Text=Fire", "UI/CtrlUI/ShootModeBtn:Image+Button", "UI/CtrlUI/AutoAim", "UI/CtrlUI/BulletTypeBtn:Image", "UI/CtrlUI/BulletType:Text",
-            "UI/CtrlUI/BulletCount:Text", "UI/CtrlUI/reloader:Image", "UI/CtrlUI/AimerSystem:GunAimer gunAimers=[] TorpAimers=[]", "-UI/CtrlUI/AimerSystem/gunAimIcon:GunAimObject", "UI/CtrlUI/AimerSystem/gunAimIcon/GunAim:Image",
-            "UI/CtrlUI/AimerSystem/gunAimIcon/GunAimReload:Image", "UI/CtrlUI/AimerSystem/gunAimIcon/GunReloadMask:Image",
-            "UI/WeaponIcon:BattleWeaponIcon m_WeaponIconSprites=[{},{},{},{},{}] m_WeaponIconOnSprites=[{},{},{},{},{}] m_AttackWeaponIconList=[{},{},{},{},{}]", "UI/WeaponIcon/m_WeaponButton:Image+Button",
-            "UI/WeaponIcon/m_WeaponBtnsParent", "-UI/WeaponIcon/m_WeaponBtnPrefab:Image", "UI/WeaponIcon/m_CurWeapon:Image",
-            "UI/KillMessage", "UI/KillMessage/GridRoot", "-UI/KillMessage/MessageList0:KillMessageSlot", "UI/KillMessage/MessageList0/Message:Text", "-UI/KillMessage/MessageList1:KillMessageSlot",
-            "UI/KillMessage/MessageList1/Message:Text", "-UI/KillMessage/MessageList2:KillMessageSlot", "UI/KillMessage/MessageList2/Message:Text",
-            "-UI/KillMessage/HitMessage:KillMessageSlot _digitSpriteList=[{},{},{},{},{},{},{},{},{},{}]", "UI/KillMessage/HitMessage/Message:Text+InitConstantText m_Index=2163",
-            "UI/BattleRemainTime", "UI/BattleRemainTime/m_TimeText:Text", "UI/BattleResultTips", "-UI/BattleResultTips/m_SuccessObj:Text+InitConstantText m_Index=31005",
-            "-UI/BattleResultTips/m_FailObj:Text+InitConstantText m_Index=31006",
-            "UI/ExitBattle:Text+InitConstantText+ExitBattle m_Index=30011 m_SceneManage=\"Wars_SceneManage\"", "-UI/BattleSettingPanel m_SceneManage=\"Wars_SceneManage\"",
-            "UI/BattleSettingPanel/m_ExitBattleBtn:Text+InitConstantText m_Index=31007", "UI/BattleSettingPanel/m_CloseBtn:Text+InitConstantText m_Index=30005",
-            "UI/BattleSettingPanel/m_Qualitys0", "UI/BattleSettingPanel/m_Qualitys1", "UI/BattleSettingPanel/m_Qualitys2", "UI/BattleSettingPanel/m_Qualitys3",
-            "UI/BattleSettingPanel/m_Operations0", "UI/BattleSettingPanel/m_Operations1", "UI/BattleSettingPanel/m_Operations2",
-            "DelayHideChangeScenePanel" },
+            "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).Concat(BattlePanels()).ToArray(),
+        ["BattleMap01"] = BattleMap().ToArray(),
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
         // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
         ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null",
@@ -210,6 +277,131 @@ public static class Scenes
             "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60" },
     };
 
+    // The parts of the game's prefabs that a blank placeholder can't guess, by script ("Path/Name:Component", "-": starts hidden): an officer
+    // icon's star prototypes are images and its badges hold their texts; a panel's views lie in the body it shows and hides.
+    static readonly Dictionary<string, string[]> s_Parts = new Dictionary<string, string[]>
+    {
+        ["OfficerIcon"] = new[] { "GoldStarPrototype:Image", "GrayStarPrototype:Image", "-IsNewIcon:Image", "IsNewIcon/NewText:Text", "-InUseIcon",
+            "InUseIcon/InUseText:Text", "-SelectedIcon", "SelectedIcon/SelectedText:Text", "-HideIconObj", "HideIconObj/ClickToSelectText:Text",
+            "HideIconObj/LockedText:Text" },
+        ["OfficerInventoryPanel"] = new[] { "PanelBody", "PanelBody/FilterField", "PanelBody/FilterField/FilterButton", "PanelBody/FilterField/FilterJobText:Text",
+            "PanelBody/FilterField/FilterCountryText:Text", "PanelBody/SortField", "PanelBody/SortField/SortButton", "PanelBody/SortField/NowSortText:Text",
+            "PanelBody/NormalBottomUI", "PanelBody/NormalBottomUI/GoDraw", "PanelBody/NormalBottomUI/GoDraw/GoDrawCardText:Text",
+            "PanelBody/NormalBottomUI/GoCollectionBook", "PanelBody/NormalBottomUI/GoCollectionBook/GoCollectionBookText:Text",
+            "PanelBody/NormalBottomUI/GoDismissBtn", "PanelBody/NormalBottomUI/GoDismissBtn/Dismiss:Text", "-PanelBody/DismissBottomUI",
+            "PanelBody/DismissBottomUI/DismissSelect:Text", "PanelBody/DismissBottomUI/DismissNumber:Text", "PanelBody/DismissBottomUI/DismissConfirmBtn",
+            "PanelBody/DismissBottomUI/DismissConfirmBtn/DismissConfirmBtnText:Text", "PanelBody/DismissBottomUI/DismissCancelBtn",
+            "PanelBody/DismissBottomUI/DismissCancelBtn/DismissCancelBtnText:Text", "-PanelBody/IconPrototype:OfficerIcon", "-DismissUI:DismissPanel" },
+        ["IDCardPanel"] = new[] { "BlackBK", "Body", "Body/IDCardTitle:Text", "Body/DetailBtn", "Body/DetailBtn/DetailText:Text", "Body/UpgradeBtn",
+            "Body/UpgradeBtn/UpgradeText:Text", "Body/TabPic0:Image", "Body/TabPic1:Image", "Body/CancelButton", "Body/HalfBodyIcon:OfficerIcon", "Body/DetailUI",
+            "Body/DetailUI/Title:Text", "Body/DetailUI/LevelText:Text", "Body/DetailUI/JobText:Text", "Body/DetailUI/NationText:Text",
+            "Body/DetailUI/SkillfulText:Text", "Body/DetailUI/SkillfulShipText:Text", "Body/DetailUI/ExpValue:Text", "Body/DetailUI/SkillfulValue:Text",
+            "Body/DetailUI/ForMaterialText:Text", "Body/DetailUI/Property0/PropertyTextList0:Text", "Body/DetailUI/Property0/PropertyQualityTextList0:Text",
+            "Body/DetailUI/Property1/PropertyTextList1:Text", "Body/DetailUI/Property1/PropertyQualityTextList1:Text", "Body/DetailUI/AboardButton",
+            "Body/DetailUI/AboardButton/AboardText:Text", "Body/DetailUI/GoShipButton", "Body/DetailUI/GoShipButton/GoShipText:Text", "Body/UpgradeUI",
+            "Body/UpgradeUI/BeforeIcon:OfficerIcon", "Body/UpgradeUI/AfterIcon:OfficerIcon", "Body/UpgradeUI/UpgradeTitle:Text", "Body/UpgradeUI/MaterialTitle:Text",
+            "Body/UpgradeUI/LevelText2:Text", "Body/UpgradeUI/Property0/PropertyTextList20:Text", "Body/UpgradeUI/Property1/PropertyTextList21:Text",
+            "Body/UpgradeUI/CostText:Text", "Body/UpgradeUI/Cost:Text", "Body/UpgradeUI/LevelRequireText:Text", "Body/UpgradeUI/LevelRequire:Text",
+            "Body/UpgradeUI/OfficerMaterialIcon:OfficerIcon", "Body/UpgradeUI/SelectOfficerButton", "Body/UpgradeUI/SelectOfficerButton/SelectBtnText:Text",
+            "Body/UpgradeUI/ConfirmUpgradeButton", "Body/UpgradeUI/ConfirmUpgradeButton/ConfirmUpgradeButtonText:Text", "-SelectMUI:SelectMaterialPanel",
+            "-SKWarningUI:SkillfulWarningPanel" },
+        ["SelectMaterialPanel"] = new[] { "-IconProtoType:OfficerIcon" },
+        ["AttachmentIcon"] = new[] { "-OfficerComponent:OfficerIcon" },
+        ["ShipOfficerPanel"] = new[] { "_tabList0", "_tabList0/Tab1Text:Text", "_tabList1", "_tabList1/Tab2Text:Text", "-OfficerSlotPrototype:OfficerSlotPanel" },
+        ["OfficerSlotPanel"] = new[] { "HalfBodyPic:OfficerIcon", "InfoBoard", "InfoBoard/LvText:Text", "InfoBoard/SkillfulText:Text", "InfoBoard/SkillfulValue:Text",
+            "InfoBoard/ExpValue:Text", "InfoBoard/SkillText:Text", "InfoBoard/Property0/PropertyTextList0:Text", "InfoBoard/Property1/PropertyTextList1:Text",
+            "RemoveOfficer", "RemoveOfficer/RemoveOfficerText:Text", "ChangeOfficer", "ChangeOfficer/ChangeOfficerText:Text" },
+        ["TechTreePanel"] = Enumerable.Range(0, 3).SelectMany(i => new[] { "m_NationTransList" + i, "m_NationTransList" + i + "/BK:Button",
+            "m_NationTransList" + i + "/Icon:Image", "m_NationTransList" + i + "/Name:Text", "m_NationTransList" + i + "/Year:Text",
+            "-m_NationGridList" + i + ":VerticalLayoutGroup", "m_NationGridList" + i + "/Ships" + i }).Append(". m_NationOrderInfoList=["
+            + string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"nationID\":" + i + ",\"nationIcon\":\"m_NationTransList" + i + "/Icon\"}")) + "]").ToArray(),
+        ["TechTreeShipItem"] = new[] { "m_ClickBK:Button", "m_LockObj", "m_LockObj/Lock:Text+InitConstantText m_Index=2246" },
+        ["ShipUnlockPanel"] = Enumerable.Range(0, 10).Select(i => "m_ShipPropertyList" + i + ":Text").Concat(new[] { "m_ShipClassName:Text", "m_UnlockBtn:Button",
+            "m_UnlockBtn/Text:Text+InitConstantText m_Index=2171", "m_BuyBtn:Button", "m_BuyBtn/Text:Text+InitConstantText m_Index=2172", "-m_BuyWinObj",
+            "m_BuyWinObj/m_BuyWinTitle:Text", "m_BuyWinObj/m_BuyWinNowHave:Text", "m_BuyWinObj/m_BuyWinPrice:Text", "m_BuyWinObj/m_BuyWinSurplus:Text",
+            "m_BuyWinObj/m_BuyWinCancel", "m_BuyWinObj/m_BuyWinBuyBtn:Button", "-m_UnlockWinObj", "m_UnlockWinObj/m_UnlockWinTitle:Text",
+            "m_UnlockWinObj/m_UnlockGoldTrans", "m_UnlockWinObj/m_UnlockGoldTrans/m_UnlockWinClickBkG:Button", "m_UnlockWinObj/m_UnlockGoldTrans/m_UnlockWinPriceG:Text",
+            "m_UnlockWinObj/m_UnlockGoldTrans/m_UnlockWinSurplusG:Text", "m_UnlockWinObj/m_UnlockSilverObj", "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinClickBkN:Button",
+            "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinPriceNYuanText:Text", "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinPriceNYuanValue:Text",
+            "m_UnlockWinObj/m_UnlockSilverObj/m_UnlockWinSurplusN:Text", "m_UnlockWinObj/m_UnlockSilverTips", "m_UnlockWinObj/m_Prompt:Text",
+            "m_UnlockWinObj/m_UnlockWinClose", "m_UnlockWinObj/m_UnlockWinConfirmBtn:Button", "m_UnlockWinObj/m_UnlockBtn_Gray" }).ToArray(),
+        ["DetailShipInfoPanel"] = Enumerable.Range(0, 15).SelectMany(i => new[] { "Row" + i + "/InfoTitleText" + i + ":Text", "Row" + i + "/InfoValueText" + i + ":Text" })
+            .Concat(new[] { "ShipName:Text", "SellBtn:Button", "SellBtn/ShipBtnText:Text" }).ToArray(),
+        ["CollectionBookPanel"] = new[] { "Body", "Body/Unlocked:Text", "Body/UnlockedNumber:Text", "Body/FilterButton", "Body/FilterButton/FilterJobText:Text",
+            "Body/FilterButton/FilterCountryText:Text", "-Body/IconPrototype:OfficerIcon" },
+    };
+
+    public static string[] Parts(string script) { return s_Parts.TryGetValue(script, out string[] parts) ? parts : null; }
+
+    // The Menu scene's battle panels (MAP G25): mode select, the start panel (missions and fleet battles, the ship, the sweep window) and the
+    // matchmaking countdown.
+    static IEnumerable<string> BattlePanels()
+    {
+        const string M = "UI/BattleModeSelectPanel/", B = "UI/BattleStartPanel/", W = B + "m_WipeObj/", C = "UI/CountDownTimePanel/";
+        var o = new List<string> { "-UI/BattleModeSelectPanel", M + "m_MissionBtn:Text+InitConstantText m_Index=669", M + "m_PvpBtn:Text+InitConstantText m_Index=670",
+            M + "m_ReturnBtn:Text+InitConstantText m_Index=30005", M + "m_GoldValue:Text", M + "m_SilverValue:Text",
+            "-UI/BattleStartPanel", B + "m_TitleText:Text", B + "m_ReturnBtn:Text+InitConstantText m_Index=30005", B + "m_OilAmountText:Text", B + "m_SilverAmountText:Text",
+            B + "m_PuTongBtn", B + "m_PuTongBtn/Text:Text+InitConstantText m_Index=31003", B + "m_PuTongBtn/m_PuTongSelectObj", B + "m_EMengBtn",
+            B + "m_EMengBtn/Text:Text+InitConstantText m_Index=31004", B + "m_EMengBtn/m_EMengSelectObj", "-" + B + "m_BattleMaskObj", B + "m_MissionPart",
+            B + "m_MissionPart/m_MissionSelectTrans", B + "m_PvpPart", B + "m_PvpPart/m_PvpSelectTrans", B + "m_MissionGetParent", B + "m_ShipStateListTrans" };
+        for (int i = 0; i < 3; i++)
+        {
+            string t = B + "m_MissionPart/m_MissionBtnsTransList" + i;
+            o.AddRange(new[] { t, t + "/Icon", t + "/Name:Text", t + "/Lock", t + "/Num:Image", t + "/ClickBK" });
+        }
+        for (int i = 0; i < 2; i++) o.AddRange(new[] { B + "m_PvpPart/m_PvpBtnsTransList" + i, B + "m_PvpPart/m_PvpBtnsTransList" + i + "/Name:Text", B + "m_PvpPart/m_PvpBtnsTransList" + i + "/ClickBK" });
+        for (int i = 0; i < 3; i++) o.AddRange(new[] { B + "Con" + i, B + "Con" + i + "/m_FinishConTextList" + i + ":Text", B + "m_MissionGetParent/Item" + i, B + "m_MissionGetParent/Item" + i + "/Icon:RawImage" });
+        for (int i = 0; i < 3; i++)     // a team's members (MaxTeamMember)
+        {
+            string t = B + "m_ShipStateListTrans/m_ShipStateItemList" + i;
+            o.AddRange(new[] { "-" + t, t + "/MemberInfo", t + "/MemberInfo/PlayerName:Text", t + "/MemberInfo/Leader", t + "/MemberInfo/Leader/LeaderIcon",
+                t + "/MemberInfo/Leader/DeleteBtn", t + "/MemberInfo/StateLine", t + "/MemberInfo/State:Text", t + "/MemberInfo/Icon:RawImage", t + "/InviteMember",
+                t + "/InviteMember/AddBK" });
+        }
+        o.AddRange(new[] { B + "m_ShipStateListTrans/m_ShipStateItem", B + "m_ShipStateListTrans/m_ShipStateItem/Icon:RawImage",
+            B + "m_ShipStateListTrans/m_ShipStateItem/PlayerName:Text", B + "m_ShipStateListTrans/m_CurPlayerFlagBK", B + "m_ShipSelectListTrans",
+            B + "m_ShipSelectListTrans/m_ShipItemParent", B + "m_ShipSelectListTrans/m_ShipSelectTrans", "-" + B + "m_ShipItemPrefab", B + "m_ShipItemPrefab/ClassName:Text",
+            B + "m_ShipItemPrefab/Icon:RawImage", B + "m_ShipItemPrefab/ClickBK", B + "m_TongGuanText:Text", B + "m_MaxNumText:Text", B + "m_BattleDesc:Text",
+            B + "m_PvpGetParent", B + "m_PvpGetParent/Item0", B + "m_PvpGetParent/Item1", B + "SilverCost", B + "SilverCost/m_SilverCostText:Text",
+            B + "OilCost", B + "OilCost/m_OilCostText:Text", B + "m_StartBattleBtn:Text+InitConstantText m_Index=31001", "-" + B + "m_GatherBtn", "-" + B + "m_PrepareBtn",
+            "-" + B + "m_CancelBtn", "-" + B + "m_TopMaskObj", "-" + B + "m_InviteMemberUI", B + "m_FastOilBtn", B + "m_FastSilverBtn",
+            B + "m_WipeBtn1:Text+InitConstantText m_Index=31002", "-" + B + "m_WipeObj", W + "m_WipeTitle:Text", W + "m_WipeCloseBtn:Text+InitConstantText m_Index=30005",
+            W + "m_WipeMinusBtn:Text m_Text=-", W + "m_WipeTimesText:Text", W + "m_WipePlusBtn:Text m_Text=+", W + "m_WipeNowHaveJuan:Text", W + "m_WipeNowHaveOil:Text",
+            W + "m_WipeCostJuan:Text", W + "m_WipeCostOil:Text", W + "m_WipeWaitTime:Text", W + "m_WipeBtn2:Text+InitConstantText m_Index=31002", "-" + W + "m_WipeOtherObj",
+            W + "m_WipeGetListGrid", "-" + B + "m_WipeOutGetItemPrefab", B + "m_WipeOutGetItemPrefab/Temp", B + "m_WipeOutGetItemPrefab/Temp/Order:Text",
+            B + "m_WipeOutGetItemPrefab/Temp/GetStr:Text",
+            "-UI/CountDownTimePanel", C + "m_BattleNameText:Text", C + "m_PredictTimeText:Text", C + "m_HasWaitTimeText:Text", C + "m_CancelBtnImage:Image",
+            C + "m_CancelBtnImage/m_CancelText:Text", "-" + C + "m_BtnGrayImage:Image sprite={}", "-" + C + "m_BtnNormalImage:Image sprite={}" });
+        return o;
+    }
+
+    // The battle scene (MAP §1.2, G26): its manager, and the HUD's parts that the battle's own jobs touch (HP and armor, fire and ammunition,
+    // weapon icon, kill feed, time, result banner, settings with the exit).
+    static IEnumerable<string> BattleMap()
+    {
+        const string A = "UI/ArmorSystem/", C = "UI/CtrlUI/", G = C + "AimerSystem/gunAimIcon", K = "UI/KillMessage/", S = "UI/BattleSettingPanel/";
+        var o = new List<string> { "UI:UIManager", "Wars_SceneManage syncShips=[] syncPlanes=[] teamA=[] teamB=[]", "Wars_SceneManage/TestWave0",
+            "Wars_SceneManage/TestWave1", "UI/ArmorSystem", A + "Player_HPUI:Image", A + "HPtext:Text", A + "Fire_breaking_out:Image", A + "Left_time_fire:Text",
+            A + "Flooding_Water:Image", A + "Left_time_Water:Text",
+            "UI/CtrlUI:WeaponControl HEAP=[{},{}]", C + "FireButton:Text m_Text=Fire", C + "ShootModeBtn:Image+Button", C + "AutoAim", C + "BulletTypeBtn:Image",
+            C + "BulletType:Text", C + "BulletCount:Text", C + "reloader:Image", C + "AimerSystem:GunAimer gunAimers=[] TorpAimers=[]", "-" + G + ":GunAimObject",
+            G + "/GunAim:Image", G + "/GunAimReload:Image", G + "/GunReloadMask:Image",
+            "UI/WeaponIcon:BattleWeaponIcon m_WeaponIconSprites=[{},{},{},{},{}] m_WeaponIconOnSprites=[{},{},{},{},{}] m_AttackWeaponIconList=[{},{},{},{},{}]",
+            "UI/WeaponIcon/m_WeaponButton:Image+Button", "UI/WeaponIcon/m_WeaponBtnsParent", "-UI/WeaponIcon/m_WeaponBtnPrefab:Image", "UI/WeaponIcon/m_CurWeapon:Image",
+            "UI/KillMessage", K + "GridRoot", "-" + K + "HitMessage:KillMessageSlot _digitSpriteList=[{},{},{},{},{},{},{},{},{},{}]",
+            K + "HitMessage/Message:Text+InitConstantText m_Index=2163",
+            "UI/BattleRemainTime", "UI/BattleRemainTime/m_TimeText:Text", "UI/BattleResultTips", "-UI/BattleResultTips/m_SuccessObj:Text+InitConstantText m_Index=31005",
+            "-UI/BattleResultTips/m_FailObj:Text+InitConstantText m_Index=31006",
+            "UI/ExitBattle:Text+InitConstantText+ExitBattle m_Index=30011 m_SceneManage=\"Wars_SceneManage\"", "-UI/BattleSettingPanel m_SceneManage=\"Wars_SceneManage\"",
+            S + "m_ExitBattleBtn:Text+InitConstantText m_Index=31007", S + "m_CloseBtn:Text+InitConstantText m_Index=30005" };
+        for (int i = 0; i < 3; i++)
+            o.AddRange(new[] { A + "Deck" + i + ":Image", A + "BeltLeft" + i + ":Image", A + "BeltRight" + i + ":Image", "-" + K + "MessageList" + i + ":KillMessageSlot",
+                K + "MessageList" + i + "/Message:Text", S + "m_Operations" + i });
+        for (int i = 0; i < 4; i++) o.Add(S + "m_Qualitys" + i);
+        o.Add("DelayHideChangeScenePanel");
+        return o;
+    }
+
     // The Menu scene's store (tabs, goods, gift, draws), quick fuel, got-items popup, inventory and item panels (MAP G14-G16); each part
     // named like another panel's (Icon, TitleText, CloseBtn...) stands below its own script.
     static IEnumerable<string> StorePanels()
@@ -218,7 +410,7 @@ public static class Scenes
         var o = new List<string> { "UI/MainMenuPanel/ShopBtn:Button", "UI/MainMenuPanel/InventoryBtn:Button", "UI/MainMenuPanel/EnergyBtn:Button", "-" + S,
             S + "/Btn_Return:Button", S + "/m_PropsScrollRect:ScrollRect", S + "/m_PropsScrollRect/m_PropsTrans", "-" + S + "/m_TempParent",
             "-" + S + "/m_StorePropPrefab:StoreProp", S + "/m_StorePropPrefab/m_BuyBtnTrans:Button", S + "/m_StorePropPrefab/m_GiveBtn:Button",
-            S + "/m_StorePropPrefab/InitPrice", S + "/m_StorePropPrefab/InitPrice/m_InitPriceText", "-" + S + "/m_SendGoodsPanel:SendGoodsPanel",
+            S + "/m_StorePropPrefab/m_NameText", S + "/m_StorePropPrefab/InitPrice", S + "/m_StorePropPrefab/InitPrice/m_InitPriceText", "-" + S + "/m_SendGoodsPanel:SendGoodsPanel",
             S + "/m_SendGoodsPanel/m_SentBtn:Button", S + "/m_SendGoodsPanel/m_CancelBtn:Button", S + "/m_SendGoodsPanel/m_MinusBtn:Button",
             S + "/m_SendGoodsPanel/m_AddBtn:Button", "-" + D + ":DrawCardPanel", D + "/NormalPoolBtn:Button", D + "/PremiumPoolBtn:Button",
             "-" + D + "/SkipAllBtn:Button", D + "/SkipAllBtn/SkipText", "-" + D + "/AnimationBG", "-" + D + "/NormalAnimation:DrawCardAnimatorController",
@@ -330,7 +522,7 @@ public static class Scenes
     }
 
     // The scene's references: a view field takes the scene object named after it, with or without "m_" (the nearest below the script
-    // first; for uGUI's own fields, only below); a list or array of views left empty takes the objects named after it with a number
+    // first, else the only one of that name in the scene; for uGUI's own fields, only below); a list or array of views left empty takes the objects named after it with a number
     // ("OptionList0", "OptionList1", ...).
     static void Link(Component c, IEnumerable<GameObject> scene)
     {
@@ -343,9 +535,9 @@ public static class Scenes
                 object current = f.GetValue(c);
                 if (element == null && current == null && IsView(f.FieldType))
                 {
-                    object one = View(f.FieldType, scene.Where(g => g != c.gameObject && (g.name == f.Name || "m_" + g.name == f.Name))
-                        .Where(g => t.Namespace != "UnityEngine.UI" || g.transform.IsChildOf(c.transform))
-                        .OrderBy(g => g.transform.IsChildOf(c.transform) ? 0 : 1).FirstOrDefault());
+                    var named = scene.Where(g => g != c.gameObject && (g.name == f.Name || "m_" + g.name == f.Name)).ToList();
+                    var below = named.Where(g => g.transform.IsChildOf(c.transform)).ToList();
+                    object one = View(f.FieldType, below.Count > 0 || t.Namespace == "UnityEngine.UI" || named.Count != 1 ? below.FirstOrDefault() : named[0]);
                     if (one != null) f.SetValue(c, one);
                 }
                 else if (element != null && IsView(element) && (current == null || ((System.Collections.ICollection)current).Count == 0))

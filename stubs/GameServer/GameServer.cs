@@ -84,6 +84,12 @@ namespace GameServer
             lock (_accounts) return _accounts.TryGetValue(playerId, out Account a) ? a : null;
         }
 
+        /// <summary>Changes a player's account from outside (the web server), as a handler would.</summary>
+        public void Update(int playerId, Action<Account> change)
+        {
+            lock (_accounts) if (_accounts.TryGetValue(playerId, out Account a)) change(a);
+        }
+
         void AcceptLoop()
         {
             try
@@ -137,6 +143,9 @@ namespace GameServer
             }
             return a;
         }
+
+        /// <summary>Every account (the caller holds the server's lock, as the handlers do).</summary>
+        internal IEnumerable<Account> Accounts { get { return _accounts.Values; } }
 
         internal bool NameTaken(string name, Account except)
         {

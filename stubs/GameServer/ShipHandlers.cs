@@ -53,7 +53,7 @@ namespace GameServer
             s.Answer(p, ans);
         }
 
-        // 2301: the ship in a dock, its guns and planes.
+        // 2301: the ship in a dock, its guns and planes, the officers aboard.
         [Command(CToSEventCode.S_GetPlayerShipDetail)]
         public static void GetPlayerShipDetail(Session s, Packet p)
         {
@@ -72,6 +72,7 @@ namespace GameServer
                 playerShipPlaneInfo = s.Account.Planes[dock],
             };
             ans.shipGunInfos.AddRange(s.Account.Guns[dock]);
+            ans.officerInfo.AddRange(s.Account.Officers.FindAll(o => o.dock == dock));
             s.Answer(p, ans);
         }
 

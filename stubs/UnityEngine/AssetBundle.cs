@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
-// .prefab a placeholder prefab carrying the scripts (or Unity components) its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}}
-// giving the scripts with their serialized field values (a part of the prefab by its path, "Name", "Parent/Name", "Name@x,y,z" at a local position or
-// "Name:Component"; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// .prefab a placeholder prefab carrying the scripts (or Unity components) its lines name (none: the one named like it), or JSON {"Script": {"field":
+// value, ...}} giving the scripts with their serialized field values (a part of the prefab by its path, "Name", "Parent/Name", "Name@x,y,z" at a local
+// position, or "Name:Component+Component", also for an object field; a key "Name:Component" gives a part's own values; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D,
+// .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -65,25 +66,28 @@ namespace UnityEngine
             if (m_Loaded.TryGetValue(key, out Object found) && found != null) return found;
             Object asset;
             if (type == typeof(TextAsset)) asset = new TextAsset(entry.Value) { name = name };
-            else
+            else asset = Prefab(name, type, entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim(), this);
+            return m_Loaded[key] = asset;
+        }
+
+        /// <summary>A placeholder asset of type from the text of a .prefab (also Resources' .prefab files).</summary>
+        internal static Object Prefab(string name, Type type, string text, AssetBundle bundle = null)
+        {
+            JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
+            Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                .Select(s => Placeholder.Script(s.Trim()) ?? Engine(s.Trim())).Where(t => t != null).ToArray();
+            Object asset = Placeholder.Asset(type, name, scripts);
+            GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
+            if (fields != null && go != null)
             {
-                string text = entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim();
-                JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
-                Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
-                    .Select(s => Placeholder.Script(s.Trim()) ?? Engine(s.Trim())).Where(t => t != null).ToArray();
-                asset = Placeholder.Asset(type, name, scripts);
-                GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
-                if (fields != null && go != null)
+                JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go, bundle) } });
+                foreach (JProperty p in fields.Properties())
                 {
-                    JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go, this) } });
-                    foreach (JProperty p in fields.Properties())
-                    {
-                        Component c = go.GetComponent(Placeholder.Script(p.Name) ?? Engine(p.Name));
-                        if (c != null) reader.Populate(p.Value.CreateReader(), c);
-                    }
+                    Component c = p.Name.Contains(':') ? reader.Deserialize<Component>(new JValue(p.Name).CreateReader()) : go.GetComponent(Placeholder.Script(p.Name) ?? Engine(p.Name));
+                    if (c != null) reader.Populate(p.Value.CreateReader(), c);
                 }
             }
-            return m_Loaded[key] = asset;
+            return asset;
         }
 
         // A Unity component a prefab carries ("Rigidbody", "MeshRenderer"), null if the name is none.
@@ -94,10 +98,11 @@ namespace UnityEngine
         }
 
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
-        // prefab ("Name", "Parent/Name", "Name@x,y,z", "Name:Component") holds that child object, made blank (at that position) if the prefab has none;
+        // prefab ("Name", "Parent/Name", "Name@x,y,z", or "Name:Component+Component" with the components it carries) holds that child object, made
+        // blank (at that position) if the prefab has none;
         // any other asset field names an asset of the bundle.
         static readonly SerializedFields s_Fields = new SerializedFields();
-        class Part : JsonConverter
+        internal class Part : JsonConverter
         {
             readonly GameObject m_Root;
             readonly AssetBundle m_Bundle;
@@ -108,7 +113,7 @@ namespace UnityEngine
             public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s)
             {
                 if (r.TokenType != JsonToken.String) return null;
-                if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return m_Bundle.Load((string)r.Value, t);
+                if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return m_Bundle?.Load((string)r.Value, t);
                 string[] part = ((string)r.Value).Split(':'), at = part[0].Split('@');
                 Transform child = m_Root.transform;
                 foreach (string step in at[0].Split('/'))
@@ -122,9 +127,20 @@ namespace UnityEngine
                     float[] xyz = at[1].Split(',').Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                     child.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
                 }
-                Type kind = part.Length > 1 ? Type.GetType("UnityEngine." + part[1]) ?? Placeholder.Script(part[1]) : t;
-                Component c = kind == typeof(GameObject) ? null : child.GetComponent(kind) ?? child.gameObject.AddComponent(kind);
-                return t == typeof(GameObject) ? child.gameObject : child.GetComponent(t) ?? c;
+                Component named = null;
+                foreach (string k in part.Length > 1 ? part[1].Split('+') : new string[0])
+                {
+                    Type kind = Type.GetType("UnityEngine." + k) ?? Placeholder.Script(k);
+                    if (kind == null) continue;
+                    Component c = child.GetComponent(kind);
+                    if (c == null) Placeholder.Fill(c = child.gameObject.AddComponent(kind));
+                    if (named == null) named = c;
+                }
+                if (t == typeof(GameObject)) return child.gameObject;
+                if (named != null && t.IsInstanceOfType(named)) return named;
+                Component found = child.GetComponent(t);
+                if (found == null) Placeholder.Fill(found = child.gameObject.AddComponent(t));
+                return found;
             }
         }
         class SerializedFields : DefaultContractResolver

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using MsgClass;
 using BindingFlags = System.Reflection.BindingFlags;
 using UnityEngine;
 using UnityEngine.Host;
@@ -28,25 +30,23 @@ static class Boot
         Player.Reset();
         NewProgram();
         Player.SceneBuilder = Scenes.Build;
+        Placeholder.Parts = Scenes.Parts;
         Player.LoadScene(Scenes.First);
     }
 
     // What a new start of the program gives back (its statics outlive the objects here): no connection left open nor its answers queued, no message box
-    // queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended), Unity IAP not set up.
+    // or marquee line queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended), Unity IAP not set up.
     static void NewProgram()
     {
         NetManager.Disconnect();
         typeof(NetManager).GetField("_socket", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);   // its listeners with it
-        foreach (string queue in new[] { "_dataList", "_connectList" })
-        {
-            object q = typeof(NetManager).GetField(queue, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            q.GetType().GetMethod("Clear").Invoke(q, null);
-        }
         foreach (string iap in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(Purchaser).GetField(iap, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        foreach (string queue in new[] { "m_BoxInfoList", "m_BoxInfoTimerDic" })
+        foreach (var queue in new[] { (typeof(NetManager), "_dataList"), (typeof(NetManager), "_connectList"), (typeof(MessageBox), "m_BoxInfoList"),
+            (typeof(MessageBox), "m_BoxInfoTimerDic"), (typeof(Horseracelamp), "MsgListLocal"),
+            (typeof(Horseracelamp), "MsgListServer"), (typeof(Horseracelamp), "HorseMsgListClockID"), (typeof(Horseracelamp), "AllClockID") })
         {
-            object q = typeof(MessageBox).GetField(queue, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object q = queue.Item1.GetField(queue.Item2, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             q.GetType().GetMethod("Clear").Invoke(q, null);
         }
         foreach (Type t in typeof(MessageBox).Assembly.GetTypes())
@@ -95,5 +95,54 @@ static class Boot
         Until(() => Shown("m_EnterGameBtn"));
         Click("m_EnterGameBtn");
         Until(() => Player.ActiveScene == "Menu" && !Shown("LoadingScene"));
+    }
+
+    /// <summary>A new device (device: its settings) and account, to the menu with a name and first ship.</summary>
+    public static void Captain(string account, string name, Action device = null)
+    {
+        Start(device);
+        ToTitle();
+        Register(account, "secret");
+        Until(() => Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
+        Type("m_InputField", name);
+        Click("m_OkBtn");
+        Until(() => Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
+        Click("FirstNationPanel/ConfirmButton");
+        Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0);
+    }
+}
+
+/// <summary>A second player on its own connection: it sends what the game's panels send and keeps what it is sent.</summary>
+sealed class SecondPlayer
+{
+    public readonly int Id;
+    public readonly List<int> Errors = new List<int>();
+    readonly SocketClientProxy m_Socket = new SocketClientProxy();
+    readonly HashSet<int> m_Sent = new HashSet<int>();
+
+    // Signs in as a new account and hears the world channel, as the game does after its login.
+    public SecondPlayer(int id, string name)
+    {
+        Id = id;
+        var login = Hears<Ans_Login>(SToCEventCode.Login);
+        m_Socket.ConnectAsync("127.0.0.1", StandIns.Game.Port, s => Send(new Req_Login { playerID = id, playerName = name }, CToSEventCode.S_Login), null);
+        Boot.Until(() => login.Count == 1);
+        Send(new Req_JoinChatChannel { option = 1 }, CToSEventCode.S_JoinChatChannel);
+    }
+
+    public GameServer.Account Account { get { return StandIns.Game.FindAccount(Id); } }
+
+    public void Send(object message, CToSEventCode cmd)
+    {
+        if (m_Sent.Add((int)cmd)) m_Socket.AddErrListener((int)cmd, sd => Errors.Add(sd.getData<ErrorMes>().errorCode));
+        m_Socket.Send(message, (int)cmd, null, null, null, null);
+    }
+
+    // The messages of cmd sent to it from now on.
+    public List<T> Hears<T>(SToCEventCode cmd)
+    {
+        var list = new List<T>();
+        m_Socket.AddListener((int)cmd, sd => list.Add(sd.getData<T>()));
+        return list;
     }
 }
