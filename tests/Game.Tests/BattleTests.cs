@@ -82,7 +82,8 @@ public class BattleTests
     {
         Aim(target);
         Wars_BulletsControl[] shells = null;
-        Boot.Until(() => (shells = OwnShells()).Length > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
+        Boot.Until(() => target.sunk || (shells = OwnShells()).Length > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
+        if (target.sunk) return 0;      // a fire finished it first
         Boot.Until(() => shells.All(b => b.GetComponent<Rigidbody>().detectCollisions));   // from now on the physics would report their contacts
         foreach (Wars_BulletsControl shell in shells)
             shell.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { point = target.transform.position, otherCollider = target.shipElements.clickBox } } });
@@ -114,11 +115,11 @@ public class BattleTests
     {
         GameServer.Account a = ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns to sink two destroyers sooner
         ToBattle();
-        for (Wars_ShipLocalValue enemy; (enemy = NearestEnemy()) != null; )
+        for (Wars_ShipLocalValue enemy; a.Battle != null && (enemy = NearestEnemy()) != null; )
         {
             int hp = enemy.hp;
             Salvo(enemy);
-            Boot.Until(() => enemy.hp < hp && (enemy.hp > 0 || enemy.sunk));
+            Boot.Until(() => enemy.hp < hp || a.Battle == null);
         }
 
         Boot.Until(() => Boot.Shown("BattleResultTips/m_SuccessObj"));
