@@ -341,9 +341,9 @@ public static class Scenes
         var o = new List<string> { "-UI/BattleModeSelectPanel", M + "m_MissionBtn:Text+InitConstantText m_Index=669", M + "m_PvpBtn:Text+InitConstantText m_Index=670",
             M + "m_ReturnBtn:Text+InitConstantText m_Index=30005", M + "m_GoldValue:Text", M + "m_SilverValue:Text",
             "-UI/BattleStartPanel", B + "m_TitleText:Text", B + "m_ReturnBtn:Text+InitConstantText m_Index=30005", B + "m_OilAmountText:Text", B + "m_SilverAmountText:Text",
-            B + "m_PuTongBtn", B + "m_PuTongBtn/Text:Text+InitConstantText m_Index=31003", B + "m_PuTongBtn/m_PuTongSelectObj", B + "m_EMengBtn",
-            B + "m_EMengBtn/Text:Text+InitConstantText m_Index=31004", B + "m_EMengBtn/m_EMengSelectObj", "-" + B + "m_BattleMaskObj", B + "m_MissionPart",
-            B + "m_MissionPart/m_MissionSelectTrans", B + "m_PvpPart", B + "m_PvpPart/m_PvpSelectTrans", B + "m_MissionGetParent", B + "m_ShipStateListTrans" };
+            "-" + B + "m_BattleMaskObj", B + "m_MissionPart", B + "m_MissionPart/m_PuTongBtn", B + "m_MissionPart/m_PuTongBtn/Text:Text+InitConstantText m_Index=31003",
+            B + "m_MissionPart/m_PuTongBtn/m_PuTongSelectObj", B + "m_MissionPart/m_EMengBtn", B + "m_MissionPart/m_EMengBtn/Text:Text+InitConstantText m_Index=31004",
+            B + "m_MissionPart/m_EMengBtn/m_EMengSelectObj", B + "m_MissionPart/m_MissionSelectTrans", B + "m_PvpPart", B + "m_PvpPart/m_PvpSelectTrans", B + "m_MissionGetParent", B + "m_ShipStateListTrans" };
         for (int i = 0; i < 3; i++)
         {
             string t = B + "m_MissionPart/m_MissionBtnsTransList" + i;
