@@ -17,7 +17,8 @@ public static class Scenes
     // view fields take the scene objects named like them (Link); the fields left null get blank children (Placeholder.Fill).
     static readonly Dictionary<string, string[]> s_Objects = new Dictionary<string, string[]>
     {
-        [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "SourceManager2", "EventSystem:EventSystem+EventSystemAlive",
+        [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "ErrorMessage/GridRoot", "-ErrorMessage/GridRoot/MessageList0:Text",
+            "-ErrorMessage/GridRoot/MessageList1:Text", "-ErrorMessage/GridRoot/MessageList2:Text", "-ErrorMessage/GridRoot/MessageList3:Text", "SourceManager2", "EventSystem:EventSystem+EventSystemAlive",
             "GameAnalysticsHandler", "AnalyticsHandler", "SDKHandler", "AssetBundleHandler",
             "MessageBox:MessageBox+CanvasGroup", "-MessageBox/m_RootObj", "MessageBox/m_RootObj/m_ScaleTrans", "MessageBox/m_RootObj/m_ScaleTrans/m_TitleText",
             "MessageBox/m_RootObj/m_ScaleTrans/m_WarningIcon", "MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans",
@@ -73,7 +74,8 @@ public static class Scenes
             "UI/FirstNationPanel/NationCircular/OptionList1/NationName", "UI/FirstNationPanel/NationCircular/OptionList1/Level",
             "UI/FirstNationPanel/NationCircular/OptionList2:NationPic", "UI/FirstNationPanel/NationCircular/OptionList2/NationName",
             "UI/FirstNationPanel/NationCircular/OptionList2/Level", "UI/FirstNationPanel/NationDesc", "UI/FirstNationPanel/ConfirmButton",
-            "UI/FirstNationPanel/ConfirmButton/Confirm", "-UI/ChangeNamePanel", "-UI/UserInfoPanel", "-UI/LvLimitPanel", "-UI/ChatPanel",
+            "UI/FirstNationPanel/ConfirmButton/Confirm", "-UI/ChangeNamePanel", "-UI/UserInfoPanel", "UI/LvLimitPanel", "-UI/LvLimitPanel/UIBody", "UI/LvLimitPanel/UIBody/TitleText", "UI/LvLimitPanel/UIBody/ConfirmText",
+            "-UI/ChatPanel",
             "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010", "UI/SettingPanel/m_QualitySelectBK",
             "UI/SettingPanel/m_Qualitys0", "UI/SettingPanel/m_Qualitys1", "UI/SettingPanel/m_Qualitys2", "UI/SettingPanel/m_Qualitys3",
             "UI/SettingPanel/m_OperateSelectBK", "UI/SettingPanel/m_Operations0", "UI/SettingPanel/m_Operations1", "UI/SettingPanel/m_Operations2",

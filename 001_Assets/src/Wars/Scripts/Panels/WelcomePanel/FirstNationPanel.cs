@@ -178,6 +178,7 @@ public class FirstNationPanel : BaseUIClass
     {
         if (gameObject.activeSelf == false) return;
         MessageBox.GotoNext(MessageBoxType.CreateNewShip);
+        SetVisible(false);
         UIManager.ins.SetUIVisible<MainMenuPanel>("MainMenuPanel", true);
         UIManager.ins.GetCompByName<MainMenuPanel>("MainMenuPanel").ShowTheShipModel(0, 0);
     }
