@@ -62,27 +62,29 @@ namespace UnityEngine
             if (type == null) type = s_Kinds.TryGetValue(entry.Key, out Type kind) ? kind : typeof(TextAsset);
             string key = type.FullName + "|" + name;
             if (m_Loaded.TryGetValue(key, out Object found) && found != null) return found;
-            Object asset;
-            if (type == typeof(TextAsset)) asset = new TextAsset(entry.Value) { name = name };
-            else
+            Object asset = type == typeof(TextAsset) ? new TextAsset(entry.Value) { name = name }
+                : Prefab(type, name, entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim());
+            return m_Loaded[key] = asset;
+        }
+
+        // A placeholder asset from the text of a .prefab (also read by Resources.Load).
+        internal static Object Prefab(Type type, string name, string text)
+        {
+            JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
+            Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
+            Object asset = Placeholder.Asset(type, name, scripts);
+            GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
+            if (fields != null && go != null)
             {
-                string text = entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim();
-                JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
-                Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
-                    .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
-                asset = Placeholder.Asset(type, name, scripts);
-                GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
-                if (fields != null && go != null)
+                JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
+                foreach (JProperty p in fields.Properties())
                 {
-                    JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
-                    foreach (JProperty p in fields.Properties())
-                    {
-                        Component c = go.GetComponent(Placeholder.Script(p.Name));
-                        if (c != null) reader.Populate(p.Value.CreateReader(), c);
-                    }
+                    Component c = go.GetComponent(Placeholder.Script(p.Name));
+                    if (c != null) reader.Populate(p.Value.CreateReader(), c);
                 }
             }
-            return m_Loaded[key] = asset;
+            return asset;
         }
 
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the

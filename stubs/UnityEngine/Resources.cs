@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources (Unity engine): TextAssets are read from the files under Resources/, anything else is a placeholder (Host.Placeholder).
+// Stand-in for UnityEngine.Resources (Unity engine): TextAssets are read from the files under Resources/, a .prefab there as a bundle's, anything else is a placeholder (Host.Placeholder).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,8 +26,10 @@ namespace UnityEngine
                 string file = Path.Combine(Folder, path + ext);
                 if (File.Exists(file)) { bytes = File.ReadAllBytes(file); break; }
             }
+            string prefab = Path.Combine(Folder, path + ".prefab");
             Object asset = (type == typeof(TextAsset) || type == typeof(Object)) && bytes != null
                 ? new TextAsset(bytes) { name = Path.GetFileName(path) }
+                : type != typeof(TextAsset) && File.Exists(prefab) ? AssetBundle.Prefab(type, Path.GetFileName(path), File.ReadAllText(prefab).Trim())
                 : Placeholder.Asset(type, path);
             if (asset != null) s_Loaded[key] = asset;
             return asset;
