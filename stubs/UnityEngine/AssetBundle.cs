@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its name, "Name" or "Name:Component"); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// scripts with their serialized field values (a part of the prefab by its path, "Path/Name" or "Path/Name:Component", "-" first if it starts inactive, also as a key to give
+// that part's component its values); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -71,7 +72,7 @@ namespace UnityEngine
         internal static Object Prefab(Type type, string name, string text)
         {
             JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
-            Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name).Where(n => !n.Contains(':')) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
                 .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
             Object asset = Placeholder.Asset(type, name, scripts);
             GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
@@ -80,7 +81,7 @@ namespace UnityEngine
                 JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
                 foreach (JProperty p in fields.Properties())
                 {
-                    Component c = go.GetComponent(Placeholder.Script(p.Name));
+                    Component c = p.Name.Contains(':') ? (Component)Part.Of(go, p.Name, typeof(Component)) : go.GetComponent(Placeholder.Script(p.Name));
                     if (c != null) reader.Populate(p.Value.CreateReader(), c);
                 }
             }
@@ -99,13 +100,24 @@ namespace UnityEngine
             public override void WriteJson(JsonWriter w, object value, JsonSerializer s) { throw new NotSupportedException(); }
             public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s)
             {
-                if (r.TokenType != JsonToken.String) return null;
-                string[] part = ((string)r.Value).Split(':');
-                Transform child = m_Root.transform.Find(part[0]);
-                if (child == null) { child = new GameObject(part[0], true).transform; child.SetParentRaw(m_Root.transform); child.gameObject.m_IsAsset = false; }
-                if (t == typeof(GameObject)) return child.gameObject;
+                return r.TokenType == JsonToken.String ? Of(m_Root, (string)r.Value, t) : null;
+            }
+            // The part at "Path/To/Name" (made blank where missing; "-": it starts inactive), carrying the component after ':' (its views filled when added).
+            internal static object Of(GameObject root, string spec, Type t)
+            {
+                string[] part = spec.TrimStart('-').Split(':');
+                Transform child = root.transform;
+                foreach (string step in part[0].Split('/'))
+                {
+                    Transform next = child.Find(step);
+                    if (next == null) { next = new GameObject(step, true).transform; next.SetParentRaw(child); next.gameObject.m_IsAsset = false; }
+                    child = next;
+                }
+                if (spec.StartsWith("-")) child.gameObject.SetActive(false);
                 Type kind = part.Length > 1 ? Type.GetType("UnityEngine." + part[1]) ?? Placeholder.Script(part[1]) : t;
-                return child.GetComponent(t) ?? child.gameObject.AddComponent(kind);
+                Component c = kind == typeof(GameObject) ? null : child.GetComponent(kind);
+                if (c == null && kind != typeof(GameObject)) Placeholder.Fill(c = child.gameObject.AddComponent(kind));
+                return t == typeof(GameObject) ? child.gameObject : (object)c;
             }
         }
         class SerializedFields : DefaultContractResolver
