@@ -20,10 +20,12 @@ public static class ScreenPrinter
         }
     }
 
-    /// <summary>The active object at path ("/Root/Child", or its last names).</summary>
+    /// <summary>The active object at path ("/Root/Child", or its last names; "path[n]": the n-th of those, from 0).</summary>
     public static GameObject Find(string path)
     {
-        GameObject go = Active().FirstOrDefault(g => PathOf(g) == path || PathOf(g).EndsWith("/" + path.TrimStart('/')));
+        int n = 0, at = path.LastIndexOf('[');
+        if (path.EndsWith("]") && at > 0 && int.TryParse(path.Substring(at + 1, path.Length - at - 2), out n)) path = path.Substring(0, at);
+        GameObject go = Active().Where(g => PathOf(g) == path || PathOf(g).EndsWith("/" + path.TrimStart('/'))).Skip(n).FirstOrDefault();
         if (go == null) throw new System.ArgumentException("nothing active at " + path);
         return go;
     }

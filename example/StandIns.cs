@@ -14,6 +14,7 @@ public static class StandIns
     {
         Stop();
         Game = new GameServer.GameServer();
+        Game.GiftCodes["NAVY2017"] = 200;
         Web = new WebServer();
         Web.Servers.Add(new WebServer.Server { ServerID = 1007, Port = Game.Start(), ServerName = "Pacific" });
         foreach (string bundle in new[] { "Cfg", "Data", "Logic", "Sound", "Conditions", "Skybox", "Objects", "Icons" })

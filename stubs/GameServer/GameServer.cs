@@ -33,6 +33,8 @@ namespace GameServer
         public int Port { get; private set; }
         /// <summary>Settings: a nameless account must send its name with the login; the server is down for maintenance.</summary>
         public bool NameAtLogin, Maintenance;
+        /// <summary>Setting: the gift codes the server accepts and the gold each gives.</summary>
+        public readonly Dictionary<string, int> GiftCodes = new Dictionary<string, int>();
 
         public const int NameRequired = -101103, InMaintenance = -101012; // the codes the client's login error flow knows
 

@@ -119,6 +119,12 @@ namespace GameServer
                 activeDocks = a.ActiveDocks,
                 progress = a.Progress,
                 createTime = a.CreateTime,
+                premium = a.VipEnd,
+                win = a.Wins,
+                loss = a.Losses,
+                equal = a.Ties,
+                shipSunk = a.ShipsSunk,
+                beSunked = a.TimesSunk,
             };
             ans.completedMissionIDs.AddRange(a.CompletedMissions);
             s.Answer(p, ans);

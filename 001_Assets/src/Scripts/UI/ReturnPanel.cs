@@ -280,6 +280,7 @@ public class ReturnPanel : BaseUIClass
         }
         if (_returnCallback == null)
         {
+            gameObject.SetActive(false);
             UIManager.ins.SetUIVisible<MainMenuPanel>("MainMenuPanel", true);
         }
         else
