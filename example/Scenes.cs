@@ -13,8 +13,9 @@ public static class Scenes
     public const string First = "Start";
 
     // "Parent/Name:Script+Script field=value ..." ("Name" alone: an object carrying the script of that name, if there is one; a leading "-":
-    // the object starts inactive; field=value: an inspector value of its scripts, JSON for lists). The roots wake in this order. A script's
-    // view fields take the scene objects named like them (Link); the fields left null get blank children (Placeholder.Fill).
+    // the object starts inactive; field=value: an inspector value of its scripts, JSON for lists; field=@Path: the scene object at Path). The
+    // roots wake in this order. A script's view fields take the scene objects named like them (Link); the fields left null get blank children
+    // (Placeholder.Fill).
     static readonly Dictionary<string, string[]> s_Objects = new Dictionary<string, string[]>
     {
         [First] = new[] { "GameSetting", "UITween", "UIMask", "ErrorMessage", "ErrorMessage/GridRoot", "-ErrorMessage/GridRoot/MessageList0:Text",
@@ -61,7 +62,9 @@ public static class Scenes
             "-UI/LoginPanel/m_ServerPart:ServerPart", "UI/LoginPanel/m_ServerPart/m_ServerListParent", "-UI/LoginPanel/m_ServerPart/m_ServerItemPrototype:Text",
             "UI/ExitLogin", "-UI/ExitLogin/SystemMenuBK", "-UI/ExitLogin/SystemMenu", "UI/ExitLogin/SystemMenu/Exit:Text+InitConstantText m_Index=30008",
             "UI/ExitLogin/SystemMenu/RetrurnGame:Text+InitConstantText m_Index=30009", "HideChangeScenePanel" },
-        ["Menu"] = new[] { "MenuSceneCondition RandomConditionList=[0,1,2]", "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
+        ["Menu"] = new[] { "MenuSceneCondition RandomConditionList=[0,1,2]", "ShipViewCamera ShipViewUIComp=@UI/ShipViewPanel", "ShipViewCamera/Anchor",
+            "ShipViewCamera/Anchor/ViewCamera:Camera",
+            "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
             "UI/MainMenuPanel/PlayerLevelText", "UI/MainMenuPanel/ShipScroll:ScrollRect", "UI/MainMenuPanel/ShipScroll/Viewport",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content:HorizontalLayoutGroup", "-UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content",
@@ -96,7 +99,7 @@ public static class Scenes
             "UI/ChangeNamePanel/CancelBut:Text+InitConstantText m_Index=2023", "-UI/UserInfoPanel", "UI/UserInfoPanel/PlayerEditBut:Text+InitConstantText m_Index=30122",
             "UI/UserInfoPanel/VIP_Yes:Text+InitConstantText m_Index=30114", "UI/UserInfoPanel/BuyVipBtn",
             "UI/UserInfoPanel/BuyVipBtn/BuyText:Text+InitConstantText m_Index=30115",
-            "-UI/ReturnPanel", "UI/ReturnPanel/TitleText", "UI/ReturnPanel/ReturnBtn:Text+InitConstantText m_Index=30005",
+            "UI/ShipViewPanel ViewCamComp=@ShipViewCamera", "-UI/ReturnPanel", "UI/ReturnPanel/TitleText", "UI/ReturnPanel/ReturnBtn:Text+InitConstantText m_Index=30005",
             "UI/LvLimitPanel", "-UI/LvLimitPanel/UIBody", "UI/LvLimitPanel/UIBody/TitleText", "UI/LvLimitPanel/UIBody/ConfirmText", "-UI/ChatPanel",
             "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010",
             "UI/SettingPanel/m_CloseBtn:Text+InitConstantText m_Index=30120", "UI/SettingPanel/m_QualitySelectBK:Text+InitConstantText m_Index=2095",
@@ -129,6 +132,7 @@ public static class Scenes
         if (!s_Objects.TryGetValue(scene, out objects)) { Debug.LogWarning("The host has no objects for scene " + scene); return; }
         var made = new Dictionary<string, GameObject>();
         var hidden = new HashSet<GameObject>();
+        var refs = new List<(GameObject, string[])>();
         foreach (string entry in objects)
         {
             string[] words = entry.TrimStart('-').Split(' ');
@@ -143,10 +147,16 @@ public static class Scenes
                 if (type != null) go.AddComponent(type);
             }
             if (path.Contains("/")) go.transform.SetParent(made[path.Substring(0, path.LastIndexOf('/'))].transform, false);
-            foreach (string value in words.Skip(1)) Inspector(go, value.Split('='));
+            foreach (string value in words.Skip(1)) if (value.Contains("=@")) refs.Add((go, value.Split("=@"))); else Inspector(go, value.Split('='));
             if (entry.StartsWith("-")) hidden.Add(go);
             made[path] = go;
         }
+        foreach (var (go, value) in refs)
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                FieldInfo f = c.GetType().GetField(value[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) f.SetValue(c, View(f.FieldType, made[value[1]]));
+            }
         foreach (GameObject go in made.Values)
             foreach (Component c in go.GetComponents<Component>()) if (!(c is Transform)) Link(c, made.Values);
         foreach (GameObject go in made.Values)

@@ -24,8 +24,8 @@ static class Boot
     /// <summary>Starts the game again on the same device.</summary>
     public static void Launch()
     {
-        NewProgram();
         Player.Reset();
+        NewProgram();
         Player.SceneBuilder = Scenes.Build;
         Player.LoadScene(Scenes.First);
     }
