@@ -60,7 +60,7 @@ public class MenuTests
         ToMenu("dock1");
         Boot.Click("ShipButtonPrototype(Clone)[2]");
         Assert.Same(Menu().ShipButtons[2].transform, Menu().SelectUI.transform.parent);
-        Assert.True(Toast("Unlocks at level 2."));
+        Assert.True(Toast(GamePlayUtility.StringReplaceDigit(2176, "2")));
         Wars_Values.p_data.p_ships[0].ready = false;
         Boot.Click("ShipButtonPrototype(Clone)[0]");
         Boot.Until(() => Wars_Values.p_data.p_ships[0].ready);
@@ -110,9 +110,9 @@ public class MenuTests
     {
         ToMenu("gate1");
         Boot.Click("WeaponBtn");
-        Assert.True(Toast("Unlocks at level 2."));
+        Assert.True(Toast(GamePlayUtility.StringReplaceDigit(2176, "2")));
         Boot.Click("OpenTeam_Bn");
-        Assert.True(Toast("Unlocks at level 3."));
+        Assert.True(Toast(GamePlayUtility.StringReplaceDigit(2176, "3")));
         Assert.False(Open<LookWeaponPanel>() || Open<NewTeamPanel>());
         Boot.Click("ShipButtonPrototype(Clone)[1]");
         Boot.Click("AboardShipBtn");
