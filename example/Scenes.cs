@@ -100,7 +100,7 @@ public static class Scenes
             "UI/ChangeNamePanel/CancelBut:Text+InitConstantText m_Index=2023", "-UI/UserInfoPanel", "UI/UserInfoPanel/PlayerEditBut:Text+InitConstantText m_Index=30122",
             "UI/UserInfoPanel/VIP_Yes:Text+InitConstantText m_Index=30114", "UI/UserInfoPanel/BuyVipBtn",
             "UI/UserInfoPanel/BuyVipBtn/BuyText:Text+InitConstantText m_Index=30115",
-            "UI/ShipViewPanel ViewCamComp=\"ShipViewCamera\"", "-UI/ReturnPanel", "UI/ReturnPanel/TitleText", "UI/ReturnPanel/ReturnBtn:Text+InitConstantText m_Index=30005",
+            "-UI/ShipViewPanel ViewCamComp=\"ShipViewCamera\"", "-UI/ReturnPanel", "UI/ReturnPanel/TitleText", "UI/ReturnPanel/ReturnBtn:Text+InitConstantText m_Index=30005",
             "UI/LvLimitPanel _guidePlayManger=\"UI/GuidePlayManager\" _warGuidePlayManger=\"UI/WarGuidePlayManager\"", "-UI/LvLimitPanel/UIBody",
             "UI/LvLimitPanel/UIBody/TitleText:Text", "-UI/LvLimitPanel/UIBody/ReleasedItemProtoType:ReleasedItem", "UI/LvLimitPanel/UIBody/ReleasedItemProtoType/Content:Text",
             "UI/LvLimitPanel/UIBody/ConfirmBtn:Button", "UI/LvLimitPanel/UIBody/ConfirmBtn/ConfirmText:Text", "UI/LvLimitPanel/UIBody/CloseBtn:Button",
