@@ -109,11 +109,11 @@ public class MenuTests
     public void GatedButtonsShowTheLevelAndShipButtonsNeedAShip()
     {
         ToMenu("gate1");
-        Boot.Click("WeaponBtn");
+        Boot.Click("SciencetreeBtn");
         Assert.True(Toast(GamePlayUtility.StringReplaceDigit(2176, "2")));
         Boot.Click("OpenTeam_Bn");
         Assert.True(Toast(GamePlayUtility.StringReplaceDigit(2176, "3")));
-        Assert.False(Open<LookWeaponPanel>() || Open<NewTeamPanel>());
+        Assert.False(Open<TechTreePanel>() || Open<NewTeamPanel>());
         Boot.Click("ShipButtonPrototype(Clone)[1]");
         Boot.Click("AboardShipBtn");
         Assert.True(Toast(503));
@@ -313,7 +313,7 @@ public class MenuTests
             Player.Frames(20);
             MessageBox.GotoNext(MessageBoxType.RequestCDKeyAwardWaiting);
         }
-        Assert.Equal("1300", TextAt("GoldCoinText"));
+        Assert.Equal("1300", TextAt("MainMenuPanel/GoldCoinText"));
         Assert.Equal(1300, Server().GoldMoney);
         Assert.Equal(new[] { "Reward received!", "You already received this.", "That code does not exist." },
             MonoSingleton<ErrorMessage>.Instance.MessageList.Take(3).Select(t => t.text));
