@@ -70,11 +70,11 @@ public static class Scenes
             "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Name:Text",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/ShipMod:RawImage",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/BuyShipIcon:Text+InitConstantText m_Index=2001",
-            "UI/MainMenuPanel/SelectUI:Text+InitConstantText m_Index=2095", "-UI/MainMenuPanel/PlayerVIP:Text+InitConstantText m_Index=30114",
+            "UI/MainMenuPanel/SelectUI:Text+InitConstantText m_Index=2095", "-UI/MainMenuPanel/PlayerVIP:Text+InitConstantText m_Index=30106",
             "UI/MainMenuPanel/BattleButtonObj:Button", "UI/MainMenuPanel/BattleButtonObj/PVEText",
             "UI/MainMenuPanel/SettingBtn:Text+InitConstantText m_Index=30011", "UI/MainMenuPanel/UserInfoClickObj:Text+InitConstantText m_Index=5601",
             "UI/MainMenuPanel/EnergyBtn", "UI/MainMenuPanel/EnergyBtn/FuelSystemComp:FuelSystem", "UI/MainMenuPanel/GoldBtn:Text+InitConstantText m_Index=3551",
-            "UI/MainMenuPanel/ShopBtn:Text+InitConstantText m_Index=30116", "UI/MainMenuPanel/ChatBtn:Text+InitConstantText m_Index=30117",
+            "UI/MainMenuPanel/ShopBtn:Text+InitConstantText m_Index=30216", "UI/MainMenuPanel/ChatBtn:Text+InitConstantText m_Index=30217",
             "UI/MainMenuPanel/WeaponBtn", "UI/MainMenuPanel/WeaponBtn/WeaponText", "UI/MainMenuPanel/ArmorBtn", "UI/MainMenuPanel/ArmorBtn/ArmorText",
             "UI/MainMenuPanel/AirplaneBtn", "UI/MainMenuPanel/AirplaneBtn/AirplaneText", "UI/MainMenuPanel/ReformBtn", "UI/MainMenuPanel/ReformBtn/ReformText",
             "UI/MainMenuPanel/PartBtn", "UI/MainMenuPanel/PartBtn/PartText", "UI/MainMenuPanel/AboardShipBtn", "UI/MainMenuPanel/AboardShipBtn/AboardShipText",
@@ -84,7 +84,7 @@ public static class Scenes
             "UI/MainMenuPanel/InventoryBtn", "UI/MainMenuPanel/InventoryBtn/InventoryText", "UI/MainMenuPanel/OpenMail_Bn", "UI/MainMenuPanel/OpenMail_Bn/MailLabel",
             "-UI/MainMenuPanel/OpenMail_Bn/MailNotify:Text+InitConstantText m_Index=1230", "UI/MainMenuPanel/OpenBattleEvent_Bn",
             "UI/MainMenuPanel/OpenBattleEvent_Bn/BattleEventLabel", "UI/MainMenuPanel/OpenTeam_Bn", "UI/MainMenuPanel/OpenTeam_Bn/TeamLabel",
-            "UI/MainMenuPanel/ShipSelectBackground", "UI/MainMenuPanel/ShipSelectBackground/OpenFilterBtn:Text+InitConstantText m_Index=30118",
+            "UI/MainMenuPanel/ShipSelectBackground", "UI/MainMenuPanel/ShipSelectBackground/OpenFilterBtn:Text+InitConstantText m_Index=30218",
             "-UI/FirstNationPanel NationNInfoList=[{\"nationId\":0,\"firstShipClass\":0},{\"nationId\":1,\"firstShipClass\":3},{\"nationId\":2,\"firstShipClass\":6}]",
             "UI/FirstNationPanel/PlzSelect", "UI/FirstNationPanel/NationCircular",
             "UI/FirstNationPanel/NationCircular/OptionList0:NationPic", "UI/FirstNationPanel/NationCircular/OptionList0/NationName",
@@ -94,10 +94,10 @@ public static class Scenes
             "UI/FirstNationPanel/NationCircular/OptionList2/Level", "UI/FirstNationPanel/NationDesc", "UI/FirstNationPanel/ConfirmButton",
             "UI/FirstNationPanel/ConfirmButton/Confirm", "-UI/ChatPanel",
             "-UI/ChangeNamePanel", "UI/ChangeNamePanel/NameInputField",
-            "UI/ChangeNamePanel/RandNameBut:Text+InitConstantText m_Index=30121", "UI/ChangeNamePanel/OkBut:Text+InitConstantText m_Index=2106",
-            "UI/ChangeNamePanel/CancelBut:Text+InitConstantText m_Index=2023", "-UI/UserInfoPanel", "UI/UserInfoPanel/PlayerEditBut:Text+InitConstantText m_Index=30122",
-            "UI/UserInfoPanel/VIP_Yes:Text+InitConstantText m_Index=30114", "UI/UserInfoPanel/BuyVipBtn",
-            "UI/UserInfoPanel/BuyVipBtn/BuyText:Text+InitConstantText m_Index=30115",
+            "UI/ChangeNamePanel/RandNameBut:Text+InitConstantText m_Index=30221", "UI/ChangeNamePanel/OkBut:Text+InitConstantText m_Index=2106",
+            "UI/ChangeNamePanel/CancelBut:Text+InitConstantText m_Index=2023", "-UI/UserInfoPanel", "UI/UserInfoPanel/PlayerEditBut:Text+InitConstantText m_Index=30222",
+            "UI/UserInfoPanel/VIP_Yes:Text+InitConstantText m_Index=30106", "UI/UserInfoPanel/BuyVipBtn",
+            "UI/UserInfoPanel/BuyVipBtn/BuyText:Text+InitConstantText m_Index=30215",
             "-UI/ShipViewPanel ViewCamComp=\"ShipViewCamera\"", "-UI/ReturnPanel", "UI/ReturnPanel/TitleText", "UI/ReturnPanel/ReturnBtn:Text+InitConstantText m_Index=30005",
             "UI/LvLimitPanel _guidePlayManger=\"UI/GuidePlayManager\" _warGuidePlayManger=\"UI/WarGuidePlayManager\"", "-UI/LvLimitPanel/UIBody",
             "UI/LvLimitPanel/UIBody/TitleText:Text", "-UI/LvLimitPanel/UIBody/ReleasedItemProtoType:ReleasedItem", "UI/LvLimitPanel/UIBody/ReleasedItemProtoType/Content:Text",
@@ -109,20 +109,20 @@ public static class Scenes
             "-UI/GuidePlayManager/OfficerCommentUI", "UI/GuidePlayManager/OfficerCommentUI/OfficerCommentText:Text",
             "UI/WarGuidePlayManager SpecialGuide=null LvGuideList=[{\"Lv\":1,\"ParagraphList\":[]}] BackgroundObj=\"UI/GuidePlayManager/BackgroundObj\" PressFinger=\"UI/GuidePlayManager/PressFinger\"",
             "-UI/SettingPanel", "UI/SettingPanel/m_ChangeAccountBtn:Text+InitConstantText m_Index=30010",
-            "UI/SettingPanel/m_CloseBtn:Text+InitConstantText m_Index=30120", "UI/SettingPanel/m_QualitySelectBK:Text+InitConstantText m_Index=2095",
-            "UI/SettingPanel/Quality0", "UI/SettingPanel/Quality0/m_Qualitys0:Text+InitConstantText m_Index=30100", "UI/SettingPanel/Quality1", "UI/SettingPanel/Quality1/m_Qualitys1:Text+InitConstantText m_Index=30101",
-            "UI/SettingPanel/Quality2", "UI/SettingPanel/Quality2/m_Qualitys2:Text+InitConstantText m_Index=30102", "UI/SettingPanel/Quality3", "UI/SettingPanel/Quality3/m_Qualitys3:Text+InitConstantText m_Index=30103",
+            "UI/SettingPanel/m_CloseBtn:Text+InitConstantText m_Index=30220", "UI/SettingPanel/m_QualitySelectBK:Text+InitConstantText m_Index=2095",
+            "UI/SettingPanel/Quality0", "UI/SettingPanel/Quality0/m_Qualitys0:Text+InitConstantText m_Index=30200", "UI/SettingPanel/Quality1", "UI/SettingPanel/Quality1/m_Qualitys1:Text+InitConstantText m_Index=30201",
+            "UI/SettingPanel/Quality2", "UI/SettingPanel/Quality2/m_Qualitys2:Text+InitConstantText m_Index=30202", "UI/SettingPanel/Quality3", "UI/SettingPanel/Quality3/m_Qualitys3:Text+InitConstantText m_Index=30203",
             "UI/SettingPanel/m_OperateSelectBK:Text+InitConstantText m_Index=2095",
-            "UI/SettingPanel/Operate0", "UI/SettingPanel/Operate0/m_Operations0:Text+InitConstantText m_Index=30104", "UI/SettingPanel/Operate1", "UI/SettingPanel/Operate1/m_Operations1:Text+InitConstantText m_Index=30105",
+            "UI/SettingPanel/Operate0", "UI/SettingPanel/Operate0/m_Operations0:Text+InitConstantText m_Index=30204", "UI/SettingPanel/Operate1", "UI/SettingPanel/Operate1/m_Operations1:Text+InitConstantText m_Index=30205",
             "UI/SettingPanel/Operate2", "UI/SettingPanel/Operate2/m_Operations2:Text+InitConstantText m_Index=30157",
-            "UI/SettingPanel/m_MusicBtn:Text+InitConstantText m_Index=30107", "UI/SettingPanel/m_MusicBtn/m_MusicOn:Text+InitConstantText m_Index=30111",
-            "UI/SettingPanel/m_MusicBtn/m_MusicOff:Text+InitConstantText m_Index=30112", "UI/SettingPanel/m_AudioBtn:Text+InitConstantText m_Index=30108",
-            "UI/SettingPanel/m_AudioBtn/m_AudioOn:Text+InitConstantText m_Index=30111", "UI/SettingPanel/m_AudioBtn/m_AudioOff:Text+InitConstantText m_Index=30112",
-            "UI/SettingPanel/m_WaterFXBtn:Text+InitConstantText m_Index=30109", "UI/SettingPanel/m_WaterFXBtn/m_WaterFXOn:Text+InitConstantText m_Index=30111",
-            "UI/SettingPanel/m_WaterFXBtn/m_WaterFXOff:Text+InitConstantText m_Index=30112", "UI/SettingPanel/m_MenuChatBtn:Text+InitConstantText m_Index=30110",
-            "UI/SettingPanel/m_MenuChatBtn/m_MenuChatOn:Text+InitConstantText m_Index=30111",
-            "UI/SettingPanel/m_MenuChatBtn/m_MenuChatOff:Text+InitConstantText m_Index=30112",
-            "UI/SettingPanel/SensitivityText:Text+InitConstantText m_Index=30119", "UI/SettingPanel/m_Slider:Slider m_MinValue=0.01 m_MaxValue=20 m_Value=5",
+            "UI/SettingPanel/m_MusicBtn:Text+InitConstantText m_Index=30207", "UI/SettingPanel/m_MusicBtn/m_MusicOn:Text+InitConstantText m_Index=30211",
+            "UI/SettingPanel/m_MusicBtn/m_MusicOff:Text+InitConstantText m_Index=30212", "UI/SettingPanel/m_AudioBtn:Text+InitConstantText m_Index=30208",
+            "UI/SettingPanel/m_AudioBtn/m_AudioOn:Text+InitConstantText m_Index=30211", "UI/SettingPanel/m_AudioBtn/m_AudioOff:Text+InitConstantText m_Index=30212",
+            "UI/SettingPanel/m_WaterFXBtn:Text+InitConstantText m_Index=30209", "UI/SettingPanel/m_WaterFXBtn/m_WaterFXOn:Text+InitConstantText m_Index=30211",
+            "UI/SettingPanel/m_WaterFXBtn/m_WaterFXOff:Text+InitConstantText m_Index=30212", "UI/SettingPanel/m_MenuChatBtn:Text+InitConstantText m_Index=30210",
+            "UI/SettingPanel/m_MenuChatBtn/m_MenuChatOn:Text+InitConstantText m_Index=30211",
+            "UI/SettingPanel/m_MenuChatBtn/m_MenuChatOff:Text+InitConstantText m_Index=30212",
+            "UI/SettingPanel/SensitivityText:Text+InitConstantText m_Index=30219", "UI/SettingPanel/m_Slider:Slider m_MinValue=0.01 m_MaxValue=20 m_Value=5",
             "UI/SettingPanel/m_TutorialBtn:Image", "UI/SettingPanel/m_TutorialBtn/TutorialText:Text+InitConstantText m_Index=30151",
             "UI/SettingPanel/m_GiftBagBtn:Text+InitConstantText m_Index=2164", "-UI/SettingPanel/ExchangePanel", "UI/SettingPanel/ExchangePanel/BlackBK",
             "UI/SettingPanel/ExchangePanel/ExchangeTitle", "UI/SettingPanel/ExchangePanel/PlzInputCode", "UI/SettingPanel/ExchangePanel/ExchangeTip",
@@ -170,7 +170,7 @@ public static class Scenes
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsCostValue:Text", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsInput:Text",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
-            "DelayHideChangeScenePanel" },
+            "DelayHideChangeScenePanel" }.Concat(StorePanels()).ToArray(),
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
         // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
         ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null",
@@ -207,6 +207,53 @@ public static class Scenes
             "-Tutorial/Victory/Officer:Step6_Officer TutorialOfficer=\"UI/VictoryOfficer\" weaponCtrl=\"UI/CtrlUI\" Duration=15 NextStep=End",
             "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60" },
     };
+
+    // The Menu scene's store (tabs, goods, gift, draws), quick fuel, got-items popup, inventory and item panels (MAP G14-G16); each part
+    // named like another panel's (Icon, TitleText, CloseBtn...) stands below its own script.
+    static IEnumerable<string> StorePanels()
+    {
+        const string S = "UI/GameStorePanel", D = S + "/m_DrawCardUI", P = D + "/PoolPanel", I = "UI/InventoryPanel/UIBody";
+        var o = new List<string> { "UI/MainMenuPanel/ShopBtn:Button", "UI/MainMenuPanel/InventoryBtn:Button", "UI/MainMenuPanel/EnergyBtn:Button", "-" + S,
+            S + "/Btn_Return:Button", S + "/m_PropsScrollRect:ScrollRect", S + "/m_PropsScrollRect/m_PropsTrans", "-" + S + "/m_TempParent",
+            "-" + S + "/m_StorePropPrefab:StoreProp", S + "/m_StorePropPrefab/m_BuyBtnTrans:Button", S + "/m_StorePropPrefab/m_GiveBtn:Button",
+            S + "/m_StorePropPrefab/InitPrice", S + "/m_StorePropPrefab/InitPrice/m_InitPriceText", "-" + S + "/m_SendGoodsPanel:SendGoodsPanel",
+            S + "/m_SendGoodsPanel/m_SentBtn:Button", S + "/m_SendGoodsPanel/m_CancelBtn:Button", S + "/m_SendGoodsPanel/m_MinusBtn:Button",
+            S + "/m_SendGoodsPanel/m_AddBtn:Button", "-" + D + ":DrawCardPanel", D + "/NormalPoolBtn:Button", D + "/PremiumPoolBtn:Button",
+            "-" + D + "/SkipAllBtn:Button", D + "/SkipAllBtn/SkipText", "-" + D + "/AnimationBG", "-" + D + "/NormalAnimation:DrawCardAnimatorController",
+            "-" + D + "/ItemAnimation:DrawCardAnimatorController", D + "/ItemAnimation/ItemAnimeIcon:AttachmentIcon",
+            "-" + D + "/RareAnimation:DrawCardAnimatorController", D + "/RareAnimation/SkipRareCardDisplay:Button", D + "/RareAnimation/ResultLive2DParent",
+            "-" + P + ":OfficerPoolPanel", P + "/GridPanel", "-" + P + "/GridPanel/ItemIconProtoType:AttachmentIcon", P + "/TitleText", P + "/CloseBtn:Button",
+            P + "/ConfirmBtn:Button", P + "/ConfirmBtn/ConfirmText", P + "/BottomUI", P + "/BottomUI/AgainBtn:Button", P + "/BottomUI/AgainBtn/AgainText",
+            P + "/BottomUI/CostText", "-UI/ConfirmBuyPanel", "UI/ConfirmBuyPanel/m_MinusBtn:Button", "UI/ConfirmBuyPanel/m_AddBtn:Button",
+            "UI/ConfirmBuyPanel/m_ConfirmBtn:Button", "UI/ConfirmBuyPanel/m_CancelBtn:Button", "-UI/FastBuyEnergyPanel",
+            "UI/FastBuyEnergyPanel/m_ConfirmBtn:Button", "UI/FastBuyEnergyPanel/m_CancelBtn:Button", "UI/GetItemTipsPanel", "-UI/GetItemTipsPanel/UIBody",
+            "UI/GetItemTipsPanel/UIBody/TitleText", "UI/GetItemTipsPanel/UIBody/ContinueText", "UI/GetItemTipsPanel/UIBody/CloseBtn:Button",
+            "UI/GetItemTipsPanel/UIBody/Grid", "-UI/GetItemTipsPanel/UIBody/Grid/ItemIconProtoType:AttachmentIcon", "UI/InventoryPanel", "-" + I,
+            I + "/PreviousPage", I + "/PreviousPage/PreviousButton:Button", I + "/NextPage", I + "/NextPage/NextButton:Button", I + "/PageNum",
+            I + "/RefreshBtn:Button", I + "/BuySlotBtn:Button", I + "/SelectEffect", "-" + I + "/DescriptionUI:ItemDescription", I + "/DescriptionUI/TitleText",
+            I + "/DescriptionUI/Icon:RawImage", I + "/DescriptionUI/UseButton:Button", I + "/DescriptionUI/UseButton/UseText",
+            I + "/DescriptionUI/DropButton:Button", I + "/DescriptionUI/DropButton/DropText", "-UI/ItemOperatePanel", "UI/ItemOperatePanel/TitleText",
+            "UI/ItemOperatePanel/Icon:RawImage", "UI/ItemOperatePanel/MinusBtn:Button", "UI/ItemOperatePanel/AddBtn:Button",
+            "UI/ItemOperatePanel/ConfirmBtn:Button", "UI/ItemOperatePanel/CancelBtn:Button" };
+        for (int i = 0; i < 8; i++)
+            o.AddRange(new[] { S + "/Bottom_Buttons" + i, S + "/Bottom_Buttons" + i + "/Tab:Image+Text+InitConstantText m_Index=" + (30101 + i) });
+        foreach (string b in new[] { "NormalDraw1", "NormalDraw10", "PremiumDraw1", "PremiumDraw10" })
+            o.AddRange(new[] { D + "/" + b + "Btn:Button", D + "/" + b + "Btn/" + b });
+        for (int i = 0; i < 5; i++)
+            o.AddRange(new[] { D + "/Live2DCamera" + i + ":Camera", D + "/OfficerIconList" + i + ":RawImage", D + "/Live2DParentList" + i });
+        for (int i = 0; i < 12; i++) o.AddRange(new[] { I + "/InventoryList" + i + ":IconBody", I + "/InventoryList" + i + "/Icon:RawImage" });
+        // OfficerIcon: its star prototypes and its labels under the marks that show them; hidden inside an item icon until it shows an officer.
+        foreach (string icon in new[] { D + "/RareAnimation/RareAnimeIcon", D + "/NormalAnimation/NormalAnimeIcon", "-" + P + "/GridPanel/OfficerIconProtoType",
+            "-" + D + "/ItemAnimation/ItemAnimeIcon/OfficerComponent", "-" + P + "/GridPanel/ItemIconProtoType/OfficerComponent",
+            "-UI/GetItemTipsPanel/UIBody/Grid/ItemIconProtoType/OfficerComponent" })
+        {
+            string x = icon.TrimStart('-');
+            o.AddRange(new[] { icon + ":OfficerIcon", x + "/Icon:RawImage", x + "/GoldStarPrototype:Image", x + "/GrayStarPrototype:Image", "-" + x + "/SelectedIcon",
+                x + "/SelectedIcon/SelectedText", "-" + x + "/InUseIcon", x + "/InUseIcon/InUseText", "-" + x + "/IsNewIcon:Image", x + "/IsNewIcon/NewText",
+                x + "/HideIconObj", x + "/HideIconObj/ClickToSelectText", x + "/HideIconObj/LockedText" });
+        }
+        return o;
+    }
 
     /// <summary>Where the stand-in servers listen; the first scene's settings point at them.</summary>
     public static string WebUrl = "http://127.0.0.1";

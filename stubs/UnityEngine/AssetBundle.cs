@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its path, "Path/Name" or "Path/Name:Component", "-" first if it starts inactive, also as a key to give
-// that part's component its values); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// scripts with their serialized field values (a part of the prefab by its path, "Path/Name" or "Path/Name:Component", "-" first if it starts inactive, also
+// as a key to give that part's component its values; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D,
+// .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,12 +65,12 @@ namespace UnityEngine
             string key = type.FullName + "|" + name;
             if (m_Loaded.TryGetValue(key, out Object found) && found != null) return found;
             Object asset = type == typeof(TextAsset) ? new TextAsset(entry.Value) { name = name }
-                : Prefab(type, name, entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim());
+                : Prefab(type, name, entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim(), this);
             return m_Loaded[key] = asset;
         }
 
-        // A placeholder asset from the text of a .prefab (also read by Resources.Load).
-        internal static Object Prefab(Type type, string name, string text)
+        // A placeholder asset from the text of a .prefab of bundle (or of Resources: no bundle).
+        internal static Object Prefab(Type type, string name, string text, AssetBundle bundle)
         {
             JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
             Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name).Where(n => !n.Contains(':')) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
@@ -78,7 +79,7 @@ namespace UnityEngine
             GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
             if (fields != null && go != null)
             {
-                JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go) } });
+                JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go, bundle) } });
                 foreach (JProperty p in fields.Properties())
                 {
                     Component c = p.Name.Contains(':') ? (Component)Part.Of(go, p.Name, typeof(Component)) : go.GetComponent(Placeholder.Script(p.Name));
@@ -89,18 +90,21 @@ namespace UnityEngine
         }
 
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
-        // prefab ("Name" or "Name:Component") holds that child object, made blank if the prefab has none.
+        // prefab ("Name" or "Name:Component") holds that child object, made blank if the prefab has none; any other asset field names an asset of the bundle.
         static readonly SerializedFields s_Fields = new SerializedFields();
         class Part : JsonConverter
         {
             readonly GameObject m_Root;
-            public Part(GameObject root) { m_Root = root; }
-            public override bool CanConvert(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
+            readonly AssetBundle m_Bundle;
+            public Part(GameObject root, AssetBundle bundle) { m_Root = root; m_Bundle = bundle; }
+            public override bool CanConvert(Type t) { return typeof(Object).IsAssignableFrom(t); }
             public override bool CanWrite { get { return false; } }
             public override void WriteJson(JsonWriter w, object value, JsonSerializer s) { throw new NotSupportedException(); }
             public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s)
             {
-                return r.TokenType == JsonToken.String ? Of(m_Root, (string)r.Value, t) : null;
+                if (r.TokenType != JsonToken.String) return null;
+                if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return m_Bundle?.Load((string)r.Value, t);
+                return Of(m_Root, (string)r.Value, t);
             }
             // The part at "Path/To/Name" (made blank where missing; "-": it starts inactive), carrying the component after ':' (its views filled when added).
             internal static object Of(GameObject root, string spec, Type t)

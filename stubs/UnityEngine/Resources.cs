@@ -29,7 +29,7 @@ namespace UnityEngine
             string prefab = Path.Combine(Folder, path + ".prefab");
             Object asset = (type == typeof(TextAsset) || type == typeof(Object)) && bytes != null
                 ? new TextAsset(bytes) { name = Path.GetFileName(path) }
-                : type != typeof(TextAsset) && File.Exists(prefab) ? AssetBundle.Prefab(type, Path.GetFileName(path), File.ReadAllText(prefab).Trim())
+                : type != typeof(TextAsset) && File.Exists(prefab) ? AssetBundle.Prefab(type, Path.GetFileName(path), File.ReadAllText(prefab).Trim(), null)
                 : Placeholder.Asset(type, path);
             if (asset != null) s_Loaded[key] = asset;
             return asset;

@@ -32,10 +32,12 @@ static class Boot
     }
 
     // What a new start of the program gives back (its statics outlive the objects here): no connection left open, no message box
-    // queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended).
+    // queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended), Unity IAP not set up.
     static void NewProgram()
     {
         NetManager.Disconnect();
+        foreach (string iap in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+            typeof(Purchaser).GetField(iap, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         foreach (string queue in new[] { "m_BoxInfoList", "m_BoxInfoTimerDic" })
         {
             object q = typeof(MessageBox).GetField(queue, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
@@ -77,5 +79,15 @@ static class Boot
         if (!toMenu) return;
         Until(() => Player.ActiveScene == "Menu");
         Until(() => !Shown("LoadingScene"));
+    }
+
+    /// <summary>From the title: the saved account logged in again, to the main menu.</summary>
+    public static void Login()
+    {
+        Click("m_ClickRegionObj");
+        Click("m_LoginBtn");
+        Until(() => Shown("m_EnterGameBtn"));
+        Click("m_EnterGameBtn");
+        Until(() => Player.ActiveScene == "Menu" && !Shown("LoadingScene"));
     }
 }
