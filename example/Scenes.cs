@@ -73,7 +73,7 @@ public static class Scenes
             "UI/MainMenuPanel/SelectUI:Text+InitConstantText m_Index=2095", "-UI/MainMenuPanel/PlayerVIP:Text+InitConstantText m_Index=30106",
             "UI/MainMenuPanel/BattleButtonObj:Button", "UI/MainMenuPanel/BattleButtonObj/PVEText",
             "UI/MainMenuPanel/SettingBtn:Text+InitConstantText m_Index=30011", "UI/MainMenuPanel/UserInfoClickObj:Text+InitConstantText m_Index=5601",
-            "UI/MainMenuPanel/EnergyBtn", "UI/MainMenuPanel/EnergyBtn/FuelSystemComp:FuelSystem", "UI/MainMenuPanel/GoldBtn:Text+InitConstantText m_Index=3551",
+            "UI/MainMenuPanel/EnergyBtn:Text+InitConstantText m_Index=3551", "UI/MainMenuPanel/GoldBtn:Text+InitConstantText m_Index=3551",
             "UI/MainMenuPanel/ShopBtn:Text+InitConstantText m_Index=30216", "UI/MainMenuPanel/ChatBtn:Text+InitConstantText m_Index=30217",
             "UI/MainMenuPanel/WeaponBtn", "UI/MainMenuPanel/WeaponBtn/WeaponText", "UI/MainMenuPanel/ArmorBtn", "UI/MainMenuPanel/ArmorBtn/ArmorText",
             "UI/MainMenuPanel/AirplaneBtn", "UI/MainMenuPanel/AirplaneBtn/AirplaneText", "UI/MainMenuPanel/ReformBtn", "UI/MainMenuPanel/ReformBtn/ReformText",

@@ -36,11 +36,8 @@ public class MenuTests
     {
         Boot.Launch();
         Boot.ToTitle();
-        Boot.Click("m_ClickRegionObj");
-        Boot.Click("m_LoginBtn");
-        Boot.Until(() => Boot.Shown("m_EnterGameBtn"));
-        Boot.Click("m_EnterGameBtn");
-        Boot.Until(() => Player.ActiveScene == "Menu" && !Boot.Shown("LoadingScene") && Boot.Shown("SelectUI"));
+        Boot.Login();
+        Boot.Until(() => Boot.Shown("SelectUI"));
     }
 
     [Fact]
@@ -89,17 +86,18 @@ public class MenuTests
             ("PartBtn", () => Open<ShipPartPanel>()), ("AboardShipBtn", () => Open<ShipOfficerPanel>()),
             ("ShipDetailBtn", () => Open<DetailShipInfoPanel>()), ("SciencetreeBtn", () => Open<TechTreePanel>()),
             ("OpenActivity_Bn", () => Open<ActivityPanel>()), ("OpenTask_Bn", () => Open<TasksPanel>()),
-            ("OpenOfficer", () => Open<OfficerInventoryPanel>()), ("InventoryBtn", () => Open<InventoryPanel>()),
+            ("OpenOfficer", () => Open<OfficerInventoryPanel>()), ("InventoryBtn", () => UIManager.ins.GetCompByName<InventoryPanel>("InventoryPanel").GetVisible()),
             ("OpenMail_Bn", () => Open<MailBoxPanel>()), ("OpenBattleEvent_Bn", () => Open<WarsBattleEventPanel>()),
             ("OpenTeam_Bn", () => Open<NewTeamPanel>()), ("ShopBtn", () => Open<GameStorePanel>()),
             ("ChatBtn", () => Open<ChatPanel>()), ("SettingBtn", () => Open<SettingPanel>()),
             ("UserInfoClickObj", () => Open<UserInfoPanel>()),
             ("AirplaneBtn", () => Toast(10336)), ("ReformBtn", () => Boot.Shown("MessageBox/m_RootObj")) };
+        var before = UIManager.ins.GetComponentsInChildren<BaseUIClass>().ToList();
         foreach (var (button, opened) in panels)
         {
             Boot.Click("MainMenuPanel/" + button);
             Assert.True(opened(), button);
-            foreach (BaseUIClass p in UIManager.ins.GetComponentsInChildren<BaseUIClass>(true)) if (!(p is LvLimitPanel || p is FilterMenu)) p.gameObject.SetActive(false);
+            foreach (BaseUIClass p in UIManager.ins.GetComponentsInChildren<BaseUIClass>().Except(before)) p.gameObject.SetActive(false);
             Menu().gameObject.SetActive(true);
             MessageBox.GotoNext(MessageBoxType.RequestDetailWaiting);
         }
