@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its path, "Path/Name" or "Path/Name:Component", "-" first if it starts inactive, also
-// as a key to give that part's component its values; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D,
-// .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// scripts with their serialized field values (a part of the prefab by its path, "Path/Name" or "Path/Name:Component+Component", "-" first if it starts
+// inactive, also as a key "Path/Name:Component" giving that component its values; an asset, as a TextAsset, by its name in the bundle); .mat Material,
+// .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,16 +64,17 @@ namespace UnityEngine
             if (type == null) type = s_Kinds.TryGetValue(entry.Key, out Type kind) ? kind : typeof(TextAsset);
             string key = type.FullName + "|" + name;
             if (m_Loaded.TryGetValue(key, out Object found) && found != null) return found;
-            Object asset = type == typeof(TextAsset) ? new TextAsset(entry.Value) { name = name }
-                : Prefab(type, name, entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim(), this);
+            Object asset;
+            if (type == typeof(TextAsset)) asset = new TextAsset(entry.Value) { name = name };
+            else asset = Prefab(name, type, entry.Key != ".prefab" ? "" : Encoding.UTF8.GetString(entry.Value).Trim(), this);
             return m_Loaded[key] = asset;
         }
 
-        // A placeholder asset from the text of a .prefab of bundle (or of Resources: no bundle).
-        internal static Object Prefab(Type type, string name, string text, AssetBundle bundle)
+        /// <summary>A placeholder asset of type from the text of a .prefab (also Resources' .prefab files).</summary>
+        internal static Object Prefab(string name, Type type, string text, AssetBundle bundle = null)
         {
             JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
-            Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name).Where(n => !n.Contains(':')) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
                 .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
             Object asset = Placeholder.Asset(type, name, scripts);
             GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
@@ -82,7 +83,7 @@ namespace UnityEngine
                 JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go, bundle) } });
                 foreach (JProperty p in fields.Properties())
                 {
-                    Component c = p.Name.Contains(':') ? (Component)Part.Of(go, p.Name, typeof(Component)) : go.GetComponent(Placeholder.Script(p.Name));
+                    Component c = p.Name.Contains(':') ? (Component)Part.Of(go, p.Name, Part.Kind(p.Name.Split(':')[1])) : go.GetComponent(Placeholder.Script(p.Name));
                     if (c != null) reader.Populate(p.Value.CreateReader(), c);
                 }
             }
@@ -90,7 +91,8 @@ namespace UnityEngine
         }
 
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
-        // prefab ("Name" or "Name:Component") holds that child object, made blank if the prefab has none; any other asset field names an asset of the bundle.
+        // prefab ("Path/Name", or "Path/Name:Component+Component" with the components it carries) holds that child object, made blank if the prefab has none;
+        // any other asset field names an asset of the bundle.
         static readonly SerializedFields s_Fields = new SerializedFields();
         class Part : JsonConverter
         {
@@ -106,7 +108,8 @@ namespace UnityEngine
                 if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return m_Bundle?.Load((string)r.Value, t);
                 return Of(m_Root, (string)r.Value, t);
             }
-            // The part at "Path/To/Name" (made blank where missing; "-": it starts inactive), carrying the component after ':' (its views filled when added).
+            internal static Type Kind(string name) { return Type.GetType("UnityEngine." + name) ?? Placeholder.Script(name); }
+            // The part at "Path/To/Name" (made blank where missing), its components added with their views filled.
             internal static object Of(GameObject root, string spec, Type t)
             {
                 string[] part = spec.TrimStart('-').Split(':');
@@ -118,10 +121,9 @@ namespace UnityEngine
                     child = next;
                 }
                 if (spec.StartsWith("-")) child.gameObject.SetActive(false);
-                Type kind = part.Length > 1 ? Type.GetType("UnityEngine." + part[1]) ?? Placeholder.Script(part[1]) : t;
-                Component c = kind == typeof(GameObject) ? null : child.GetComponent(kind);
-                if (c == null && kind != typeof(GameObject)) Placeholder.Fill(c = child.gameObject.AddComponent(kind));
-                return t == typeof(GameObject) ? child.gameObject : (object)c;
+                foreach (Type kind in (part.Length > 1 ? part[1].Split('+') : new string[0]).Select(Kind).Append(t == typeof(GameObject) ? null : t))
+                    if (kind != null && child.GetComponent(kind) == null) Placeholder.Fill(child.gameObject.AddComponent(kind));
+                return t == typeof(GameObject) ? child.gameObject : (object)child.GetComponent(t);
             }
         }
         class SerializedFields : DefaultContractResolver
