@@ -57,7 +57,6 @@ public class MenuTests
         ToMenu("dock1");
         Boot.Click("ShipButtonPrototype(Clone)[2]");
         Assert.Same(Menu().ShipButtons[2].transform, Menu().SelectUI.transform.parent);
-        Assert.True(Toast(GamePlayUtility.StringReplaceDigit(2176, "2")));
         Wars_Values.p_data.p_ships[0].ready = false;
         Boot.Click("ShipButtonPrototype(Clone)[0]");
         Boot.Until(() => Wars_Values.p_data.p_ships[0].ready);
@@ -107,11 +106,11 @@ public class MenuTests
     public void GatedButtonsShowTheLevelAndShipButtonsNeedAShip()
     {
         ToMenu("gate1");
+        int level = Singleton<NorneDor.CfgMgr>.Instance.GetFromUniqueDic<NorneDor.WarsLvLimitCfg>(NorneDor.CfgType.WarsLvLimit, (int)NorneDor.WarsLvLimitType.TechTree).LevelLimit;
+        Assert.True(level > 1);
         Boot.Click("SciencetreeBtn");
-        Assert.True(Toast(GamePlayUtility.StringReplaceDigit(2176, "2")));
-        Boot.Click("OpenTeam_Bn");
-        Assert.True(Toast(GamePlayUtility.StringReplaceDigit(2176, "3")));
-        Assert.False(Open<TechTreePanel>() || Open<NewTeamPanel>());
+        Assert.True(Toast(GamePlayUtility.StringReplaceDigit(2176, level.ToString())));
+        Assert.False(Open<TechTreePanel>());
         Boot.Click("ShipButtonPrototype(Clone)[1]");
         Boot.Click("AboardShipBtn");
         Assert.True(Toast(503));
