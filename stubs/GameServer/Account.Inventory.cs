@@ -27,7 +27,7 @@ namespace GameServer
         }
 
         /// <summary>What an item's package gives (WarsPackageGoodsCfg: Type, GoodsID, MaxNum as the client shows it), times num.</summary>
-        static IEnumerable<GoodsInfo> Package(int packageId, int num)
+        internal static List<GoodsInfo> Package(int packageId, int num = 1)
         {
             return Tables.Rows("WarsPackageGoodsCfg").Where(r => r[0] == packageId.ToString())
                 .SelectMany(r => Expand((GoodsType)Convert.ToInt32(r[2]), Convert.ToInt32(r[3]), Convert.ToInt32(r[5]) * num)).ToList();
@@ -57,12 +57,9 @@ namespace GameServer
                 if (g.goodsType == (int)GoodsType.ITEM) AddItem(g.goodsID, g.goodsNum, changed);
                 else if (g.goodsType == (int)GoodsType.OFFICER)
                 {
-                    for (int i = 0; i < g.goodsNum; i++)
-                    {
-                        Officers.Add(new PlayerOfficerInfo { dataID = Officers.Count == 0 ? 1 : Officers.Max(o => o.dataID) + 1, officerID = g.goodsID, level = 1,
-                            dock = -1, setsID = -1, lastShipClass = -1, createTime = Now() });
-                    }
+                    for (int i = 0; i < g.goodsNum; i++) AddOfficer(g.goodsID);
                 }
+                else if (g.goodsType == (int)GoodsType.Exp) Exp += g.goodsNum;
                 else Change((GoodsType)g.goodsType, g.goodsNum);
             }
         }

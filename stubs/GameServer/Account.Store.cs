@@ -55,7 +55,6 @@ namespace GameServer
 
         static int Limit(JsonElement limit, string name) { return limit.TryGetProperty(name, out JsonElement v) ? v.GetInt32() : -1; }
 
-        static DateTime Day(int time) { return DateTimeOffset.FromUnixTimeSeconds(time).ToLocalTime().Date; }
 
         /// <summary>The purchase record of a product's row; one limited per day (or marked NeedResetADay) starts again each day.</summary>
         ProductBuyData Bought(string[] row)

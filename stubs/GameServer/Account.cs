@@ -34,7 +34,6 @@ namespace GameServer
         public int OfficerSlots = StartOfficerSlots;
         public int CreateTime;
         public int SelectedDock = -1;
-        public int UnreadMails;
         public int SilenceTime;
         public int MenuChat;
         public readonly int[] NationLevel = new int[Nations];
@@ -45,8 +44,6 @@ namespace GameServer
         public readonly List<PlayerGoodsInfo> Goods = new List<PlayerGoodsInfo>();
         public readonly List<ProductBuyData> BuyData = new List<ProductBuyData>();
         public readonly List<PlayerDrawInfo> Draws = new List<PlayerDrawInfo>();
-        public readonly List<PlayerActInfo> Acts = new List<PlayerActInfo>();
-        public readonly List<AchieveRow> Achieves = new List<AchieveRow>();
         public readonly List<int> CompletedMissions = new List<int>();
         internal Session Session;
 
@@ -55,6 +52,7 @@ namespace GameServer
             PlayerId = playerId;
             CreateTime = LastRecoverFuelTime = Now();
             for (int i = 0; i < Nations; i++) NationLevel[i] = 1;
+            foreach (int officerId in StartOfficers) AddOfficer(officerId);
         }
 
         /// <summary>Seconds the server's clock runs ahead of this machine's (a setting, to bring on the day's turn).</summary>
@@ -70,6 +68,7 @@ namespace GameServer
         internal void Change(GoodsType type, int chg)
         {
             if (chg == 0) return;
+            if (type == GoodsType.GOLD_MONEY && chg < 0) SpentGold(-chg);
             int num = type == GoodsType.GOLD_MONEY ? GoldMoney += chg : type == GoodsType.NORMAL_MONEY ? NormalMoney += chg : type == GoodsType.MEDAL ? Medal += chg
                 : type == GoodsType.GOODS_SLOT ? ItemSlots += chg : type == GoodsType.DOCK_SLOT ? ActiveDocks += chg : Fuel += chg;
             if (Session != null)

@@ -51,7 +51,9 @@ namespace GameServer
                 progress = a.Progress,
                 timeOffset = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalHours,
             });
-            SocialHandlers.PushActInfo(s);
+            a.LoggedIn();
+            ActivityHandlers.PushActInfo(s);
+            OfficerHandlers.PushOfficerInfo(s);
             TeamHandlers.PushTeam(a);
         }
 

@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its path, "Path/Name" or "Path/Name:Component+Component", "-" first if it starts
-// inactive, also as a key "Path/Name:Component" giving that component its values; an asset, as a TextAsset, by its name in the bundle); .mat Material,
-// .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// scripts with their serialized field values (a part of the prefab by its path, "Path/Name" or "Path/Name:Component+Component", "-" first if it
+// starts inactive, also for an object field; a key "Path/Name:Component" gives a part's own values; an asset, as a TextAsset, by its name in the
+// bundle); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,7 +83,7 @@ namespace UnityEngine
                 JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go, bundle) } });
                 foreach (JProperty p in fields.Properties())
                 {
-                    Component c = p.Name.Contains(':') ? (Component)Part.Of(go, p.Name, Part.Kind(p.Name.Split(':')[1])) : go.GetComponent(Placeholder.Script(p.Name));
+                    Component c = p.Name.Contains(':') ? reader.Deserialize<Component>(new JValue(p.Name).CreateReader()) : go.GetComponent(Placeholder.Script(p.Name));
                     if (c != null) reader.Populate(p.Value.CreateReader(), c);
                 }
             }
@@ -91,10 +91,10 @@ namespace UnityEngine
         }
 
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
-        // prefab ("Path/Name", or "Path/Name:Component+Component" with the components it carries) holds that child object, made blank if the prefab has none;
+        // prefab ("Name", or "Name:Component+Component" with the components it carries) holds that child object, made blank if the prefab has none;
         // any other asset field names an asset of the bundle.
         static readonly SerializedFields s_Fields = new SerializedFields();
-        class Part : JsonConverter
+        internal class Part : JsonConverter
         {
             readonly GameObject m_Root;
             readonly AssetBundle m_Bundle;
@@ -106,24 +106,29 @@ namespace UnityEngine
             {
                 if (r.TokenType != JsonToken.String) return null;
                 if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return m_Bundle?.Load((string)r.Value, t);
-                return Of(m_Root, (string)r.Value, t);
-            }
-            internal static Type Kind(string name) { return Type.GetType("UnityEngine." + name) ?? Placeholder.Script(name); }
-            // The part at "Path/To/Name" (made blank where missing), its components added with their views filled.
-            internal static object Of(GameObject root, string spec, Type t)
-            {
-                string[] part = spec.TrimStart('-').Split(':');
-                Transform child = root.transform;
+                string[] part = ((string)r.Value).TrimStart('-').Split(':');
+                Transform child = m_Root.transform;
                 foreach (string step in part[0].Split('/'))
                 {
                     Transform next = child.Find(step);
                     if (next == null) { next = new GameObject(step, true).transform; next.SetParentRaw(child); next.gameObject.m_IsAsset = false; }
                     child = next;
                 }
-                if (spec.StartsWith("-")) child.gameObject.SetActive(false);
-                foreach (Type kind in (part.Length > 1 ? part[1].Split('+') : new string[0]).Select(Kind).Append(t == typeof(GameObject) ? null : t))
-                    if (kind != null && child.GetComponent(kind) == null) Placeholder.Fill(child.gameObject.AddComponent(kind));
-                return t == typeof(GameObject) ? child.gameObject : (object)child.GetComponent(t);
+                if (((string)r.Value).StartsWith("-")) child.gameObject.SetActive(false);
+                Component named = null;
+                foreach (string k in part.Length > 1 ? part[1].Split('+') : new string[0])
+                {
+                    Type kind = Type.GetType("UnityEngine." + k) ?? Placeholder.Script(k);
+                    if (kind == null) continue;
+                    Component c = child.GetComponent(kind);
+                    if (c == null) Placeholder.Fill(c = child.gameObject.AddComponent(kind));
+                    if (named == null) named = c;
+                }
+                if (t == typeof(GameObject)) return child.gameObject;
+                if (named != null && t.IsInstanceOfType(named)) return named;
+                Component found = child.GetComponent(t);
+                if (found == null) Placeholder.Fill(found = child.gameObject.AddComponent(t));
+                return found;
             }
         }
         class SerializedFields : DefaultContractResolver

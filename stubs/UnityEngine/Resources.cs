@@ -30,7 +30,8 @@ namespace UnityEngine
             string prefab = Path.Combine(Folder, path + ".prefab");
             Object asset = (type == typeof(TextAsset) || type == typeof(Object)) && bytes != null
                 ? new TextAsset(bytes) { name = Path.GetFileName(path) }
-                : File.Exists(prefab) ? AssetBundle.Prefab(Path.GetFileName(path), type == typeof(Object) ? typeof(GameObject) : type, File.ReadAllText(prefab).Trim())
+                : File.Exists(prefab) && type != typeof(TextAsset)
+                ? AssetBundle.Prefab(Path.GetFileName(path), type == typeof(Object) ? typeof(GameObject) : type, File.ReadAllText(prefab).Trim())
                 : Placeholder.Asset(type, path);
             if (asset != null) s_Loaded[key] = asset;
             return asset;

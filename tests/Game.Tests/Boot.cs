@@ -30,19 +30,21 @@ static class Boot
         Player.Reset();
         NewProgram();
         Player.SceneBuilder = Scenes.Build;
+        Placeholder.Parts = Scenes.Parts;
         Player.LoadScene(Scenes.First);
     }
 
     // What a new start of the program gives back (its statics outlive the objects here): no connection left open, no message box
-    // queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended), Unity IAP not set up.
+    // or marquee line queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended), Unity IAP not set up.
     static void NewProgram()
     {
         NetManager.Disconnect();
         foreach (string iap in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(Purchaser).GetField(iap, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        foreach (string queue in new[] { "m_BoxInfoList", "m_BoxInfoTimerDic" })
+        foreach (var queue in new[] { (typeof(MessageBox), "m_BoxInfoList"), (typeof(MessageBox), "m_BoxInfoTimerDic"), (typeof(Horseracelamp), "MsgListLocal"),
+            (typeof(Horseracelamp), "MsgListServer"), (typeof(Horseracelamp), "HorseMsgListClockID"), (typeof(Horseracelamp), "AllClockID") })
         {
-            object q = typeof(MessageBox).GetField(queue, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object q = queue.Item1.GetField(queue.Item2, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             q.GetType().GetMethod("Clear").Invoke(q, null);
         }
         foreach (Type t in typeof(MessageBox).Assembly.GetTypes())

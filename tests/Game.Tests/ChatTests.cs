@@ -24,7 +24,9 @@ public class ChatTests
         var heard = TeamTests.AliceAndBob("chat1").Hears<Ans_Chat>(SToCEventCode.NotifyChatInfo);
         Boot.Click("MainMenuPanel/ChatBtn");
         Say("Hello fleet");
-        Boot.Until(() => heard.Count == 1 && Lines().Count == 1);
+        Boot.Until(() => heard.Count == 1);
+        Player.Frames(30);
+        Assert.Equal(new[] { "[Alice]: Hello fleet" }, Lines());
         Assert.Equal("Alice:Hello fleet", heard[0].fromPlayerName + ":" + heard[0].msg);
         Assert.Equal("[Alice]: Hello fleet", Lines()[0]);
         Assert.Equal("4", TeamTests.TextAt("ChatPanel/WorldBtn/Num"));

@@ -55,10 +55,10 @@ public class MenuTests
     public void TappingADockSelectsItAndAShipAsksForItsDetail()
     {
         ToMenu("dock1");
-        Boot.Click("ShipButtonPrototype(Clone)[2]");
+        Boot.Click("ShipButtonPrototype(Clone)#3");
         Assert.Same(Menu().ShipButtons[2].transform, Menu().SelectUI.transform.parent);
         Wars_Values.p_data.p_ships[0].ready = false;
-        Boot.Click("ShipButtonPrototype(Clone)[0]");
+        Boot.Click("ShipButtonPrototype(Clone)#1");
         Boot.Until(() => Wars_Values.p_data.p_ships[0].ready);
         Assert.Same(Menu().ShipButtons[0].transform, Menu().SelectUI.transform.parent);
         Assert.Equal(0, PlayerPrefs.GetInt(Wars_Values.p_data.id + "SaveDockSelected"));
@@ -71,7 +71,7 @@ public class MenuTests
         Assert.False(Boot.Shown("MailNotify"));
         Server().UnreadMails = 2;
         SignInAgain();
-        Assert.True(Boot.Shown("OpenMail_Bn/MailNotify"));
+        Assert.True(Boot.Shown("MainMenuPanel/MailNotify"));
     }
 
     [Fact]
@@ -111,7 +111,7 @@ public class MenuTests
         Boot.Click("SciencetreeBtn");
         Assert.True(Toast(GamePlayUtility.StringReplaceDigit(2176, level.ToString())));
         Assert.False(Open<TechTreePanel>());
-        Boot.Click("ShipButtonPrototype(Clone)[1]");
+        Boot.Click("ShipButtonPrototype(Clone)#2");
         Boot.Click("AboardShipBtn");
         Assert.True(Toast(503));
         Assert.False(Open<ShipOfficerPanel>());
