@@ -19,12 +19,17 @@ namespace GameServer
             s.Push((int)SToCEventCode.C_GetPlayerActInfo, ans);
         }
 
-        // 2600: an activity's reward (param: its number, 1 on); actID 0 is a gift code (SettingPanel), and this server knows none.
+        // 2600: an activity's reward (param: its number, 1 on); actID 0 is a gift code (SettingPanel, MenuHandlers).
         [Command(CToSEventCode.S_GetActAward)]
         public static void GetActAward(Session s, Packet p)
         {
             Req_getActAward req = p.Read<Req_getActAward>();
-            int error = req.actID == 0 ? Session.Code(ServerErrorCode.ErrCDKeyNoExist) : s.Account.ClaimAct(req.actID, req.param);
+            if (req.actID == 0)
+            {
+                MenuHandlers.RedeemCode(s, p, req.param);
+                return;
+            }
+            int error = s.Account.ClaimAct(req.actID, req.param);
             if (error != 0) s.Error(p, error);
             else s.Answer(p, req);
         }

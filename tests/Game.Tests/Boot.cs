@@ -34,15 +34,16 @@ static class Boot
         Player.LoadScene(Scenes.First);
     }
 
-    // What a new start of the program gives back (its statics outlive the objects here): no connection left open, no message box
-    // or marquee line queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended), Unity IAP not set up.
+    // What a new start of the program gives back (its statics outlive the objects here): no connection left open nor its answers queued,
+    // no message box or marquee line queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended), Unity IAP not set up.
     static void NewProgram()
     {
         NetManager.Disconnect();
         foreach (string iap in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(Purchaser).GetField(iap, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         foreach (var queue in new[] { (typeof(MessageBox), "m_BoxInfoList"), (typeof(MessageBox), "m_BoxInfoTimerDic"), (typeof(Horseracelamp), "MsgListLocal"),
-            (typeof(Horseracelamp), "MsgListServer"), (typeof(Horseracelamp), "HorseMsgListClockID"), (typeof(Horseracelamp), "AllClockID") })
+            (typeof(Horseracelamp), "MsgListServer"), (typeof(Horseracelamp), "HorseMsgListClockID"), (typeof(Horseracelamp), "AllClockID"),
+            (typeof(NetManager), "_dataList"), (typeof(NetManager), "_connectList") })
         {
             object q = queue.Item1.GetField(queue.Item2, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             q.GetType().GetMethod("Clear").Invoke(q, null);

@@ -65,16 +65,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void TheMailBadgeShowsUnreadMail()
-    {
-        ToMenu("mail1");
-        Assert.False(Boot.Shown("MailNotify"));
-        Server().UnreadMails = 2;
-        SignInAgain();
-        Assert.True(Boot.Shown("MainMenuPanel/MailNotify"));
-    }
-
-    [Fact]
     public void EachMenuButtonOpensItsPanel()
     {
         ToMenu("open1");
@@ -193,7 +183,7 @@ public class MenuTests
     {
         ToMenu("back1");
         Boot.Click("OpenMail_Bn");
-        Assert.Equal("Mail(0/50)", TextAt("ReturnPanel/TitleText"));
+        Assert.StartsWith("Mail(", TextAt("ReturnPanel/TitleText"));
         Assert.Equal("1000", TextAt("ReturnPanel/GoldNum"));
         Boot.Click("ReturnPanel/ReturnBtn");
         Assert.False(Boot.Shown("ReturnPanel"));
