@@ -1520,7 +1520,7 @@ public class MainMenuPanel : BaseUIClass
         if (data.playerShipInfos.Count > 0)
         {
             // auto select ship
-            if (Wars_Values.p_data.GetDockSelected() >= 0 && Wars_Values.p_data.p_ships[Wars_Values.p_data.GetDockSelected()].shipClass > 0)
+            if (Wars_Values.p_data.GetDockSelected() >= 0 && Wars_Values.p_data.p_ships[Wars_Values.p_data.GetDockSelected()].shipClass >= 0)
             {
                 SelectShip(Wars_Values.p_data.GetDockSelected());
             }
@@ -1528,7 +1528,7 @@ public class MainMenuPanel : BaseUIClass
             {
                 for (int i = 0; i < Wars_Values.p_data.p_dockOwned; i++)
                 {
-                    if (Wars_Values.p_data.p_ships[i].shipClass > 0)
+                    if (Wars_Values.p_data.p_ships[i].shipClass >= 0)
                     {
                         Wars_Values.p_data.SetDockSelected(i);
                         this.SelectShip(i);
