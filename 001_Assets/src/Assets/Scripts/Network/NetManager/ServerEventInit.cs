@@ -295,6 +295,12 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
     {
         DebugHandler.Log("ServerEventMgr._onSignalRecover");
         Singleton<CommonFunc>.Instance.ShowSendMsgBox(MessageBoxType.Login);
+        SendLogin(Wars_Values.p_data.playerName);
+    }
+
+    //登录游戏服务器(1001), 构建方式与 _loginWithName 相同; playerName 为空时不带名字
+    public void SendLogin(string playerName)
+    {
         NetManager.Send(new Req_Login()
         {
             certStr = NetManager.loginInfo.key,
@@ -309,7 +315,7 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
             userID = System.Convert.ToInt32(NetManager.loginInfo.playerInfo.UserID),
             ver = NetManager.loginInfo.version,
             resourceVer = NetManager.loginInfo.resourceVer,
-            playerName = Wars_Values.p_data.playerName,
+            playerName = playerName,
         }, CToSEventCode.Login, null);
     }
 

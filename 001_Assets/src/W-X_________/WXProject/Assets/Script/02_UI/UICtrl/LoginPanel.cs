@@ -210,23 +210,9 @@ public class LoginPanel : BaseUIClass
         ShowPart(m_SelectServerPart);
     }
 
-    //与 ServerEventMgr._loginWithName 相同, 首次登录不带名字
+    //首次登录不带名字
     void LoginGameServer(SocketTcp socketTcp)
     {
-        NetManager.Send(new MsgClass.Req_Login()
-        {
-            certStr = NetManager.loginInfo.key,
-            channel = NetManager.loginInfo.channel,
-            expireTime = NetManager.loginInfo.expireTime,
-            identity = System.Convert.ToInt32(NetManager.loginInfo.playerInfo.Identity),
-            imei = NetManager.loginInfo.imei,
-            locale = (int)Singleton<CommonFunc>.Instance.GetUsedLanguage(),
-            platType = System.Convert.ToInt32(NetManager.loginInfo.userInfo.PlatType),
-            playerID = System.Convert.ToInt32(NetManager.loginInfo.playerInfo.PlayerID),
-            sex = NetManager.loginInfo.sex,
-            userID = System.Convert.ToInt32(NetManager.loginInfo.playerInfo.UserID),
-            ver = NetManager.loginInfo.version,
-            resourceVer = NetManager.loginInfo.resourceVer,
-        }, CToSEventCode.Login, null);
+        Singleton<ServerEventMgr>.Instance.SendLogin(null);
     }
 }
