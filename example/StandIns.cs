@@ -21,6 +21,7 @@ public static class StandIns
             return;
         }
         Game = new GameServer.GameServer();
+        Game.GiftCodes["NAVY2017"] = 200;
         Account.ClockOffset = 0;
         Web = new WebServer();
         Web.EmailBound = id => Game.Update(id, a => a.BindEmail());

@@ -117,6 +117,12 @@ namespace GameServer
                 activeDocks = a.ActiveDocks,
                 progress = a.Progress,
                 createTime = a.CreateTime,
+                premium = a.VipEnd,
+                win = a.Wins,
+                loss = a.Losses,
+                equal = a.Ties,
+                shipSunk = a.ShipsSunk,
+                beSunked = a.TimesSunk,
                 speaker = a.Speakers,
             };
             ans.completedMissionIDs.AddRange(a.CompletedMissions);

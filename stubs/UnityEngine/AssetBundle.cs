@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts (or Unity components) its lines name (none: the one named like it), or JSON {"Script": {"field":
-// value, ...}} giving the scripts with their serialized field values (a part of the prefab by its path, "Name", "Parent/Name", "Name@x,y,z" at a local
-// position, or "Name:Component+Component", also for an object field; a key "Name:Component" gives a part's own values; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D,
-// .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// value, ...}} giving the scripts with their serialized field values (a part of the prefab by its path, "Path/Name", "Path/Name@x,y,z" at a local
+// position, or "Path/Name:Component+Component", "-" first if it starts inactive, also for an object field; a key "Path/Name:Component" gives a part's
+// own values; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -114,7 +114,7 @@ namespace UnityEngine
             {
                 if (r.TokenType != JsonToken.String) return null;
                 if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return m_Bundle?.Load((string)r.Value, t);
-                string[] part = ((string)r.Value).Split(':'), at = part[0].Split('@');
+                string[] part = ((string)r.Value).TrimStart('-').Split(':'), at = part[0].Split('@');
                 Transform child = m_Root.transform;
                 foreach (string step in at[0].Split('/'))
                 {
@@ -127,6 +127,7 @@ namespace UnityEngine
                     float[] xyz = at[1].Split(',').Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                     child.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
                 }
+                if (((string)r.Value).StartsWith("-")) child.gameObject.SetActive(false);
                 Component named = null;
                 foreach (string k in part.Length > 1 ? part[1].Split('+') : new string[0])
                 {
