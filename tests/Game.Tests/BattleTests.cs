@@ -13,7 +13,7 @@ public class BattleTests
 
     // A player at the main menu with the first ship of Germany (a Z1 in dock 0), ready to sail: a new account named and its nation chosen,
     // the setup applied to its state on the server, and the game started again and signed in (the nation made progress 2).
-    static GameServer.Account ToMenu(Action<GameServer.Account> setup = null)
+    internal static GameServer.Account ToMenu(Action<GameServer.Account> setup = null)
     {
         Boot.Start();
         Boot.ToTitle();
@@ -42,7 +42,7 @@ public class BattleTests
         Boot.Until(() => Boot.Shown("BattleStartPanel/m_StartBattleBtn"));
     }
 
-    static Wars_SceneManage ToBattle()
+    internal static Wars_SceneManage ToBattle()
     {
         ToStartPanel("m_MissionBtn");
         Boot.Click("m_MissionBtnsTransList0/ClickBK");
