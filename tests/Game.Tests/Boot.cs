@@ -128,6 +128,7 @@ sealed class SecondPlayer
         m_Socket.ConnectAsync("127.0.0.1", StandIns.Game.Port, s => Send(new Req_Login { playerID = id, playerName = name }, CToSEventCode.S_Login), null);
         Boot.Until(() => login.Count == 1);
         Send(new Req_JoinChatChannel { option = 1 }, CToSEventCode.S_JoinChatChannel);
+        Boot.Until(() => Account.MenuChat == 1);    // the join has no answer: heard once the server holds it
     }
 
     public GameServer.Account Account { get { return StandIns.Game.FindAccount(Id); } }
