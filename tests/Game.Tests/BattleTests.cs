@@ -9,7 +9,7 @@ using Xunit;
 // Issue 13: battle mode select, matchmaking, the battle scene and the way back to the menu.
 public class BattleTests
 {
-    static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
+    internal static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
 
     // A player at the main menu with the first ship of Germany (a Z1 in dock 0), ready to sail: a new account named and its nation chosen,
     // the setup applied to its state on the server, and the game started again and signed in (the nation made progress 2).
@@ -78,7 +78,7 @@ public class BattleTests
     }
 
     // Fires the main guns at target and reports each shell's contact with its hull (the stand-in has no physics world to find it).
-    static int Salvo(Wars_ShipLocalValue target)
+    internal static int Salvo(Wars_ShipLocalValue target)
     {
         Aim(target);
         Wars_BulletsControl[] shells = null;
@@ -90,7 +90,7 @@ public class BattleTests
         return shells.Length;
     }
 
-    static Wars_ShipLocalValue NearestEnemy()
+    internal static Wars_ShipLocalValue NearestEnemy()
     {
         return Wars_SceneManage._ins.playerObj.Values.Where(s => s.playerTeam != NFLSceneManager.player.playerTeam && !s.sunk)
             .OrderBy(s => Vector3.Distance(s.transform.position, NFLSceneManager.player.transform.position)).FirstOrDefault();
