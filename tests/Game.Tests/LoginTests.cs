@@ -88,7 +88,7 @@ public class LoginTests
         Boot.Type("m_AccountInput", "captain3");
         Boot.Type("m_PasswordInput", "wrong");
         Boot.Click("m_LoginBtn");
-        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText"));
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText") && TextAt("m_ContentText") != "Talking to the server...");
         Assert.Equal("Wrong account or password.", TextAt("m_ContentText"));
         Assert.False(Boot.Shown("m_EnterGameBtn"));
     }

@@ -159,8 +159,7 @@ public class TeamTests
         Box("Only the leader can do that.");
 
         bob.Send(new Req_LeaveTeam(), CToSEventCode.S_LeaveTeam);
-        Boot.Until(() => Wars_Values.p_data.teamInfo.members.Count == 1);
-        Assert.Equal(0, Wars_Values.p_data.teamInfo.members[0].memberID);
+        Boot.Until(() => Wars_Values.p_data.teamInfo.members.Count == 1 && Wars_Values.p_data.teamInfo.members[0].memberID == 0);   // Alice leads
         Assert.True(Boot.Shown("LeaderBtnObj/TeamMemDissolveBtn"));
     }
 }
