@@ -367,6 +367,7 @@ public static class Scenes
             .Concat(new[] { ("m_ShipTypesImageList", 13), ("m_DamageNumImages", 7), ("m_NumImages", 10), ("m_MvpImages", 2), ("m_ExpressionTypeImages", 4) }
                 .SelectMany(l => Enumerable.Range(0, l.Item2).Select(i => l.Item1 + i + ":Image")))
             .Concat(Enumerable.Range(0, 4).SelectMany(i => new[] { "-m_ExpressionTrans" + i, "m_ExpressionTrans" + i + "/Icon:Image", "m_ExpressionTrans" + i + "/Num:Text" })).ToArray(),
+        ["MinimapPanel"] = new[] { "-deployContentCtrl:MinimapBotDeployContentCtrl", "-mapCapturePointPrefab:MinmapCapturePointSelfCtrl" },
         ["CollectionBookPanel"] = new[] { "Body", "Body/Unlocked:Text", "Body/UnlockedNumber:Text", "Body/FilterButton", "Body/FilterButton/FilterJobText:Text",
             "Body/FilterButton/FilterCountryText:Text", "-Body/IconPrototype:OfficerIcon" },
     };
@@ -420,7 +421,9 @@ public static class Scenes
     static IEnumerable<string> BattleMap()
     {
         const string A = "UI/ArmorSystem/", C = "UI/CtrlUI/", G = C + "AimerSystem/gunAimIcon", K = "UI/KillMessage/", S = "UI/BattleSettingPanel/";
-        var o = new List<string> { "UI:UIManager", "Wars_SceneManage syncShips=[] syncPlanes=[] teamA=[] teamB=[]", "Wars_SceneManage/TestWave0",
+        var o = new List<string> { "BattleCamera LockedTarget=null _focusShip=null _focusSqaud=null", "BattleCamera/camTrans", "BattleCamera/camTrans/camMain:Camera tag=MainCamera", "BattleCamera/ruler:RulerControl m_BattleCam=\"BattleCamera\"", "UI:UIManager", "Wars_SceneManage syncShips=[] syncPlanes=[] teamA=[] teamB=[]",
+            "UI/TargetingSystem LockedTarget=null TargetShipHullIcon=[{},{},{},{},{},{},{},{},{},{},{},{},{},{}]", "UI/TargetingSystem/MarkerParent", "UI/RangeText:Text", "-UI/TargetingSystem/markerObject:TargetMarker targetShip=null _targetSystem=null", "UI/TargetingSystem/markerObject/Distance:Text",
+            "UI/TargetingSystem/markerObject/PlayerName:Text", "-UI/TargetingSystem/planeMarkerObject:PlaneTargetMarker m_planeSquad=null", "Wars_SceneManage/TestWave0",
             "Wars_SceneManage/TestWave1", "UI/ArmorSystem", A + "Player_HPUI:Image", A + "HPtext:Text", A + "Fire_breaking_out:Image", A + "Left_time_fire:Text",
             A + "Flooding_Water:Image", A + "Left_time_Water:Text",
             "UI/CtrlUI:WeaponControl HEAP=[{},{}]", C + "FireButton:Text m_Text=Fire", C + "ShootModeBtn:Image+Button", C + "AutoAim", C + "BulletTypeBtn:Image",
