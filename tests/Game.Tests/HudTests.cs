@@ -35,4 +35,33 @@ public class HudTests
         Assert.Equal((settle.playerLevel, settle.playerExp, money + settle.chgNormalMoney), (Wars_Values.p_data.p_level, Wars_Values.p_data.p_exp, Wars_Values.p_data.p_moneyN));
         Assert.Equal((a.Level, a.Exp, a.NormalMoney), (Wars_Values.p_data.p_level, Wars_Values.p_data.p_exp, Wars_Values.p_data.p_moneyN));
     }
+
+    static int OwnShells()
+    {
+        return UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().Count(b => b.gameObject.activeInHierarchy && b.GetShootGunInfo().shipValue == NFLSceneManager.player);
+    }
+
+    // The player taps an enemy (the tap's raycast on its hull is what the test gives: there is no physics world here), turns the guns on it
+    // with the aim button and fires; a second press while the guns reload gives the reason.
+    [Fact]
+    public void ALockedTargetInRangeIsFiredOnAndTheGunsReloadingIsTheReasonAnotherPressCannotFire()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        Wars_ShipLocalValue enemy = BattleTests.NearestEnemy();
+        Vector3 me = NFLSceneManager.player.transform.position, to = enemy.transform.position;
+        TargetingSystem.SetLockTarget(enemy);
+        Boot.Click("CtrlUI/AutoAim");
+        Boot.Until(() => enemy.IsMarkerableByPlayer && BattleCamera._ins.IsAutoAim);
+
+        Assert.Equal(enemy, TargetingSystem.GetLockedTarget());
+        Text distance = UnityEngine.Object.FindObjectOfType<TargetingSystem>()._targets[enemy].Distance;   // its marker
+        Boot.Until(() => distance.text != "");
+        Assert.Equal(Vector3.Distance(me, enemy.transform.position).ToString("F2") + " m", distance.text);
+        Assert.True(Vector3.Distance(me, to) < WeaponControl.GetPlayerCurrentGunRange());
+        Assert.InRange(Mathf.DeltaAngle(NFLSceneManager.player.faceAngle, Mathf.Atan2(to.x - me.x, to.z - me.z) * Mathf.Rad2Deg), -1f, 1f);
+        Boot.Until(() => OwnShells() > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
+        Boot.Click("CtrlUI/FireButton");
+        Assert.Equal("The guns are reloading.", TextAt("ErrorMessage/GridRoot/MessageList0"));
+    }
 }
