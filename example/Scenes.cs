@@ -367,7 +367,9 @@ public static class Scenes
             .Concat(new[] { ("m_ShipTypesImageList", 13), ("m_DamageNumImages", 7), ("m_NumImages", 10), ("m_MvpImages", 2), ("m_ExpressionTypeImages", 4) }
                 .SelectMany(l => Enumerable.Range(0, l.Item2).Select(i => l.Item1 + i + ":Image")))
             .Concat(Enumerable.Range(0, 4).SelectMany(i => new[] { "-m_ExpressionTrans" + i, "m_ExpressionTrans" + i + "/Icon:Image", "m_ExpressionTrans" + i + "/Num:Text" })).ToArray(),
-        ["MinimapPanel"] = new[] { "-deployContentCtrl:MinimapBotDeployContentCtrl", "-mapCapturePointPrefab:MinmapCapturePointSelfCtrl" },
+        ["MinimapPanel"] = new[] { "-deployContentCtrl:MinimapBotDeployContentCtrl", "-mapCapturePointPrefab:MinmapCapturePointSelfCtrl", "-ShipTagPrefab:MinimapShipTag" },
+        ["MinimapShipTag"] = new[] { ". ShipTypeList=[" + string.Join(",", Enumerable.Repeat("{}", 13)) + "]" },
+        ["MinmapCapturePointSelfCtrl"] = new[] { ". IconList=[{},{},{},{},{},{}]", "PointObj:Image", "AddScoreText:Text", "Status0/Fill:Image", "Status1/Fill:Image", "SpecStatus/Fill:Image" },
         ["CollectionBookPanel"] = new[] { "Body", "Body/Unlocked:Text", "Body/UnlockedNumber:Text", "Body/FilterButton", "Body/FilterButton/FilterJobText:Text",
             "Body/FilterButton/FilterCountryText:Text", "-Body/IconPrototype:OfficerIcon" },
     };
@@ -422,7 +424,7 @@ public static class Scenes
     {
         const string A = "UI/ArmorSystem/", C = "UI/CtrlUI/", G = C + "AimerSystem/gunAimIcon", K = "UI/KillMessage/", S = "UI/BattleSettingPanel/";
         var o = new List<string> { "BattleCamera LockedTarget=null _focusShip=null _focusSqaud=null", "BattleCamera/camTrans", "BattleCamera/camTrans/camMain:Camera tag=MainCamera", "BattleCamera/ruler:RulerControl m_BattleCam=\"BattleCamera\"", "UI:UIManager", "Wars_SceneManage syncShips=[] syncPlanes=[] teamA=[] teamB=[]",
-            "UI/TargetingSystem LockedTarget=null TargetShipHullIcon=[{},{},{},{},{},{},{},{},{},{},{},{},{},{}]", "UI/TargetingSystem/MarkerParent", "UI/RangeText:Text", "-UI/TargetingSystem/markerObject:TargetMarker targetShip=null _targetSystem=null", "UI/TargetingSystem/markerObject/Distance:Text",
+            "-UI/CutShipPanel", "UI/CutShipPanel/CurrentShipname:Text", "UI/CutShipPanel/CutShipLeftBtn:Image", "UI/CutShipPanel/CutShipRightBtn:Image", "UI/TargetingSystem LockedTarget=null TargetShipHullIcon=[{},{},{},{},{},{},{},{},{},{},{},{},{},{}]", "UI/TargetingSystem/MarkerParent", "UI/RangeText:Text", "-UI/TargetingSystem/markerObject:TargetMarker targetShip=null _targetSystem=null", "UI/TargetingSystem/markerObject/Distance:Text",
             "UI/TargetingSystem/markerObject/PlayerName:Text", "-UI/TargetingSystem/planeMarkerObject:PlaneTargetMarker m_planeSquad=null", "Wars_SceneManage/TestWave0",
             "Wars_SceneManage/TestWave1", "UI/ArmorSystem", A + "Player_HPUI:Image", A + "HPtext:Text", A + "Fire_breaking_out:Image", A + "Left_time_fire:Text",
             A + "Flooding_Water:Image", A + "Left_time_Water:Text",
@@ -441,6 +443,9 @@ public static class Scenes
             o.AddRange(new[] { A + "Deck" + i + ":Image", A + "BeltLeft" + i + ":Image", A + "BeltRight" + i + ":Image", "-" + K + "MessageList" + i + ":KillMessageSlot",
                 K + "MessageList" + i + "/Message:Text", S + "m_Operations" + i });
         for (int i = 0; i < 4; i++) o.Add(S + "m_Qualitys" + i);
+        const string P = "UI/CapturePointStatePanel/", Q = P + "OnePointParent/Point0", I = " IconList=[{},{},{},{},{},{}]";
+        o.AddRange(new[] { "UI/CapturePointStatePanel", P + "FriendScoreText:Text m_Text=0", P + "EnemyScoreText:Text m_Text=0", P + "AddPoints", P + "OnePointParent", Q + ":CapturePointStateCtrl" + I, Q + "/Status0", Q + "/Status0/Fill:Image",
+            Q + "/Status1", Q + "/Status1/Fill:Image", Q + "/SpecStatus", Q + "/SpecStatus/Fill:Image", "-" + P + "PointMarkerPrefab:ScenePointStateCtrl" + I, "UI/MapBtn:MapOpenBtnCtrl" });
         o.Add("DelayHideChangeScenePanel");
         return o;
     }

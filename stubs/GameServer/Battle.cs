@@ -28,7 +28,7 @@ namespace GameServer
         public bool Sunk { get { return Hp <= 0; } }
     }
 
-    public sealed class Battle
+    public sealed partial class Battle
     {
         public const int TickMs = 200;
         public const int PvpSeconds = 600;              // a fleet battle's time; a mission's is its MissionData missionTime
@@ -455,6 +455,7 @@ namespace GameServer
                 return;
             }
             foreach (Seat bot in Seats.Where(s => s.Account == null && !s.Sunk).ToList()) MoveBot(bot);
+            if ((_ticks + 1) % (1000 / TickMs) == 0) Capture();
             if (++_ticks % (1000 / TickMs) == 0)
                 foreach (Seat s in Seats.Where(s => !s.Sunk && s.BurnUntil > Account.Now()).ToList()) if (!Over) Burning(s);
         }

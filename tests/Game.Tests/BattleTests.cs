@@ -35,7 +35,7 @@ public class BattleTests
     }
 
     // From the menu's Battle button, a mode chosen and its start panel shown.
-    static void ToStartPanel(string mode)
+    internal static void ToStartPanel(string mode)
     {
         Boot.Click("MainMenuPanel/BattleButtonObj");
         Boot.Click("BattleModeSelectPanel/" + mode);

@@ -64,4 +64,24 @@ public class HudTests
         Boot.Click("CtrlUI/FireButton");
         Assert.Equal("The guns are reloading.", TextAt("ErrorMessage/GridRoot/MessageList0"));
     }
+
+    // A fleet battle (bots fill the teams after the room's wait); the player's ship sails into the contended centre point (no physics
+    // world moves it here: the test puts it where its engines would) and holds it until it is its team's; the opened map shows it so.
+    [Fact]
+    public void HoldingACapturePointMakesItThePlayersTeamsOnTheMinimap()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToStartPanel("m_PvpBtn");
+        Boot.Click("BattleStartPanel/m_StartBattleBtn");
+        Assert.True(Player.FramesUntil(() => Player.ActiveScene == "BattleMap01" && Wars_SceneManage._ins != null && Wars_SceneManage._ins.playerObj != null
+            && Wars_SceneManage._ins.playerObj.Count == 6 && Wars_SceneManage._ins.playerObj.Values.All(s => s.ready), 30000));
+        NFLSceneManager.player.transform.position = new Vector3(10f, 0f, 10f);     // the centre point: [0,0], radius 80
+
+        Assert.True(Player.FramesUntil(() => Wars_Values.p_data.occupyPvpInfoDic.TryGetValue(2, out Ans_CPInfoUpdate cp) && cp.status == 1, 30000));
+        Assert.Equal(NFLSceneManager.player.playerTeam, Wars_Values.p_data.occupyPvpInfoDic[2].holdTeam);
+        Boot.Click("UI/MapBtn");
+        MinmapCapturePointSelfCtrl point = UnityEngine.Object.FindObjectOfType<MinimapPanel>().pointObjDic[2].GetComponent<MinmapCapturePointSelfCtrl>();
+        Assert.True(point.Status1.activeInHierarchy && !point.Status0.activeInHierarchy);     // held, no longer neutral
+        Assert.Equal(UnityEngine.Object.FindObjectOfType<CapturePointStatePanel>().Blue, point.Status1.transform.Find("Fill").GetComponent<Image>().color);
+    }
 }
