@@ -30,6 +30,15 @@ static class Program
         return 0;
     }
 
+    // A finger drawn across the open screen (not on the UI) from its centre by (dx, dy) pixels, a frame for each touch phase.
+    static void Drag(float dx, float dy)
+    {
+        Vector2 a = new Vector2(Screen.width / 2f, Screen.height / 2f), b = a + new Vector2(dx, dy);
+        foreach (Touch t in new[] { new Touch { phase = TouchPhase.Began, position = a }, new Touch { phase = TouchPhase.Moved, position = b, deltaPosition = b - a },
+            new Touch { phase = TouchPhase.Ended, position = b } }) { Devices.SetTouches(t); Player.Frame(); }
+        Devices.SetTouches();
+    }
+
     static void Run(string[] w)
     {
         switch (w[0])
@@ -40,9 +49,10 @@ static class Program
             case "release": Pointer.Release(); break;
             case "type": Pointer.Type(ScreenPrinter.Find(w[1]), w.Length > 2 ? w[2] : ""); break;
             case "key": Devices.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Player.Frame(); Devices.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
+            case "drag": Drag(float.Parse(w[1]), float.Parse(w[2])); break;
             case "screen": ScreenPrinter.Print(Console.Out); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("! commands: frames N, click PATH, press PATH, release, type PATH TEXT, key NAME, screen, quit"); break;
+            default: Console.WriteLine("! commands: frames N, click PATH, press PATH, release, type PATH TEXT, key NAME, drag DX DY, screen, quit"); break;
         }
     }
 }

@@ -278,7 +278,13 @@ public static class Scenes
         ["BattleMap01"] = BattleMap().ToArray(),
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
         // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
-        ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null",
+        ["Tutorial"] = new[] { "MainCamera:Camera tag=MainCamera", "TutorialCamera ruler=null lockedTarget=null",
+            "TutorialManager StepParent=\"TutorialManager\" MarkerParent=\"UI/Markers\" TutorialShipsPrefab=[\"ShipPrefabs/Cruiser\",\"ShipPrefabs/Destroyer\"] WoErKe_Rot={\"x\":0,\"y\":270,\"z\":0} StepList=["
+            + string.Join(",", Enumerable.Range(0, 8).Select(i => "\"TutorialManager/Step" + i + "\"")) + "]", "-TutorialManager/Step0", "-TutorialManager/Step1:Step1Ctrl",
+            "-TutorialManager/Step2:Step2Ctrl", "-TutorialManager/Step3:Step3Ctrl", "-TutorialManager/Step4:Step4Ctrl", "-TutorialManager/Step5:Step5Ctrl", "-TutorialManager/Step6:Step6Ctrl",
+            "-TutorialManager/Step7:StepHelper StartPlayList=[\"TutorialManager/Step7/Done\"]", "-TutorialManager/Step7/Done:WaitTime Duration=3 NextStep=Next",
+            "-ShipPrefabs", TutorialShip("Cruiser"), TutorialShip("Destroyer"),
+            "-TutorialManager/markerObject:TutorialMaker targetShip=null",
             "TutorialSoundManager:TutorialSoundManager+AudioSource OfficerClips=[{},{},{},{},{},{},{},{},{},{},{},{},{}]", "TutorialSoundManager/BackGroundMusic:AudioSource", "UI:UIManager", "-UI/Officer:TutorialOffiecrCtrl", "-UI/Dialog:TutorialDialog+Animation", "UI/Dialog/Text:Text",
             "-UI/SceneEndMenu:TutorialSceneEndMenu", "UI/SceneEndMenu/Button_EnterGame:Button", "UI/SceneEndMenu/Button_EnterGame/Text:Text+InitConstantText m_Index=30007",
             "-UI/ProgressMenu:TutorialProgressMenu", "UI/ProgressMenu/Button_GoingOn:Button", "UI/ProgressMenu/Button_GoingOn/Text:Text+InitConstantText m_Index=30152",
@@ -292,11 +298,14 @@ public static class Scenes
             "UI/ShipSpeedControl2/m_SpeedBtns6", "UI/ShipSpeedControl2/m_SpeedBtns7", "UI/ShipSpeedControl2/m_SpeedBtns8", "UI/ShipSpeedControl2/m_SpeedBtns9",
             "UI/ShipSpeedControl2/Text:Text+InitConstantText m_Index=30156", "-UI/JoyStick", "UI/JoyStick/JoyBase",
             "UI/JoyStick/JoyBase/JoyControl:DragUI", "UI/JoyStick/Text:Text+InitConstantText m_Index=30157", "-UI/SpeedControl", "-UI/TurningIndicator:TutorialTurningIndicator",
+            "UI/Markers", "-UI/PerspectivePrompt:TutorialPerspectivePrompt+Animation", "-UI/TelescopeBut:TutorialTelescopeButCtrl",
+            "UI/TelescopeBut/Text:Text+InitConstantText m_Index=30155", "-UI/Crosshair_Main:TutorialCrossShair position={\"x\":640,\"y\":360,\"z\":0}", "-UI/LockedEnemyClickZone:TutorialLockedEnemyClickZone",
+            "-UI/GunDirPrompt:TutorialGunDirPrompt+Animation", "UI/FingerHint", "-UI/FingerHint/Finger:TutorialFingerCtrl", "-UI/CtrlUI/Reload",
             "-UI/TutorialOfficer:OfficerPanelCtrl Posts=[\"UI/TutorialOfficer/Post0\",\"UI/TutorialOfficer/Post1\"]", "UI/TutorialOfficer/Post0:RawImage",
             "UI/TutorialOfficer/Post1:RawImage", "UI/TutorialOfficer/NameText:Text", "UI/TutorialOfficer/DialogText:Text", "UI/TutorialOfficer/TipText:Text",
             "-UI/VictoryOfficer:OfficerPanelCtrl Posts=[\"UI/VictoryOfficer/Post0\",\"UI/VictoryOfficer/Post1\"]", "UI/VictoryOfficer/Post0:RawImage",
             "UI/VictoryOfficer/Post1:RawImage", "UI/VictoryOfficer/NameText:Text", "UI/VictoryOfficer/DialogText:Text", "UI/VictoryOfficer/TipText:Text",
-            "Tutorial:TutorialPlayer StepList=[\"Tutorial/Briefing\",\"Tutorial/Helm\",\"Tutorial/Aim\",\"Tutorial/Fire\",\"Tutorial/Ammo\",\"Tutorial/Victory\"]",
+            "Tutorial:TutorialPlayer StepList=[\"Tutorial/Briefing\",\"Tutorial/Helm\",\"Tutorial/Aim\",\"Tutorial/Fire\",\"Tutorial/Ammo\",\"TutorialManager/Step1\",\"Tutorial/Victory\"]",
             "-Tutorial/Briefing:StepHelper StartPlayList=[\"Tutorial/Briefing/Officer\"]", "-Tutorial/Briefing/Officer:Step1_Officer Stepid=3 NextStep=Next",
             "-Tutorial/Helm:StepHelper StartPlayList=[\"Tutorial/Helm/Officer\"]", "-Tutorial/Helm/Officer:Step1_Officer Stepid=4 NextStep=Next",
             "Tutorial/Helm/RuddersChoicePanel:TutorialRudderChoicePanel", "Tutorial/Helm/RuddersChoicePanel/Rudder1:Button",
@@ -312,6 +321,13 @@ public static class Scenes
             "-Tutorial/Victory/Officer:Step6_Officer TutorialOfficer=\"UI/VictoryOfficer\" weaponCtrl=\"UI/CtrlUI\" Duration=15 NextStep=End",
             "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60" },
     };
+
+    // A ship the tutorial's manager copies: a hull alone (no guns, planes, smoke or deck of its own).
+    static string TutorialShip(string name)
+    {
+        return "ShipPrefabs/" + name + ":Wars_ShipLocalValue+Wars_ShipManager+TutorialEnemyCheckBullets HitNum=100 shipManager=\"ShipPrefabs/" + name + "\" HangerAnimationManager=null"
+            + " deckUI=null smokePoint=null FlyingSquads=[] AAGuns=[] smokePool=[] gunMounted=[] CarriedPlaneData=[] CarriedPlaneWeaponData=[]";
+    }
 
     // The parts of the game's prefabs that a blank placeholder can't guess, by script ("Path/Name:Component", "-": starts hidden): an officer
     // icon's star prototypes are images and its badges hold their texts; a panel's views lie in the body it shows and hides.
