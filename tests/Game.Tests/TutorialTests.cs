@@ -265,4 +265,25 @@ public class TutorialTests
         Assert.Equal(Step.Step7, manager.CurrentStep);
         Boot.Until(() => Boot.Shown("VictoryOfficer/DialogText"));
     }
+
+    [Fact]
+    public void TheFireDrillsTargetIsSpawnedAndAShellOnItLowersItsHPAndShowsTheHit()
+    {
+        NewPlayerInTutorial("cadet11");
+        ToAim();
+        Boot.Click("TutorialOfficer");
+        Boot.Click("Telescope");
+        Line(Fire);
+        Boot.Click("TutorialOfficer");
+        Wars_ShipLocalValue target = ScreenPrinter.Find("Fire/Target").GetComponent<ShipPlayer>().GetShipComp();
+        Assert.True(target.gameObject.activeInHierarchy && target.playerTeam == 1 && target.gunMounted.Length > 0);
+        Boot.Click("FireButton");
+        Line(Ammo);
+        Assert.Equal(5200, target.hp);
+        Assert.False(Boot.Shown("KillMessage/HitMessage"));
+
+        Hits(target, 1);
+        Assert.Equal(5200 - 3000, target.hp);
+        Assert.Equal("Hit!", TextAt("KillMessage/HitMessage/Message"));
+    }
 }
