@@ -277,7 +277,8 @@ public static class Scenes
             "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).Concat(BattlePanels()).ToArray(),
         ["BattleMap01"] = BattleMap().ToArray(),
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
-        // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
+        // that waits for the player's tap on the HUD); after the drills its step is TutorialManager's Step1, whose stages then follow one another
+        // (StepNCtrl: the fleet, the enemy, look, telescope, lock, aim, fire) until Step7 hands back; TutorialManager's end is SceneToEnd.
         ["Tutorial"] = new[] { "MainCamera:Camera tag=MainCamera", "TutorialCamera ruler=null lockedTarget=null",
             "TutorialManager StepParent=\"TutorialManager\" MarkerParent=\"UI/Markers\" TutorialShipsPrefab=[\"ShipPrefabs/Cruiser\",\"ShipPrefabs/Destroyer\"] WoErKe_Rot={\"x\":0,\"y\":270,\"z\":0} StepList=["
             + string.Join(",", Enumerable.Range(0, 8).Select(i => "\"TutorialManager/Step" + i + "\"")) + "]", "-TutorialManager/Step0", "-TutorialManager/Step1:Step1Ctrl",
