@@ -94,7 +94,7 @@ public static class Scenes
             "UI/ExitLogin", "-UI/ExitLogin/SystemMenuBK", "-UI/ExitLogin/SystemMenu", "UI/ExitLogin/SystemMenu/Exit:Text+InitConstantText m_Index=30008",
             "UI/ExitLogin/SystemMenu/RetrurnGame:Text+InitConstantText m_Index=30009", "HideChangeScenePanel" },
         ["Menu"] = new[] { "TaskManager", "MenuSceneCondition RandomConditionList=[0,1,2]", "ShipViewCamera ShipViewUIComp=\"UI/ShipViewPanel\"",
-            "ShipViewCamera/Anchor", "ShipViewCamera/Anchor/ViewCamera:Camera", "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
+            "ShipViewCamera/Anchor", "ShipViewCamera/Anchor/ViewCamera:Camera tag=MainCamera", "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
             "UI/MainMenuPanel/PlayerLevelText", "UI/MainMenuPanel/ShipScroll:ScrollRect", "UI/MainMenuPanel/ShipScroll/Viewport",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content:HorizontalLayoutGroup", "-UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Name:Text",
@@ -274,7 +274,8 @@ public static class Scenes
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsCostValue:Text", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsInput:Text",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
-            "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).ToArray(),
+            "-UI/LookWeaponPanel m_WeaponColorList=[{},{},{},{},{},{}] m_WeaponIconList=[null,null,null,null] m_AMainGunObj=null", "UI/CoatingPanel",
+            "-UI/ShipUnlockPanel", "UI/ShipUnlockPanel/m_ReturnBtn", "-UI/DetailShipInfoPanel", "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).ToArray(),
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
         // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
         ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null",
@@ -316,9 +317,37 @@ public static class Scenes
     // icon's star prototypes are images and its badges hold their texts; a panel's views lie in the body it shows and hides.
     static readonly Dictionary<string, string[]> s_Parts = new Dictionary<string, string[]>
     {
+        // The weapons screen: the ship's mounts by type and their labels, and the refit panel choosing a gun and its shells (MAP G18).
+        ["LookWeaponPanel"] = new[] { "m_ReturnBtnObj:Button", "m_GoldValue:Text", "m_SilverValue:Text", "m_SelectBKTrans", "m_SelectBKBtn", "ShipGunPanel",
+            "-ShipGunPanel/ShipGunPrefab:ShipGunWeap", "m_LabelParentObj", "-m_WeaponLabel:WeaponLable", "-m_RefitPanel:RefitPanel" }
+            .Concat(Enumerable.Range(0, 4).SelectMany(i => new[] { "-m_WeaponTypeItems" + i + ":Button",
+                "m_WeaponTypeItems" + i + "/Text:Text+InitConstantText m_Index=" + new[] { 403, 404, 405, 408 }[i], "m_LabelParentObj/m_AllLabelParent" + i })).ToArray(),
+        ["ShipGunWeap"] = new[] { "ShipGunicon:RawImage", "NullText:Text", "Num:Text", "-Lock:Image" },
+        ["WeaponLable"] = new[] { "m_BK:Image", "m_Icon:Image", "m_Num:Text" },
+        ["RefitPanel"] = new[] { "Tittle:Text", "CloseBtn:Button", "AttriTitle:Text", "Names", "-Names/LeftWeapAttritexNamePrefab:Text", "Values",
+            "-Values/LeftWeapAttritexValuePrefab:Text", "ExcisionNameText:Text", "ExcisionValueTex:Text", "HighexplosiveName:Text", "HighexplosiveMinus:Button",
+            "HighexplosiveValue:Text", "HighexplosiveAdd:Button", "Bbtn", "Bbtn/ArmourpiercingName:Text", "Bbtn/ArmourpiercingMinus:Button",
+            "Bbtn/ArmourpiercingValue:Text", "Bbtn/ArmourpiercingAdd:Button", "AllSetbtn:Toggle", "AllSetbtn/AllSetbtnName:Text", "AllSetDescribe:Text", "Guns",
+            "-Guns/ShipGunPrefab:ShipGunWeap", "SelectGunBKTrans", "WeaponName:Text", "UsingText:Text", "Pricetex:Text", "SellValue:Text", "SureClick:Button",
+            "SureClick/Text:Text" },
+        // The coating screen: the paints of the ship's class, the chosen one's card (buy, apply) and the filter (MAP G20).
+        ["CoatingPanel"] = new[] { "HideAllBtn:Button", "HideAllBtn/HideAllBtnBg:Image", "m_CoatingPanel", "m_CoatingPanel/Coatingbtn:Button",
+            "m_CoatingPanel/Coatingbtn/Text:Text", "m_CoatingPanel/FlagBtn:Button", "m_CoatingPanel/FlagBtn/Text:Text", "m_CoatingPanel/Down",
+            "m_CoatingPanel/Down/HideAndShowBtn:Button", "m_CoatingPanel/Down/Slectbtn:Button", "m_CoatingPanel/Down/Slectbtn/SlectStateTex:Text",
+            "m_CoatingPanel/Down/m_ScrollView:ScrollRect", "m_CoatingPanel/Down/m_ScrollView/m_Content:GridLayoutGroup",
+            "m_CoatingPanel/Down/m_ScrollView/m_Content/SelectItemPrefab:CoatingSlectItem", "m_CoatingPanel/Down/SlectStateBg:Image",
+            "m_CoatingPanel/mid_CoatingPanel:MidCoatingPanel", "SlectPanelBg:Image", "SlectPanelBg/mid_SlectPanel:MidSelectPanel" },
+        ["CoatingSlectItem"] = new[] { "Icon:RawImage", "SmallBg", "SmallBg/MoneyIcon:Image", "SmallBg/MoneyNum:Text", "UsedState:Text" },
+        ["MidCoatingPanel"] = new[] { "Name:Text", "CloseBtn:Button", "Icon:RawImage", "Attribute:Text", "LiftTimeTex:Text", "OutofdateTime:Text",
+            "DownBtn:Button+Image", "DownBtn/DownBtnBg:Image", "DownBtn/DownBtnnum:Text", "DownBtn/UesedTex:Text" },
+        ["MidSelectPanel"] = new[] { "LeftTittle:Text", "RightTittle:Text" }.Concat(Enumerable.Range(0, 6).SelectMany(i => new[] {
+            (i < 3 ? "ListToggleLeft" + i : "ListToggleRight" + (i - 3)) + ":Toggle", (i < 3 ? "ListToggleLeft" + i : "ListToggleRight" + (i - 3)) + "/BtnLabel" + i + ":Text" })).ToArray(),
         ["OfficerIcon"] = new[] { "GoldStarPrototype:Image", "GrayStarPrototype:Image", "-IsNewIcon:Image", "IsNewIcon/NewText:Text", "-InUseIcon",
             "InUseIcon/InUseText:Text", "-SelectedIcon", "SelectedIcon/SelectedText:Text", "-HideIconObj", "HideIconObj/ClickToSelectText:Text",
             "HideIconObj/LockedText:Text" },
+        // A sort menu: its options (a check mark on the chosen one) and the background that closes it.
+        ["SortMenu"] = new[] { "BKButton", "Body", "Body/TitleText:Text" }.Concat(Enumerable.Range(0, 3).SelectMany(i => new[] { "Body/SortList" + i + ":CheckBox",
+            "Body/SortList" + i + "/EnablePic:Text m_Text=x", "Body/SortTextList" + i + ":Text" })).ToArray(),
         ["OfficerInventoryPanel"] = new[] { "PanelBody", "PanelBody/FilterField", "PanelBody/FilterField/FilterButton", "PanelBody/FilterField/FilterJobText:Text",
             "PanelBody/FilterField/FilterCountryText:Text", "PanelBody/SortField", "PanelBody/SortField/SortButton", "PanelBody/SortField/NowSortText:Text",
             "PanelBody/NormalBottomUI", "PanelBody/NormalBottomUI/GoDraw", "PanelBody/NormalBottomUI/GoDraw/GoDrawCardText:Text",
@@ -461,10 +490,11 @@ public static class Scenes
         foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent == null) go.SetActive(true);
     }
 
-    // An inspector value: plain (int, bool, string, enum), null (none set: left so), or JSON (arrays, lists, serializable classes; a string
+    // An inspector value: the object's tag, plain (int, bool, string, enum), null (none set: left so), or JSON (arrays, lists, serializable classes; a string
     // where an object is due names a scene object by its path, "Parent/Name").
     static void Inspector(GameObject go, string[] value, Dictionary<string, GameObject> scene, Dictionary<Component, HashSet<string>> set)
     {
+        if (value[0] == "tag") { go.tag = value[1]; return; }
         foreach (Component c in go.GetComponents<Component>())
         {
             FieldInfo f = c.GetType().GetField(value[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);

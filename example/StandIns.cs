@@ -26,7 +26,7 @@ public static class StandIns
         Web = new WebServer();
         Web.EmailBound = id => Game.Update(id, a => a.BindEmail());
         Web.Servers.Add(new WebServer.Server { ServerID = 1007, Port = Game.Start(), ServerName = "Pacific" });
-        foreach (string bundle in new[] { "Cfg", "Data", "Logic", "Sound", "Conditions", "Skybox", "Objects", "Icons" })
+        foreach (string bundle in new[] { "Cfg", "Data", "Logic", "Sound", "Conditions", "Skybox", "Objects", "Icons", "Effects" })
             Web.Bundles[bundle.ToLowerInvariant()] = WebServer.Zip(Path.Combine(Resources.Folder, bundle));
         Scenes.WebUrl = Web.Url;
     }

@@ -55,8 +55,9 @@ namespace GameServer
             ship.deckArmorF = v[3]; ship.deckArmorM = v[4]; ship.deckArmorR = v[5];
         }
 
-        // 2306: a gun (gunNum; -1 takes it off) and its two shell loads on a gun set, or on every set of that kind (option 1). The old gun
-        // and shells are sold back (sell, sellPerBind), the new bought (cost, costPerBind); the answer is the sets changed.
+        // 2306: a gun (gunNum; -1 takes it off) and its two shell loads on a gun set, or on every set of that kind (option 1). A new gun is
+        // bought with its shells (cost, costPerBind) and the old sold back with its own (sell, sellPerBind); the same gun buys or sells only the
+        // shells that change; the answer is the sets changed.
         [Command(CToSEventCode.S_ModifyGun)]
         public static void ModifyGun(Session s, Packet p)
         {
@@ -92,12 +93,10 @@ namespace GameServer
             foreach (int i in changed)
             {
                 PlayerShipGunInfo g = guns[i];
-                if (g.gunNum >= 0)
-                {
-                    JObject was = ShipData.Gun(g.gunNum);
-                    cost -= (g.gunNum == req.gunNum ? 0 : (int)was["sell"]) + (g.bulletA + g.bulletB) / (int)was["bind"] * (int)was["sellPerBind"];
-                }
-                if (gun != null) cost += (g.gunNum == req.gunNum ? 0 : (int)gun["cost"]) + (req.bulletA + req.bulletB) / (int)gun["bind"] * (int)gun["costPerBind"];
+                JObject was = g.gunNum < 0 ? null : ShipData.Gun(g.gunNum);
+                int binds = gun == null ? 0 : (req.bulletA + req.bulletB) / (int)gun["bind"], wasBinds = was == null ? 0 : (g.bulletA + g.bulletB) / (int)was["bind"];
+                if (gun != null && g.gunNum == req.gunNum) cost += (binds - wasBinds) * (int)gun[binds > wasBinds ? "costPerBind" : "sellPerBind"];
+                else cost += (gun == null ? 0 : (int)gun["cost"] + binds * (int)gun["costPerBind"]) - (was == null ? 0 : (int)was["sell"] + wasBinds * (int)was["sellPerBind"]);
                 g.gunNum = req.gunNum;
                 g.bulletA = gun == null ? 0 : req.bulletA;
                 g.bulletB = gun == null ? 0 : req.bulletB;

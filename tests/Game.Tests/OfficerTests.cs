@@ -61,6 +61,22 @@ public class OfficerTests
     }
 
     [Fact]
+    public void TheListIsSortedByTheOptionChosenInTheSortMenu()
+    {
+        ToMenuWithShip("off9");
+        Server.Officers[1].level = 5;
+        OpenOfficers();
+        Assert.Equal("Karl Weber", TextAt(Icon + "/OfficerName"));
+        Boot.Click("SortField/SortButton");
+        Boot.Click("SortMenuUI/Body/SortList1");
+        Boot.Click("SortMenuUI/BKButton");
+        Boot.Until(() => TextAt(Icon + "/OfficerName") == "Hans Vogel");
+        Assert.Equal("Lv.5", TextAt(Icon + "/Lv"));
+        Assert.Equal("Lv", TextAt("SortField/NowSortText"));
+        Assert.False(Boot.Shown("SortMenuUI/Body"));
+    }
+
+    [Fact]
     public void ADismissedOfficerLeavesWithItsDismissalPay()
     {
         ToMenuWithShip("off2");

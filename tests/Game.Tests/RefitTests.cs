@@ -5,7 +5,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 11 (G18-G21): a ship's armor, guns, parts, coating and aircraft, refitted from the main menu against the stand-in server.
+// Issue 11 (G18-G21): a ship's armor, guns and shells, parts, coating and aircraft, refitted from the main menu against the stand-in server.
 public class RefitTests
 {
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
@@ -91,32 +91,105 @@ public class RefitTests
         Player.Frames(20);
     }
 
+    const string Refit = "LookWeaponPanel/m_RefitPanel/";
+
     [Fact]
     public void AShellLoadOverTheDisplacementIsRefusedAndOneWithinIsSaved()
     {
         ToMenuWithShip("guns1");
+        PlayerShipInfo ship = Server.Ship(0);
+        ship.beltArmorF = ship.beltArmorM = 130; ship.beltArmorR = 132; ship.deckArmorF = 1; ship.deckArmorM = ship.deckArmorR = 0;
+        SignInAgain("guns1");
+        Boot.Click("MainMenuPanel/WeaponBtn");
+        Boot.Until(() => Boot.Shown("LookWeaponPanel/ShipGunPanel/0"));
+        Boot.Click("LookWeaponPanel/ShipGunPanel/0");
+        Assert.Equal("12.7cm SK C/34", TextAt(Refit + "WeaponName"));
+        Assert.Equal("3777/3780", TextAt(Refit + "ExcisionValueTex"));
+        for (int i = 0; i < 5; i++) Boot.Click(Refit + "Bbtn/ArmourpiercingAdd");
+        Assert.Equal("3782/3780", TextAt(Refit + "ExcisionValueTex"));
+        Boot.Click(Refit + "SureClick");
+        Assert.Equal("Over the ship's maximum displacement.", TextAt("ErrorMessage/GridRoot/MessageList0"));
+
+        for (int i = 0; i < 4; i++) Boot.Click(Refit + "Bbtn/ArmourpiercingMinus");
+        Boot.Click(Refit + "SureClick");
+        Boot.Until(() => Server.Guns[0][0].bulletB == 60 && !Boot.Shown("MessageBox/m_RootObj"));
+        Assert.Equal("3778/3780", TextAt(Refit + "ExcisionValueTex"));
+        Assert.Equal("60", TextAt(Refit + "Bbtn/ArmourpiercingValue"));
+        Assert.Equal(Account.StartNormalMoney - 20, Server.NormalMoney);
+    }
+
+    [Fact]
+    public void TheServerRefusesALoadOverTheDisplacementOrTheMagazineAndAGunTheMountCannotTake()
+    {
+        ToMenuWithShip("guns2");
         Server.NormalMoney = 1000000;
         Request(new Req_ModifyArmor { dockID = 0, armorValues = { 130, 130, 132, 1, 0, 0 } }, CToSEventCode.Req_ModifyArmor);
-        Assert.Equal(3777, Server.Ship(0).displacement);
         Request(new Req_ModifyGun { dockID = 0, setID = 0, gunNum = 0, bulletA = 100, bulletB = 100 }, CToSEventCode.ModifyGun);
-        Assert.Equal(50, Server.Guns[0][0].bulletB);
+        Request(new Req_ModifyGun { dockID = 0, setID = 0, gunNum = 0, bulletA = 150, bulletB = 60 }, CToSEventCode.ModifyGun);
+        Request(new Req_ModifyGun { dockID = 0, setID = 0, gunNum = 3, bulletA = 0, bulletB = 0 }, CToSEventCode.ModifyGun);
+        Assert.Equal(new[] { 0, 100, 50 }, new[] { Server.Guns[0][0].gunNum, Server.Guns[0][0].bulletA, Server.Guns[0][0].bulletB });
+        Assert.Equal(3777, Server.Ship(0).displacement);
+    }
 
-        Request(new Req_ModifyGun { dockID = 0, setID = 0, gunNum = 0, bulletA = 100, bulletB = 60 }, CToSEventCode.ModifyGun);
-        Assert.Equal(60, Server.Guns[0][0].bulletB);
-        Assert.Equal(3778, Server.Ship(0).displacement);
+    const string Paints = "CoatingPanel/m_CoatingPanel/Down/m_ScrollView/m_Content/SelectItemPrefab(Clone)", Card = "CoatingPanel/m_CoatingPanel/mid_CoatingPanel/";
+
+    static void OpenCoating()
+    {
+        Boot.Click("MainMenuPanel/ReformBtn");
+        Boot.Until(() => Boot.Shown(Paints + "#2"));
     }
 
     [Fact]
     public void ABoughtPaintIsAppliedToTheShip()
     {
         ToMenuWithShip("paint1");
-        Request(new Req_ChangeAppearance { dockID = 0, appearanceID = 1 }, CToSEventCode.CGChangeAppearanceReq);
-        Assert.Equal(-1, Server.Ship(0).camouflage);
-        Request(new Req_BuyAppearance { dockID = 0, appearanceID = 1, moneyType = 2 }, CToSEventCode.CGBuyAppearanceReq);
-        Assert.Equal(30000, Server.NormalMoney);
+        OpenCoating();
+        Boot.Click(Paints + "#2");
+        Assert.Equal("<size=42>Dazzle camouflage</size>", TextAt(Card + "Name"));
+        Assert.Equal("0_1", UIManager.ins.GetCompByName<MainMenuPanel>("MainMenuPanel").NowShipLocalValue.shipElements.ShipRenderers[0].sharedMaterial.name);
+        Boot.Click(Card + "DownBtn");
+        Assert.Equal("Spend 50 Gold on this Coating?", TextAt("m_ContentText"));
+        Boot.Click("m_OkBtn");
+        Boot.Until(() => TextAt("ReturnPanel/GoldNum") == "950");
         Assert.Contains(Server.Appearances, x => x.appearanceID == 1 && x.expireTime > Account.Now());
-        Request(new Req_ChangeAppearance { dockID = 0, appearanceID = 1 }, CToSEventCode.CGChangeAppearanceReq);
+
+        Boot.Click("ReturnPanel/ReturnBtn");
+        Boot.Until(() => Boot.Shown("MainMenuPanel/ReformBtn"));
+        OpenCoating();
+        Assert.Equal("<color=#c1c4cc><size=32>Owned</size></color>", TextAt(Paints + "/UsedState#2"));
+        Boot.Click(Paints + "#2");
+        Boot.Click(Card + "DownBtn");
+        Boot.Until(() => TextAt(Paints + "/UsedState#2").Contains("In use"));
         Assert.Equal(1, Server.Ship(0).camouflage);
+        Assert.Equal(1, Wars_Values.p_data.p_ships[0].camouflage);
+    }
+
+    [Fact]
+    public void ATimedPaintThatRunsOutIsForSaleAgain()
+    {
+        ToMenuWithShip("paint2");
+        Server.Appearances.Add(new PlayerAppearanceInfo { shipClass = 0, appearanceID = 1, expireTime = Account.Now() + 2 });
+        OpenCoating();
+        Assert.Contains("Owned", TextAt(Paints + "/UsedState#2"));
+        Account.ClockOffset = 10;
+        Boot.Until(() => TextAt(Paints + "/SmallBg/MoneyNum#2") == "<color=#f1cc6e><size=32>50</size></color>");
+        Assert.Equal("", TextAt(Paints + "/UsedState#2"));
+        Assert.Empty(Server.Appearances);
+    }
+
+    [Fact]
+    public void APaintIsNotSoldWithoutTheGoldNorAppliedBeforeItIsOwned()
+    {
+        ToMenuWithShip("paint3");
+        Server.GoldMoney = 10;
+        OpenCoating();
+        Boot.Click(Paints + "#2");
+        Boot.Click(Card + "DownBtn");
+        Boot.Click("m_OkBtn");
+        Boot.Until(() => Boot.Shown("m_ContentText") && TextAt("m_ContentText") == "Not enough gold.");
+        Request(new Req_ChangeAppearance { dockID = 0, appearanceID = 1 }, CToSEventCode.CGChangeAppearanceReq);
+        Assert.Empty(Server.Appearances);
+        Assert.Equal(-1, Server.Ship(0).camouflage);
     }
 
     [Fact]

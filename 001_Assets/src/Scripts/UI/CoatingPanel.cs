@@ -726,7 +726,7 @@ public class CoatingPanel : BaseUIClass {
             MonoSingleton<ErrorMessage>.Instance.SetErrorMsg(Wars_Values.stringsDic[503]);
             return;
         }
-        if (m_Ans_GetPlayerAppearenceInfo != null)
+        if (m_Ans_GetPlayerAppearenceInfo != null && m_Ans_GetPlayerAppearenceInfo.appearanceInfos.Count > 0)
         {
             int Class = m_Ans_GetPlayerAppearenceInfo.appearanceInfos[0].shipClass;
             if (Class != ShipClass) return;

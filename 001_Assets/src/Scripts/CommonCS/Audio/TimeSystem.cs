@@ -64,7 +64,11 @@ public class TimeSystem : MonoSingleton<TimeSystem>
             double timeLeft = clock.AlarmTime - now;
             if (timeLeft <= 0)
             {
-                RemoveAlarmClock(clock);
+                m_AlarmClocks.Remove(clock);
+                if (clock.RemoveAlarmCallback != null)
+                {
+                    clock.RemoveAlarmCallback(clock.ID);
+                }
                 if (clock.TimeUpCallback != null)
                 {
                     clock.TimeUpCallback(0, clock.TimeUpArg);
@@ -146,10 +150,7 @@ public class TimeSystem : MonoSingleton<TimeSystem>
 
     public void RemoveAlarmClock(AlarmClock clock)
     {
-        if (m_AlarmClocks.Remove(clock) && clock.RemoveAlarmCallback != null)
-        {
-            clock.RemoveAlarmCallback(clock.ID);
-        }
+        m_AlarmClocks.Remove(clock);
     }
 
     public void AddNextDayCallback(DelegateVoid callback)

@@ -431,7 +431,7 @@ public class LookWeaponPanel : BaseUIClass
         m_CurSelectType = -1;
         if (this.LastWeaponTypeItems >= 0)
         {
-            this.m_WeaponTypeItems[this.LastWeaponTypeItems].GetComponentInChildren<Text>().color = NotSelectCor;
+            this.m_WeaponTypeItems[this.LastWeaponTypeItems].GetComponentInChildren<Text>(true).color = NotSelectCor;
         }
         this.LastWeaponTypeItems = -1;
         this.LastWeapTypeObj = null;
@@ -590,7 +590,7 @@ public class LookWeaponPanel : BaseUIClass
         {
             this.m_WeaponTypeItems[this.LastWeaponTypeItems].GetComponentInChildren<Text>().color = NotSelectCor;
         }
-        this.m_WeaponTypeItems[val].GetComponentInChildren<Text>().color = SelectCor;
+        this.m_WeaponTypeItems[val].GetComponentInChildren<Text>(true).color = SelectCor;
         this.LastWeaponTypeItems = val;
         SetSelectBK(m_CurSelectType, val, ob);
         m_CurWeaponSets = m_TypesSetsInfoDic[m_CurSelectType].setsList.Count > 0 ? m_TypesSetsInfoDic[m_CurSelectType].setsList[0] : -1;
