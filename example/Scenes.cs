@@ -275,7 +275,8 @@ public static class Scenes
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
             "-UI/LookWeaponPanel m_WeaponColorList=[{},{},{},{},{},{}] m_WeaponIconList=[null,null,null,null] m_AMainGunObj=null", "UI/CoatingPanel",
-            "-UI/ShipUnlockPanel", "UI/ShipUnlockPanel/m_ReturnBtn", "-UI/DetailShipInfoPanel", "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).ToArray(),
+            "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).Concat(BattlePanels()).ToArray(),
+        ["BattleMap01"] = BattleMap().ToArray(),
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
         // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
         ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null",
@@ -397,6 +398,75 @@ public static class Scenes
 
     public static string[] Parts(string script) { return s_Parts.TryGetValue(script, out string[] parts) ? parts : null; }
 
+    // The Menu scene's battle panels (MAP G25): mode select, the start panel (missions and fleet battles, the ship, the sweep window) and the
+    // matchmaking countdown.
+    static IEnumerable<string> BattlePanels()
+    {
+        const string M = "UI/BattleModeSelectPanel/", B = "UI/BattleStartPanel/", W = B + "m_WipeObj/", C = "UI/CountDownTimePanel/";
+        var o = new List<string> { "-UI/BattleModeSelectPanel", M + "m_MissionBtn:Text+InitConstantText m_Index=669", M + "m_PvpBtn:Text+InitConstantText m_Index=670",
+            M + "m_ReturnBtn:Text+InitConstantText m_Index=30005", M + "m_GoldValue:Text", M + "m_SilverValue:Text",
+            "-UI/BattleStartPanel", B + "m_TitleText:Text", B + "m_ReturnBtn:Text+InitConstantText m_Index=30005", B + "m_OilAmountText:Text", B + "m_SilverAmountText:Text",
+            "-" + B + "m_BattleMaskObj", B + "m_MissionPart", B + "m_MissionPart/m_PuTongBtn", B + "m_MissionPart/m_PuTongBtn/Text:Text+InitConstantText m_Index=31003",
+            B + "m_MissionPart/m_PuTongBtn/m_PuTongSelectObj", B + "m_MissionPart/m_EMengBtn", B + "m_MissionPart/m_EMengBtn/Text:Text+InitConstantText m_Index=31004",
+            B + "m_MissionPart/m_EMengBtn/m_EMengSelectObj", B + "m_MissionPart/m_MissionSelectTrans", B + "m_PvpPart", B + "m_PvpPart/m_PvpSelectTrans", B + "m_MissionGetParent", B + "m_ShipStateListTrans" };
+        for (int i = 0; i < 3; i++)
+        {
+            string t = B + "m_MissionPart/m_MissionBtnsTransList" + i;
+            o.AddRange(new[] { t, t + "/Icon", t + "/Name:Text", t + "/Lock", t + "/Num:Image", t + "/ClickBK" });
+        }
+        for (int i = 0; i < 2; i++) o.AddRange(new[] { B + "m_PvpPart/m_PvpBtnsTransList" + i, B + "m_PvpPart/m_PvpBtnsTransList" + i + "/Name:Text", B + "m_PvpPart/m_PvpBtnsTransList" + i + "/ClickBK" });
+        for (int i = 0; i < 3; i++) o.AddRange(new[] { B + "Con" + i, B + "Con" + i + "/m_FinishConTextList" + i + ":Text", B + "m_MissionGetParent/Item" + i, B + "m_MissionGetParent/Item" + i + "/Icon:RawImage" });
+        for (int i = 0; i < 3; i++)     // a team's members (MaxTeamMember)
+        {
+            string t = B + "m_ShipStateListTrans/m_ShipStateItemList" + i;
+            o.AddRange(new[] { "-" + t, t + "/MemberInfo", t + "/MemberInfo/PlayerName:Text", t + "/MemberInfo/Leader", t + "/MemberInfo/Leader/LeaderIcon",
+                t + "/MemberInfo/Leader/DeleteBtn", t + "/MemberInfo/StateLine", t + "/MemberInfo/State:Text", t + "/MemberInfo/Icon:RawImage", t + "/InviteMember",
+                t + "/InviteMember/AddBK" });
+        }
+        o.AddRange(new[] { B + "m_ShipStateListTrans/m_ShipStateItem", B + "m_ShipStateListTrans/m_ShipStateItem/Icon:RawImage",
+            B + "m_ShipStateListTrans/m_ShipStateItem/PlayerName:Text", B + "m_ShipStateListTrans/m_CurPlayerFlagBK", B + "m_ShipSelectListTrans",
+            B + "m_ShipSelectListTrans/m_ShipItemParent", B + "m_ShipSelectListTrans/m_ShipSelectTrans", "-" + B + "m_ShipItemPrefab", B + "m_ShipItemPrefab/ClassName:Text",
+            B + "m_ShipItemPrefab/Icon:RawImage", B + "m_ShipItemPrefab/ClickBK", B + "m_TongGuanText:Text", B + "m_MaxNumText:Text", B + "m_BattleDesc:Text",
+            B + "m_PvpGetParent", B + "m_PvpGetParent/Item0", B + "m_PvpGetParent/Item1", B + "SilverCost", B + "SilverCost/m_SilverCostText:Text",
+            B + "OilCost", B + "OilCost/m_OilCostText:Text", B + "m_StartBattleBtn:Text+InitConstantText m_Index=31001", "-" + B + "m_GatherBtn", "-" + B + "m_PrepareBtn",
+            "-" + B + "m_CancelBtn", "-" + B + "m_TopMaskObj", "-" + B + "m_InviteMemberUI", B + "m_FastOilBtn", B + "m_FastSilverBtn",
+            B + "m_WipeBtn1:Text+InitConstantText m_Index=31002", "-" + B + "m_WipeObj", W + "m_WipeTitle:Text", W + "m_WipeCloseBtn:Text+InitConstantText m_Index=30005",
+            W + "m_WipeMinusBtn:Text m_Text=-", W + "m_WipeTimesText:Text", W + "m_WipePlusBtn:Text m_Text=+", W + "m_WipeNowHaveJuan:Text", W + "m_WipeNowHaveOil:Text",
+            W + "m_WipeCostJuan:Text", W + "m_WipeCostOil:Text", W + "m_WipeWaitTime:Text", W + "m_WipeBtn2:Text+InitConstantText m_Index=31002", "-" + W + "m_WipeOtherObj",
+            W + "m_WipeGetListGrid", "-" + B + "m_WipeOutGetItemPrefab", B + "m_WipeOutGetItemPrefab/Temp", B + "m_WipeOutGetItemPrefab/Temp/Order:Text",
+            B + "m_WipeOutGetItemPrefab/Temp/GetStr:Text",
+            "-UI/CountDownTimePanel", C + "m_BattleNameText:Text", C + "m_PredictTimeText:Text", C + "m_HasWaitTimeText:Text", C + "m_CancelBtnImage:Image",
+            C + "m_CancelBtnImage/m_CancelText:Text", "-" + C + "m_BtnGrayImage:Image sprite={}", "-" + C + "m_BtnNormalImage:Image sprite={}" });
+        return o;
+    }
+
+    // The battle scene (MAP §1.2, G26): its manager, and the HUD's parts that the battle's own jobs touch (HP and armor, fire and ammunition,
+    // weapon icon, kill feed, time, result banner, settings with the exit).
+    static IEnumerable<string> BattleMap()
+    {
+        const string A = "UI/ArmorSystem/", C = "UI/CtrlUI/", G = C + "AimerSystem/gunAimIcon", K = "UI/KillMessage/", S = "UI/BattleSettingPanel/";
+        var o = new List<string> { "UI:UIManager", "Wars_SceneManage syncShips=[] syncPlanes=[] teamA=[] teamB=[]", "Wars_SceneManage/TestWave0",
+            "Wars_SceneManage/TestWave1", "UI/ArmorSystem", A + "Player_HPUI:Image", A + "HPtext:Text", A + "Fire_breaking_out:Image", A + "Left_time_fire:Text",
+            A + "Flooding_Water:Image", A + "Left_time_Water:Text",
+            "UI/CtrlUI:WeaponControl HEAP=[{},{}]", C + "FireButton:Text m_Text=Fire", C + "ShootModeBtn:Image+Button", C + "AutoAim", C + "BulletTypeBtn:Image",
+            C + "BulletType:Text", C + "BulletCount:Text", C + "reloader:Image", C + "AimerSystem:GunAimer gunAimers=[] TorpAimers=[]", "-" + G + ":GunAimObject",
+            G + "/GunAim:Image", G + "/GunAimReload:Image", G + "/GunReloadMask:Image",
+            "UI/WeaponIcon:BattleWeaponIcon m_WeaponIconSprites=[{},{},{},{},{}] m_WeaponIconOnSprites=[{},{},{},{},{}] m_AttackWeaponIconList=[{},{},{},{},{}]",
+            "UI/WeaponIcon/m_WeaponButton:Image+Button", "UI/WeaponIcon/m_WeaponBtnsParent", "-UI/WeaponIcon/m_WeaponBtnPrefab:Image", "UI/WeaponIcon/m_CurWeapon:Image",
+            "UI/KillMessage", K + "GridRoot", "-" + K + "HitMessage:KillMessageSlot _digitSpriteList=[{},{},{},{},{},{},{},{},{},{}]",
+            K + "HitMessage/Message:Text+InitConstantText m_Index=2163",
+            "UI/BattleRemainTime", "UI/BattleRemainTime/m_TimeText:Text", "UI/BattleResultTips", "-UI/BattleResultTips/m_SuccessObj:Text+InitConstantText m_Index=31005",
+            "-UI/BattleResultTips/m_FailObj:Text+InitConstantText m_Index=31006",
+            "UI/ExitBattle:Text+InitConstantText+ExitBattle m_Index=30011 m_SceneManage=\"Wars_SceneManage\"", "-UI/BattleSettingPanel m_SceneManage=\"Wars_SceneManage\"",
+            S + "m_ExitBattleBtn:Text+InitConstantText m_Index=31007", S + "m_CloseBtn:Text+InitConstantText m_Index=30005" };
+        for (int i = 0; i < 3; i++)
+            o.AddRange(new[] { A + "Deck" + i + ":Image", A + "BeltLeft" + i + ":Image", A + "BeltRight" + i + ":Image", "-" + K + "MessageList" + i + ":KillMessageSlot",
+                K + "MessageList" + i + "/Message:Text", S + "m_Operations" + i });
+        for (int i = 0; i < 4; i++) o.Add(S + "m_Qualitys" + i);
+        o.Add("DelayHideChangeScenePanel");
+        return o;
+    }
+
     // The Menu scene's store (tabs, goods, gift, draws), quick fuel, got-items popup, inventory and item panels (MAP G14-G16); each part
     // named like another panel's (Icon, TitleText, CloseBtn...) stands below its own script.
     static IEnumerable<string> StorePanels()
@@ -490,18 +560,21 @@ public static class Scenes
         foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent == null) go.SetActive(true);
     }
 
-    // An inspector value: the object's tag, plain (int, bool, string, enum), null (none set: left so), or JSON (arrays, lists, serializable classes; a string
-    // where an object is due names a scene object by its path, "Parent/Name").
+    // An inspector value: the object's tag, or a field or property: plain (int, bool, string, enum), null (none set: left so), or JSON (arrays, lists,
+    // serializable classes, assets; a string where an object is due names a scene object by its path, "Parent/Name").
     static void Inspector(GameObject go, string[] value, Dictionary<string, GameObject> scene, Dictionary<Component, HashSet<string>> set)
     {
         if (value[0] == "tag") { go.tag = value[1]; return; }
         foreach (Component c in go.GetComponents<Component>())
         {
             FieldInfo f = c.GetType().GetField(value[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f == null) continue;
-            f.SetValue(c, value[1] == "null" ? null : "[{\"".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], f.FieldType, new SceneObject(scene))
-                : f.FieldType.IsEnum ? Enum.Parse(f.FieldType, value[1]) : Convert.ChangeType(value[1], f.FieldType));
-            (set.TryGetValue(c, out var names) ? names : set[c] = new HashSet<string>()).Add(f.Name);
+            PropertyInfo p = f == null ? c.GetType().GetProperty(value[0]) : null;
+            Type type = f != null ? f.FieldType : p != null && p.CanWrite ? p.PropertyType : null;
+            if (type == null) continue;
+            object v = value[1] == "null" ? null : "[{\"".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], type, new SceneObject(scene))
+                : type.IsEnum ? Enum.Parse(type, value[1]) : Convert.ChangeType(value[1], type);
+            if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+            if (f != null) (set.TryGetValue(c, out var names) ? names : set[c] = new HashSet<string>()).Add(f.Name);
         }
     }
 

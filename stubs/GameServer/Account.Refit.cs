@@ -21,18 +21,24 @@ namespace GameServer
             int[] belt = hull["defaultArmorBelt"].ToObject<int[]>(), deck = hull["defaultArmorDeck"].ToObject<int[]>();
             ship.beltArmorF = belt[0]; ship.beltArmorM = belt[1]; ship.beltArmorR = belt[2];
             ship.deckArmorF = deck[0]; ship.deckArmorM = deck[1]; ship.deckArmorR = deck[2];
+            Guns[ship.dock] = DefaultGuns(ship.shipClass);
+            Planes[ship.dock] = new PlayerShipPlaneInfo();
+            ship.displacement = Displacement(ship);
+        }
+
+        /// <summary>A class's default guns, one a gun set, with their default shells.</summary>
+        internal static List<PlayerShipGunInfo> DefaultGuns(int shipClass)
+        {
             List<PlayerShipGunInfo> guns = new List<PlayerShipGunInfo>();
-            int[] mounted = hull["defaultGunMounted"].ToObject<int[]>();
-            for (int set = 0; set < ShipData.Ship(ship.shipClass)["gunSets"].Count(); set++)
+            int[] mounted = ShipData.Ship(shipClass)["shipData"][0]["defaultGunMounted"].ToObject<int[]>();
+            for (int set = 0; set < ShipData.Ship(shipClass)["gunSets"].Count(); set++)
             {
                 int gun = set < mounted.Length ? mounted[set] : -1;
                 int[] binds = gun < 0 ? new int[2] : ShipData.Gun(gun)["defaultBulletCount"].ToObject<int[]>();
                 int bind = gun < 0 ? 0 : (int)ShipData.Gun(gun)["bind"];
                 guns.Add(new PlayerShipGunInfo { setsID = set, gunNum = gun, bulletA = binds[0] * bind, bulletB = binds[1] * bind });
             }
-            Guns[ship.dock] = guns;
-            Planes[ship.dock] = new PlayerShipPlaneInfo();
-            ship.displacement = Displacement(ship);
+            return guns;
         }
 
         /// <summary>The ship's displacement as CommonFunc.GetCurrentShipDis counts it: hull, guns and shells, armor, planes and their weapons in thousandths.</summary>

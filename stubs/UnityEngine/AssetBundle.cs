@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.AssetBundle and its requests (Unity engine). A bundle is a zip, one entry per asset named "asset.ext" (folders, case ignored;
 // an asset asked for by path is found by its name):
-// .prefab a placeholder prefab carrying the scripts its lines name (none: the one named like it), or JSON {"Script": {"field": value, ...}} giving the
-// scripts with their serialized field values (a part of the prefab by its path, "Path/Name" or "Path/Name:Component+Component", "-" first if it
-// starts inactive, also for an object field; a key "Path/Name:Component" gives a part's own values; an asset, as a TextAsset, by its name in the
-// bundle); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// .prefab a placeholder prefab carrying the scripts (or Unity components) its lines name (none: the one named like it), or JSON {"Script": {"field":
+// value, ...}} giving the scripts with their serialized field values (a part of the prefab by its path, "Path/Name", "Path/Name@x,y,z" at a local
+// position, or "Path/Name:Component+Component", "-" first if it starts inactive, also for an object field; a key "Path/Name:Component" gives a part's
+// own values; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,7 +75,7 @@ namespace UnityEngine
         {
             JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
             Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
-                .Select(s => Placeholder.Script(s.Trim())).Where(t => t != null).ToArray();
+                .Select(s => Placeholder.Script(s.Trim()) ?? Engine(s.Trim())).Where(t => t != null).ToArray();
             Object asset = Placeholder.Asset(type, name, scripts);
             GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
             if (fields != null && go != null)
@@ -83,15 +83,23 @@ namespace UnityEngine
                 JsonSerializer reader = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = s_Fields, Converters = { new Part(go, bundle) } });
                 foreach (JProperty p in fields.Properties())
                 {
-                    Component c = p.Name.Contains(':') ? reader.Deserialize<Component>(new JValue(p.Name).CreateReader()) : go.GetComponent(Placeholder.Script(p.Name));
+                    Component c = p.Name.Contains(':') ? reader.Deserialize<Component>(new JValue(p.Name).CreateReader()) : go.GetComponent(Placeholder.Script(p.Name) ?? Engine(p.Name));
                     if (c != null) reader.Populate(p.Value.CreateReader(), c);
                 }
             }
             return asset;
         }
 
+        // A Unity component a prefab carries ("Rigidbody", "MeshRenderer"), null if the name is none.
+        static Type Engine(string name)
+        {
+            Type t = Type.GetType("UnityEngine." + name);
+            return t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract ? t : null;
+        }
+
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
-        // prefab ("Name", or "Name:Component+Component" with the components it carries) holds that child object, made blank if the prefab has none;
+        // prefab ("Name", "Parent/Name", "Name@x,y,z", or "Name:Component+Component" with the components it carries) holds that child object, made
+        // blank (at that position) if the prefab has none;
         // any other asset field names an asset of the bundle.
         static readonly SerializedFields s_Fields = new SerializedFields();
         internal class Part : JsonConverter
@@ -106,13 +114,18 @@ namespace UnityEngine
             {
                 if (r.TokenType != JsonToken.String) return null;
                 if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return m_Bundle?.Load((string)r.Value, t);
-                string[] part = ((string)r.Value).TrimStart('-').Split(':');
+                string[] part = ((string)r.Value).TrimStart('-').Split(':'), at = part[0].Split('@');
                 Transform child = m_Root.transform;
-                foreach (string step in part[0].Split('/'))
+                foreach (string step in at[0].Split('/'))
                 {
                     Transform next = child.Find(step);
                     if (next == null) { next = new GameObject(step, true).transform; next.SetParentRaw(child); next.gameObject.m_IsAsset = false; }
                     child = next;
+                }
+                if (at.Length > 1)
+                {
+                    float[] xyz = at[1].Split(',').Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                    child.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
                 }
                 if (((string)r.Value).StartsWith("-")) child.gameObject.SetActive(false);
                 Component named = null;

@@ -39,6 +39,7 @@ static class Boot
     static void NewProgram()
     {
         NetManager.Disconnect();
+        typeof(NetManager).GetField("_socket", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);   // its listeners with it
         foreach (string iap in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(Purchaser).GetField(iap, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         foreach (var queue in new[] { (typeof(MessageBox), "m_BoxInfoList"), (typeof(MessageBox), "m_BoxInfoTimerDic"), (typeof(Horseracelamp), "MsgListLocal"),

@@ -124,6 +124,7 @@ public class TeamTests
     public void TheLeaderGathersAndChangesTheBattle()
     {
         SecondPlayer bob = AliceAndBob("team7");
+        bob.Account.Ships.Add(new PlayerShipInfo { dock = 0, shipClass = 0, shipName = "Z1" });   // a leader who gathers sails a ship (BattleStartPanel shows it)
         var status = bob.Hears<Ans_TeamMemberChangeStatus>(SToCEventCode.TeamMemberChangeStatus);
         Joins(BobsTeam(bob), 0);
         bob.Send(new Req_GatherAllTeamMember { battleType = 1, missionID = 1 }, CToSEventCode.S_GatherAllTeamMember);

@@ -1,0 +1,246 @@
+using System;
+using System.Linq;
+using MsgClass;
+using UnityEngine;
+using UnityEngine.Host;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 13: battle mode select, matchmaking, the battle scene and the way back to the menu.
+public class BattleTests
+{
+    static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
+
+    // A player at the main menu with the first ship of Germany (a Z1 in dock 0), ready to sail: a new account named and its nation chosen,
+    // the setup applied to its state on the server, and the game started again and signed in (the nation made progress 2).
+    static GameServer.Account ToMenu(Action<GameServer.Account> setup = null)
+    {
+        Boot.Start();
+        Boot.ToTitle();
+        Boot.Register("captain" + Environment.TickCount % 100000, "secret");
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
+        Boot.Type("m_InputField", "Wolf");
+        Boot.Click("m_OkBtn");
+        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
+        Boot.Click("FirstNationPanel/ConfirmButton");
+        Boot.Until(() => Wars_Values.p_data.p_ships[0].guns[0].gunID >= 0);
+        GameServer.Account a = StandIns.Game.FindAccount(Wars_Values.p_data.id);
+        setup?.Invoke(a);
+        Boot.Launch();
+        Boot.ToTitle();
+        Boot.Login();
+        Boot.Click("ShipButtonPrototype(Clone)");
+        Boot.Until(() => Wars_Values.p_data.p_ships[0].guns[0].gunID >= 0);
+        return a;
+    }
+
+    // From the menu's Battle button, a mode chosen and its start panel shown.
+    static void ToStartPanel(string mode)
+    {
+        Boot.Click("MainMenuPanel/BattleButtonObj");
+        Boot.Click("BattleModeSelectPanel/" + mode);
+        Boot.Until(() => Boot.Shown("BattleStartPanel/m_StartBattleBtn"));
+    }
+
+    static Wars_SceneManage ToBattle()
+    {
+        ToStartPanel("m_MissionBtn");
+        Boot.Click("m_MissionBtnsTransList0/ClickBK");
+        Boot.Click("BattleStartPanel/m_StartBattleBtn");
+        Boot.Until(() => Player.ActiveScene == "BattleMap01" && Wars_SceneManage._ins != null && Wars_SceneManage._ins.playerObj != null
+            && Wars_SceneManage._ins.playerObj.Count == 3 && Wars_SceneManage._ins.playerObj.Values.All(s => s.ready));
+        return Wars_SceneManage._ins;
+    }
+
+    [Fact]
+    public void AMissionStartedFromTheStartPanelReachesTheBattleWithBothFleets()
+    {
+        GameServer.Account a = ToMenu();
+        Wars_SceneManage scene = ToBattle();
+
+        Assert.Equal(new[] { 0, 1, 1 }, scene.playerObj.Values.OrderBy(s => s.seatID).Select(s => s.playerTeam));
+        Assert.Equal(1800, NFLSceneManager.player.hp);
+        Assert.Equal("100%", TextAt("ArmorSystem/HPtext"));
+        Assert.Equal(GameServer.Account.StartFuel - 5, a.Fuel);
+    }
+
+    // The aim the battle camera gives: the bearing and distance of the target.
+    static void Aim(Wars_ShipLocalValue at)
+    {
+        Vector3 me = NFLSceneManager.player.transform.position, to = at.transform.position;
+        NFLSceneManager.player.faceAngle = (Mathf.Atan2(to.x - me.x, to.z - me.z) * Mathf.Rad2Deg + 360f) % 360f;
+        NFLSceneManager.player.shootAngle = Vector3.Distance(me, to);
+    }
+
+    static Wars_BulletsControl[] OwnShells()
+    {
+        return UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().Where(b => b.gameObject.activeInHierarchy && b.GetShootGunInfo().shipValue == NFLSceneManager.player).ToArray();
+    }
+
+    // Fires the main guns at target and reports each shell's contact with its hull (the stand-in has no physics world to find it).
+    static int Salvo(Wars_ShipLocalValue target)
+    {
+        Aim(target);
+        Wars_BulletsControl[] shells = null;
+        Boot.Until(() => target.sunk || (shells = OwnShells()).Length > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
+        if (target.sunk) return 0;      // a fire finished it first
+        Boot.Until(() => shells.All(b => b.GetComponent<Rigidbody>().detectCollisions));   // from now on the physics would report their contacts
+        foreach (Wars_BulletsControl shell in shells)
+            shell.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { point = target.transform.position, otherCollider = target.shipElements.clickBox } } });
+        return shells.Length;
+    }
+
+    static Wars_ShipLocalValue NearestEnemy()
+    {
+        return Wars_SceneManage._ins.playerObj.Values.Where(s => s.playerTeam != NFLSceneManager.player.playerTeam && !s.sunk)
+            .OrderBy(s => Vector3.Distance(s.transform.position, NFLSceneManager.player.transform.position)).FirstOrDefault();
+    }
+
+    [Fact]
+    public void AShellFiredAtAShipInRangeHitsItAndLowersItsHP()
+    {
+        ToMenu();
+        Wars_SceneManage scene = ToBattle();
+        Wars_ShipLocalValue target = NearestEnemy();
+
+        int shells = Salvo(target);
+
+        int hull = Wars_Values.GunInfo(0).damage / 2;     // half a shell's damage is spent on the part's armor
+        Boot.Until(() => target.hp == target.shipData.maxHp - shells * hull);
+        Assert.True(shells > 0 && !target.sunk);
+    }
+
+    [Fact]
+    public void SinkingTheLastEnemyWinsTheBattleAndReturnsToTheMenu()
+    {
+        GameServer.Account a = ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns to sink two destroyers sooner
+        ToBattle();
+        for (Wars_ShipLocalValue enemy; a.Battle != null && (enemy = NearestEnemy()) != null; )
+        {
+            int hp = enemy.hp;
+            Salvo(enemy);
+            Boot.Until(() => enemy.hp < hp || a.Battle == null);
+        }
+
+        Boot.Until(() => Boot.Shown("BattleResultTips/m_SuccessObj"));
+        Player.Frame();
+        Assert.Equal("Victory!", TextAt("BattleResultTips/m_SuccessObj"));
+        Assert.Equal(0, ReceiveDataHandler.battleResultQueue.Last().psOverInfo.winTeam);
+        Boot.Until(() => Player.ActiveScene == "Menu");
+        Assert.Contains(1, a.CompletedMissions);
+    }
+
+    [Fact]
+    public void AStartWithoutEnoughFuelIsRefused()
+    {
+        GameServer.Account a = ToMenu(x => x.Fuel = 3);
+        ToStartPanel("m_MissionBtn");
+        Boot.Click("m_MissionBtnsTransList0/ClickBK");
+        Boot.Click("BattleStartPanel/m_StartBattleBtn");
+
+        Assert.Equal("Not enough fuel.", TextAt("ErrorMessage/GridRoot/MessageList0"));
+        Player.Frames(30);
+        Assert.Equal("Menu", Player.ActiveScene);
+        Assert.Null(a.Battle);
+    }
+
+    [Fact]
+    public void CancellingMatchmakingReturnsToTheMenu()
+    {
+        GameServer.Account a = ToMenu();
+        ToStartPanel("m_PvpBtn");
+        Boot.Click("BattleStartPanel/m_StartBattleBtn");
+        Boot.Until(() => Boot.Shown("CountDownTimePanel/m_CancelBtnImage"));
+        Assert.Equal("Fleet battle", TextAt("CountDownTimePanel/m_BattleNameText"));
+        Assert.False(a.Battle.Started);
+
+        Boot.Until(() => TextAt("CountDownTimePanel/m_CancelBtnImage/m_CancelText") == "Cancel");   // grey for its first seconds
+        Boot.Click("CountDownTimePanel/m_CancelBtnImage");
+        Boot.Until(() => !Boot.Shown("CountDownTimePanel/m_CancelBtnImage"));
+        Assert.Null(a.Battle);
+        Assert.True(Boot.Shown("MainMenuPanel/BattleButtonObj"));
+        Assert.Equal("Menu", Player.ActiveScene);
+    }
+
+    [Fact]
+    public void ASweepOfAClearedMissionGivesItsResultsOneByOneInTime()
+    {
+        GameServer.Account a = ToMenu(x =>
+        {
+            x.Level = 5;
+            x.CompletedMissions.Add(1);
+            x.Goods.Add(new PlayerGoodsInfo { slotID = 0, goodsType = (int)NorneDor.GoodsType.ITEM, goodsID = GameServer.Account.SweepTicket, goodsNum = 3 });
+        });
+        ToStartPanel("m_MissionBtn");
+        Boot.Click("m_MissionBtnsTransList0/ClickBK");
+        Boot.Click("BattleStartPanel/m_WipeBtn1");
+        Boot.Click("m_WipeObj/m_WipePlusBtn");
+        Assert.Equal("2", TextAt("m_WipeObj/m_WipeTimesText"));
+        Assert.Equal("01:00", TextAt("m_WipeObj/m_WipeWaitTime"));     // WipeoutTime 30 s a sweep
+
+        Boot.Click("m_WipeObj/m_WipeBtn2");
+        Boot.Until(() => Boot.Shown("m_WipeOutGetItemPrefab(Clone)/Temp/GetStr"));
+        Assert.Single(ScreenPrinter.Active(), g => g.name == "m_WipeOutGetItemPrefab(Clone)");
+        Assert.Contains("SilverX1000", TextAt("m_WipeOutGetItemPrefab(Clone)/Temp/GetStr"));
+        Boot.Until(() => ScreenPrinter.Active().Count(g => g.name == "m_WipeOutGetItemPrefab(Clone)") == 2);
+
+        Assert.Equal(1, a.Goods.Find(g => g.goodsID == GameServer.Account.SweepTicket).goodsNum);
+        Assert.Equal(GameServer.Account.StartFuel - 10, a.Fuel);
+        Assert.Equal(2, a.Goods.Find(g => g.goodsID == 101).goodsNum);      // a fuel can dropped by each sweep
+        Assert.Equal(GameServer.Account.StartNormalMoney + 2000, a.NormalMoney);
+    }
+
+    [Fact]
+    public void LeavingTheBattleReturnsToTheMenuAsALoss()
+    {
+        GameServer.Account a = ToMenu(x => x.Level = 4);     // leaving is open from level 4
+        ToBattle();
+        int results = ReceiveDataHandler.battleResultQueue.Count;
+        Boot.Click("UI/ExitBattle");
+        Boot.Click("BattleSettingPanel/m_ExitBattleBtn");
+        Boot.Until(() => ReceiveDataHandler.battleResultQueue.Count == results + 1);   // the result, shown by the menu
+        Assert.Equal(1, ReceiveDataHandler.battleResultQueue.Last().psOverInfo.winTeam);
+        Boot.Until(() => Player.ActiveScene == "Menu");
+        Assert.Null(a.Battle);
+    }
+
+    [Fact]
+    public void TheServerRefusesABattleOrASweepThePlayerCannotPayFor()
+    {
+        GameServer.Account a = ToMenu(x => { x.Fuel = 3; x.CompletedMissions.Add(1); x.Level = 5; });
+        NetManager.Send(new Req_EnterBattle { battleType = (int)BattleMode.Mission, dockID = 0, nationID = 0, missionID = 1 }, CToSEventCode.S_EnterBattle);
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText"));
+        Assert.Equal("Not enough fuel.", TextAt("m_ContentText"));
+        Boot.Click("m_OkBtn");
+
+        NetManager.Send(new Req_SweepMission { dockID = 0, missionID = 1, nationID = 0, sweepCount = 1 }, CToSEventCode.S_SweepMission);
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText"));
+        Assert.Equal("Not enough items.", TextAt("m_ContentText"));     // no sweep ticket
+        Assert.Null(a.Battle);
+        Assert.Equal(3, a.Fuel);
+    }
+
+    [Fact]
+    public void PositionsAreSyncedBothWays()
+    {
+        GameServer.Account a = ToMenu();
+        ToBattle();
+        NFLSceneManager.player.shipManager.ChangeShipSpeed(20f);           // the throttle
+        Boot.Until(() => a.Seat.Control.speed > 0f);                        // 2406 out
+        Assert.Equal(NFLSceneManager.player.objectSpeed, a.Seat.Control.speed);
+
+        Wars_ShipLocalValue bot = NearestEnemy();
+        float z = bot.posZ;
+        Boot.Until(() => bot.posZ != z);                                    // 2406 in: the server moves its bots
+    }
+
+    [Fact]
+    public void AmmunitionChangedToAPIsLoadedOnTheServer()
+    {
+        GameServer.Account a = ToMenu();
+        ToBattle();
+        Boot.Click("CtrlUI/BulletTypeBtn");
+        Boot.Until(() => a.Seat.AmmoSet[0] == 1 && a.Seat.AmmoSet[1] == 1);
+        Assert.Equal("AP", TextAt("CtrlUI/BulletType"));
+    }
+}
