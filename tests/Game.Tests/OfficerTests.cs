@@ -65,6 +65,9 @@ public class OfficerTests
     {
         ToMenuWithShip("off9");
         Server.Officers[1].level = 5;
+        Boot.Launch();
+        Boot.ToTitle();
+        Boot.Login();
         OpenOfficers();
         Assert.Equal("Karl Weber", TextAt(Icon + "/OfficerName"));
         Boot.Click("SortField/SortButton");
