@@ -80,7 +80,7 @@ namespace GameServer
                 || req.option == 1 && JToken.DeepEquals(sets[i]["availableType"], sets[req.setID]["availableType"])).ToList();
             ServerErrorCode error = ServerErrorCode.Success;
             if (req.gunNum >= 0 && gun == null) error = ServerErrorCode.ErrGunCfgNoExsit;
-            else if (gun != null && changed.Any(i => !sets[i]["AvailableWeapon"].Values<int>().Contains(req.gunNum))) error = ServerErrorCode.ErrGunTypeWrongful;
+            else if (gun != null && changed.Any(i => !Fits(sets[i], gun, (int)ShipData.Ship(ship.shipClass)["nationID"]))) error = ServerErrorCode.ErrGunTypeWrongful;
             else if (gun != null && (req.bulletA < 0 || req.bulletB < 0 || req.bulletA + req.bulletB > (int)gun["magazine"])) error = ServerErrorCode.ErrCostBulletCountIsError;
             if (error != ServerErrorCode.Success)
             {
@@ -114,6 +114,13 @@ namespace GameServer
             Ans_ModifyGun ans = new Ans_ModifyGun { dockID = ship.dock };
             ans.shipGunInfo.AddRange(changed.Select(i => guns[i]));
             s.Answer(p, ans);
+        }
+
+        // A mount takes the guns it names, and those of its kinds and space from the ship's nation (or of none), as RefitPanel.CheckCanSetGun.
+        static bool Fits(JToken set, JObject gun, int nation)
+        {
+            return set["AvailableWeapon"].Values<int>().Contains((int)gun["gunID"]) || ((int?)set["minSpace"] ?? 0) <= (int)gun["space"]
+                && (int)gun["space"] <= (int)set["maxSpace"] && ((int)gun["nation"] == -1 || (int)gun["nation"] == nation) && (bool)set["availableType"][(int)gun["gunType"]];
         }
 
         // 2314: the planes of each plane set and the plane weapons carried, within the ship's deck space, plane count and displacement

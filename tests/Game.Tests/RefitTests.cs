@@ -116,6 +116,12 @@ public class RefitTests
         Assert.Equal("3778/3780", TextAt(Refit + "ExcisionValueTex"));
         Assert.Equal("60", TextAt(Refit + "Bbtn/ArmourpiercingValue"));
         Assert.Equal(Account.StartNormalMoney - 20, Server.NormalMoney);
+
+        Boot.Click(Refit + "Guns/2");
+        Assert.Equal("10.5cm SK C/32", TextAt(Refit + "WeaponName"));
+        Boot.Click(Refit + "SureClick");
+        Boot.Until(() => Server.Guns[0][0].gunNum == 12 && TextAt(Refit + "UsingText") == "In use");
+        Assert.Equal("3774/3780", TextAt(Refit + "ExcisionValueTex"));
     }
 
     [Fact]
