@@ -275,6 +275,7 @@ public static class Scenes
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
             "-UI/LookWeaponPanel m_WeaponColorList=[{},{},{},{},{},{}] m_WeaponIconList=[null,null,null,null] m_AMainGunObj=null", "UI/CoatingPanel",
+            "-UI/ShipUnlockPanel", "-UI/DetailShipInfoPanel",
             "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).Concat(BattlePanels()).ToArray(),
         ["BattleMap01"] = BattleMap().ToArray(),
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
