@@ -101,7 +101,11 @@ public class RefitTests
         ship.beltArmorF = ship.beltArmorM = 130; ship.beltArmorR = 132; ship.deckArmorF = 1; ship.deckArmorM = ship.deckArmorR = 0;
         SignInAgain("guns1");
         Boot.Click("MainMenuPanel/WeaponBtn");
-        Boot.Until(() => Boot.Shown("LookWeaponPanel/ShipGunPanel/0"));
+        Boot.Until(() => Boot.Shown("LookWeaponPanel/ShipGunPanel/1"));
+        Boot.Click("LookWeaponPanel/m_WeaponTypeItems2");
+        Boot.Until(() => !Boot.Shown("LookWeaponPanel/ShipGunPanel/1") && Boot.Shown("m_AllLabelParent2/m_WeaponLabel(Clone)"));
+        Boot.Click("LookWeaponPanel/m_WeaponTypeItems0");
+        Boot.Until(() => Boot.Shown("LookWeaponPanel/ShipGunPanel/1"));
         Boot.Click("LookWeaponPanel/ShipGunPanel/0");
         Assert.Equal("12.7cm SK C/34", TextAt(Refit + "WeaponName"));
         Assert.Equal("3777/3780", TextAt(Refit + "ExcisionValueTex"));
