@@ -55,8 +55,9 @@ namespace GameServer
             ship.deckArmorF = v[3]; ship.deckArmorM = v[4]; ship.deckArmorR = v[5];
         }
 
-        // 2306: a gun (gunNum; -1 takes it off) and its two shell loads on a gun set, or on every set of that kind (option 1). The old gun
-        // and shells are sold back (sell, sellPerBind), the new bought (cost, costPerBind); the answer is the sets changed.
+        // 2306: a gun (gunNum; -1 takes it off) and its two shell loads on a gun set, or on every set of that kind (option 1). A new gun is
+        // bought with its shells (cost, costPerBind) and the old sold back with its own (sell, sellPerBind); the same gun buys or sells only the
+        // shells that change; the answer is the sets changed.
         [Command(CToSEventCode.S_ModifyGun)]
         public static void ModifyGun(Session s, Packet p)
         {
@@ -79,7 +80,7 @@ namespace GameServer
                 || req.option == 1 && JToken.DeepEquals(sets[i]["availableType"], sets[req.setID]["availableType"])).ToList();
             ServerErrorCode error = ServerErrorCode.Success;
             if (req.gunNum >= 0 && gun == null) error = ServerErrorCode.ErrGunCfgNoExsit;
-            else if (gun != null && changed.Any(i => !sets[i]["AvailableWeapon"].Values<int>().Contains(req.gunNum))) error = ServerErrorCode.ErrGunTypeWrongful;
+            else if (gun != null && changed.Any(i => !Fits(sets[i], gun, (int)ShipData.Ship(ship.shipClass)["nationID"]))) error = ServerErrorCode.ErrGunTypeWrongful;
             else if (gun != null && (req.bulletA < 0 || req.bulletB < 0 || req.bulletA + req.bulletB > (int)gun["magazine"])) error = ServerErrorCode.ErrCostBulletCountIsError;
             if (error != ServerErrorCode.Success)
             {
@@ -92,12 +93,10 @@ namespace GameServer
             foreach (int i in changed)
             {
                 PlayerShipGunInfo g = guns[i];
-                if (g.gunNum >= 0)
-                {
-                    JObject was = ShipData.Gun(g.gunNum);
-                    cost -= (g.gunNum == req.gunNum ? 0 : (int)was["sell"]) + (g.bulletA + g.bulletB) / (int)was["bind"] * (int)was["sellPerBind"];
-                }
-                if (gun != null) cost += (g.gunNum == req.gunNum ? 0 : (int)gun["cost"]) + (req.bulletA + req.bulletB) / (int)gun["bind"] * (int)gun["costPerBind"];
+                JObject was = g.gunNum < 0 ? null : ShipData.Gun(g.gunNum);
+                int binds = gun == null ? 0 : (req.bulletA + req.bulletB) / (int)gun["bind"], wasBinds = was == null ? 0 : (g.bulletA + g.bulletB) / (int)was["bind"];
+                if (gun != null && g.gunNum == req.gunNum) cost += (binds - wasBinds) * (int)gun[binds > wasBinds ? "costPerBind" : "sellPerBind"];
+                else cost += (gun == null ? 0 : (int)gun["cost"] + binds * (int)gun["costPerBind"]) - (was == null ? 0 : (int)was["sell"] + wasBinds * (int)was["sellPerBind"]);
                 g.gunNum = req.gunNum;
                 g.bulletA = gun == null ? 0 : req.bulletA;
                 g.bulletB = gun == null ? 0 : req.bulletB;
@@ -115,6 +114,13 @@ namespace GameServer
             Ans_ModifyGun ans = new Ans_ModifyGun { dockID = ship.dock };
             ans.shipGunInfo.AddRange(changed.Select(i => guns[i]));
             s.Answer(p, ans);
+        }
+
+        // A mount takes the guns it names, and those of its kinds and space from the ship's nation (or of none), as RefitPanel.CheckCanSetGun.
+        static bool Fits(JToken set, JObject gun, int nation)
+        {
+            return set["AvailableWeapon"].Values<int>().Contains((int)gun["gunID"]) || ((int?)set["minSpace"] ?? 0) <= (int)gun["space"]
+                && (int)gun["space"] <= (int)set["maxSpace"] && ((int)gun["nation"] == -1 || (int)gun["nation"] == nation) && (bool)set["availableType"][(int)gun["gunType"]];
         }
 
         // 2314: the planes of each plane set and the plane weapons carried, within the ship's deck space, plane count and displacement
