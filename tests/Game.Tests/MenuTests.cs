@@ -183,7 +183,7 @@ public class MenuTests
     {
         ToMenu("back1");
         Boot.Click("OpenMail_Bn");
-        Assert.StartsWith("Mail(", TextAt("ReturnPanel/TitleText"));
+        Boot.Until(() => Boot.Shown("ReturnPanel/TitleText") && TextAt("ReturnPanel/TitleText").StartsWith("Mail("));     // with the mail list's answer
         Assert.Equal("1000", TextAt("ReturnPanel/GoldNum"));
         Boot.Click("ReturnPanel/ReturnBtn");
         Assert.False(Boot.Shown("ReturnPanel"));
