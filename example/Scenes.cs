@@ -94,7 +94,7 @@ public static class Scenes
             "UI/ExitLogin", "-UI/ExitLogin/SystemMenuBK", "-UI/ExitLogin/SystemMenu", "UI/ExitLogin/SystemMenu/Exit:Text+InitConstantText m_Index=30008",
             "UI/ExitLogin/SystemMenu/RetrurnGame:Text+InitConstantText m_Index=30009", "HideChangeScenePanel" },
         ["Menu"] = new[] { "TaskManager", "MenuSceneCondition RandomConditionList=[0,1,2]", "ShipViewCamera ShipViewUIComp=\"UI/ShipViewPanel\"",
-            "ShipViewCamera/Anchor", "ShipViewCamera/Anchor/ViewCamera:Camera", "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
+            "ShipViewCamera/Anchor", "ShipViewCamera/Anchor/ViewCamera:Camera tag=MainCamera", "UI:UIManager", "UI/MainMenuPanel ShipButtons=[null,null,null,null,null,null,null,null,null,null]", "UI/MainMenuPanel/PlayerNameText",
             "UI/MainMenuPanel/PlayerLevelText", "UI/MainMenuPanel/ShipScroll:ScrollRect", "UI/MainMenuPanel/ShipScroll/Viewport",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content:HorizontalLayoutGroup", "-UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype",
             "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Content", "UI/MainMenuPanel/ShipScroll/Viewport/Content/ShipButtonPrototype/Name:Text",
@@ -274,11 +274,20 @@ public static class Scenes
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsCostValue:Text", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsInput:Text",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
+            "-UI/LookWeaponPanel m_WeaponColorList=[{},{},{},{},{},{}] m_WeaponIconList=[null,null,null,null] m_AMainGunObj=null", "UI/CoatingPanel",
+            "-UI/ShipUnlockPanel", "-UI/DetailShipInfoPanel",
             "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).Concat(BattlePanels()).ToArray(),
         ["BattleMap01"] = BattleMap().ToArray(),
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
-        // that waits for the player's tap on the HUD); TutorialManager is the scene's manager and its end (SceneToEnd).
-        ["Tutorial"] = new[] { "TutorialManager", "-TutorialManager/markerObject:TutorialMaker targetShip=null",
+        // that waits for the player's tap on the HUD); after the drills its step is TutorialManager's Step1, whose stages then follow one another
+        // (StepNCtrl: the fleet, the enemy, look, telescope, lock, aim, fire) until Step7 hands back; TutorialManager's end is SceneToEnd.
+        ["Tutorial"] = new[] { "MainCamera:Camera tag=MainCamera", "TutorialCamera ruler=null lockedTarget=null",
+            "TutorialManager StepParent=\"TutorialManager\" MarkerParent=\"UI/Markers\" TutorialShipsPrefab=[\"ShipPrefabs/Cruiser\",\"ShipPrefabs/Destroyer\"] WoErKe_Rot={\"x\":0,\"y\":270,\"z\":0} StepList=["
+            + string.Join(",", Enumerable.Range(0, 8).Select(i => "\"TutorialManager/Step" + i + "\"")) + "]", "-TutorialManager/Step0", "-TutorialManager/Step1:Step1Ctrl",
+            "-TutorialManager/Step2:Step2Ctrl", "-TutorialManager/Step3:Step3Ctrl", "-TutorialManager/Step4:Step4Ctrl", "-TutorialManager/Step5:Step5Ctrl", "-TutorialManager/Step6:Step6Ctrl",
+            "-TutorialManager/Step7:StepHelper StartPlayList=[\"TutorialManager/Step7/Done\"]", "-TutorialManager/Step7/Done:WaitTime Duration=3 NextStep=Next",
+            "-ShipPrefabs", TutorialShip("Cruiser"), TutorialShip("Destroyer"),
+            "-TutorialManager/markerObject:TutorialMaker targetShip=null",
             "TutorialSoundManager:TutorialSoundManager+AudioSource OfficerClips=[{},{},{},{},{},{},{},{},{},{},{},{},{}]", "TutorialSoundManager/BackGroundMusic:AudioSource", "UI:UIManager", "-UI/Officer:TutorialOffiecrCtrl", "-UI/Dialog:TutorialDialog+Animation", "UI/Dialog/Text:Text",
             "-UI/SceneEndMenu:TutorialSceneEndMenu", "UI/SceneEndMenu/Button_EnterGame:Button", "UI/SceneEndMenu/Button_EnterGame/Text:Text+InitConstantText m_Index=30007",
             "-UI/ProgressMenu:TutorialProgressMenu", "UI/ProgressMenu/Button_GoingOn:Button", "UI/ProgressMenu/Button_GoingOn/Text:Text+InitConstantText m_Index=30152",
@@ -292,11 +301,14 @@ public static class Scenes
             "UI/ShipSpeedControl2/m_SpeedBtns6", "UI/ShipSpeedControl2/m_SpeedBtns7", "UI/ShipSpeedControl2/m_SpeedBtns8", "UI/ShipSpeedControl2/m_SpeedBtns9",
             "UI/ShipSpeedControl2/Text:Text+InitConstantText m_Index=30156", "-UI/JoyStick", "UI/JoyStick/JoyBase",
             "UI/JoyStick/JoyBase/JoyControl:DragUI", "UI/JoyStick/Text:Text+InitConstantText m_Index=30157", "-UI/SpeedControl", "-UI/TurningIndicator:TutorialTurningIndicator",
+            "UI/Markers", "-UI/PerspectivePrompt:TutorialPerspectivePrompt+Animation", "-UI/TelescopeBut:TutorialTelescopeButCtrl",
+            "UI/TelescopeBut/Text:Text+InitConstantText m_Index=30155", "-UI/Crosshair_Main:TutorialCrossShair position={\"x\":640,\"y\":360,\"z\":0}", "-UI/LockedEnemyClickZone:TutorialLockedEnemyClickZone",
+            "-UI/GunDirPrompt:TutorialGunDirPrompt+Animation", "UI/FingerHint", "-UI/FingerHint/Finger:TutorialFingerCtrl", "-UI/CtrlUI/Reload",
             "-UI/TutorialOfficer:OfficerPanelCtrl Posts=[\"UI/TutorialOfficer/Post0\",\"UI/TutorialOfficer/Post1\"]", "UI/TutorialOfficer/Post0:RawImage",
             "UI/TutorialOfficer/Post1:RawImage", "UI/TutorialOfficer/NameText:Text", "UI/TutorialOfficer/DialogText:Text", "UI/TutorialOfficer/TipText:Text",
             "-UI/VictoryOfficer:OfficerPanelCtrl Posts=[\"UI/VictoryOfficer/Post0\",\"UI/VictoryOfficer/Post1\"]", "UI/VictoryOfficer/Post0:RawImage",
             "UI/VictoryOfficer/Post1:RawImage", "UI/VictoryOfficer/NameText:Text", "UI/VictoryOfficer/DialogText:Text", "UI/VictoryOfficer/TipText:Text",
-            "Tutorial:TutorialPlayer StepList=[\"Tutorial/Briefing\",\"Tutorial/Helm\",\"Tutorial/Aim\",\"Tutorial/Fire\",\"Tutorial/Ammo\",\"Tutorial/Victory\"]",
+            "Tutorial:TutorialPlayer StepList=[\"Tutorial/Briefing\",\"Tutorial/Helm\",\"Tutorial/Aim\",\"Tutorial/Fire\",\"Tutorial/Ammo\",\"TutorialManager/Step1\",\"Tutorial/Victory\"]",
             "-Tutorial/Briefing:StepHelper StartPlayList=[\"Tutorial/Briefing/Officer\"]", "-Tutorial/Briefing/Officer:Step1_Officer Stepid=3 NextStep=Next",
             "-Tutorial/Helm:StepHelper StartPlayList=[\"Tutorial/Helm/Officer\"]", "-Tutorial/Helm/Officer:Step1_Officer Stepid=4 NextStep=Next",
             "Tutorial/Helm/RuddersChoicePanel:TutorialRudderChoicePanel", "Tutorial/Helm/RuddersChoicePanel/Rudder1:Button",
@@ -305,7 +317,10 @@ public static class Scenes
             "-Tutorial/Aim:StepHelper StartPlayList=[\"Tutorial/Aim/Officer\"]", "-Tutorial/Aim/Officer:Step1_Officer Stepid=5 NextStep=Continue NextPlayList=[\"Tutorial/Aim/Check\"]",
             "-Tutorial/Aim/Check:PressTelescopeCheck UIButton=\"UI/Telescope\" NextStep=Next",
             "-Tutorial/Fire:StepHelper StartPlayList=[\"Tutorial/Fire/Officer\"]", "-Tutorial/Fire/Officer:Step1_Officer Stepid=6 NextStep=Continue NextPlayList=[\"Tutorial/Fire/Check\"]",
-            "-Tutorial/Fire/Check:FireCheck CL1_shipPlayer=null NextStep=Next",
+            "-Tutorial/Fire/Check:FireCheck CL1_shipPlayer=\"Tutorial/Fire/Target\" NextStep=Next", "Tutorial/Fire/Target:ShipPlayer _ship=null StartPos={\"x\":0,\"y\":0,\"z\":1500}",
+            "Tutorial/Fire/Spawner:ShipSpawner ShipClass=1 team=1 playerName=Target shipObj=null ships=[\"Tutorial/Fire/Target\"] lookObj=[] snapObj=[] PlayerShip=[]",
+            "UI/KillMessage", "UI/KillMessage/GridRoot", "-UI/KillMessage/HitMessage:KillMessageSlot _digitSpriteList=[{},{},{},{},{},{},{},{},{},{}]",
+            "UI/KillMessage/HitMessage/Message:Text+InitConstantText m_Index=2163", "UI/KillMessage/HitMessage/IconAnime:RawImage+AnimatedUI",
             "-Tutorial/Ammo:StepHelper StartPlayList=[\"Tutorial/Ammo/Officer\"]", "-Tutorial/Ammo/Officer:Step1_Officer Stepid=7 NextStep=Continue NextPlayList=[\"Tutorial/Ammo/Check\"]",
             "-Tutorial/Ammo/Check:PressUICheck UIButton=\"UI/CtrlUI/BulletTypeBtn\" NextStep=Next",
             "-Tutorial/Victory:StepHelper StartPlayList=[\"Tutorial/Victory/Officer\"]",
@@ -313,13 +328,48 @@ public static class Scenes
             "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60" },
     };
 
+    // A ship the tutorial's manager copies: a hull alone (no guns, planes, smoke or deck of its own).
+    static string TutorialShip(string name)
+    {
+        return "ShipPrefabs/" + name + ":Wars_ShipLocalValue+Wars_ShipManager+TutorialEnemyCheckBullets HitNum=100 shipManager=\"ShipPrefabs/" + name + "\" HangerAnimationManager=null"
+            + " deckUI=null smokePoint=null FlyingSquads=[] AAGuns=[] smokePool=[] gunMounted=[] CarriedPlaneData=[] CarriedPlaneWeaponData=[]";
+    }
+
     // The parts of the game's prefabs that a blank placeholder can't guess, by script ("Path/Name:Component", "-": starts hidden): an officer
     // icon's star prototypes are images and its badges hold their texts; a panel's views lie in the body it shows and hides.
     static readonly Dictionary<string, string[]> s_Parts = new Dictionary<string, string[]>
     {
+        // The weapons screen: the ship's mounts by type and their labels, and the refit panel choosing a gun and its shells (MAP G18).
+        ["LookWeaponPanel"] = new[] { "m_ReturnBtnObj:Button", "m_GoldValue:Text", "m_SilverValue:Text", "m_SelectBKTrans", "m_SelectBKBtn", "ShipGunPanel",
+            "-ShipGunPanel/ShipGunPrefab:ShipGunWeap", "m_LabelParentObj", "-m_WeaponLabel:WeaponLable", "-m_RefitPanel:RefitPanel" }
+            .Concat(Enumerable.Range(0, 4).SelectMany(i => new[] { "-m_WeaponTypeItems" + i + ":Button",
+                "m_WeaponTypeItems" + i + "/Text:Text+InitConstantText m_Index=" + new[] { 403, 404, 405, 408 }[i], "m_LabelParentObj/m_AllLabelParent" + i })).ToArray(),
+        ["ShipGunWeap"] = new[] { "ShipGunicon:RawImage", "NullText:Text", "Num:Text", "-Lock:Image" },
+        ["WeaponLable"] = new[] { "m_BK:Image", "m_Icon:Image", "m_Num:Text" },
+        ["RefitPanel"] = new[] { "Tittle:Text", "CloseBtn:Button", "AttriTitle:Text", "Names", "-Names/LeftWeapAttritexNamePrefab:Text", "Values",
+            "-Values/LeftWeapAttritexValuePrefab:Text", "ExcisionNameText:Text", "ExcisionValueTex:Text", "HighexplosiveName:Text", "HighexplosiveMinus:Button",
+            "HighexplosiveValue:Text", "HighexplosiveAdd:Button", "Bbtn", "Bbtn/ArmourpiercingName:Text", "Bbtn/ArmourpiercingMinus:Button",
+            "Bbtn/ArmourpiercingValue:Text", "Bbtn/ArmourpiercingAdd:Button", "AllSetbtn:Toggle", "AllSetbtn/AllSetbtnName:Text", "AllSetDescribe:Text", "Guns",
+            "-Guns/ShipGunPrefab:ShipGunWeap", "SelectGunBKTrans", "WeaponName:Text", "UsingText:Text", "Pricetex:Text", "SellValue:Text", "SureClick:Button",
+            "SureClick/Text:Text" },
+        // The coating screen: the paints of the ship's class, the chosen one's card (buy, apply) and the filter (MAP G20).
+        ["CoatingPanel"] = new[] { "HideAllBtn:Button", "HideAllBtn/HideAllBtnBg:Image", "m_CoatingPanel", "m_CoatingPanel/Coatingbtn:Button",
+            "m_CoatingPanel/Coatingbtn/Text:Text", "m_CoatingPanel/FlagBtn:Button", "m_CoatingPanel/FlagBtn/Text:Text", "m_CoatingPanel/Down",
+            "m_CoatingPanel/Down/HideAndShowBtn:Button", "m_CoatingPanel/Down/Slectbtn:Button", "m_CoatingPanel/Down/Slectbtn/SlectStateTex:Text",
+            "m_CoatingPanel/Down/m_ScrollView:ScrollRect", "m_CoatingPanel/Down/m_ScrollView/m_Content:GridLayoutGroup",
+            "m_CoatingPanel/Down/m_ScrollView/m_Content/SelectItemPrefab:CoatingSlectItem", "m_CoatingPanel/Down/SlectStateBg:Image",
+            "m_CoatingPanel/mid_CoatingPanel:MidCoatingPanel", "SlectPanelBg:Image", "SlectPanelBg/mid_SlectPanel:MidSelectPanel" },
+        ["CoatingSlectItem"] = new[] { "Icon:RawImage", "SmallBg", "SmallBg/MoneyIcon:Image", "SmallBg/MoneyNum:Text", "UsedState:Text" },
+        ["MidCoatingPanel"] = new[] { "Name:Text", "CloseBtn:Button", "Icon:RawImage", "Attribute:Text", "LiftTimeTex:Text", "OutofdateTime:Text",
+            "DownBtn:Button+Image", "DownBtn/DownBtnBg:Image", "DownBtn/DownBtnnum:Text", "DownBtn/UesedTex:Text" },
+        ["MidSelectPanel"] = new[] { "LeftTittle:Text", "RightTittle:Text" }.Concat(Enumerable.Range(0, 6).SelectMany(i => new[] {
+            (i < 3 ? "ListToggleLeft" + i : "ListToggleRight" + (i - 3)) + ":Toggle", (i < 3 ? "ListToggleLeft" + i : "ListToggleRight" + (i - 3)) + "/BtnLabel" + i + ":Text" })).ToArray(),
         ["OfficerIcon"] = new[] { "GoldStarPrototype:Image", "GrayStarPrototype:Image", "-IsNewIcon:Image", "IsNewIcon/NewText:Text", "-InUseIcon",
             "InUseIcon/InUseText:Text", "-SelectedIcon", "SelectedIcon/SelectedText:Text", "-HideIconObj", "HideIconObj/ClickToSelectText:Text",
             "HideIconObj/LockedText:Text" },
+        // A sort menu: its options (a check mark on the chosen one) and the background that closes it.
+        ["SortMenu"] = new[] { "BKButton", "Body", "Body/TitleText:Text" }.Concat(Enumerable.Range(0, 3).SelectMany(i => new[] { "Body/SortList" + i + ":CheckBox",
+            "Body/SortList" + i + "/EnablePic:Text m_Text=x", "Body/SortTextList" + i + ":Text" })).ToArray(),
         ["OfficerInventoryPanel"] = new[] { "PanelBody", "PanelBody/FilterField", "PanelBody/FilterField/FilterButton", "PanelBody/FilterField/FilterJobText:Text",
             "PanelBody/FilterField/FilterCountryText:Text", "PanelBody/SortField", "PanelBody/SortField/SortButton", "PanelBody/SortField/NowSortText:Text",
             "PanelBody/NormalBottomUI", "PanelBody/NormalBottomUI/GoDraw", "PanelBody/NormalBottomUI/GoDraw/GoDrawCardText:Text",
@@ -543,10 +593,11 @@ public static class Scenes
         foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent == null) go.SetActive(true);
     }
 
-    // An inspector value of a field or property: plain (int, bool, string, enum), null (none set: left so), or JSON (arrays, lists, serializable
-    // classes, assets; a string where an object is due names a scene object by its path, "Parent/Name").
+    // An inspector value: the object's tag, or a field or property: plain (int, bool, string, enum), null (none set: left so), or JSON (arrays, lists,
+    // serializable classes, assets; a string where an object is due names a scene object by its path, "Parent/Name").
     static void Inspector(GameObject go, string[] value, Dictionary<string, GameObject> scene, Dictionary<Component, HashSet<string>> set)
     {
+        if (value[0] == "tag") { go.tag = value[1]; return; }
         foreach (Component c in go.GetComponents<Component>())
         {
             FieldInfo f = c.GetType().GetField(value[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
