@@ -494,7 +494,7 @@ public static class Scenes
                 K + "MessageList" + i + "/Message:Text", S + "m_Operations" + i });
         for (int i = 0; i < 4; i++) o.Add(S + "m_Qualitys" + i);
         const string P = "UI/CapturePointStatePanel/", Q = P + "OnePointParent/Point0", I = " IconList=[{},{},{},{},{},{}]";
-        o.AddRange(new[] { "UI/CapturePointStatePanel", P + "FriendScoreText:Text m_Text=0", P + "EnemyScoreText:Text m_Text=0", P + "AddPoints", P + "OnePointParent", Q + ":CapturePointStateCtrl" + I, Q + "/Status0", Q + "/Status0/Fill:Image",
+        o.AddRange(new[] { "UI/CapturePointStatePanel", P + "Score", P + "Score/FriendScoreText:Text m_Text=0", P + "Score/EnemyScoreText:Text m_Text=0", P + "Score/FriendScoreProgress:Slider", P + "Score/EnemyScoreProgress:Slider", P + "AddPoints", P + "OnePointParent", Q + ":CapturePointStateCtrl" + I, Q + "/Status0", Q + "/Status0/Fill:Image",
             Q + "/Status1", Q + "/Status1/Fill:Image", Q + "/SpecStatus", Q + "/SpecStatus/Fill:Image", "-" + P + "PointMarkerPrefab:ScenePointStateCtrl" + I, "UI/MapBtn:MapOpenBtnCtrl" });
         o.Add("DelayHideChangeScenePanel");
         return o;

@@ -41,6 +41,15 @@ public class HudTests
         return UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().Count(b => b.gameObject.activeInHierarchy && b.GetShootGunInfo().shipValue == NFLSceneManager.player);
     }
 
+    static Wars_ShipLocalValue LockNearestEnemy()
+    {
+        Wars_ShipLocalValue enemy = BattleTests.NearestEnemy();
+        TargetingSystem.SetLockTarget(enemy);
+        Boot.Click("CtrlUI/AutoAim");
+        Boot.Until(() => enemy.IsMarkerableByPlayer && BattleCamera._ins.IsAutoAim);
+        return enemy;
+    }
+
     // The player taps an enemy (the tap's raycast on its hull is what the test gives: there is no physics world here), turns the guns on it
     // with the aim button and fires; a second press while the guns reload gives the reason.
     [Fact]
@@ -48,11 +57,8 @@ public class HudTests
     {
         BattleTests.ToMenu();
         BattleTests.ToBattle();
-        Wars_ShipLocalValue enemy = BattleTests.NearestEnemy();
+        Wars_ShipLocalValue enemy = LockNearestEnemy();
         Vector3 me = NFLSceneManager.player.transform.position, to = enemy.transform.position;
-        TargetingSystem.SetLockTarget(enemy);
-        Boot.Click("CtrlUI/AutoAim");
-        Boot.Until(() => enemy.IsMarkerableByPlayer && BattleCamera._ins.IsAutoAim);
 
         Assert.Equal(enemy, TargetingSystem.GetLockedTarget());
         Text distance = UnityEngine.Object.FindObjectOfType<TargetingSystem>()._targets[enemy].Distance;   // its marker
@@ -63,6 +69,34 @@ public class HudTests
         Boot.Until(() => OwnShells() > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
         Boot.Click("CtrlUI/FireButton");
         Assert.Equal("The guns are reloading.", TextAt("ErrorMessage/GridRoot/MessageList0"));
+    }
+
+    [Fact]
+    public void InSingleShotModeAPressFiresOneBarrel()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        LockNearestEnemy();
+        Boot.Click("CtrlUI/ShootModeBtn");
+        Boot.Until(() => OwnShells() > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
+        Player.Frames(5);
+        Assert.Equal(1, OwnShells());
+    }
+
+    [Fact]
+    public void SinkingAnEnemyPutsTheKillInTheFeed()
+    {
+        BattleTests.ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns
+        BattleTests.ToBattle();
+        Wars_ShipLocalValue enemy = BattleTests.NearestEnemy();
+        while (!enemy.sunk)
+        {
+            int hp = enemy.hp;
+            BattleTests.Salvo(enemy);
+            Boot.Until(() => enemy.hp < hp || enemy.sunk);
+        }
+        Player.Frames(3);
+        Assert.Equal("Wolf sank " + enemy.name + "!", TextAt("KillMessage/GridRoot/MessageList0/Message"));
     }
 
     // A fleet battle (bots fill the teams after the room's wait); the player's ship sails into the contended centre point (no physics
