@@ -434,6 +434,8 @@ public static class Scenes
             o.AddRange(new[] { A + "Deck" + i + ":Image", A + "BeltLeft" + i + ":Image", A + "BeltRight" + i + ":Image", "-" + K + "MessageList" + i + ":KillMessageSlot",
                 K + "MessageList" + i + "/Message:Text", S + "m_Operations" + i });
         for (int i = 0; i < 4; i++) o.Add(S + "m_Qualitys" + i);
+        o.AddRange(new[] { "-UI/ReviveTimePanel:ReviveTimePanel NumberList=[" + string.Join(",", Enumerable.Repeat("{}", 10)) + "]", "UI/ReviveTimePanel/ReviveTimeText:Text",
+            "UI/KillOfficerMessage:KillOfficerMessage", "-UI/KillOfficerMessage/MessagePrototype:KillOfficerMessageSlot", "UI/KillOfficerMessage/MessagePrototype/Message:Text" });
         o.Add("DelayHideChangeScenePanel");
         return o;
     }

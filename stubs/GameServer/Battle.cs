@@ -10,7 +10,7 @@ using NorneDor;
 
 namespace GameServer
 {
-    public sealed class Seat
+    public sealed partial class Seat
     {
         public int SeatId, Team, PlayerId, Dock = -1, Hp, MaxHp, RandomId, Damage, Hits, Kills, ArmorHp;
         public string Name;
@@ -28,7 +28,7 @@ namespace GameServer
         public bool Sunk { get { return Hp <= 0; } }
     }
 
-    public sealed class Battle
+    public sealed partial class Battle
     {
         public const int TickMs = 200;
         public const int PvpSeconds = 600;              // a fleet battle's time; a mission's is its MissionData missionTime
@@ -117,8 +117,7 @@ namespace GameServer
             Seat seat = new Seat { SeatId = Seats.Count, Team = team, PlayerId = playerId, Name = name, Ship = ship, Guns = guns.Where(g => g.gunNum >= 0).ToList(), RandomId = _random.Next(10000) };
             seat.MaxHp = seat.Hp = (int)data["maxHp"];
             seat.ArmorHp = (int?)values["ArmorHP"] ?? 50;   // Wars_ObjectData.ShipValues.ArmorHP
-            foreach (int armor in new[] { ship.deckArmorF, ship.deckArmorM, ship.deckArmorR, ship.beltArmorF, ship.beltArmorM, ship.beltArmorR, ship.beltArmorF, ship.beltArmorM, ship.beltArmorR })
-                seat.PartHp.Add(armor * seat.ArmorHp);
+            seat.PartHp.AddRange(FullParts(seat));
             foreach (PlayerShipGunInfo g in seat.Guns)
             {
                 seat.AmmoSet[g.setsID] = 0;
@@ -203,6 +202,7 @@ namespace GameServer
                 for (int i = 0; i < fleet.Count; i++)
                 {
                     fleet[i].Pos = new PositionInfo { posX = origin[0] + (i - (fleet.Count - 1) / 2f) * 60f, posZ = origin[1] + (team == 0 ? -1 : 1) * size[1] / 4f, rotY = team == 0 ? 0 : 180 };
+                    fleet[i].Spawn = Copy(fleet[i].Pos);
                     fleet[i].Control = new ControlInfo { focus = fleet[i].Pos.rotY };
                 }
             }
@@ -252,6 +252,7 @@ namespace GameServer
                 playerShipPlaneInfo = new PlayerShipPlaneInfo(),
             };
             if (s.Account != null) info.techInfo = s.Account.Tech(s.Ship.shipClass);
+            if (s.Account != null) info.officerInfo.AddRange(s.Account.Officers.FindAll(o => o.dock == s.Dock));
             info.gunInfo.AddRange(s.Guns);
             foreach (PlayerShipGunInfo g in s.Guns)
             {
@@ -327,6 +328,7 @@ namespace GameServer
             ans.partHP.AddRange(target.PartHp);
             ans.shipHP.Add(target.Hp);
             foreach (Seat p in Players) Push(p, SToCEventCode.C_ConfirmHit, ans);
+            if (!target.Sunk) KillOfficers(target, shooter);
             if (target.Sunk) Sink(target, shooter);
             else if (shot.Ammo == 0 && _random.NextDouble() < ((float?)ShipData.Gun(shot.Gun)["debuffRate"] ?? 0f)) Burn(target, shooter, part);
             return 0;
@@ -393,7 +395,7 @@ namespace GameServer
         void Sink(Seat wreck, Seat winner)
         {
             if (winner != null) winner.Kills++;
-            Ans_Wreck ans = new Ans_Wreck { wreckSeatID = wreck.SeatId, winSeatID = winner == null ? wreck.SeatId : winner.SeatId, wreckReason = ShellHit };
+            Ans_Wreck ans = new Ans_Wreck { wreckSeatID = wreck.SeatId, winSeatID = winner == null ? wreck.SeatId : winner.SeatId, wreckReason = ShellHit, respawnTime = RespawnAt(wreck) };
             foreach (Seat p in Players) Push(p, SToCEventCode.C_Wreck, ans);
             for (int team = 0; team < 2; team++)
             {
@@ -454,6 +456,7 @@ namespace GameServer
                 End(Type == Mission || afloat1 > afloat0 ? 1 : afloat0 > afloat1 ? 0 : -1);
                 return;
             }
+            RespawnDue();
             foreach (Seat bot in Seats.Where(s => s.Account == null && !s.Sunk).ToList()) MoveBot(bot);
             if (++_ticks % (1000 / TickMs) == 0)
                 foreach (Seat s in Seats.Where(s => !s.Sunk && s.BurnUntil > Account.Now()).ToList()) if (!Over) Burning(s);

@@ -42,14 +42,45 @@ public class BattleTests
         Boot.Until(() => Boot.Shown("BattleStartPanel/m_StartBattleBtn"));
     }
 
-    static Wars_SceneManage ToBattle()
+    static Wars_SceneManage ToBattle(int mission = 0, int ships = 3)
     {
         ToStartPanel("m_MissionBtn");
-        Boot.Click("m_MissionBtnsTransList0/ClickBK");
+        Boot.Click("m_MissionBtnsTransList" + mission + "/ClickBK");
         Boot.Click("BattleStartPanel/m_StartBattleBtn");
+        return Spawned(ships);
+    }
+
+    static Wars_SceneManage Spawned(int ships)
+    {
         Boot.Until(() => Player.ActiveScene == "BattleMap01" && Wars_SceneManage._ins != null && Wars_SceneManage._ins.playerObj != null
-            && Wars_SceneManage._ins.playerObj.Count == 3 && Wars_SceneManage._ins.playerObj.Values.All(s => s.ready));
+            && Wars_SceneManage._ins.playerObj.Count == ships && Wars_SceneManage._ins.playerObj.Values.All(s => s.ready));
         return Wars_SceneManage._ins;
+    }
+
+    // Into a fleet battle: the matchmaking wait runs out (the server's clock moved on past it) and bots fill both fleets of three.
+    static void ToFleetBattle(GameServer.Account a, Action<GameServer.Seat> seat = null)
+    {
+        ToStartPanel("m_PvpBtn");
+        Boot.Click("BattleStartPanel/m_StartBattleBtn");
+        Boot.Until(() => Boot.Shown("CountDownTimePanel/m_CancelBtnImage"));
+        seat?.Invoke(a.Seat);
+        GameServer.Account.ClockOffset += a.Battle.WaitSeconds;
+        Spawned(6);
+    }
+
+    // A shell of the enemy in flight, from when the physics would report its contacts.
+    static Wars_BulletsControl EnemyShell()
+    {
+        Wars_BulletsControl shell = null;
+        Boot.Until(() => (shell = UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().FirstOrDefault(b => b.gameObject.activeInHierarchy
+            && b.GetShootGunInfo().shipValue.playerTeam != NFLSceneManager.player.playerTeam && b.GetComponent<Rigidbody>().detectCollisions)) != null);
+        return shell;
+    }
+
+    // The shell's contact with the hull of ship (the stand-in has no physics world to find it).
+    static void Contact(Wars_BulletsControl shell, Wars_ShipLocalValue ship)
+    {
+        shell.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { point = ship.transform.position, otherCollider = ship.shipElements.clickBox } } });
     }
 
     [Fact]
@@ -77,7 +108,7 @@ public class BattleTests
         return UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().Where(b => b.gameObject.activeInHierarchy && b.GetShootGunInfo().shipValue == NFLSceneManager.player).ToArray();
     }
 
-    // Fires the main guns at target and reports each shell's contact with its hull (the stand-in has no physics world to find it).
+    // Fires the main guns at target and reports each shell's contact with its hull.
     static int Salvo(Wars_ShipLocalValue target)
     {
         Aim(target);
@@ -85,8 +116,7 @@ public class BattleTests
         Boot.Until(() => target.sunk || (shells = OwnShells()).Length > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
         if (target.sunk) return 0;      // a fire finished it first
         Boot.Until(() => shells.All(b => b.GetComponent<Rigidbody>().detectCollisions));   // from now on the physics would report their contacts
-        foreach (Wars_BulletsControl shell in shells)
-            shell.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { point = target.transform.position, otherCollider = target.shipElements.clickBox } } });
+        foreach (Wars_BulletsControl shell in shells) Contact(shell, target);
         return shells.Length;
     }
 
@@ -242,5 +272,46 @@ public class BattleTests
         Boot.Click("CtrlUI/BulletTypeBtn");
         Boot.Until(() => a.Seat.AmmoSet[0] == 1 && a.Seat.AmmoSet[1] == 1);
         Assert.Equal("AP", TextAt("CtrlUI/BulletType"));
+    }
+
+    [Fact]
+    public void APlayersShipSunkInAFleetBattleComesBack()
+    {
+        GameServer.Account a = ToMenu();
+        ToFleetBattle(a, seat => seat.Hp = 1);          // one more hit sinks it
+        Wars_BulletsControl shell = EnemyShell();
+        // the game's clock runs by its frames, ahead of the server's: set level with it, the countdown to the respawn starts with the server's
+        GameServer.Account.ClockOffset += (int)(MonoSingleton<TimeSystem>.Instance.GetServerTime() - GameServer.Account.Now());
+        Contact(shell, NFLSceneManager.player);
+        Boot.Until(() => NFLSceneManager.player.sunk);
+        Assert.Equal("Respawn in", TextAt("ReviveTimePanel/ReviveTimeText"));
+        Assert.True(a.Seat.RespawnAt > 0);
+
+        Boot.Until(() => !NFLSceneManager.player.sunk);  // 2419
+        Assert.Equal(1800, NFLSceneManager.player.hp);
+        Assert.Equal("100%", TextAt("ArmorSystem/HPtext"));
+        Assert.Equal(a.Seat.Spawn.posZ, NFLSceneManager.player.transform.position.z);
+    }
+
+    [Fact]
+    public void HitsKillTheOfficersOfThePlayersShip()
+    {
+        GameServer.Account a = ToMenu(x => x.Officers.ForEach(o => { o.dock = 0; o.setsID = x.Officers.IndexOf(o); }));
+        ToFleetBattle(a);
+        Wars_ShipLocalValue me = NFLSceneManager.player;
+        Assert.Equal(4, me.OfficerList.Count);
+        for (int i = 0; i < 300 && a.Seat.DeadOfficers.Count == 0; i++)    // each officer dies with its DeathRate (5%) a hit
+        {
+            if (me.sunk) Boot.Until(() => !me.sunk);     // back after a while in a fleet battle
+            int hp = me.hp;
+            Contact(EnemyShell(), me);
+            Boot.Until(() => me.hp < hp || me.sunk);
+        }
+        Boot.Until(() => me.DeadOfficerList.Count == a.Seat.DeadOfficers.Count);
+
+        Assert.NotEmpty(me.DeadOfficerList);
+        Assert.Equal(a.Seat.DeadOfficers, me.DeadOfficerList);
+        Assert.Contains(ScreenPrinter.Active(), g => g.GetComponent<Text>() != null && g.GetComponent<Text>().text.EndsWith(" killed an officer of Wolf!"));
+        Assert.Equal(" was killed in action.", TextAt("KillOfficerMessage/MessagePrototype(Clone)/Message"));
     }
 }
