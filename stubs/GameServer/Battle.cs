@@ -36,7 +36,7 @@ namespace GameServer
         public const int CollisionShare = 50;
         public const int WinSilverPerCost = 2, WinExp = 100;
         public const int BurnSeconds = 10, BurnPerMille = 5;    // a fire burns 10 s and takes 0.5% of the ship's HP a second     // a mission cleared pays twice its silver cost and 100 exp, times its AwardRate
-        const int Mission = (int)BattleMode.Mission, ShellHit = 2, Shown = 1 << 1, CloneShip = 1 << 7;   // status bits: Constant.AttackerInfo
+        const int Mission = (int)BattleMode.Mission, ShellHit = 2, Shown = 1 << 1, Wreck = 1 << 6, CloneShip = 1 << 7;   // status bits: Constant.AttackerInfo
 
         static int s_NextId;
         readonly GameServer _server;
@@ -193,7 +193,7 @@ namespace GameServer
                 area = new[] { Tables.Cell("WarsMultiPvpCfg", map, "BattleArea"), Tables.Cell("WarsMultiPvpCfg", map, "Origin") };
                 EndTime = Account.Now() + PvpSeconds;
             }
-            Seats.RemoveAll(s => s.Account == null);
+            if (firstStage) Seats.RemoveAll(s => s.Account == null);     // the wrecks of a stage stay where they sank
             AddBots();
             List<int> size = Tables.Ints(area[0]), origin = Tables.Ints(area[1]);
             for (int team = 0; team < 2; team++)
@@ -247,7 +247,7 @@ namespace GameServer
             Ans_PlayerBattleInfo info = new Ans_PlayerBattleInfo
             {
                 playerID = s.PlayerId, playerName = s.Name, seatID = s.SeatId, team = s.Team, originTeamID = s.Team, fleetTag = "",
-                status = Shown | (s.Account == null ? CloneShip : 0), ownerSeatID = s.SeatId, randomID = s.RandomId, pointID = -1, shipInfo = s.Ship,
+                status = Shown | (s.Account == null ? CloneShip : 0) | (s.Sunk ? Wreck : 0), ownerSeatID = s.SeatId, randomID = s.RandomId, pointID = -1, shipInfo = s.Ship,
                 syncInfo = new SyncInfo { positionInfo = s.Pos, controlInfo = s.Control }, battleData = new PlayerBattleData { damageToken = s.Damage, hits = s.Hits, shipSunk = s.Kills },
                 playerShipPlaneInfo = new PlayerShipPlaneInfo(),
             };
@@ -420,6 +420,7 @@ namespace GameServer
             if (!go) { End(0); return; }
             Stage = Tables.Ints(Tables.Cell("WarsMissionStageCfg", stage, "NextStage"))[0];
             Start();
+            foreach (Seat p in Players) Ready(p);          // the scene stays: its ships come as 2404
         }
 
         /// <summary>2402: out of the queue, or out of the battle (the ship counts as sunk; the battle ends when no player is left in it).</summary>

@@ -42,10 +42,11 @@ public class BattleTests
         Boot.Until(() => Boot.Shown("BattleStartPanel/m_StartBattleBtn"));
     }
 
-    static Wars_SceneManage ToBattle(int mission = 0, int ships = 3)
+    static Wars_SceneManage ToBattle(string difficulty = "m_PuTongBtn", int ships = 3)
     {
         ToStartPanel("m_MissionBtn");
-        Boot.Click("m_MissionBtnsTransList" + mission + "/ClickBK");
+        Boot.Click("m_MissionPart/" + difficulty);
+        Boot.Click("m_MissionBtnsTransList0/ClickBK");
         Boot.Click("BattleStartPanel/m_StartBattleBtn");
         return Spawned(ships);
     }
@@ -120,9 +121,10 @@ public class BattleTests
         return shells.Length;
     }
 
+    // (one at 0 HP is sunk: its wreck report, 2409, may come a frame after the HP, 2408)
     static Wars_ShipLocalValue NearestEnemy()
     {
-        return Wars_SceneManage._ins.playerObj.Values.Where(s => s.playerTeam != NFLSceneManager.player.playerTeam && !s.sunk)
+        return Wars_SceneManage._ins.playerObj.Values.Where(s => s.playerTeam != NFLSceneManager.player.playerTeam && !s.sunk && s.hp > 0)
             .OrderBy(s => Vector3.Distance(s.transform.position, NFLSceneManager.player.transform.position)).FirstOrDefault();
     }
 
@@ -140,17 +142,23 @@ public class BattleTests
         Assert.True(shells > 0 && !target.sunk);
     }
 
-    [Fact]
-    public void SinkingTheLastEnemyWinsTheBattleAndReturnsToTheMenu()
+    // Salvos at the nearest enemy until none is afloat or the battle is over.
+    static void SinkEnemies(GameServer.Account a)
     {
-        GameServer.Account a = ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns to sink two destroyers sooner
-        ToBattle();
         for (Wars_ShipLocalValue enemy; a.Battle != null && (enemy = NearestEnemy()) != null; )
         {
             int hp = enemy.hp;
             Salvo(enemy);
             Boot.Until(() => enemy.hp < hp || a.Battle == null);
         }
+    }
+
+    [Fact]
+    public void SinkingTheLastEnemyWinsTheBattleAndReturnsToTheMenu()
+    {
+        GameServer.Account a = ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns to sink two destroyers sooner
+        ToBattle();
+        SinkEnemies(a);
 
         Boot.Until(() => Boot.Shown("BattleResultTips/m_SuccessObj"));
         Player.Frame();
@@ -313,5 +321,21 @@ public class BattleTests
         Assert.Equal(a.Seat.DeadOfficers, me.DeadOfficerList);
         Assert.Contains(ScreenPrinter.Active(), g => g.GetComponent<Text>() != null && g.GetComponent<Text>().text.EndsWith(" killed an officer of Wolf!"));
         Assert.Equal(" was killed in action.", TextAt("KillOfficerMessage/MessagePrototype(Clone)/Message"));
+    }
+
+    [Fact]
+    public void AMissionStageClearedGoesOnToTheNextStage()
+    {
+        GameServer.Account a = ToMenu(x => { x.Level = 3; x.CompletedMissions.Add(1); x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2; });
+        ToBattle("m_EMengBtn", 4);                      // the nightmare mission Night Action: three cruisers, then two destroyers
+        SinkEnemies(a);
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText"));
+        Assert.Equal("Stage cleared. Go on to the next stage?", TextAt("m_ContentText"));
+
+        Boot.Click("m_OkBtn");
+        Wars_SceneManage scene = Wars_SceneManage._ins;
+        Boot.Until(() => scene.playerObj.Count == 6 && scene.playerObj.Values.All(s => s.ready));     // by the wrecks of the first
+        Assert.Equal(2, a.Battle.Stage);
+        Assert.Equal(new[] { 2700, 2700 }, scene.playerObj.Values.Where(s => s.playerTeam == 1 && !s.sunk).Select(s => s.hp));   // two Z1 at the stage's HpRate 1.5
     }
 }
