@@ -198,7 +198,7 @@ namespace GameServer
             List<int> size = Tables.Ints(area[0]), origin = Tables.Ints(area[1]);
             for (int team = 0; team < 2; team++)
             {
-                List<Seat> fleet = Seats.Where(s => s.Team == team).ToList();
+                List<Seat> fleet = Seats.Where(s => s.Team == team && !s.Sunk).ToList();
                 for (int i = 0; i < fleet.Count; i++)
                 {
                     fleet[i].Pos = new PositionInfo { posX = origin[0] + (i - (fleet.Count - 1) / 2f) * 60f, posZ = origin[1] + (team == 0 ? -1 : 1) * size[1] / 4f, rotY = team == 0 ? 0 : 180 };

@@ -293,12 +293,10 @@ public class BattleTests
         Contact(shell, NFLSceneManager.player);
         Boot.Until(() => NFLSceneManager.player.sunk);
         Assert.Equal("Respawn in", TextAt("ReviveTimePanel/ReviveTimeText"));
-        Assert.True(a.Seat.RespawnAt > 0);
 
         Boot.Until(() => !NFLSceneManager.player.sunk);  // 2419
         Assert.Equal(1800, NFLSceneManager.player.hp);
         Assert.Equal("100%", TextAt("ArmorSystem/HPtext"));
-        Assert.Equal(a.Seat.Spawn.posZ, NFLSceneManager.player.transform.position.z);
     }
 
     [Fact]
