@@ -496,6 +496,8 @@ public static class Scenes
         const string P = "UI/CapturePointStatePanel/", Q = P + "OnePointParent/Point0", I = " IconList=[{},{},{},{},{},{}]";
         o.AddRange(new[] { "UI/CapturePointStatePanel", P + "Score", P + "Score/FriendScoreText:Text m_Text=0", P + "Score/EnemyScoreText:Text m_Text=0", P + "Score/FriendScoreProgress:Slider", P + "Score/EnemyScoreProgress:Slider", P + "AddPoints", P + "OnePointParent", Q + ":CapturePointStateCtrl" + I, Q + "/Status0", Q + "/Status0/Fill:Image",
             Q + "/Status1", Q + "/Status1/Fill:Image", Q + "/SpecStatus", Q + "/SpecStatus/Fill:Image", "-" + P + "PointMarkerPrefab:ScenePointStateCtrl" + I, "UI/MapBtn:MapOpenBtnCtrl" });
+        o.AddRange(new[] { "-UI/ReviveTimePanel:ReviveTimePanel NumberList=[" + string.Join(",", Enumerable.Repeat("{}", 10)) + "]", "UI/ReviveTimePanel/ReviveTimeText:Text",
+            "UI/KillOfficerMessage:KillOfficerMessage", "-UI/KillOfficerMessage/MessagePrototype:KillOfficerMessageSlot", "UI/KillOfficerMessage/MessagePrototype/Message:Text" });
         o.Add("DelayHideChangeScenePanel");
         return o;
     }

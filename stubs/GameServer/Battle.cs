@@ -10,7 +10,7 @@ using NorneDor;
 
 namespace GameServer
 {
-    public sealed class Seat
+    public sealed partial class Seat
     {
         public int SeatId, Team, PlayerId, Dock = -1, Hp, MaxHp, RandomId, Damage, Hits, Kills, ArmorHp;
         public string Name;
@@ -36,7 +36,7 @@ namespace GameServer
         public const int CollisionShare = 50;
         public const int WinSilverPerCost = 2, WinExp = 100;
         public const int BurnSeconds = 10, BurnPerMille = 5;    // a fire burns 10 s and takes 0.5% of the ship's HP a second     // a mission cleared pays twice its silver cost and 100 exp, times its AwardRate
-        const int Mission = (int)BattleMode.Mission, ShellHit = 2, Shown = 1 << 1, CloneShip = 1 << 7;   // status bits: Constant.AttackerInfo
+        const int Mission = (int)BattleMode.Mission, ShellHit = 2, Shown = 1 << 1, Wreck = 1 << 6, CloneShip = 1 << 7;   // status bits: Constant.AttackerInfo
 
         static int s_NextId;
         readonly GameServer _server;
@@ -117,8 +117,7 @@ namespace GameServer
             Seat seat = new Seat { SeatId = Seats.Count, Team = team, PlayerId = playerId, Name = name, Ship = ship, Guns = guns.Where(g => g.gunNum >= 0).ToList(), RandomId = _random.Next(10000) };
             seat.MaxHp = seat.Hp = (int)data["maxHp"];
             seat.ArmorHp = (int?)values["ArmorHP"] ?? 50;   // Wars_ObjectData.ShipValues.ArmorHP
-            foreach (int armor in new[] { ship.deckArmorF, ship.deckArmorM, ship.deckArmorR, ship.beltArmorF, ship.beltArmorM, ship.beltArmorR, ship.beltArmorF, ship.beltArmorM, ship.beltArmorR })
-                seat.PartHp.Add(armor * seat.ArmorHp);
+            seat.PartHp.AddRange(FullParts(seat));
             foreach (PlayerShipGunInfo g in seat.Guns)
             {
                 seat.AmmoSet[g.setsID] = 0;
@@ -194,15 +193,16 @@ namespace GameServer
                 area = new[] { Tables.Cell("WarsMultiPvpCfg", map, "BattleArea"), Tables.Cell("WarsMultiPvpCfg", map, "Origin") };
                 EndTime = Account.Now() + PvpSeconds;
             }
-            Seats.RemoveAll(s => s.Account == null);
+            if (firstStage) Seats.RemoveAll(s => s.Account == null);     // the wrecks of a stage stay where they sank
             AddBots();
             List<int> size = Tables.Ints(area[0]), origin = Tables.Ints(area[1]);
             for (int team = 0; team < 2; team++)
             {
-                List<Seat> fleet = Seats.Where(s => s.Team == team).ToList();
+                List<Seat> fleet = Seats.Where(s => s.Team == team && !s.Sunk).ToList();
                 for (int i = 0; i < fleet.Count; i++)
                 {
                     fleet[i].Pos = new PositionInfo { posX = origin[0] + (i - (fleet.Count - 1) / 2f) * 60f, posZ = origin[1] + (team == 0 ? -1 : 1) * size[1] / 4f, rotY = team == 0 ? 0 : 180 };
+                    fleet[i].Spawn = Copy(fleet[i].Pos);
                     fleet[i].Control = new ControlInfo { focus = fleet[i].Pos.rotY };
                 }
             }
@@ -247,11 +247,12 @@ namespace GameServer
             Ans_PlayerBattleInfo info = new Ans_PlayerBattleInfo
             {
                 playerID = s.PlayerId, playerName = s.Name, seatID = s.SeatId, team = s.Team, originTeamID = s.Team, fleetTag = "",
-                status = Shown | (s.Account == null ? CloneShip : 0), ownerSeatID = s.SeatId, randomID = s.RandomId, pointID = -1, shipInfo = s.Ship,
+                status = Shown | (s.Account == null ? CloneShip : 0) | (s.Sunk ? Wreck : 0), ownerSeatID = s.SeatId, randomID = s.RandomId, pointID = -1, shipInfo = s.Ship,
                 syncInfo = new SyncInfo { positionInfo = s.Pos, controlInfo = s.Control }, battleData = new PlayerBattleData { damageToken = s.Damage, hits = s.Hits, shipSunk = s.Kills },
                 playerShipPlaneInfo = new PlayerShipPlaneInfo(),
             };
             if (s.Account != null) info.techInfo = s.Account.Tech(s.Ship.shipClass);
+            if (s.Account != null) info.officerInfo.AddRange(s.Account.Officers.FindAll(o => o.dock == s.Dock));
             info.gunInfo.AddRange(s.Guns);
             foreach (PlayerShipGunInfo g in s.Guns)
             {
@@ -327,6 +328,7 @@ namespace GameServer
             ans.partHP.AddRange(target.PartHp);
             ans.shipHP.Add(target.Hp);
             foreach (Seat p in Players) Push(p, SToCEventCode.C_ConfirmHit, ans);
+            if (!target.Sunk) KillOfficers(target, shooter);
             if (target.Sunk) Sink(target, shooter);
             else if (shot.Ammo == 0 && _random.NextDouble() < ((float?)ShipData.Gun(shot.Gun)["debuffRate"] ?? 0f)) Burn(target, shooter, part);
             return 0;
@@ -393,7 +395,7 @@ namespace GameServer
         void Sink(Seat wreck, Seat winner)
         {
             if (winner != null) winner.Kills++;
-            Ans_Wreck ans = new Ans_Wreck { wreckSeatID = wreck.SeatId, winSeatID = winner == null ? wreck.SeatId : winner.SeatId, wreckReason = ShellHit };
+            Ans_Wreck ans = new Ans_Wreck { wreckSeatID = wreck.SeatId, winSeatID = winner == null ? wreck.SeatId : winner.SeatId, wreckReason = ShellHit, respawnTime = RespawnAt(wreck) };
             foreach (Seat p in Players) Push(p, SToCEventCode.C_Wreck, ans);
             for (int team = 0; team < 2; team++)
             {
@@ -418,6 +420,7 @@ namespace GameServer
             if (!go) { End(0); return; }
             Stage = Tables.Ints(Tables.Cell("WarsMissionStageCfg", stage, "NextStage"))[0];
             Start();
+            foreach (Seat p in Players) Ready(p);          // the scene stays: its ships come as 2404
         }
 
         /// <summary>2402: out of the queue, or out of the battle (the ship counts as sunk; the battle ends when no player is left in it).</summary>
@@ -454,6 +457,7 @@ namespace GameServer
                 End(Type == Mission || afloat1 > afloat0 ? 1 : afloat0 > afloat1 ? 0 : -1);
                 return;
             }
+            RespawnDue();
             foreach (Seat bot in Seats.Where(s => s.Account == null && !s.Sunk).ToList()) MoveBot(bot);
             if ((_ticks + 1) % (1000 / TickMs) == 0) Capture();
             if (++_ticks % (1000 / TickMs) == 0)

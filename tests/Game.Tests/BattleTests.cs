@@ -42,14 +42,46 @@ public class BattleTests
         Boot.Until(() => Boot.Shown("BattleStartPanel/m_StartBattleBtn"));
     }
 
-    internal static Wars_SceneManage ToBattle()
+    internal static Wars_SceneManage ToBattle(string difficulty = "m_PuTongBtn", int ships = 3)
     {
         ToStartPanel("m_MissionBtn");
+        Boot.Click("m_MissionPart/" + difficulty);
         Boot.Click("m_MissionBtnsTransList0/ClickBK");
         Boot.Click("BattleStartPanel/m_StartBattleBtn");
+        return Spawned(ships);
+    }
+
+    static Wars_SceneManage Spawned(int ships)
+    {
         Boot.Until(() => Player.ActiveScene == "BattleMap01" && Wars_SceneManage._ins != null && Wars_SceneManage._ins.playerObj != null
-            && Wars_SceneManage._ins.playerObj.Count == 3 && Wars_SceneManage._ins.playerObj.Values.All(s => s.ready));
+            && Wars_SceneManage._ins.playerObj.Count == ships && Wars_SceneManage._ins.playerObj.Values.All(s => s.ready));
         return Wars_SceneManage._ins;
+    }
+
+    // Into a fleet battle: the matchmaking wait runs out (the server's clock moved on past it) and bots fill both fleets of three.
+    static void ToFleetBattle(GameServer.Account a, Action<GameServer.Seat> seat = null)
+    {
+        ToStartPanel("m_PvpBtn");
+        Boot.Click("BattleStartPanel/m_StartBattleBtn");
+        Boot.Until(() => Boot.Shown("CountDownTimePanel/m_CancelBtnImage"));
+        seat?.Invoke(a.Seat);
+        GameServer.Account.ClockOffset += a.Battle.WaitSeconds;
+        Spawned(6);
+    }
+
+    // A shell of the enemy in flight, from when the physics would report its contacts.
+    static Wars_BulletsControl EnemyShell()
+    {
+        Wars_BulletsControl shell = null;
+        Boot.Until(() => (shell = UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().FirstOrDefault(b => b.gameObject.activeInHierarchy
+            && b.GetShootGunInfo().shipValue.playerTeam != NFLSceneManager.player.playerTeam && b.GetComponent<Rigidbody>().detectCollisions)) != null);
+        return shell;
+    }
+
+    // The shell's contact with the hull of ship (the stand-in has no physics world to find it).
+    static void Contact(Wars_BulletsControl shell, Wars_ShipLocalValue ship)
+    {
+        shell.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { point = ship.transform.position, otherCollider = ship.shipElements.clickBox } } });
     }
 
     [Fact]
@@ -77,7 +109,7 @@ public class BattleTests
         return UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().Where(b => b.gameObject.activeInHierarchy && b.GetShootGunInfo().shipValue == NFLSceneManager.player).ToArray();
     }
 
-    // Fires the main guns at target and reports each shell's contact with its hull (the stand-in has no physics world to find it).
+    // Fires the main guns at target and reports each shell's contact with its hull.
     internal static int Salvo(Wars_ShipLocalValue target)
     {
         Aim(target);
@@ -85,14 +117,14 @@ public class BattleTests
         Boot.Until(() => target.sunk || (shells = OwnShells()).Length > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
         if (target.sunk) return 0;      // a fire finished it first
         Boot.Until(() => shells.All(b => b.GetComponent<Rigidbody>().detectCollisions));   // from now on the physics would report their contacts
-        foreach (Wars_BulletsControl shell in shells)
-            shell.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { point = target.transform.position, otherCollider = target.shipElements.clickBox } } });
+        foreach (Wars_BulletsControl shell in shells) Contact(shell, target);
         return shells.Length;
     }
 
+    // (one at 0 HP is sunk: its wreck report, 2409, may come a frame after the HP, 2408)
     internal static Wars_ShipLocalValue NearestEnemy()
     {
-        return Wars_SceneManage._ins.playerObj.Values.Where(s => s.playerTeam != NFLSceneManager.player.playerTeam && !s.sunk)
+        return Wars_SceneManage._ins.playerObj.Values.Where(s => s.playerTeam != NFLSceneManager.player.playerTeam && !s.sunk && s.hp > 0)
             .OrderBy(s => Vector3.Distance(s.transform.position, NFLSceneManager.player.transform.position)).FirstOrDefault();
     }
 
@@ -110,17 +142,23 @@ public class BattleTests
         Assert.True(shells > 0 && !target.sunk);
     }
 
-    [Fact]
-    public void SinkingTheLastEnemyWinsTheBattleAndReturnsToTheMenu()
+    // Salvos at the nearest enemy until none is afloat or the battle is over.
+    static void SinkEnemies(GameServer.Account a)
     {
-        GameServer.Account a = ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns to sink two destroyers sooner
-        ToBattle();
         for (Wars_ShipLocalValue enemy; a.Battle != null && (enemy = NearestEnemy()) != null; )
         {
             int hp = enemy.hp;
             Salvo(enemy);
             Boot.Until(() => enemy.hp < hp || a.Battle == null);
         }
+    }
+
+    [Fact]
+    public void SinkingTheLastEnemyWinsTheBattleAndReturnsToTheMenu()
+    {
+        GameServer.Account a = ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns to sink two destroyers sooner
+        ToBattle();
+        SinkEnemies(a);
 
         Boot.Until(() => Boot.Shown("BattleResultTips/m_SuccessObj"));
         Player.Frame();
@@ -242,5 +280,60 @@ public class BattleTests
         Boot.Click("CtrlUI/BulletTypeBtn");
         Boot.Until(() => a.Seat.AmmoSet[0] == 1 && a.Seat.AmmoSet[1] == 1);
         Assert.Equal("AP", TextAt("CtrlUI/BulletType"));
+    }
+
+    [Fact]
+    public void APlayersShipSunkInAFleetBattleComesBack()
+    {
+        GameServer.Account a = ToMenu();
+        ToFleetBattle(a, seat => seat.Hp = 1);          // one more hit sinks it
+        Wars_BulletsControl shell = EnemyShell();
+        // the game's clock runs by its frames, ahead of the server's: set level with it, the countdown to the respawn starts with the server's
+        GameServer.Account.ClockOffset += (int)(MonoSingleton<TimeSystem>.Instance.GetServerTime() - GameServer.Account.Now());
+        Contact(shell, NFLSceneManager.player);
+        Boot.Until(() => NFLSceneManager.player.sunk);
+        Assert.Equal("Respawn in", TextAt("ReviveTimePanel/ReviveTimeText"));
+
+        Boot.Until(() => !NFLSceneManager.player.sunk);  // 2419
+        Assert.Equal(1800, NFLSceneManager.player.hp);
+        Assert.Equal("100%", TextAt("ArmorSystem/HPtext"));
+    }
+
+    [Fact]
+    public void HitsKillTheOfficersOfThePlayersShip()
+    {
+        GameServer.Account a = ToMenu(x => x.Officers.ForEach(o => { o.dock = 0; o.setsID = x.Officers.IndexOf(o); }));
+        ToFleetBattle(a);
+        Wars_ShipLocalValue me = NFLSceneManager.player;
+        Assert.Equal(4, me.OfficerList.Count);
+        for (int i = 0; i < 300 && a.Seat.DeadOfficers.Count == 0; i++)    // each officer dies with its DeathRate (5%) a hit
+        {
+            if (me.sunk) Boot.Until(() => !me.sunk);     // back after a while in a fleet battle
+            int hp = me.hp;
+            Contact(EnemyShell(), me);
+            Boot.Until(() => me.hp < hp || me.sunk);
+        }
+        Boot.Until(() => me.DeadOfficerList.Count == a.Seat.DeadOfficers.Count);
+
+        Assert.NotEmpty(me.DeadOfficerList);
+        Assert.Equal(a.Seat.DeadOfficers, me.DeadOfficerList);
+        Assert.Contains(ScreenPrinter.Active(), g => g.GetComponent<Text>() != null && g.GetComponent<Text>().text.EndsWith(" killed an officer of Wolf!"));
+        Assert.Equal(" was killed in action.", TextAt("KillOfficerMessage/MessagePrototype(Clone)/Message"));
+    }
+
+    [Fact]
+    public void AMissionStageClearedGoesOnToTheNextStage()
+    {
+        GameServer.Account a = ToMenu(x => { x.Level = 3; x.CompletedMissions.Add(1); x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2; });
+        ToBattle("m_EMengBtn", 4);                      // the nightmare mission Night Action: three cruisers, then two destroyers
+        SinkEnemies(a);
+        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText"));
+        Assert.Equal("Stage cleared. Go on to the next stage?", TextAt("m_ContentText"));
+
+        Boot.Click("m_OkBtn");
+        Wars_SceneManage scene = Wars_SceneManage._ins;
+        Boot.Until(() => scene.playerObj.Count == 6 && scene.playerObj.Values.All(s => s.ready));     // by the wrecks of the first
+        Assert.Equal(2, a.Battle.Stage);
+        Assert.Equal(new[] { 2700, 2700 }, scene.playerObj.Values.Where(s => s.playerTeam == 1 && !s.sunk).Select(s => s.hp));   // two Z1 at the stage's HpRate 1.5
     }
 }
