@@ -495,7 +495,9 @@ public static class Scenes
         for (int i = 0; i < 4; i++) o.Add(S + "m_Qualitys" + i);
         const string P = "UI/CapturePointStatePanel/", Q = P + "OnePointParent/Point0", I = " IconList=[{},{},{},{},{},{}]";
         o.AddRange(new[] { "UI/CapturePointStatePanel", P + "Score", P + "Score/FriendScoreText:Text m_Text=0", P + "Score/EnemyScoreText:Text m_Text=0", P + "Score/FriendScoreProgress:Slider", P + "Score/EnemyScoreProgress:Slider", P + "AddPoints", P + "OnePointParent", Q + ":CapturePointStateCtrl" + I, Q + "/Status0", Q + "/Status0/Fill:Image",
-            Q + "/Status1", Q + "/Status1/Fill:Image", Q + "/SpecStatus", Q + "/SpecStatus/Fill:Image", "-" + P + "PointMarkerPrefab:ScenePointStateCtrl" + I, "UI/MapBtn:MapOpenBtnCtrl" });
+            Q + "/Status1", Q + "/Status1/Fill:Image", Q + "/SpecStatus", Q + "/SpecStatus/Fill:Image", "-" + P + "PointMarkerPrefab:ScenePointStateCtrl" + I, P + "TeamsParent", "MapBtn:MapOpenBtnCtrl" });
+        foreach (string team in new[] { "m_OwnTeamImages", "m_OtherTeamImages" })
+            for (int i = 0; i < 3; i++) o.AddRange(new[] { P + "TeamsParent/" + team + i + ":Image", P + "TeamsParent/" + team + i + "/FrontBg" });
         o.AddRange(new[] { "-UI/ReviveTimePanel:ReviveTimePanel NumberList=[" + string.Join(",", Enumerable.Repeat("{}", 10)) + "]", "UI/ReviveTimePanel/ReviveTimeText:Text",
             "UI/KillOfficerMessage:KillOfficerMessage", "-UI/KillOfficerMessage/MessagePrototype:KillOfficerMessageSlot", "UI/KillOfficerMessage/MessagePrototype/Message:Text" });
         o.Add("DelayHideChangeScenePanel");

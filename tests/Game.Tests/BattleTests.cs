@@ -59,7 +59,7 @@ public class BattleTests
     }
 
     // Into a fleet battle: the matchmaking wait runs out (the server's clock moved on past it) and bots fill both fleets of three.
-    static void ToFleetBattle(GameServer.Account a, Action<GameServer.Seat> seat = null)
+    internal static void ToFleetBattle(GameServer.Account a, Action<GameServer.Seat> seat = null)
     {
         ToStartPanel("m_PvpBtn");
         Boot.Click("BattleStartPanel/m_StartBattleBtn");

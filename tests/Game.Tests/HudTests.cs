@@ -41,6 +41,12 @@ public class HudTests
         return UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().Count(b => b.gameObject.activeInHierarchy && b.GetShootGunInfo().shipValue == NFLSceneManager.player);
     }
 
+    static string[] Reasons()
+    {
+        return ScreenPrinter.Active().Where(g => g.name.StartsWith("MessageList") && g.transform.parent.name == "GridRoot" && g.transform.parent.parent.name == "ErrorMessage")
+            .Select(g => g.GetComponent<Text>().text).ToArray();
+    }
+
     static Wars_ShipLocalValue LockNearestEnemy()
     {
         Wars_ShipLocalValue enemy = BattleTests.NearestEnemy();
@@ -67,8 +73,8 @@ public class HudTests
         Assert.True(Vector3.Distance(me, to) < WeaponControl.GetPlayerCurrentGunRange());
         Assert.InRange(Mathf.DeltaAngle(NFLSceneManager.player.faceAngle, Mathf.Atan2(to.x - me.x, to.z - me.z) * Mathf.Rad2Deg), -1f, 1f);
         Boot.Until(() => OwnShells() > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
-        Boot.Click("CtrlUI/FireButton");
-        Assert.Equal("The guns are reloading.", TextAt("ErrorMessage/GridRoot/MessageList0"));
+        for (int press = 0; press < 5 && !Reasons().Any(); press++) Boot.Click("CtrlUI/FireButton");     // a turret still turning may fire on a later press
+        Assert.Equal(new[] { "The guns are reloading." }, Reasons().Distinct());
     }
 
     [Fact]
@@ -99,21 +105,17 @@ public class HudTests
         Assert.Equal("Wolf sank " + enemy.name + "!", TextAt("KillMessage/GridRoot/MessageList0/Message"));
     }
 
-    // A fleet battle (bots fill the teams after the room's wait); the player's ship sails into the contended centre point (no physics
+    // A fleet battle (bots fill the teams); the player's ship sails into the contended centre point (no physics
     // world moves it here: the test puts it where its engines would) and holds it until it is its team's; the opened map shows it so.
     [Fact]
     public void HoldingACapturePointMakesItThePlayersTeamsOnTheMinimap()
     {
-        BattleTests.ToMenu();
-        BattleTests.ToStartPanel("m_PvpBtn");
-        Boot.Click("BattleStartPanel/m_StartBattleBtn");
-        Assert.True(Player.FramesUntil(() => Player.ActiveScene == "BattleMap01" && Wars_SceneManage._ins != null && Wars_SceneManage._ins.playerObj != null
-            && Wars_SceneManage._ins.playerObj.Count == 6 && Wars_SceneManage._ins.playerObj.Values.All(s => s.ready), 30000));
+        BattleTests.ToFleetBattle(BattleTests.ToMenu());
         NFLSceneManager.player.transform.position = new Vector3(10f, 0f, 10f);     // the centre point: [0,0], radius 80
 
         Assert.True(Player.FramesUntil(() => Wars_Values.p_data.occupyPvpInfoDic.TryGetValue(2, out Ans_CPInfoUpdate cp) && cp.status == 1, 30000));
         Assert.Equal(NFLSceneManager.player.playerTeam, Wars_Values.p_data.occupyPvpInfoDic[2].holdTeam);
-        Boot.Click("UI/MapBtn");
+        Boot.Click("MapBtn");
         MinmapCapturePointSelfCtrl point = UnityEngine.Object.FindObjectOfType<MinimapPanel>().pointObjDic[2].GetComponent<MinmapCapturePointSelfCtrl>();
         Assert.True(point.Status1.activeInHierarchy && !point.Status0.activeInHierarchy);     // held, no longer neutral
         Assert.Equal(UnityEngine.Object.FindObjectOfType<CapturePointStatePanel>().Blue, point.Status1.transform.Find("Fill").GetComponent<Image>().color);
