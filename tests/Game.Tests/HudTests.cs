@@ -120,4 +120,21 @@ public class HudTests
         Assert.True(point.Status1.activeInHierarchy && !point.Status0.activeInHierarchy);     // held, no longer neutral
         Assert.Equal(UnityEngine.Object.FindObjectOfType<CapturePointStatePanel>().Blue, point.Status1.transform.Find("Fill").GetComponent<Image>().color);
     }
+
+    // The progress of a point left before it is taken runs back to nothing (at CaptureTime/LoseTime a second) and nobody holds it.
+    [Fact]
+    public void APointLeftBeforeItIsTakenLosesItsProgress()
+    {
+        BattleTests.ToFleetBattle(BattleTests.ToMenu());
+        Image fill = ScreenPrinter.Find("CapturePointStatePanel/OnePointParent/Point0/Status0/Fill").GetComponent<Image>();
+        NFLSceneManager.player.transform.position = new Vector3(10f, 0f, 10f);
+        Assert.True(Player.FramesUntil(() => Wars_Values.p_data.occupyPvpInfoDic.TryGetValue(2, out Ans_CPInfoUpdate cp) && cp.holdTime >= 2, 30000));
+        Assert.Equal((0, 1), (Wars_Values.p_data.occupyPvpInfoDic[2].status, Wars_Values.p_data.occupyPvpInfoDic[2].timeFlag));
+        Assert.True(fill.fillAmount > 0f);
+
+        NFLSceneManager.player.transform.position = new Vector3(10f, 0f, -200f);
+        Assert.True(Player.FramesUntil(() => Wars_Values.p_data.occupyPvpInfoDic[2].holdTeam == -1, 30000));
+        Assert.Equal((0, 0f), (Wars_Values.p_data.occupyPvpInfoDic[2].status, Wars_Values.p_data.occupyPvpInfoDic[2].holdTime));
+        Assert.Equal(0f, fill.fillAmount);
+    }
 }
