@@ -119,6 +119,8 @@ public class HudTests
         MinmapCapturePointSelfCtrl point = UnityEngine.Object.FindObjectOfType<MinimapPanel>().pointObjDic[2].GetComponent<MinmapCapturePointSelfCtrl>();
         Assert.True(point.Status1.activeInHierarchy && !point.Status0.activeInHierarchy);     // held, no longer neutral
         Assert.Equal(UnityEngine.Object.FindObjectOfType<CapturePointStatePanel>().Blue, point.Status1.transform.Find("Fill").GetComponent<Image>().color);
+        Boot.Until(() => TextAt("CapturePointStatePanel/Score/FriendScoreText") != "0");    // a held point scores its team (2418)
+        Assert.Equal("0", TextAt("CapturePointStatePanel/Score/EnemyScoreText"));
     }
 
     // The progress of a point left before it is taken runs back to nothing (at CaptureTime/LoseTime a second) and nobody holds it.
