@@ -15,7 +15,7 @@ public class OfficerTests
     static Account Server { get { return StandIns.Game.FindAccount(Wars_Values.p_data.id); } }
 
     /// <summary>A new account with its first ship, at the main menu, at a level; the player and tech data asked again (2200, 2001) as after a login.</summary>
-    public static void ToMenuWithShip(string account, int level = 1)
+    internal static void ToMenuWithShip(string account, int level = 1)
     {
         Boot.Start();
         Boot.ToTitle();
@@ -30,7 +30,7 @@ public class OfficerTests
         Refresh();
     }
 
-    public static void Refresh()
+    internal static void Refresh()
     {
         Wars_Values.p_data.p_level = 0;
         NetManager.Send(new Req_GetPlayerTechInfo(), CToSEventCode.S_GetPlayerTechInfo);
