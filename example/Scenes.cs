@@ -274,7 +274,7 @@ public static class Scenes
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsCostValue:Text", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsInput:Text",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
-            "-UI/LookWeaponPanel m_WeaponColorList=[{},{},{},{},{},{}] m_WeaponIconList=[null,null,null,null] m_AMainGunObj=null", "UI/CoatingPanel",
+            "-UI/LookWeaponPanel m_WeaponColorList=[{},{},{},{},{},{}] m_WeaponIconList=[null,null,null,null] m_AMainGunObj=null", "UI/CoatingPanel", "-UI/AircraftPanel", "UI/AircraftPanel/m_Confirm",
             "-UI/ShipUnlockPanel", "-UI/DetailShipInfoPanel",
             "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).Concat(BattlePanels()).ToArray(),
         ["BattleMap01"] = BattleMap().ToArray(),
@@ -352,6 +352,9 @@ public static class Scenes
             "Bbtn/ArmourpiercingValue:Text", "Bbtn/ArmourpiercingAdd:Button", "AllSetbtn:Toggle", "AllSetbtn/AllSetbtnName:Text", "AllSetDescribe:Text", "Guns",
             "-Guns/ShipGunPrefab:ShipGunWeap", "SelectGunBKTrans", "WeaponName:Text", "UsingText:Text", "Pricetex:Text", "SellValue:Text", "SureClick:Button",
             "SureClick/Text:Text" },
+        // The aircraft screen: the ship's plane sets, the planes its class takes and their weapons, each a copy of its hidden prototype (MAP G21).
+        ["AircraftPanel"] = new[] { "m_PlaneItemPrefab", "m_PlaneSetPrefab" }.SelectMany(p => new[] { "-" + p, p + "/Temp", p + "/Temp/Null", p + "/Temp/Icon:RawImage",
+            p + "/Temp/BK", p + "/Temp/Index:Text" }).Concat(new[] { "-m_PlaneWeaponPrefab:AircraftWeaponItem", "m_CanUsedWeaponTextList0:Text", "m_CanUsedWeaponTextList1:Text" }).ToArray(),
         // The coating screen: the paints of the ship's class, the chosen one's card (buy, apply) and the filter (MAP G20).
         ["CoatingPanel"] = new[] { "HideAllBtn:Button", "HideAllBtn/HideAllBtnBg:Image", "m_CoatingPanel", "m_CoatingPanel/Coatingbtn:Button",
             "m_CoatingPanel/Coatingbtn/Text:Text", "m_CoatingPanel/FlagBtn:Button", "m_CoatingPanel/FlagBtn/Text:Text", "m_CoatingPanel/Down",

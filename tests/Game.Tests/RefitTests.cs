@@ -202,6 +202,8 @@ public class RefitTests
         Assert.Equal(-1, Server.Ship(0).camouflage);
     }
 
+    const string Planes = "AircraftPanel/";
+
     [Fact]
     public void APlaneLoadoutOverTheDeckSpaceIsRefusedAndOneWithinIsSaved()
     {
@@ -209,11 +211,25 @@ public class RefitTests
         Server.NormalMoney = 1000000;
         Request(new Req_UnLockClassType { targetClass = 2, moneyType = 2 }, CToSEventCode.S_UnLockClassType);
         Request(new Req_CreateNewShip { dockID = 1, targetShipClass = 2, shipName = "Hipper" }, CToSEventCode.S_CreateNewShip);
-        Request(new Req_ModifyPlane { dockID = 1, planeInfo = { new PlaneInfo { planeID = 0, planeCount = 4 } } }, CToSEventCode.S_ModifyPlane);
+        Boot.Click("ShipButtonPrototype(Clone)#2");
+        Boot.Click("MainMenuPanel/AirplaneBtn");
+        Boot.Until(() => Boot.Shown(Planes + "m_PlaneItemGrid/m_PlaneItemPrefab(Clone)/Temp/BK#2"));
+        Boot.Click(Planes + "m_PlaneItemGrid/m_PlaneItemPrefab(Clone)/Temp/BK#2");
+        Assert.Equal("Arado Ar 196", TextAt(Planes + "m_PlaneTypeName"));
+        Boot.Click(Planes + "m_PlaneNumAdd");
+        Boot.Click(Planes + "m_PlaneNumAdd");
+        Assert.Equal("<color=#ff2f30>80</color>/60", TextAt(Planes + "m_Space"));
+        Boot.Click(Planes + "m_Confirm");
+        Assert.Equal("Not enough hangar space.", TextAt("ErrorMessage/GridRoot/MessageList0"));
+        Player.Frames(20);
         Assert.Empty(Server.Planes[1].planeInfo);
 
-        Request(new Req_ModifyPlane { dockID = 1, planeInfo = { new PlaneInfo { planeID = 0, planeCount = 3 } }, planeWeaponInfo = { new PlaneWeaponInfo { planeWeaponID = 0, planeWeaponCount = 6 } } }, CToSEventCode.S_ModifyPlane);
-        Assert.Equal(60, Server.Planes[1].planeSpace);
+        Boot.Click(Planes + "m_PlaneNumMinus");
+        Boot.Click(Planes + "m_PlaneWeaponGrid/m_PlaneWeaponPrefab(Clone)/m_Add");
+        Boot.Click(Planes + "m_PlaneWeaponGrid/m_PlaneWeaponPrefab(Clone)/m_Add");
+        Assert.Equal("6", TextAt(Planes + "m_PlaneWeaponGrid/m_PlaneWeaponPrefab(Clone)/m_AmountText"));
+        Boot.Click(Planes + "m_Confirm");
+        Boot.Until(() => Server.Planes[1].planeSpace == 60);
         Assert.Equal(6, Server.Planes[1].planeWeaponInfo[0].planeWeaponCount);
     }
 }
