@@ -15,14 +15,7 @@ public class BattleTests
     // the setup applied to its state on the server, and the game started again and signed in (the nation made progress 2).
     internal static GameServer.Account ToMenu(Action<GameServer.Account> setup = null)
     {
-        Boot.Start();
-        Boot.ToTitle();
-        Boot.Register("captain" + Environment.TickCount % 100000, "secret");
-        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
-        Boot.Type("m_InputField", "Wolf");
-        Boot.Click("m_OkBtn");
-        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
-        Boot.Click("FirstNationPanel/ConfirmButton");
+        Boot.Captain("captain" + Environment.TickCount % 100000, "Wolf");
         Boot.Until(() => Wars_Values.p_data.p_ships[0].guns[0].gunID >= 0);
         GameServer.Account a = StandIns.Game.FindAccount(Wars_Values.p_data.id);
         setup?.Invoke(a);

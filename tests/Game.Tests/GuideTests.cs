@@ -14,14 +14,7 @@ public class GuideTests
     /// <summary>A new account named and given its first nation: the level 1 guide begins with the officer's comment.</summary>
     static void NewCommander(string account)
     {
-        Boot.Start();
-        Boot.ToTitle();
-        Boot.Register(account, "secret");
-        Boot.Until(() => Boot.Shown("m_InputField"));
-        Boot.Type("m_InputField", account);
-        Boot.Click("m_OkBtn");
-        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
-        Boot.Click("FirstNationPanel/ConfirmButton");
+        Boot.Captain(account, account);
         Boot.Until(() => Boot.Shown("OfficerCommentUI/OfficerCommentText"));
         Assert.Equal(SettingsLine, TextAt("OfficerCommentUI/OfficerCommentText"));
     }

@@ -13,15 +13,7 @@ public class MailTests
     /// <summary>A new player on the main menu with a name and a first ship; its account on the server.</summary>
     public static GameServer.Account ToMenu(string account)
     {
-        Boot.Start();
-        Boot.ToTitle();
-        Boot.Register(account, "pw");
-        Boot.Until(() => Boot.Shown("m_InputField"));
-        Boot.Type("m_InputField", account);
-        Boot.Click("m_OkBtn");
-        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
-        Boot.Click("FirstNationPanel/ConfirmButton");
-        Boot.Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0);
+        Boot.Captain(account, account);
         return StandIns.Game.FindAccount(Wars_Values.p_data.id);
     }
 

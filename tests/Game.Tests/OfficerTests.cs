@@ -17,15 +17,7 @@ public class OfficerTests
     /// <summary>A new account with its first ship, at the main menu, at a level; the player and tech data asked again (2200, 2001) as after a login.</summary>
     internal static void ToMenuWithShip(string account, int level = 1)
     {
-        Boot.Start();
-        Boot.ToTitle();
-        Boot.Register(account, "secret");
-        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
-        Boot.Type("m_InputField", "Cpt" + account);
-        Boot.Click("m_OkBtn");
-        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
-        Boot.Click("FirstNationPanel/ConfirmButton");
-        Boot.Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0);
+        Boot.Captain(account, "Cpt" + account);
         Server.Level = level;
         Refresh();
     }

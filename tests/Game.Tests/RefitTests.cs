@@ -14,15 +14,8 @@ public class RefitTests
     /// <summary>A new player at the main menu with the first ship of nation (0 Germany: a Z1 destroyer) in dock 0.</summary>
     static void ToMenuWithShip(string account)
     {
-        Boot.Start();
-        Boot.ToTitle();
-        Boot.Register(account, "secret");
-        Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
-        Boot.Type("m_InputField", account + "X");
-        Boot.Click("m_OkBtn");
-        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
-        Boot.Click("FirstNationPanel/ConfirmButton");
-        Boot.Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0 && Wars_Values.p_data.p_ships[0].guns[0].gunID == 0);
+        Boot.Captain(account, account + "X");
+        Boot.Until(() => Wars_Values.p_data.p_ships[0].guns[0].gunID == 0);
         Player.Frames(10);
     }
 
