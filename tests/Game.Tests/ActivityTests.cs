@@ -98,7 +98,7 @@ public class ActivityTests
         Boot.Until(() => refused == 3);
         Assert.Equal(1, a.Acts[11].finishTask);
 
-        GameServer.Account.ClockOffset = 5 * 60 + 1;
+        GameServer.Account.ClockOffset += 5 * 60 + 1;
         server.RequestGetActAward(13, "1", 4);
         Boot.Until(() => a.Acts[13].finishTask == 1);
         Assert.Equal(3, refused);

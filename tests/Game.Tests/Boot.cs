@@ -19,6 +19,7 @@ static class Boot
         Application.DataFolder = Directory.CreateTempSubdirectory("game-test-").FullName;
         Player.SleepPerFrameMs = 2;
         StandIns.Start();
+        GameServer.Account.ClockOffset = (int)(DateTime.Today.AddHours(12) - DateTime.Now).TotalSeconds;   // the servers' clock at midday: no test runs across a day's turn
         Scenes.NeedTutorial = false;
         device?.Invoke();
         Launch();

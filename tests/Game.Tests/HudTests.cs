@@ -84,7 +84,11 @@ public class HudTests
         BattleTests.ToBattle();
         LockNearestEnemy();
         Boot.Click("CtrlUI/ShootModeBtn");
-        Boot.Until(() => OwnShells() > 0 || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));
+        for (int press = 0; press < 20 && OwnShells() == 0; press++)   // the shell comes with the server's answer; a turret still turning fires on a later press
+        {
+            Boot.Click("CtrlUI/FireButton");
+            Player.FramesUntil(() => OwnShells() > 0, 100);
+        }
         Player.Frames(5);
         Assert.Equal(1, OwnShells());
     }

@@ -174,7 +174,7 @@ public class RefitTests
         Server.Appearances.Add(new PlayerAppearanceInfo { shipClass = 0, appearanceID = 1, expireTime = Account.Now() + 2 });
         OpenCoating();
         Assert.Contains("Owned", TextAt(Paints + "/UsedState#2"));
-        Account.ClockOffset = 10;
+        Account.ClockOffset += 10;
         Boot.Until(() => TextAt(Paints + "/SmallBg/MoneyNum#2") == "<color=#f1cc6e><size=32>50</size></color>");
         Assert.Equal("", TextAt(Paints + "/UsedState#2"));
         Assert.Empty(Server.Appearances);
