@@ -59,7 +59,7 @@ namespace GameServer
                 {
                     for (int i = 0; i < g.goodsNum; i++) AddOfficer(g.goodsID);
                 }
-                else if (g.goodsType == (int)GoodsType.Exp) Exp += g.goodsNum;
+                else if (g.goodsType == (int)GoodsType.Exp) Battle.LevelUp(ref Level, ref Exp, g.goodsNum, "PlayerExp");
                 else Change((GoodsType)g.goodsType, g.goodsNum);
             }
         }

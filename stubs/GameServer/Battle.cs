@@ -607,7 +607,7 @@ namespace GameServer
             settle.nationExp = a.NationExp[nation];
         }
 
-        static void LevelUp(ref int level, ref int exp, int gain, string column)
+        internal static void LevelUp(ref int level, ref int exp, int gain, string column)
         {
             exp += gain;
             while (Tables.Rows("WarsGradeCfg", level + 1).Count > 0)

@@ -28,6 +28,7 @@ public class ActivityTests
         Assert.False(Boot.Shown("monthSignCtrl/SignedMarkList1"));
         Assert.Equal(1, a.Acts[11].finishTask);
         Assert.Equal(50500, Wars_Values.p_data.p_moneyN);
+        Assert.Equal(2, a.Level);   // the day's 100 EXP
     }
 
     [Fact]
