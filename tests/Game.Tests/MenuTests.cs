@@ -183,7 +183,8 @@ public class MenuTests
     {
         ToMenu("back1");
         Boot.Click("OpenMail_Bn");
-        Boot.Until(() => Boot.Shown("ReturnPanel/TitleText") && TextAt("ReturnPanel/TitleText").StartsWith("Mail("));     // with the mail list's answer
+        Boot.Until(() => Wars_Values.p_data.isGotMailFromServer);     // the mail list's answer opens the panel again
+        Assert.StartsWith("Mail(", TextAt("ReturnPanel/TitleText"));
         Assert.Equal("1000", TextAt("ReturnPanel/GoldNum"));
         Boot.Click("ReturnPanel/ReturnBtn");
         Assert.False(Boot.Shown("ReturnPanel"));
