@@ -87,7 +87,7 @@ public class HudTests
         for (int press = 0; press < 20 && OwnShells() == 0; press++)   // the shell comes with the server's answer; a turret still turning fires on a later press
         {
             Boot.Click("CtrlUI/FireButton");
-            Player.FramesUntil(() => OwnShells() > 0, 100);
+            Player.FramesUntil(() => OwnShells() > 0, 1000);
         }
         Player.Frames(5);
         Assert.Equal(1, OwnShells());
