@@ -533,7 +533,7 @@ public static class Scenes
             I + "/DescriptionUI/Icon:RawImage", I + "/DescriptionUI/UseButton:Button", I + "/DescriptionUI/UseButton/UseText",
             I + "/DescriptionUI/DropButton:Button", I + "/DescriptionUI/DropButton/DropText", "-UI/ItemOperatePanel", "UI/ItemOperatePanel/TitleText",
             "UI/ItemOperatePanel/Icon:RawImage", "UI/ItemOperatePanel/MinusBtn:Button", "UI/ItemOperatePanel/AddBtn:Button",
-            "UI/ItemOperatePanel/ConfirmBtn:Button", "UI/ItemOperatePanel/CancelBtn:Button" };
+            "UI/ItemOperatePanel/ConfirmBtn:Button", "UI/ItemOperatePanel/CancelBtn:Button", "UI/ItemOperatePanel/NameInputField:InputField" };
         for (int i = 0; i < 8; i++)
             o.AddRange(new[] { S + "/Bottom_Buttons" + i, S + "/Bottom_Buttons" + i + "/Tab:Image+Text+InitConstantText m_Index=" + (30101 + i) });
         foreach (string b in new[] { "NormalDraw1", "NormalDraw10", "PremiumDraw1", "PremiumDraw10" })

@@ -171,6 +171,29 @@ public class StoreTests
     }
 
     [Fact]
+    public void ANameCardWithANewNameRenamesThePlayerAndWithoutOneIsRefused()
+    {
+        ToMenu("card1");
+        OpenStore(4);
+        Assert.Equal("Name change card", TextAt(Prop + "m_NameText#4"));
+        Boot.Click(Prop + "m_BuyBtnTrans#4");
+        Boot.Click("ConfirmBuyPanel/m_ConfirmBtn");
+        Boot.Until(() => !Boot.Shown("ConfirmBuyPanel/m_ConfirmBtn"));
+        Boot.Click("GameStorePanel/Btn_Return");
+        Boot.Click("MainMenuPanel/InventoryBtn");
+        Boot.Click("InventoryList0");
+        Boot.Click("DescriptionUI/UseButton");
+        Boot.Click("ItemOperatePanel/ConfirmBtn");
+        Assert.Contains(MonoSingleton<ErrorMessage>.Instance.MessageList, t => t.gameObject.activeSelf && t.text == "The name cannot be empty.");
+        Boot.Type("ItemOperatePanel/NameInputField", "Kestrel");
+        Boot.Click("ItemOperatePanel/ConfirmBtn");
+        Boot.Until(() => TextAt("InventoryList0/ItemCount") == "");
+
+        Assert.Equal("Kestrel", Server.Name);
+        Assert.Equal(0, Server.ItemCount(104));
+    }
+
+    [Fact]
     public void TheBagIsDroppedFromSortedAndGrows()
     {
         ToMenu("bag2");
