@@ -85,21 +85,21 @@ namespace GameServer
             List<string[]> Costs(GoodsType type) { return costs.FindAll(r => r[1] == ((int)type).ToString()); }
             int Sum(GoodsType type) { return Costs(type).Sum(r => int.Parse(r[3])); }
             bool Material(PlayerOfficerInfo o, int id) { return o.officerID == id || Account.OfficerCfg(o.officerID, Column.Job) == 0 && Account.OfficerCfg(o.officerID, Column.Rank) == Account.OfficerCfg(id, Column.Rank); }
-            ServerErrorCode error = ServerErrorCode.Success;
-            if (officer == null || materials.Contains(null)) error = ServerErrorCode.ErrOfficerNoExsit;
-            else if (materials.Contains(officer)) error = ServerErrorCode.ErrTransOfficerUseOfOwn;
-            else if (materials.Any(o => o.dock >= 0)) error = ServerErrorCode.ErrModifyOfficerHadUpped;
+            string error = null;        // by name: ServerErrorCode gives three of these the values of gun codes
+            if (officer == null || materials.Contains(null)) error = nameof(ServerErrorCode.ErrOfficerNoExsit);
+            else if (materials.Contains(officer)) error = nameof(ServerErrorCode.ErrTransOfficerUseOfOwn);
+            else if (materials.Any(o => o.dock >= 0)) error = nameof(ServerErrorCode.ErrModifyOfficerHadUpped);
             else if (Account.OfficerCfg(officer.officerID, Column.Rank) >= Account.OfficerCfg(officer.officerID, Column.RankLimit)
-                || Account.OfficerCfg(officer.officerID, Column.TransferID) <= 0) error = ServerErrorCode.ErrTransOfficerRankIsUpper;
-            else if (officer.level < Account.OfficerCfg(officer.officerID, Column.LvLimit)) error = ServerErrorCode.ErrTransOfficerLevelNotEnough;
+                || Account.OfficerCfg(officer.officerID, Column.TransferID) <= 0) error = nameof(ServerErrorCode.ErrTransOfficerRankIsUpper);
+            else if (officer.level < Account.OfficerCfg(officer.officerID, Column.LvLimit)) error = nameof(ServerErrorCode.ErrTransOfficerLevelNotEnough);
             else if (materials.Count != Sum(GoodsType.OFFICER) || materials.Any(o => !Costs(GoodsType.OFFICER).Any(r => Material(o, int.Parse(r[2])))))
-                error = ServerErrorCode.ErrOfficerNoEnough;
-            else if (Costs(GoodsType.ITEM).Any(r => a.ItemCount(int.Parse(r[2])) < int.Parse(r[3]))) error = ServerErrorCode.ErrTransOfficerItemError;
-            else if (a.GoldMoney < Sum(GoodsType.GOLD_MONEY)) error = ServerErrorCode.ErrPlayerGoldMoneyNotEnough;
-            else if (a.NormalMoney < Sum(GoodsType.NORMAL_MONEY)) error = ServerErrorCode.ErrPlayerNoEnoughNormalMoney;
-            if (error != ServerErrorCode.Success)
+                error = nameof(ServerErrorCode.ErrOfficerNoEnough);
+            else if (Costs(GoodsType.ITEM).Any(r => a.ItemCount(int.Parse(r[2])) < int.Parse(r[3]))) error = nameof(ServerErrorCode.ErrTransOfficerItemError);
+            else if (a.GoldMoney < Sum(GoodsType.GOLD_MONEY)) error = nameof(ServerErrorCode.ErrPlayerGoldMoneyNotEnough);
+            else if (a.NormalMoney < Sum(GoodsType.NORMAL_MONEY)) error = nameof(ServerErrorCode.ErrPlayerNoEnoughNormalMoney);
+            if (error != null)
             {
-                s.Error(p, error);
+                s.Error(p, Session.Code(error));
                 return;
             }
             foreach (PlayerOfficerInfo o in materials) a.Officers.Remove(o);

@@ -88,7 +88,11 @@ namespace GameServer
 
         public void Error(Packet request, ServerErrorCode errorCode) { Error(request, Code(errorCode)); }
 
-        public static int Code(ServerErrorCode errorCode) { return Codes[errorCode.ToString()]; }
+        public static int Code(ServerErrorCode errorCode) { return Code(errorCode.ToString()); }
+
+        /// <summary>The code of a ServerErrorCode named: the officers' last three share their enum values with guns' (ErrTransOfficerUseOfOwn is
+        /// ErrPlayerGunNoExist, -103030), so these are sent by name.</summary>
+        public static int Code(string name) { return Codes[name]; }
 
         // ServerErrorCode lists each group's codes after the group's base counting down (the client's literals: -102004 is the
         // 4th after ErrWarsBaseCode -102000, -101012 the 12th after ErrBaseCode); C# counts an enum up, so the codes are recounted.

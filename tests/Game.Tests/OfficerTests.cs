@@ -123,6 +123,11 @@ public class OfficerTests
         NetManager.Send(wrong, CToSEventCode.S_TransRank);
         Boot.Until(() => Boot.Shown("m_ContentText") && TextAt("m_ContentText") == "Not enough officers.");
         Boot.Click("m_OkBtn");
+        Req_TransRank own = new Req_TransRank { transDataID = midshipman };
+        own.costDataIDs.Add(midshipman);
+        NetManager.Send(own, CToSEventCode.S_TransRank);
+        Boot.Until(() => Boot.Shown("m_ContentText") && TextAt("m_ContentText") == "An officer cannot be its own material.");
+        Boot.Click("m_OkBtn");
         NetManager.Send(new Req_TransRank { transDataID = karl }, CToSEventCode.S_TransRank);
         Boot.Until(() => Boot.Shown("m_ContentText") && TextAt("m_ContentText") == "The officer's level is too low.");
         Assert.Equal(4, Server.Officers.Count);
