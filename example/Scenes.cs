@@ -335,7 +335,7 @@ public static class Scenes
             + " deckUI=null smokePoint=null FlyingSquads=[] AAGuns=[] smokePool=[] gunMounted=[] CarriedPlaneData=[] CarriedPlaneWeaponData=[]";
     }
 
-    // The parts of the game's prefabs that a blank placeholder can't guess, by script ("Path/Name:Component", "-": starts hidden): an officer
+    // The parts of the game's prefabs that a blank placeholder can't guess, by script ("Path/Name:Component", "-": starts hidden, "-.": the prefab itself): an officer
     // icon's star prototypes are images and its badges hold their texts; a panel's views lie in the body it shows and hides.
     static readonly Dictionary<string, string[]> s_Parts = new Dictionary<string, string[]>
     {
@@ -404,7 +404,7 @@ public static class Scenes
             "m_NationTransList" + i + "/Icon:Image", "m_NationTransList" + i + "/Name:Text", "m_NationTransList" + i + "/Year:Text",
             "-m_NationGridList" + i + ":VerticalLayoutGroup", "m_NationGridList" + i + "/Ships" + i }).Append(". m_NationOrderInfoList=["
             + string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"nationID\":" + i + ",\"nationIcon\":\"m_NationTransList" + i + "/Icon\"}")) + "]").ToArray(),
-        ["TechTreeShipItem"] = new[] { "m_ClickBK:Button", "m_LockObj", "m_LockObj/Lock:Text+InitConstantText m_Index=2246" },
+        ["TechTreeShipItem"] = new[] { "-.", "m_ClickBK:Button", "m_LockObj", "m_LockObj/Lock:Text+InitConstantText m_Index=2246" },
         ["ShipUnlockPanel"] = Enumerable.Range(0, 10).Select(i => "m_ShipPropertyList" + i + ":Text").Concat(new[] { "m_ShipClassName:Text", "m_UnlockBtn:Button",
             "m_UnlockBtn/Text:Text+InitConstantText m_Index=2171", "m_BuyBtn:Button", "m_BuyBtn/Text:Text+InitConstantText m_Index=2172", "-m_BuyWinObj",
             "m_BuyWinObj/m_BuyWinTitle:Text", "m_BuyWinObj/m_BuyWinNowHave:Text", "m_BuyWinObj/m_BuyWinPrice:Text", "m_BuyWinObj/m_BuyWinSurplus:Text",

@@ -161,7 +161,9 @@ public class MenuTests
         Assert.False(Menu().ShipButtons[0].gameObject.activeSelf);
         Boot.Click("OpenFilterBtn");
         Boot.Click("ShipFilterPanel/Body/AllNations");
+        Boot.Click("ShipFilterPanel/Body/Class2");
         Boot.Click("ShipFilterPanel/Body/Done");
+        Assert.Equal("Destroyer", TextAt("FilterShipClassText"));
         Assert.True(Menu().ShipButtons[0].gameObject.activeSelf);
     }
 

@@ -25,7 +25,12 @@ public class TechTreeTests
     public void TheTreeShowsANationsShipsAndAShipsFigures()
     {
         OfficerTests.ToMenuWithShip("tech1", 2);
-        Boot.Click("MainMenuPanel/SciencetreeBtn");
+        var log = new System.IO.StringWriter();
+        System.IO.TextWriter console = Debug.Out;
+        Debug.Out = log;
+        try { Boot.Click("MainMenuPanel/SciencetreeBtn"); }
+        finally { Debug.Out = console; }
+        Assert.DoesNotContain("shipTypeIndex", log.ToString());     // each ship's item shows once its index is set
         Assert.Equal("Germany", TextAt("TechTreePanel/m_NationTransList0/Name"));
         Assert.Equal("Koenigsberg", TextAt("TechTreePanel/m_NationGridList0/Ships0/Koenigsberg/m_ClassName"));
         Assert.False(Boot.Shown("TechTreePanel/m_NationGridList0/Ships0/Z1 Leberecht Maass/m_LockObj"));
@@ -34,6 +39,10 @@ public class TechTreeTests
         Boot.Click(Leander + "m_ClickBK");
         Assert.Equal("5000", TextAt("ShipUnlockPanel/m_ShipPropertyList1"));
         Assert.True(Boot.Shown("ShipUnlockPanel/m_UnlockBtn"));
+        Boot.Click("ShipUnlockPanel/m_ReturnBtn");
+        Boot.Click("TechTreePanel/m_NationGridList1/Ships1/Kent/m_ClickBK");
+        Boot.Click("ShipUnlockPanel/m_UnlockBtn");
+        Assert.True(Boot.Shown("m_UnlockWinConfirmBtn"));      // a heavy cruiser, not a battleship of level 8
     }
 
     [Fact]

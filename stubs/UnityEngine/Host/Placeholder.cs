@@ -14,7 +14,7 @@ namespace UnityEngine.Host
         static int s_Assemblies;
 
         /// <summary>The host's parts of a script's prefab that a blank placeholder can't guess, by script name: "Path/Name:Component+Component
-        /// field=value" ("." the script's own object; a JSON value may name parts), "-" for one that starts hidden. Such a script's fields named
+        /// field=value" ("." the script's own object; a JSON value may name parts), "-" for one that starts hidden ("-." a prefab saved hidden). Such a script's fields named
         /// like a part (a list: the part's name with a number) take it.</summary>
         public static Func<string, string[]> Parts;
 
@@ -56,7 +56,7 @@ namespace UnityEngine.Host
                 if (made = child == null) { child = new GameObject(name, true).transform; child.SetParentRaw(t); child.gameObject.m_IsAsset = false; }
                 t = child;
             }
-            if (made && part.StartsWith("-")) t.gameObject.m_ActiveSelf = false;
+            if ((made || t == root && root.gameObject.m_IsAsset) && part.StartsWith("-")) t.gameObject.m_ActiveSelf = false;
             var added = new List<Component>();
             foreach (string script in words.Length < 2 ? new string[0] : words[1].Split('+'))
             {
