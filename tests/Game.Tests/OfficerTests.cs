@@ -144,6 +144,9 @@ public class OfficerTests
         Boot.Click(Card + "DetailUI/AboardButton");
 
         Boot.Until(() => Wars_Values.p_data.p_ships[0].officers[0] != null);
+        var screen = new System.IO.StringWriter();
+        ScreenPrinter.Print(screen);
+        Assert.DoesNotContain("/UI/OfficerInventoryPanel/", screen.ToString());     // the list closed
         Assert.Equal("Karl Weber", TextAt("OfficerSlotPrototype(Clone)/HalfBodyPic/OfficerName"));
         Assert.Equal(2f, Wars_Values.p_data.p_ships[0].OfficerPropertyDic[26]);
         Assert.Equal(new[] { 0, 0 }, new[] { Server.Officers[0].dock, Server.Officers[0].setsID });

@@ -36,6 +36,8 @@ public class RefitTests
         Assert.Equal(42, Server.Ship(0).beltArmorM);
         Assert.Equal(42, Wars_Values.p_data.p_ships[0].armor.beltArmorM);
         Assert.Equal("Armor updated.", TextAt("ErrorMessage/GridRoot/MessageList0"));
+        Boot.Click("ArmorPanel/m_CloseBtn");
+        Assert.False(Boot.Shown("ArmorPanel/m_CloseBtn"));
     }
 
     /// <summary>The game started again on this device and the saved account signed in, to the main menu.</summary>

@@ -94,6 +94,7 @@ public class TechTreeTests
         Boot.Click("m_OkBtn");
         Boot.Until(() => Wars_Values.p_data.p_ships[1].shipName == "Ajax" && Wars_Values.p_data.p_moneyN == 200000 - 50000);
         Assert.Equal(4, Server.Ship(1).shipClass);
+        Assert.False(Boot.Shown("ShipUnlockPanel/m_BuyBtn"));
         Player.Frames(30);
         Boot.Click("m_OkBtn");
         Assert.Equal("Ajax", TextAt("ShipButtonPrototype(Clone)/Name#2"));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class UIManager : MonoBehaviour
@@ -12,10 +13,17 @@ public class UIManager : MonoBehaviour
     public bool isRunFadIn = false;
 
     private Dictionary<string, Component> m_CompDic = new Dictionary<string, Component>();
+    private List<BaseUIClass> m_OpenAtStart = new List<BaseUIClass>();
+    private List<BaseUIClass> m_Shown = new List<BaseUIClass>();    // shown through SetUIVisible since the main menu was, in order
 
     void Awake()
     {
         ins = this;
+    }
+
+    void Start()
+    {
+        m_OpenAtStart.AddRange(OpenPanels());
     }
 
     void OnDestroy()
@@ -63,13 +71,32 @@ public class UIManager : MonoBehaviour
     {
         if (isVisible || m_CompDic.ContainsKey(name) || FindUI(transform, name) != null)
         {
-            GetCompByName<T>(name).SetVisible(isVisible);
+            SetUIVisible(GetCompByName<T>(name), isVisible);
         }
     }
 
+    // A panel shown again while it is open comes back: the panels shown after it close. The main menu is the home screen: shown while open,
+    // it closes every panel opened since the scene started (also those a panel opened itself, as the ship unlock screen); shown, it starts anew.
     public void SetUIVisible(BaseUIClass ui, bool isVisible)
     {
+        bool home = ui is MainMenuPanel, back = isVisible && ui.gameObject.activeSelf && (home || m_Shown.Contains(ui));
+        List<BaseUIClass> over = !back ? new List<BaseUIClass>() : home ? m_Shown.Concat(OpenPanels().Except(m_OpenAtStart)).ToList()
+            : m_Shown.GetRange(m_Shown.IndexOf(ui) + 1, m_Shown.Count - m_Shown.IndexOf(ui) - 1);
+        m_Shown.RemoveAll(p => home || p == ui || over.Contains(p));
+        if (isVisible && !home)
+        {
+            m_Shown.Add(ui);
+        }
+        foreach (BaseUIClass p in over.Distinct().Where(p => p != null && p != ui && p.gameObject.activeSelf))
+        {
+            p.SetVisible(false);
+        }
         ui.SetVisible(isVisible);
+    }
+
+    private IEnumerable<BaseUIClass> OpenPanels()
+    {
+        return transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<BaseUIClass>()).Where(p => p != null).ToList();
     }
 
     public void ShowFinger(Vector3 pos)
