@@ -103,6 +103,8 @@ public class RefitTests
         Boot.Until(() => Boot.Shown("LookWeaponPanel/ShipGunPanel/1"));
         Boot.Click("LookWeaponPanel/ShipGunPanel/0");
         Assert.Equal("12.7cm SK C/34", TextAt(Refit + "WeaponName"));
+        Assert.Equal(("Damage", Wars_Values.GunInfo(Server.Guns[0][0].gunNum).damage.ToString()),
+            (TextAt(Refit + "Names/LeftWeapAttritexNamePrefab(Clone)#3"), TextAt(Refit + "Values/LeftWeapAttritexValuePrefab(Clone)#3")));
         Assert.Equal("3777/3780", TextAt(Refit + "ExcisionValueTex"));
         for (int i = 0; i < 5; i++) Boot.Click(Refit + "Bbtn/ArmourpiercingAdd");
         Assert.Equal("3782/3780", TextAt(Refit + "ExcisionValueTex"));
