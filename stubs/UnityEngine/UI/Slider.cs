@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.UI.Slider (Unity uGUI): value is kept within min and max and raises onValueChanged when it changes.
+// Stand-in for UnityEngine.UI.Slider (Unity uGUI): value is kept within min and max and raises onValueChanged when it changes; a finger put
+// down on it moves the value to where it lands along it (left to right).
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -15,6 +17,14 @@ namespace UnityEngine.UI
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
         public float value { get { return m_Value; } set { Set(value); } }
+
+        public override void OnPointerDown(PointerEventData eventData)
+        {
+            base.OnPointerDown(eventData);
+            RectTransform area = (RectTransform)transform;
+            if (IsInteractable() && RectTransformUtility.ScreenPointToLocalPointInRectangle(area, eventData.position, null, out Vector2 at))
+                value = Mathf.Lerp(m_MinValue, m_MaxValue, (at.x - area.rect.x) / area.rect.width);
+        }
 
         void Set(float input)
         {
