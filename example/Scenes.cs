@@ -472,11 +472,13 @@ public static class Scenes
     }
 
     // The battle scene (MAP §1.2, G26): its manager, and the HUD's parts that the battle's own jobs touch (HP and armor, fire and ammunition,
-    // weapon icon, kill feed, time, result banner, settings with the exit).
+    // weapon icon, kill feed, time, result banner, settings with the exit, the helm in the scheme the settings chose).
     static IEnumerable<string> BattleMap()
     {
         const string A = "UI/ArmorSystem/", C = "UI/CtrlUI/", G = C + "AimerSystem/gunAimIcon", K = "UI/KillMessage/", S = "UI/BattleSettingPanel/";
-        var o = new List<string> { "BattleCamera LockedTarget=null _focusShip=null _focusSqaud=null", "BattleCamera/camTrans", "BattleCamera/camTrans/camMain:Camera tag=MainCamera", "BattleCamera/ruler:RulerControl m_BattleCam=\"BattleCamera\"", "UI:UIManager", "Wars_SceneManage syncShips=[] syncPlanes=[] teamA=[] teamB=[]",
+        // The control schemes by NFLShipOperateType: 0 the speed buttons, 1 the joystick, 2 the rudder wheel.
+        const string Schemes = " m_OperateTypeObjs=[\"UI/ShipSpeedControl2\",\"UI/JoyStick\",\"UI/JoystickControl\"]";
+        var o = new List<string> { "BattleCamera LockedTarget=null _focusShip=null _focusSqaud=null", "BattleCamera/camTrans", "BattleCamera/camTrans/camMain:Camera tag=MainCamera", "BattleCamera/ruler:RulerControl m_BattleCam=\"BattleCamera\"", "UI:UIManager+InitShipOperateType" + Schemes, "Wars_SceneManage syncShips=[] syncPlanes=[] teamA=[] teamB=[]",
             "-UI/CutShipPanel", "UI/CutShipPanel/CurrentShipname:Text", "UI/CutShipPanel/CutShipLeftBtn:Image", "UI/CutShipPanel/CutShipRightBtn:Image", "UI/TargetingSystem LockedTarget=null TargetShipHullIcon=[{},{},{},{},{},{},{},{},{},{},{},{},{},{}]", "UI/TargetingSystem/MarkerParent", "UI/RangeText:Text", "-UI/TargetingSystem/markerObject:TargetMarker targetShip=null _targetSystem=null", "UI/TargetingSystem/markerObject/Distance:Text",
             "UI/TargetingSystem/markerObject/PlayerName:Text", "-UI/TargetingSystem/planeMarkerObject:PlaneTargetMarker m_planeSquad=null", "Wars_SceneManage/TestWave0",
             "Wars_SceneManage/TestWave1", "UI/ArmorSystem", A + "Player_HPUI:Image", A + "HPtext:Text", A + "Fire_breaking_out:Image", A + "Left_time_fire:Text",
@@ -490,19 +492,33 @@ public static class Scenes
             K + "HitMessage/Message:Text+InitConstantText m_Index=2163",
             "UI/BattleRemainTime", "UI/BattleRemainTime/m_TimeText:Text", "UI/BattleResultTips", "-UI/BattleResultTips/m_SuccessObj:Text+InitConstantText m_Index=31005",
             "-UI/BattleResultTips/m_FailObj:Text+InitConstantText m_Index=31006",
-            "UI/ExitBattle:Text+InitConstantText+ExitBattle m_Index=30011 m_SceneManage=\"Wars_SceneManage\"", "-UI/BattleSettingPanel m_SceneManage=\"Wars_SceneManage\"",
-            S + "m_ExitBattleBtn:Text+InitConstantText m_Index=31007", S + "m_CloseBtn:Text+InitConstantText m_Index=30005" };
+            "UI/ExitBattle:Text+InitConstantText+ExitBattle m_Index=30011 m_SceneManage=\"Wars_SceneManage\"", "-UI/BattleSettingPanel m_SceneManage=\"Wars_SceneManage\"" + Schemes,
+            S + "m_ExitBattleBtn:Text+InitConstantText m_Index=31007", S + "m_CloseBtn:Text+InitConstantText m_Index=30005", S + "m_Slider:Slider m_MinValue=0.01 m_MaxValue=20 m_Value=5" };
         for (int i = 0; i < 3; i++)
             o.AddRange(new[] { A + "Deck" + i + ":Image", A + "BeltLeft" + i + ":Image", A + "BeltRight" + i + ":Image", "-" + K + "MessageList" + i + ":KillMessageSlot",
-                K + "MessageList" + i + "/Message:Text", S + "m_Operations" + i });
+                K + "MessageList" + i + "/Message:Text", S + "m_Operations" + i + ":Text+InitConstantText m_Index=" + new[] { 30204, 30205, 30157 }[i] });
         for (int i = 0; i < 4; i++) o.Add(S + "m_Qualitys" + i);
         const string P = "UI/CapturePointStatePanel/", Q = P + "OnePointParent/Point0", I = " IconList=[{},{},{},{},{},{}]";
         o.AddRange(new[] { "UI/CapturePointStatePanel", P + "Score", P + "Score/FriendScoreText:Text m_Text=0", P + "Score/EnemyScoreText:Text m_Text=0", P + "Score/FriendScoreProgress:Slider", P + "Score/EnemyScoreProgress:Slider", P + "AddPoints", P + "OnePointParent", Q + ":CapturePointStateCtrl" + I, Q + "/Status0", Q + "/Status0/Fill:Image",
-            Q + "/Status1", Q + "/Status1/Fill:Image", Q + "/SpecStatus", Q + "/SpecStatus/Fill:Image", "-" + P + "PointMarkerPrefab:ScenePointStateCtrl" + I, P + "TeamsParent", "MapBtn:MapOpenBtnCtrl" });
+            Q + "/Status1", Q + "/Status1/Fill:Image", Q + "/SpecStatus", Q + "/SpecStatus/Fill:Image", "-" + P + "PointMarkerPrefab:ScenePointStateCtrl" + I, P + "TeamsParent",
+            "MapBtn:MapOpenBtnCtrl ShipOperateType0=\"UI/ShipSpeedControl2\" ShipOperateType1=\"UI/JoyStick\" ShipOperateType2=\"UI/JoystickControl\"" });
         foreach (string team in new[] { "m_OwnTeamImages", "m_OtherTeamImages" })
             for (int i = 0; i < 3; i++) o.AddRange(new[] { P + "TeamsParent/" + team + i + ":Image", P + "TeamsParent/" + team + i + "/FrontBg" });
         o.AddRange(new[] { "-UI/ReviveTimePanel:ReviveTimePanel NumberList=[" + string.Join(",", Enumerable.Repeat("{}", 10)) + "]", "UI/ReviveTimePanel/ReviveTimeText:Text",
             "UI/KillOfficerMessage:KillOfficerMessage", "-UI/KillOfficerMessage/MessagePrototype:KillOfficerMessageSlot", "UI/KillOfficerMessage/MessagePrototype/Message:Text" });
+        // The helm: the speed slider and turn indicator, and each scheme's control, hidden until InitShipOperateType shows the chosen one (the joystick's
+        // knob goes where the finger lands on its ring).
+        const string J = "UI/JoyStick/JoyBase/", W = "UI/BattleAircraftPanel/";
+        o.AddRange(new[] { "UI/SpeedControl", "UI/TurningIndicator _battleScene=\"Wars_SceneManage\"", "-UI/ShipSpeedControl2", "-UI/JoyStick", "UI/JoyStick/JoyBase",
+            J + "JoyControl:DragUI m_DragUIRectTrans=\"" + J + "JoyControl\" m_OutCircleUI=\"UI/JoyStick/JoyBase\"", J + "Left anchoredPosition={\"x\":-100,\"y\":0}",
+            J + "Right anchoredPosition={\"x\":100,\"y\":0}", "-UI/JoystickControl:ShipOperateType2" });
+        for (int i = 0; i < 10; i++) o.Add("UI/ShipSpeedControl2/m_SpeedBtns" + i);
+        // The carrier's panel (G29): its officers hidden until they are shown a squadron; the target lines and attack marks TorpedoLineMgr finds.
+        o.AddRange(new[] { "-UI/BattleAircraftPanel", W + "m_BattleAircraft:BattleAircraft m_AircraftPanel=\"UI/BattleAircraftPanel\"", W + "TagParent",
+            W + "TagParent/TargetLineParent", W + "TagParent/AttackMarkMap", W + "AttackMark" });
+        for (int i = 0; i < 8; i++)
+            o.AddRange(new[] { "-" + W + "m_OfficerItems" + i + ":BattlePilotOfficerItem", "-" + W + "TagParent/TargetLineParent/TargetLine" + i + ":AircraftTargetLine",
+                "-" + W + "TagParent/AttackMarkMap/AttackMarkMap" + i + ":AircraftAttackMarkMap", "-" + W + "AttackMark/AttackMark" + i + ":AircraftAttackMark" });
         o.Add("DelayHideChangeScenePanel");
         return o;
     }

@@ -235,6 +235,20 @@ public class BattleTests
         Assert.Null(a.Battle);
     }
 
+    // Issue 20: the battle's settings show the camera sensitivity the player chose (in the menu's settings) and keep it.
+    [Fact]
+    public void TheBattleSettingsShowAndKeepTheChosenSensitivity()
+    {
+        ToMenu();
+        ToBattle();
+        PlayerPrefs.SetFloat("NFLSensitivity", 12f);
+        Boot.Click("UI/ExitBattle");
+        Player.Frames(5);
+        Assert.Equal(12f, ScreenPrinter.Find("BattleSettingPanel/m_Slider").GetComponent<Slider>().value);
+        Assert.Equal(12f, PlayerPrefs.GetFloat("NFLSensitivity"));
+        Assert.Empty(Player.Exceptions);
+    }
+
     [Fact]
     public void TheServerRefusesABattleOrASweepThePlayerCannotPayFor()
     {
@@ -256,9 +270,8 @@ public class BattleTests
     {
         GameServer.Account a = ToMenu();
         ToBattle();
-        NFLSceneManager.player.shipManager.ChangeShipSpeed(20f);           // the throttle
-        Boot.Until(() => a.Seat.Control.speed > 0f);                        // 2406 out
-        Assert.Equal(NFLSceneManager.player.objectSpeed, a.Seat.Control.speed);
+        NFLSceneManager.player.shipManager.ChangeShipSpeed(20f);           // the throttle (the helm orders full ahead at the start)
+        Boot.Until(() => a.Seat.Control.speed == NFLSceneManager.player.objectSpeed);    // 2406 out
 
         Wars_ShipLocalValue bot = NearestEnemy();
         float z = bot.posZ;

@@ -143,4 +143,57 @@ public class HudTests
         Assert.Equal((0, 0f), (Wars_Values.p_data.occupyPvpInfoDic[2].status, Wars_Values.p_data.occupyPvpInfoDic[2].holdTime));
         Assert.Equal(0f, fill.fillAmount);
     }
+
+    // Issue 20: the helm in two schemes. With the speed buttons (the first scheme) a held button slows the ship from full ahead and a tap puts
+    // the rudder over; with the joystick, chosen in the battle's settings, a finger on its ring puts the rudder over until it lifts, and a tap
+    // on the speed slider sets the speed. The server hears each order (2406); the ship itself stays, as nothing moves it here.
+    [Fact]
+    public void TheHelmGivesSpeedAndRudderWithTheButtonsAndWithTheJoystick()
+    {
+        GameServer.Account a = BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        Wars_ShipLocalValue me = NFLSceneManager.player;
+        Slider speed = ScreenPrinter.Find("SpeedControl/m_SpeedSlider").GetComponent<Slider>();
+        Boot.Until(() => me.objectSpeed == 1f && speed.value == 0f);      // full ahead at the start
+        Assert.True(Pointer.Press(ScreenPrinter.Find("ShipSpeedControl2/m_SpeedBtns7")));
+        Player.Frames(30);
+        Pointer.Release();
+        Boot.Click("ShipSpeedControl2/m_SpeedBtns2");
+        Assert.InRange(me.objectSpeed, 0.5f, 0.95f);
+        Assert.Equal((1f - me.objectSpeed) * 0.6, speed.value, 3);
+        Assert.Equal(0.5f, me.turnAngle);
+        Boot.Until(() => a.Seat.Control.speed == me.objectSpeed && a.Seat.Control.turn == 0.5f);
+
+        Boot.Click("UI/ExitBattle");
+        Boot.Click("BattleSettingPanel/m_Operations1");
+        Boot.Click("BattleSettingPanel/m_CloseBtn");
+        Assert.Equal(1, PlayerPrefs.GetInt("NFLShipOperateType"));
+        Assert.True(Boot.Shown("UI/JoyStick") && !Boot.Shown("UI/ShipSpeedControl2"));
+        Player.Frames(30);                                                  // its knob back in the middle
+        Assert.True(Pointer.Press(ScreenPrinter.Find("JoyStick/JoyBase/Left")));
+        Player.Frames(20);
+        Assert.True(me.turnAngle < -0.9f);
+        Boot.Until(() => a.Seat.Control.turn == me.turnAngle);
+        Pointer.Release();
+        Boot.Until(() => me.turnAngle == 0f);
+        Boot.Click("SpeedControl/m_SpeedSlider");                           // its middle: slow ahead
+        Assert.Equal(0.5f, speed.value);
+        Assert.Equal(1.0 / 6, me.objectSpeed, 3);
+        Boot.Until(() => a.Seat.Control.speed == me.objectSpeed && a.Seat.Control.turn == 0f);
+        Assert.Empty(Player.Exceptions);
+    }
+
+    // Issue 20: the map opened and closed again gives back the HUD: the fire button, and the helm of the chosen scheme.
+    [Fact]
+    public void TheMapClosedGivesBackTheHud()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        Boot.Click("MapBtn");
+        Assert.False(Boot.Shown("CtrlUI/FireButton") || Boot.Shown("UI/ShipSpeedControl2"));
+        Boot.Click("MapBtn");
+        Player.Frames(5);
+        Assert.True(Boot.Shown("CtrlUI/FireButton") && Boot.Shown("UI/ShipSpeedControl2") && Boot.Shown("SpeedControl/m_SpeedSlider"));
+        Assert.Empty(Player.Exceptions);
+    }
 }
