@@ -472,7 +472,7 @@ public static class Scenes
     }
 
     // The battle scene (MAP §1.2, G26): its manager, and the HUD's parts that the battle's own jobs touch (HP and armor, fire and ammunition,
-    // weapon icon, kill feed, time, result banner, settings with the exit, the helm in the scheme the settings chose).
+    // weapon icon, kill feed, time, result banner, settings with the exit, the helm in the scheme the settings chose, telescope, statistics).
     static IEnumerable<string> BattleMap()
     {
         const string A = "UI/ArmorSystem/", C = "UI/CtrlUI/", G = C + "AimerSystem/gunAimIcon", K = "UI/KillMessage/", S = "UI/BattleSettingPanel/";
@@ -508,11 +508,21 @@ public static class Scenes
             "UI/KillOfficerMessage:KillOfficerMessage", "-UI/KillOfficerMessage/MessagePrototype:KillOfficerMessageSlot", "UI/KillOfficerMessage/MessagePrototype/Message:Text" });
         // The helm: the speed slider and turn indicator, and each scheme's control, hidden until InitShipOperateType shows the chosen one (the joystick's
         // knob goes where the finger lands on its ring).
-        const string J = "UI/JoyStick/JoyBase/", W = "UI/BattleAircraftPanel/";
+        const string J = "UI/JoyStick/JoyBase/", T = "UI/BattleStatisticsPanel/", R = T + "m_ItemPrefab/", W = "UI/BattleAircraftPanel/";
         o.AddRange(new[] { "UI/SpeedControl", "UI/TurningIndicator _battleScene=\"Wars_SceneManage\"", "-UI/ShipSpeedControl2", "-UI/JoyStick", "UI/JoyStick/JoyBase",
             J + "JoyControl:DragUI m_DragUIRectTrans=\"" + J + "JoyControl\" m_OutCircleUI=\"UI/JoyStick/JoyBase\"", J + "Left anchoredPosition={\"x\":-100,\"y\":0}",
             J + "Right anchoredPosition={\"x\":100,\"y\":0}", "-UI/JoystickControl:ShipOperateType2" });
         for (int i = 0; i < 10; i++) o.Add("UI/ShipSpeedControl2/m_SpeedBtns" + i);
+        // The telescope and its sight (the compass in it shown with the speed buttons only); the statistics: a row of each fleet's ships, the battle's aims.
+        o.AddRange(new[] { "UI/Telescope:TelescopeControl+Image+Button m_BattleCam=\"BattleCamera\"", "UI/Telescope/Text:Text+InitConstantText m_Index=30155",
+            "-UI/ZoomGroup0:CanvasGroup", "UI/ZoomGroup0/DirectorParent", "UI/ZoomGroup0/DirectorParent/Director", "UI/ZoomGroup0/DirectorParent/ShipDirector",
+            "UI/BattleStatisticsBtn:BattleStatisticsBtn+Text m_Text=Statistics", "-UI/BattleStatisticsPanel", T + "m_GridTrans", T + "m_OtherClickBK",
+            "-" + T + "m_ItemPrefab:BattleStatisticsItem" });
+        foreach (string side in new[] { "Left", "Right" })
+            o.AddRange(new[] { "-" + R + "m_" + side + "Obj", R + "m_" + side + "Obj/m_" + side + "PlayerName:Text", R + "m_" + side + "Obj/m_" + side + "ShipIcon:Image",
+                R + "m_" + side + "Obj/m_" + side + "ShipName:Text", R + "m_" + side + "Obj/m_" + side + "Kill:Text", "-" + R + "m_" + side + "BlackBK" });
+        for (int i = 0; i < 12; i++) o.Add(R + "m_ShipTypesImageList" + i + ":Image");
+        for (int i = 0; i < 3; i++) o.AddRange(new[] { "-" + T + "Condition" + i, T + "Condition" + i + "/m_ConditionTextList" + i + ":Text" });
         // The carrier's panel (G29): its officers hidden until they are shown a squadron; the target lines and attack marks TorpedoLineMgr finds.
         o.AddRange(new[] { "-UI/BattleAircraftPanel", W + "m_BattleAircraft:BattleAircraft m_AircraftPanel=\"UI/BattleAircraftPanel\"", W + "TagParent",
             W + "TagParent/TargetLineParent", W + "TagParent/AttackMarkMap", W + "AttackMark" });

@@ -183,6 +183,24 @@ public class HudTests
         Assert.Empty(Player.Exceptions);
     }
 
+    // Issue 20: the telescope brings up its sight and zooms the camera; the statistics list both fleets and the mission's aim.
+    [Fact]
+    public void TheTelescopeZoomsInAndTheStatisticsListBothFleets()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        Boot.Click("UI/Telescope");
+        Boot.Until(() => Boot.Shown("UI/ZoomGroup0/DirectorParent"));
+        Assert.Equal(BattleCamera.CamStateType.CamOnCam, BattleCamera._ins.CurCamState);
+
+        Boot.Click("UI/BattleStatisticsBtn");
+        Assert.Equal("Wolf", TextAt("m_ItemPrefab(Clone)/m_LeftObj/m_LeftPlayerName"));
+        Assert.Equal("Z1 Leberecht Maass", TextAt("m_ItemPrefab(Clone)/m_LeftObj/m_LeftShipName"));
+        Assert.Equal(2, ScreenPrinter.Active().Count(g => g.name == "m_RightPlayerName"));
+        Assert.Equal("Sink all enemy ships", TextAt("BattleStatisticsPanel/Condition0/m_ConditionTextList0"));
+        Assert.Empty(Player.Exceptions);
+    }
+
     // Issue 20: the map opened and closed again gives back the HUD: the fire button, and the helm of the chosen scheme.
     [Fact]
     public void TheMapClosedGivesBackTheHud()
