@@ -43,13 +43,29 @@ public class TaskTests
     }
 
     [Fact]
-    public void ATaskReportedDoneCanBeClaimed()
+    public void ASkippedTutorialIsReportedDoneAndItsAchievementCanBeClaimed()
     {
-        GameServer.Account a = OpenTasks("tasker2");
+        Boot.Start(() => Scenes.NeedTutorial = true);
+        Boot.ToTitle();
+        Boot.Register("tasker2", "secret", false);
+        Boot.Until(() => Player.ActiveScene == "Tutorial" && Boot.Shown("SkipBut"));
+        Boot.Click("SkipBut");
+        Boot.Until(() => Boot.Shown("m_OkBtn"));
+        Boot.Click("m_OkBtn");
+        Boot.Until(() => Player.ActiveScene == "Menu" && Boot.Shown("m_InputField"));
+        Boot.Type("m_InputField", "Tasker2");
+        Boot.Click("m_OkBtn");
+        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
+        Boot.Click("FirstNationPanel/ConfirmButton");
+        Boot.Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0);
+        Boot.Click("MainMenuPanel/OpenTask_Bn");
+        Boot.Until(() => Boot.Shown("TaskItemUI(Clone)/RewardBut"));
         Boot.Click("TasksPanel/Top_Buttons1");
-        Singleton<ServerEventMgr>.Instance.RequestAchieveCompleted(TaskType.Tutorial);
-        Boot.Until(() => Shown("TaskName").Take(2).SequenceEqual(new[] { "Tutorial", "Flagship" }) && ScreenPrinter.Active().Count(g => g.name == "RewardBut") == 2);
-        Assert.Equal(GameServer.Account.Completed, a.Achieves.Single(r => r.id == (int)TaskType.Tutorial).status);
+
+        var row = ScreenPrinter.Active().Single(g => g.name == "TaskName" && g.GetComponent<Text>().text == "Tutorial").transform.parent;
+        Assert.Equal("1/1", row.Find("PopMenu_ProgressText").GetComponent<Text>().text);
+        Assert.True(row.Find("RewardBut").gameObject.activeInHierarchy);
+        Assert.Equal(GameServer.Account.Completed, StandIns.Game.FindAccount(Wars_Values.p_data.id).Achieves.Single(r => r.id == (int)TaskType.Tutorial).status);
     }
 
     [Fact]

@@ -241,6 +241,7 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
         //2702
         NetManager.AddListener(SToCEventCode.NotifyAchieveUpdateList, _receiveAchieveUpdateList);
         NetManager.AddErrorListener(SToCEventCode.NotifyAchieveUpdateList, _receiveAchieveUpdateListError);
+        EventClass.OnTutorialFinished += () => RequestAchieveCompleted(TaskType.Tutorial); //教学结束(完成或跳过)即完成教学成就
 
         //chat
         NetManager.AddListener(SToCEventCode.NotifyChatInfo, _receiveChatInfo);//接收公共聊天消息
