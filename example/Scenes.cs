@@ -325,7 +325,7 @@ public static class Scenes
             "-Tutorial/Ammo/Check:PressUICheck UIButton=\"UI/CtrlUI/BulletTypeBtn\" NextStep=Next",
             "-Tutorial/Victory:StepHelper StartPlayList=[\"Tutorial/Victory/Officer\"]",
             "-Tutorial/Victory/Officer:Step6_Officer TutorialOfficer=\"UI/VictoryOfficer\" weaponCtrl=\"UI/CtrlUI\" Duration=15 NextStep=End",
-            "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60" },
+            "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60", "HideChangeScenePanel" },
     };
 
     // A ship the tutorial's manager copies: a hull alone (no guns, planes, smoke or deck of its own).

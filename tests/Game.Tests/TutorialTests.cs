@@ -105,6 +105,14 @@ public class TutorialTests
     }
 
     [Fact]
+    public void TheLoadingScreenIsGoneWhileTheFirstLineIsShown()
+    {
+        NewPlayerInTutorial("cadet12");
+        Boot.Until(() => !Boot.Shown("LoadingScene"));
+        Assert.Equal("Welcome to the fleet, Commander. This drill teaches you to command a warship.", TextAt("TutorialOfficer/DialogText"));
+    }
+
+    [Fact]
     public void TheFireStepMovesOnWhenTheFireButtonIsTappedAndNotBefore()
     {
         NewPlayerInTutorial("cadet1");
