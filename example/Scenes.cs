@@ -281,6 +281,8 @@ public static class Scenes
         // The tutorial: TutorialPlayer plays its steps in order (each a StepHelper starting its CinemaPlayers: the officer's lines, then a check
         // that waits for the player's tap on the HUD); after the drills its step is TutorialManager's Step1, whose stages then follow one another
         // (StepNCtrl: the fleet, the enemy, look, telescope, lock, aim, fire) until Step7 hands back; TutorialManager's end is SceneToEnd.
+        // The HUD's weapon parts are the battle's; its speed bar shows no ship's name (the tutorial sets no observer) and the battle settings
+        // panel the bar asks for is there hidden, with no battle scene manager.
         ["Tutorial"] = new[] { "MainCamera:Camera tag=MainCamera", "TutorialCamera ruler=null lockedTarget=null",
             "TutorialManager StepParent=\"TutorialManager\" MarkerParent=\"UI/Markers\" TutorialShipsPrefab=[\"ShipPrefabs/Cruiser\",\"ShipPrefabs/Destroyer\"] WoErKe_Rot={\"x\":0,\"y\":270,\"z\":0} StepList=["
             + string.Join(",", Enumerable.Range(0, 8).Select(i => "\"TutorialManager/Step" + i + "\"")) + "]", "-TutorialManager/Step0", "-TutorialManager/Step1:Step1Ctrl",
@@ -292,7 +294,10 @@ public static class Scenes
             "-UI/SceneEndMenu:TutorialSceneEndMenu", "UI/SceneEndMenu/Button_EnterGame:Button", "UI/SceneEndMenu/Button_EnterGame/Text:Text+InitConstantText m_Index=30007",
             "-UI/ProgressMenu:TutorialProgressMenu", "UI/ProgressMenu/Button_GoingOn:Button", "UI/ProgressMenu/Button_GoingOn/Text:Text+InitConstantText m_Index=30152",
             "UI/ProgressMenu/Button_Exit:Button", "UI/ProgressMenu/Button_Exit/Text:Text+InitConstantText m_Index=30153",
-            "UI/CtrlUI:WeaponControl", "UI/CtrlUI/FireButton:Image+Button", "UI/CtrlUI/FireButton/Text:Text+InitConstantText m_Index=30154",
+            "UI/CtrlUI:WeaponControl HEAP=[{},{}]", "-UI/CtrlUI/ShootModeBtn:Image+Button", "UI/CtrlUI/AimerSystem:GunAimer gunAimers=[] TorpAimers=[]",
+            "-UI/WeaponIcon:BattleWeaponIcon m_WeaponIconSprites=[{},{},{},{},{}] m_WeaponIconOnSprites=[{},{},{},{},{}] m_AttackWeaponIconList=[{},{},{},{},{}]",
+            "UI/WeaponIcon/m_WeaponButton:Image+Button", "-UI/WeaponIcon/m_WeaponBtnPrefab:Image",
+            "UI/CtrlUI/FireButton:Image+Button", "UI/CtrlUI/FireButton/Text:Text+InitConstantText m_Index=30154",
             "UI/CtrlUI/BulletTypeBtn:Image+Button", "UI/CtrlUI/BulletTypeBtn/BulletType:Text", "UI/Telescope:Image+Button",
             "UI/Telescope/Text:Text+InitConstantText m_Index=30155", "-UI/finger", "UI/finger/Text:Text+InitConstantText m_Index=30158", "-UI/SkipBut:Button",
             "UI/SkipBut/Text:Text+InitConstantText m_Index=30150",
@@ -300,7 +305,8 @@ public static class Scenes
             "UI/ShipSpeedControl2/m_SpeedBtns2", "UI/ShipSpeedControl2/m_SpeedBtns3", "UI/ShipSpeedControl2/m_SpeedBtns4", "UI/ShipSpeedControl2/m_SpeedBtns5",
             "UI/ShipSpeedControl2/m_SpeedBtns6", "UI/ShipSpeedControl2/m_SpeedBtns7", "UI/ShipSpeedControl2/m_SpeedBtns8", "UI/ShipSpeedControl2/m_SpeedBtns9",
             "UI/ShipSpeedControl2/Text:Text+InitConstantText m_Index=30156", "-UI/JoyStick", "UI/JoyStick/JoyBase",
-            "UI/JoyStick/JoyBase/JoyControl:DragUI", "UI/JoyStick/Text:Text+InitConstantText m_Index=30157", "-UI/SpeedControl", "-UI/TurningIndicator:TutorialTurningIndicator",
+            "UI/JoyStick/JoyBase/JoyControl:DragUI", "UI/JoyStick/Text:Text+InitConstantText m_Index=30157", "-UI/SpeedControl ShipName=null",
+            "-UI/BattleSettingPanel m_SceneManage=null", "-UI/TurningIndicator:TutorialTurningIndicator",
             "UI/Markers", "-UI/PerspectivePrompt:TutorialPerspectivePrompt+Animation", "-UI/TelescopeBut:TutorialTelescopeButCtrl",
             "UI/TelescopeBut/Text:Text+InitConstantText m_Index=30155", "-UI/Crosshair_Main:TutorialCrossShair position={\"x\":640,\"y\":360,\"z\":0}", "-UI/LockedEnemyClickZone:TutorialLockedEnemyClickZone",
             "-UI/GunDirPrompt:TutorialGunDirPrompt+Animation", "UI/FingerHint", "-UI/FingerHint/Finger:TutorialFingerCtrl", "-UI/CtrlUI/Reload",
@@ -317,7 +323,7 @@ public static class Scenes
             "-Tutorial/Aim:StepHelper StartPlayList=[\"Tutorial/Aim/Officer\"]", "-Tutorial/Aim/Officer:Step1_Officer Stepid=5 NextStep=Continue NextPlayList=[\"Tutorial/Aim/Check\"]",
             "-Tutorial/Aim/Check:PressTelescopeCheck UIButton=\"UI/Telescope\" NextStep=Next",
             "-Tutorial/Fire:StepHelper StartPlayList=[\"Tutorial/Fire/Officer\"]", "-Tutorial/Fire/Officer:Step1_Officer Stepid=6 NextStep=Continue NextPlayList=[\"Tutorial/Fire/Check\"]",
-            "-Tutorial/Fire/Check:FireCheck CL1_shipPlayer=\"Tutorial/Fire/Target\" NextStep=Next", "Tutorial/Fire/Target:ShipPlayer _ship=null StartPos={\"x\":0,\"y\":0,\"z\":1500}",
+            "-Tutorial/Fire/Check:FireCheck CL1_shipPlayer=\"Tutorial/Fire/Target\" NextStep=Next", "Tutorial/Fire/Target:ShipPlayer _ship=null speedCtrl=null StartPos={\"x\":0,\"y\":0,\"z\":1500}",
             "Tutorial/Fire/Spawner:ShipSpawner ShipClass=1 team=1 playerName=Target shipObj=null ships=[\"Tutorial/Fire/Target\"] lookObj=[] snapObj=[] PlayerShip=[]",
             "UI/KillMessage", "UI/KillMessage/GridRoot", "-UI/KillMessage/HitMessage:KillMessageSlot _digitSpriteList=[{},{},{},{},{},{},{},{},{},{}]",
             "UI/KillMessage/HitMessage/Message:Text+InitConstantText m_Index=2163", "UI/KillMessage/HitMessage/IconAnime:RawImage+AnimatedUI",
@@ -328,11 +334,40 @@ public static class Scenes
             "SkipButCtrl StartTime=1", "TutorialProgressCtrl TimeUint=60", "HideChangeScenePanel" },
     };
 
-    // A ship the tutorial's manager copies: a hull alone (no guns, planes, smoke or deck of its own).
+    // A ship the tutorial's manager copies, as its prefab holds it (no planes, smoke or deck of its own): the hull of a class from the ship data and
+    // the guns of the class's default set in their places, as ShipSpawner mounts them (TutorialShips); ShipSelfActive readies each copy.
     static string TutorialShip(string name)
     {
-        return "ShipPrefabs/" + name + ":Wars_ShipLocalValue+Wars_ShipManager+TutorialEnemyCheckBullets HitNum=100 shipManager=\"ShipPrefabs/" + name + "\" HangerAnimationManager=null"
-            + " deckUI=null smokePoint=null FlyingSquads=[] AAGuns=[] smokePool=[] gunMounted=[] CarriedPlaneData=[] CarriedPlaneWeaponData=[]";
+        return "ShipPrefabs/" + name + ":Wars_ShipLocalValue+Wars_ShipManager+TutorialEnemyCheckBullets+ShipSelfActive HitNum=100 shipManager=\"ShipPrefabs/" + name + "\""
+            + " shipData=null shipElements=null HangerAnimationManager=null deckUI=null smokePoint=null FlyingSquads=[] AAGuns=[] smokePool=[]"
+            + " CarriedPlaneData=[] CarriedPlaneWeaponData=[]";
+    }
+
+    // The data's part of the tutorial's ship prefabs (the data is loaded by then): the cruiser an Omaha (class 7), the destroyer a Farragut (class 6).
+    static void TutorialShips(Dictionary<string, GameObject> scene)
+    {
+        foreach (var kind in new[] { ("Cruiser", 7), ("Destroyer", 6) })
+        {
+            Wars_ShipLocalValue ship = scene["ShipPrefabs/" + kind.Item1].GetComponent<Wars_ShipLocalValue>();
+            ship.shipData = Wars_Values.ShipInfo(kind.Item2);
+            ship.shipElements = ShipPart(ship, ship.shipData.objectPath).GetComponent<ShipElements>();
+            int[] guns = ship.shipData.shipData[0].defaultGunMounted;
+            ship.gunMounted = new Wars_LocalGunData[guns.Length];
+            for (int i = 0; i < guns.Length; i++)
+            {
+                GameObject gun = ShipPart(ship, Wars_Values.GunInfo(guns[i]).objectPath);
+                gun.transform.position = ship.shipElements.gunPos[i].position;
+                (ship.gunMounted[i] = gun.AddComponent<Wars_LocalGunData>()).gunData = Wars_Values.GunInfo(guns[i]);
+                gun.AddComponent<Wars_NavalGun>();
+            }
+        }
+    }
+
+    static GameObject ShipPart(Component ship, string path)
+    {
+        var part = (GameObject)Wars_Values.LoadObject(LoadAssetType.objects, path);
+        part.transform.SetParent(ship.transform, false);
+        return part;
     }
 
     // The parts of the game's prefabs that a blank placeholder can't guess, by script ("Path/Name:Component", "-": starts hidden): an officer
@@ -595,6 +630,7 @@ public static class Scenes
             GameSetting setting = go.GetComponent<GameSetting>();
             if (setting != null) Settings(setting);
         }
+        if (scene == "Tutorial") TutorialShips(made);
         // As a loaded scene: each object in its state first, then the roots woken in order.
         foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent != null) go.SetActive(true);
         foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent == null) go.SetActive(true);

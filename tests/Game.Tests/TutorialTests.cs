@@ -27,19 +27,21 @@ public class TutorialTests
         Assert.Equal("Welcome to the fleet, Commander. This drill teaches you to command a warship.", TextAt("TutorialOfficer/DialogText"));
     }
 
-    static void ToAim()
+    // rudder: the helm the player chooses ("Rudder1", "Rudder2"), none if null.
+    static void ToAim(string rudder = null)
     {
         Boot.Click("TutorialOfficer");
         Boot.Click("TutorialOfficer");
         Line(Helm);
+        if (rudder != null) Boot.Click("RuddersChoicePanel/" + rudder);
         Boot.Click("TutorialOfficer");
         Line(Aim);
     }
 
     /// <summary>Through the drills to the manager's stages: its fleet sails (a camera tour), then the enemy shows up (Step2).</summary>
-    static TutorialManager ToTheEnemy()
+    static TutorialManager ToTheEnemy(string rudder = null)
     {
-        ToAim();
+        ToAim(rudder);
         Boot.Click("TutorialOfficer");
         Boot.Click("Telescope");
         Line(Fire);
@@ -110,6 +112,23 @@ public class TutorialTests
         NewPlayerInTutorial("cadet12");
         Boot.Until(() => !Boot.Shown("LoadingScene"));
         Assert.Equal("Welcome to the fleet, Commander. This drill teaches you to command a warship.", TextAt("TutorialOfficer/DialogText"));
+    }
+
+    [Fact]
+    public void WithEitherHelmTheFlagshipsGunsFireInTheSkirmishAndNothingThrowsOnTheWay()
+    {
+        foreach (string rudder in new[] { "Rudder1", "Rudder2" })
+        {
+            NewPlayerInTutorial("cadet13" + rudder);
+            ToTheEndOfTheSkirmish(ToTheEnemy(rudder), 0);
+            Wars_NavalGun gun = WeaponControl.GetCurrentSetGun();
+            Assert.Same(NFLSceneManager.player, gun.shipValue);
+            int loaded = gun.reloaded;
+            Boot.Click("CtrlUI/FireButton");
+            Assert.True(gun.reloaded < loaded);
+            Player.Frames(150);
+            Assert.Empty(Player.Exceptions);
+        }
     }
 
     [Fact]
