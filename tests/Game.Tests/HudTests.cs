@@ -93,6 +93,28 @@ public class HudTests
         Assert.Equal(1, OwnShells());
     }
 
+    // Issue 20: the Z1's torpedoes, chosen from the weapon icons (its guns first), are aimed and counted as torpedoes and fired once their tubes are loaded.
+    [Fact]
+    public void TorpedoesChosenFromTheWeaponIconsAreFiredOnceLoaded()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        Boot.Click("WeaponIcon/m_WeaponBtnsParent/m_WeaponBtnPrefab(Clone)#2");
+        Assert.Equal("Torpedo", TextAt("CtrlUI/BulletType"));
+        Wars_NavalGun tubes = WeaponControl.GetCurrentSetGun();
+        Assert.Equal(GUNTYPE.TORP, tubes.gunG.gunType);
+        string count = TextAt("CtrlUI/BulletCount");
+
+        Boot.Until(() => tubes.reloaded > 0);     // a minute into the battle
+        for (int press = 0; press < 20 && OwnShells() == 0; press++)
+        {
+            Boot.Click("CtrlUI/FireButton");
+            Player.FramesUntil(() => OwnShells() > 0, 1000);
+        }
+        Assert.Equal(1, OwnShells());
+        Assert.Equal(int.Parse(count) - 1, int.Parse(TextAt("CtrlUI/BulletCount")));
+    }
+
     [Fact]
     public void SinkingAnEnemyPutsTheKillInTheFeed()
     {
