@@ -420,7 +420,12 @@ public static class Scenes
             .Concat(new[] { ("m_ShipTypesImageList", 13), ("m_DamageNumImages", 7), ("m_NumImages", 10), ("m_MvpImages", 2), ("m_ExpressionTypeImages", 4) }
                 .SelectMany(l => Enumerable.Range(0, l.Item2).Select(i => l.Item1 + i + ":Image")))
             .Concat(Enumerable.Range(0, 4).SelectMany(i => new[] { "-m_ExpressionTrans" + i, "m_ExpressionTrans" + i + "/Icon:Image", "m_ExpressionTrans" + i + "/Num:Text" })).ToArray(),
-        ["MinimapPanel"] = new[] { "-deployContentCtrl:MinimapBotDeployContentCtrl", "-mapCapturePointPrefab:MinmapCapturePointSelfCtrl", "-ShipTagPrefab:MinimapShipTag" },
+        ["MinimapPanel"] = new[] { "-deployContentCtrl:MinimapBotDeployContentCtrl", "-mapCapturePointPrefab:MinmapCapturePointSelfCtrl", "-ShipTagPrefab:MinimapShipTag",
+            ". ScenePromptPrefabList=[" + string.Join(",", Enumerable.Range(0, 4).Select(i => "\"-ScenePromptPrefabList" + i + ":ScenePromptSelfCtrl\"")) + "] MapPrmoptPrefabList=["
+            + string.Join(",", Enumerable.Range(0, 4).Select(i => "\"-MapPrmoptPrefabList" + i + ":MiniPromptSelfCtrl\"")) + "]" },
+        // The map's commands: up, right, down, left and cancel, shown where the finger is held.
+        ["MinimapCommandPanel"] = new[] { "-CommandBtnParent", ". CommandBtnList=[" + string.Join(",", Enumerable.Range(0, 5).Select(i => "\"CommandBtnParent/CommandBtnList" + i + ":Button\"")) + "]" }
+            .Concat(Enumerable.Range(0, 5).Select(i => "-CommandBtnParent/CommandBtnList" + i + "/Choiced")).ToArray(),
         ["MinimapShipTag"] = new[] { ". ShipTypeList=[" + string.Join(",", Enumerable.Repeat("{}", 13)) + "]" },
         ["MinmapCapturePointSelfCtrl"] = new[] { ". IconList=[{},{},{},{},{},{}]", "PointObj:Image", "AddScoreText:Text", "Status0/Fill:Image", "Status1/Fill:Image", "SpecStatus/Fill:Image" },
         ["CollectionBookPanel"] = new[] { "Body", "Body/Unlocked:Text", "Body/UnlockedNumber:Text", "Body/FilterButton", "Body/FilterButton/FilterJobText:Text",

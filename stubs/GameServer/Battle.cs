@@ -392,6 +392,12 @@ namespace GameServer
             foreach (var (ship, other) in new[] { (a, b), (b, a) }) if (ship.Sunk && !Over) Sink(ship, other);
         }
 
+        /// <summary>2429: a command put on the map, for the other players of the team.</summary>
+        public void Signal(Seat s, Req_MiniMapSignal signal)
+        {
+            foreach (Seat p in Players) if (p != s && p.Team == s.Team) Push(p, SToCEventCode.ReceiveMinimapCommandInfo, signal);
+        }
+
         void Sink(Seat wreck, Seat winner)
         {
             if (winner != null) winner.Kills++;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: matchmaking, the battle and the sweep of a cleared mission (2400-2428); the battle itself is Battle.
+// Stand-in for the game's server: matchmaking, the battle and the sweep of a cleared mission (2400-2430); the battle itself is Battle.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -103,6 +103,14 @@ namespace GameServer
             if (!InBattle(s, p)) return;
             int error = s.Account.Battle.UseSkill(s.Account.Seat, req.skillID);
             if (error != 0) s.Error(p, error);
+        }
+
+        // 2429: a command the player marked on the map (MinimapCommandPanel), passed on to the other players of its team.
+        [Command((CToSEventCode)MyCmd.ANS_MINIMAP_COMMUNICATION)]
+        public static void MinimapCommand(Session s, Packet p)
+        {
+            Req_MiniMapSignal req = p.Read<Req_MiniMapSignal>();
+            if (InBattle(s, p)) s.Account.Battle.Signal(s.Account.Seat, req);
         }
 
         // 2417: when the battle's time runs out (server time, seconds).

@@ -2,8 +2,9 @@
 // an asset asked for by path is found by its name):
 // .prefab a placeholder prefab carrying the scripts (or Unity components) its lines name (none: the one named like it), or JSON {"Script": {"field":
 // value, ...}} giving the scripts with their serialized field values (a part of the prefab by its path, "Path/Name", "Path/Name@x,y,z" at a local
-// position, or "Path/Name:Component+Component", "-" first if it starts inactive, also for an object field; a key "Path/Name:Component" gives a part's
-// own values; an asset, as a TextAsset, by its name in the bundle); .mat Material, .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
+// position, "Path/Name@x,y,z@x,y,z" also turned by those Euler angles, or "Path/Name:Component+Component", "-" first if it starts inactive, also for
+// an object field; a key "Path/Name:Component" gives a part's own values; an asset, as a TextAsset, by its name in the bundle); .mat Material,
+// .png/.jpg Texture2D, .wav/.ogg/.mp3 AudioClip, else a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -74,7 +75,7 @@ namespace UnityEngine
         internal static Object Prefab(string name, Type type, string text, AssetBundle bundle = null)
         {
             JObject fields = text.StartsWith("{") ? JObject.Parse(text) : null;
-            Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            Type[] scripts = (fields != null ? fields.Properties().Select(p => p.Name).Where(n => !n.Contains(':')) : text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
                 .Select(s => Placeholder.Script(s.Trim()) ?? Engine(s.Trim())).Where(t => t != null).ToArray();
             Object asset = Placeholder.Asset(type, name, scripts);
             GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
@@ -98,8 +99,8 @@ namespace UnityEngine
         }
 
         // Unity's serialization: the serialized fields (public or [SerializeField]) and nothing else; a field that names a part of the
-        // prefab ("Name", "Parent/Name", "Name@x,y,z", or "Name:Component+Component" with the components it carries) holds that child object, made
-        // blank (at that position) if the prefab has none;
+        // prefab ("Name", "Parent/Name", "Name@x,y,z", "Name@x,y,z@x,y,z", or "Name:Component+Component" with the components it carries) holds that child
+        // object, made blank (at that position and turn) if the prefab has none;
         // any other asset field names an asset of the bundle.
         static readonly SerializedFields s_Fields = new SerializedFields();
         internal class Part : JsonConverter
@@ -122,10 +123,11 @@ namespace UnityEngine
                     if (next == null) { next = new GameObject(step, true).transform; next.SetParentRaw(child); next.gameObject.m_IsAsset = false; }
                     child = next;
                 }
-                if (at.Length > 1)
+                for (int i = 1; i < at.Length; i++)
                 {
-                    float[] xyz = at[1].Split(',').Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
-                    child.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
+                    float[] xyz = at[i].Split(',').Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                    if (i == 1) child.localPosition = new Vector3(xyz[0], xyz[1], xyz[2]);
+                    else child.localEulerAngles = new Vector3(xyz[0], xyz[1], xyz[2]);
                 }
                 if (((string)r.Value).StartsWith("-")) child.gameObject.SetActive(false);
                 Component named = null;

@@ -115,6 +115,36 @@ public class HudTests
         Assert.Equal(int.Parse(count) - 1, int.Parse(TextAt("CtrlUI/BulletCount")));
     }
 
+    // Issue 20: a finger held still on the open map (on the player's own ship) opens the commands there; the one chosen is marked in the sea at
+    // that place and on the map, and the server takes it for the team (2429): no refusal comes before the answer to a later request.
+    [Fact]
+    public void AFingerHeldOnTheMapGivesACommandMarkedThere()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        Boot.Click("MapBtn");
+        Camera map = MinimapCameraManager.ins.minimapCamera;
+        Vector3 me = NFLSceneManager.player.transform.position, at = map.WorldToScreenPoint(me);
+        GameObject ship = null;
+        Boot.Until(() => (ship = ScreenPrinter.Active().FirstOrDefault(g => g.name == "ShipTagPrefab(Clone)" && (Vector2)g.transform.position == (Vector2)at)) != null);
+
+        Assert.True(Pointer.Press(ship));
+        Boot.Until(() => Boot.Shown("CommandBtnParent/CommandBtnList0"));
+        Pointer.Release();
+        bool refused = false;
+        NetManager.AddErrorListener(2429, sd => refused = true);
+        Boot.Click("CommandBtnParent/CommandBtnList0");
+
+        Vector3 sea = ScreenPrinter.Find("ScenePromptParent/ScenePromptPrefabList0(Clone)").transform.position;
+        Assert.InRange(Vector2.Distance(new Vector2(sea.x, sea.z), new Vector2(me.x, me.z)), 0f, 1f);
+        Assert.Equal((Vector2)map.WorldToScreenPoint(sea), (Vector2)ScreenPrinter.Find("MapPromptParent/MapPrmoptPrefabList0(Clone)").transform.position);
+        int answers = 0;
+        NetManager.AddListener(SToCEventCode.RefreshRemainTime, sd => answers++);
+        NetManager.Send(new Req_RefreshRemainTime(), CToSEventCode.S_RefreshRemainTime);
+        Boot.Until(() => answers > 0);
+        Assert.False(refused);
+    }
+
     [Fact]
     public void SinkingAnEnemyPutsTheKillInTheFeed()
     {

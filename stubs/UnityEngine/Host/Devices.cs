@@ -9,8 +9,11 @@ namespace UnityEngine.Host
         public static void PressMouse(int button) { Input.Press("Mouse" + button); }
         public static void ReleaseMouse(int button) { Input.Release("Mouse" + button); }
         public static void MoveMouse(Vector3 position) { Input.mousePosition = position; }
-        /// <summary>The fingers now on the screen (they stay until set again).</summary>
-        public static void SetTouches(params Touch[] touches) { Input.s_Touches = (Touch[])touches.Clone(); }
+        /// <summary>The fingers now on the screen, as they begin, move or end in the next frame; after it they are held still there, and those ended gone.</summary>
+        public static void SetTouches(params Touch[] touches) { Input.s_Touches = (Touch[])touches.Clone(); Input.s_TouchFrame = Time.frameCount + 1; }
+        /// <summary>A finger put down at position and held still until lifted; mouse button 0 goes with it, as Unity's Input.simulateMouseWithTouches has it.</summary>
+        public static void PutFinger(Vector2 position) { SetTouches(new Touch { phase = TouchPhase.Began, position = position }); MoveMouse(position); PressMouse(0); }
+        public static void LiftFinger(Vector2 position) { SetTouches(new Touch { phase = TouchPhase.Ended, position = position }); ReleaseMouse(0); }
         /// <summary>A raw axis value ("Mouse X", "Zoom Control", ...) until set again.</summary>
         public static void SetAxis(string name, float value) { Input.s_Axes[name] = value; }
         public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
@@ -19,6 +22,7 @@ namespace UnityEngine.Host
         {
             Input.s_Held.Clear(); Input.s_Released.Clear(); Input.s_Axes.Clear();
             Input.s_Touches = new Touch[0];
+            Input.s_TouchFrame = 0;
             Input.mousePosition = Vector3.zero;
             SetScreen(1280, 720);
         }

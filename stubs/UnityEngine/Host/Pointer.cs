@@ -10,12 +10,22 @@ namespace UnityEngine.Host
     {
         static PointerEventData s_Held;
         static GameObject s_HeldOn;
+        static bool s_Touching;
 
         /// <summary>Taps the object: enter, down, up, click, exit. False when the tap cannot land on it.</summary>
-        public static bool Click(GameObject target) { return Press(target) && Release(); }
+        public static bool Click(GameObject target) { return Down(target) && Release(); }
 
-        /// <summary>Puts the finger down on the object (enter, down) and keeps it there until Release. False when it cannot land on it.</summary>
+        /// <summary>Puts the finger down on the object (enter, down) and keeps it there until Release, a touch held still at its middle
+        /// (Host.Devices.PutFinger). False when it cannot land on it.</summary>
         public static bool Press(GameObject target)
+        {
+            if (!Down(target)) return false;
+            Devices.PutFinger(s_Held.position);
+            s_Touching = true;
+            return true;
+        }
+
+        static bool Down(GameObject target)
         {
             if (!Reachable(target)) return false;
             EventSystem es = EventSystem.current;
@@ -38,6 +48,8 @@ namespace UnityEngine.Host
             PointerEventData data = s_Held;
             if (data == null) return false;
             s_Held = null;
+            if (s_Touching) Devices.LiftFinger(data.position);
+            s_Touching = false;
             GameObject target = s_HeldOn, press = data.pointerPress;
             Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
             if (press != null && press == HandlerOf<IPointerClickHandler>(target)) Send<IPointerClickHandler>(press, h => h.OnPointerClick(data));
