@@ -416,10 +416,13 @@ public static class Scenes
             "m_UnlockWinObj/m_UnlockWinClose", "m_UnlockWinObj/m_UnlockWinConfirmBtn:Button", "m_UnlockWinObj/m_UnlockBtn_Gray" }).ToArray(),
         ["DetailShipInfoPanel"] = Enumerable.Range(0, 15).SelectMany(i => new[] { "Row" + i + "/InfoTitleText" + i + ":Text", "Row" + i + "/InfoValueText" + i + ":Text" })
             .Concat(new[] { "ShipName:Text", "SellBtn:Button", "SellBtn/ShipBtnText:Text" }).ToArray(),
-        ["BattleResultPanel"] = new[] { "m_MainBtn/Text:Text", "m_DetailBtn/Text:Text", "m_ShipManBtn/Text:Text", "-m_RewardItemPrefab:BattleResultGoodsItem" }
+        ["BattleResultPanel"] = new[] { "m_MainBtn/Text:Text", "m_DetailBtn/Text:Text", "m_ShipManBtn/Text:Text", "-m_RewardItemPrefab:BattleResultGoodsItem",
+            "m_DetailUIObj/m_GridTrans", "-m_ResultMemPrefab:ResultMemberItem" }
             .Concat(new[] { ("m_ShipTypesImageList", 13), ("m_DamageNumImages", 7), ("m_NumImages", 10), ("m_MvpImages", 2), ("m_ExpressionTypeImages", 4) }
                 .SelectMany(l => Enumerable.Range(0, l.Item2).Select(i => l.Item1 + i + ":Image")))
             .Concat(Enumerable.Range(0, 4).SelectMany(i => new[] { "-m_ExpressionTrans" + i, "m_ExpressionTrans" + i + "/Icon:Image", "m_ExpressionTrans" + i + "/Num:Text" })).ToArray(),
+        // A player's row of the results' details: the places' icons of the first three, the MVP's of the winners and losers.
+        ["ResultMemberItem"] = Enumerable.Range(0, 3).Select(i => "m_NumIconList" + i + ":Image").Concat(Enumerable.Range(0, 2).Select(i => "m_MvpImages" + i + ":Image")).ToArray(),
         ["MinimapPanel"] = new[] { "-deployContentCtrl:MinimapBotDeployContentCtrl", "-mapCapturePointPrefab:MinmapCapturePointSelfCtrl", "-ShipTagPrefab:MinimapShipTag",
             ". ScenePromptPrefabList=[" + string.Join(",", Enumerable.Range(0, 4).Select(i => "\"-ScenePromptPrefabList" + i + ":ScenePromptSelfCtrl\"")) + "] MapPrmoptPrefabList=["
             + string.Join(",", Enumerable.Range(0, 4).Select(i => "\"-MapPrmoptPrefabList" + i + ":MiniPromptSelfCtrl\"")) + "]" },

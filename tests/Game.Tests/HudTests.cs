@@ -36,6 +36,21 @@ public class HudTests
         Assert.Equal((a.Level, a.Exp, a.NormalMoney), (Wars_Values.p_data.p_level, Wars_Values.p_data.p_exp, Wars_Values.p_data.p_moneyN));
     }
 
+    // Issue 20: the results' Details tab gives each player of the battle a row: name, ship, damage, sunk/was sunk, and no score in a mission
+    // (one left at once here: a loss, the player's ship counted sunk).
+    [Fact]
+    public void TheResultsDetailsTabGivesThePlayersRow()
+    {
+        BattleTests.ToMenu(x => x.Level = 4);     // leaving is open from level 4
+        BattleTests.ToBattle();
+        Boot.Click("UI/ExitBattle");
+        Boot.Click("BattleSettingPanel/m_ExitBattleBtn");
+        Boot.Until(() => Player.ActiveScene == "Menu" && Boot.Shown("BattleResultPanel/m_DetailBtn"));
+        Boot.Click("BattleResultPanel/m_DetailBtn");
+        Assert.Equal(new[] { "Wolf", "Z1 Leb...", "0", "0/1", "--" }, new[] { "PlayerName", "ShipTypeName", "HurtValue", "Kill", "Score" }
+            .Select(t => TextAt("m_DetailUIObj/m_GridTrans/m_ResultMemPrefab(Clone)/m_Left" + t)));
+    }
+
     static int OwnShells()
     {
         return UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().Count(b => b.gameObject.activeInHierarchy && b.GetShootGunInfo().shipValue == NFLSceneManager.player);
