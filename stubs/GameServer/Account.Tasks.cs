@@ -11,7 +11,7 @@ namespace GameServer
     {
         // AchieveRow.status (AchieveState); WarsAchieveCfg.Event: what moves a task's counter.
         public const int NotCompleted = 0, Locked = 1, Completed = 2, Rewarded = 3;
-        public const int EventReported = 0, EventShips = 3, EventLogin = 4;
+        public const int EventReported = 0, EventSink = 1, EventBattles = 2, EventShips = 3, EventLogin = 4;
         const int Permanent = 1;                        // WarsAchieveCfg.AchieveType; the others are daily
 
         public readonly List<AchieveRow> Achieves = new List<AchieveRow>();

@@ -401,6 +401,7 @@ namespace GameServer
         void Sink(Seat wreck, Seat winner)
         {
             if (winner != null) winner.Kills++;
+            winner?.Account?.AchieveEvent(Account.EventSink, 1);
             Ans_Wreck ans = new Ans_Wreck { wreckSeatID = wreck.SeatId, winSeatID = winner == null ? wreck.SeatId : winner.SeatId, wreckReason = ShellHit, respawnTime = RespawnAt(wreck) };
             foreach (Seat p in Players) Push(p, SToCEventCode.C_Wreck, ans);
             for (int team = 0; team < 2; team++)
@@ -514,7 +515,7 @@ namespace GameServer
 
         // ---- the end ----
 
-        /// <summary>Ends the battle: each player gets its settle (exp, silver, medals, a won mission's drops and its completion) and 2414.</summary>
+        /// <summary>Ends the battle: each player gets its settle (exp, silver, medals, a won mission's drops and its completion), a battle more on its tasks, and 2414.</summary>
         void End(int winTeam, Seat left = null, Account leaver = null)
         {
             Over = true;
@@ -526,6 +527,7 @@ namespace GameServer
                 Account a = s.Account ?? leaver;
                 PlayerBattleSettle settle = new PlayerBattleSettle { seatID = s.SeatId, dockID = s.Dock, isMvp = s == mvp, battleInfo = new PlayerBattleData { damageToken = s.Damage, hits = s.Hits, shipSunk = s.Kills, beSunked = s.Sunk ? 1 : 0 } };
                 settle.settleInfo = Reward(a, s, s.Team == winTeam, settle.dropGoodsInfos);
+                a.AchieveEvent(Account.EventBattles, 1);
                 ans.playerBattleSettle.Add(settle);
                 settled.Add(new KeyValuePair<Account, Seat>(a, s));
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using UnityEngine;
 using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
@@ -10,6 +11,13 @@ public class TaskTests
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
 
     static string[] Shown(string what) { return ScreenPrinter.Active().Where(g => g.name == what).Select(g => g.GetComponent<Text>().text).ToArray(); }
+
+    // The progress shown on the row of a task.
+    static string Progress(string task)
+    {
+        Transform row = ScreenPrinter.Active().First(g => g.name == "TaskName" && g.GetComponent<Text>().text == task).transform.parent;
+        return row.Find("PopMenu_ProgressText").GetComponent<Text>().text;
+    }
 
     static GameServer.Account OpenTasks(string account)
     {
@@ -23,7 +31,7 @@ public class TaskTests
     public void AFinishedTasksRewardIsClaimedOnceAndASecondClaimIsRefused()
     {
         GameServer.Account a = OpenTasks("tasker1");
-        Assert.Equal(new[] { "Daily login" }, Shown("TaskName"));
+        Assert.Equal(new[] { "Daily login", "Daily patrol" }, Shown("TaskName"));
         Boot.Click("TasksPanel/Top_Buttons1");
         Assert.Equal(new[] { "Flagship", "Tutorial", "Shipwright", "First blood", "Hunter" }, Shown("TaskName"));
         Assert.Equal("1/1", TextAt("TaskItemUI(Clone)/PopMenu_ProgressText"));
@@ -66,8 +74,31 @@ public class TaskTests
         Boot.Click("MainMenuPanel/OpenTask_Bn");
         Boot.Until(() => Wars_Values.AchieveDic[6] != before);
         Player.Frames(2);
-        Assert.Equal("0/1", TextAt("TaskItemUI(Clone)/PopMenu_ProgressText"));
+        Assert.Equal("0/1", Progress("Daily login"));
         Assert.False(Boot.Shown("TaskItemUI(Clone)/RewardBut"));
         Assert.Equal(GameServer.Account.NotCompleted, a.Achieves.Single(r => r.id == 6).status);
+    }
+
+    // Issue 20: a battle played moves "Daily patrol" on, an enemy sunk in it "First blood" (WarsAchieveCfg Event 2 and 1).
+    [Fact]
+    public void ABattlePlayedAndAShipSunkInItMoveTheirTasks()
+    {
+        BattleTests.ToMenu(x => { x.Level = 4; x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2; });   // leaving is open from level 4; 20.3 cm guns
+        BattleTests.ToBattle();
+        Wars_ShipLocalValue enemy = BattleTests.NearestEnemy();
+        while (!enemy.sunk)
+        {
+            int hp = enemy.hp;
+            BattleTests.Salvo(enemy);
+            Boot.Until(() => enemy.hp < hp || enemy.sunk);
+        }
+        Boot.Click("UI/ExitBattle");
+        Boot.Click("BattleSettingPanel/m_ExitBattleBtn");
+        Boot.Until(() => Player.ActiveScene == "Menu" && !Boot.Shown("LoadingScene"));
+
+        Boot.Click("MainMenuPanel/OpenTask_Bn");
+        Boot.Until(() => Boot.Shown("TaskItemUI(Clone)/TaskName") && Progress("Daily patrol") == "1/3");   // the list as the server has it
+        Boot.Click("TasksPanel/Top_Buttons1");
+        Assert.Equal("1/1", Progress("First blood"));
     }
 }
