@@ -136,7 +136,7 @@ public class BattleTests
     }
 
     // Salvos at the nearest enemy until none is afloat or the battle is over.
-    static void SinkEnemies(GameServer.Account a)
+    internal static void SinkEnemies(GameServer.Account a)
     {
         for (Wars_ShipLocalValue enemy; a.Battle != null && (enemy = NearestEnemy()) != null; )
         {

@@ -36,18 +36,19 @@ public class HudTests
         Assert.Equal((a.Level, a.Exp, a.NormalMoney), (Wars_Values.p_data.p_level, Wars_Values.p_data.p_exp, Wars_Values.p_data.p_moneyN));
     }
 
-    // Issue 20: the results' Details tab gives each player of the battle a row: name, ship, damage, sunk/was sunk, and no score in a mission
-    // (one left at once here: a loss, the player's ship counted sunk).
+    // Issue 20: the results' Details tab gives each player of the battle a row: name, ship, damage, sunk/was sunk, and no score in a mission.
     [Fact]
     public void TheResultsDetailsTabGivesThePlayersRow()
     {
-        BattleTests.ToMenu(x => x.Level = 4);     // leaving is open from level 4
+        GameServer.Account a = BattleTests.ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns to sink two destroyers sooner
         BattleTests.ToBattle();
-        Boot.Click("UI/ExitBattle");
-        Boot.Click("BattleSettingPanel/m_ExitBattleBtn");
+        BattleTests.SinkEnemies(a);
+        Boot.Until(() => ReceiveDataHandler.battleResultQueue.Count > 0);
+        PlayerBattleData mine = ReceiveDataHandler.battleResultQueue.Last().psOverInfo.playerBattleSettle.Single().battleInfo;
+
         Boot.Until(() => Player.ActiveScene == "Menu" && Boot.Shown("BattleResultPanel/m_DetailBtn"));
         Boot.Click("BattleResultPanel/m_DetailBtn");
-        Assert.Equal(new[] { "Wolf", "Z1 Leb...", "0", "0/1", "--" }, new[] { "PlayerName", "ShipTypeName", "HurtValue", "Kill", "Score" }
+        Assert.Equal(new[] { "Wolf", "Z1 Leb...", mine.damageToken.ToString(), "2/0", "--" }, new[] { "PlayerName", "ShipTypeName", "HurtValue", "Kill", "Score" }
             .Select(t => TextAt("m_DetailUIObj/m_GridTrans/m_ResultMemPrefab(Clone)/m_Left" + t)));
     }
 
