@@ -36,6 +36,22 @@ public class HudTests
         Assert.Equal((a.Level, a.Exp, a.NormalMoney), (Wars_Values.p_data.p_level, Wars_Values.p_data.p_exp, Wars_Values.p_data.p_moneyN));
     }
 
+    // Issue 20: the results' Details tab gives each player of the battle a row: name, ship, damage, sunk/was sunk, and no score in a mission.
+    [Fact]
+    public void TheResultsDetailsTabGivesThePlayersRow()
+    {
+        GameServer.Account a = BattleTests.ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns to sink two destroyers sooner
+        BattleTests.ToBattle();
+        BattleTests.SinkEnemies(a);
+        Boot.Until(() => ReceiveDataHandler.battleResultQueue.Count > 0);
+        PlayerBattleData mine = ReceiveDataHandler.battleResultQueue.Last().psOverInfo.playerBattleSettle.Single().battleInfo;
+
+        Boot.Until(() => Player.ActiveScene == "Menu" && Boot.Shown("BattleResultPanel/m_DetailBtn"));
+        Boot.Click("BattleResultPanel/m_DetailBtn");
+        Assert.Equal(new[] { "Wolf", "Z1 Leb...", mine.damageToken.ToString(), "2/0", "--" }, new[] { "PlayerName", "ShipTypeName", "HurtValue", "Kill", "Score" }
+            .Select(t => TextAt("m_DetailUIObj/m_GridTrans/m_ResultMemPrefab(Clone)/m_Left" + t)));
+    }
+
     static int OwnShells()
     {
         return UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().Count(b => b.gameObject.activeInHierarchy && b.GetShootGunInfo().shipValue == NFLSceneManager.player);
@@ -91,6 +107,58 @@ public class HudTests
         }
         Player.Frames(5);
         Assert.Equal(1, OwnShells());
+    }
+
+    // Issue 20: the Z1's torpedoes, chosen from the weapon icons (its guns first), are aimed and counted as torpedoes and fired once their tubes are loaded.
+    [Fact]
+    public void TorpedoesChosenFromTheWeaponIconsAreFiredOnceLoaded()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        Boot.Click("WeaponIcon/m_WeaponBtnsParent/m_WeaponBtnPrefab(Clone)#2");
+        Assert.Equal("Torpedo", TextAt("CtrlUI/BulletType"));
+        Wars_NavalGun tubes = WeaponControl.GetCurrentSetGun();
+        Assert.Equal(GUNTYPE.TORP, tubes.gunG.gunType);
+        string count = TextAt("CtrlUI/BulletCount");
+
+        Boot.Until(() => tubes.reloaded > 0);     // a minute into the battle
+        for (int press = 0; press < 20 && OwnShells() == 0; press++)
+        {
+            Boot.Click("CtrlUI/FireButton");
+            Player.FramesUntil(() => OwnShells() > 0, 1000);
+        }
+        Assert.Equal(1, OwnShells());
+        Assert.Equal(int.Parse(count) - 1, int.Parse(TextAt("CtrlUI/BulletCount")));
+    }
+
+    // Issue 20: a finger held still on the open map (on the player's own ship) opens the commands there; the one chosen is marked in the sea at
+    // that place and on the map, and the server takes it for the team (2429): no refusal comes before the answer to a later request.
+    [Fact]
+    public void AFingerHeldOnTheMapGivesACommandMarkedThere()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        Boot.Click("MapBtn");
+        Camera map = MinimapCameraManager.ins.minimapCamera;
+        Vector3 me = NFLSceneManager.player.transform.position, at = map.WorldToScreenPoint(me);
+        GameObject ship = null;
+        Boot.Until(() => (ship = ScreenPrinter.Active().FirstOrDefault(g => g.name == "ShipTagPrefab(Clone)" && (Vector2)g.transform.position == (Vector2)at)) != null);
+
+        Assert.True(Pointer.Press(ship));
+        Boot.Until(() => Boot.Shown("CommandBtnParent/CommandBtnList0"));
+        Pointer.Release();
+        bool refused = false;
+        NetManager.AddErrorListener(2429, sd => refused = true);
+        Boot.Click("CommandBtnParent/CommandBtnList0");
+
+        Vector3 sea = ScreenPrinter.Find("ScenePromptParent/ScenePromptPrefabList0(Clone)").transform.position;
+        Assert.InRange(Vector2.Distance(new Vector2(sea.x, sea.z), new Vector2(me.x, me.z)), 0f, 1f);
+        Assert.Equal((Vector2)map.WorldToScreenPoint(sea), (Vector2)ScreenPrinter.Find("MapPromptParent/MapPrmoptPrefabList0(Clone)").transform.position);
+        int answers = 0;
+        NetManager.AddListener(SToCEventCode.RefreshRemainTime, sd => answers++);
+        NetManager.Send(new Req_RefreshRemainTime(), CToSEventCode.S_RefreshRemainTime);
+        Boot.Until(() => answers > 0);
+        Assert.False(refused);
     }
 
     [Fact]
