@@ -60,7 +60,7 @@ namespace GameServer
             _timer = new Timer(_ => { lock (_server.Lock) Tick(); }, null, TickMs, TickMs);
         }
 
-        IEnumerable<Seat> Players { get { return Seats.Where(s => s.Account != null); } }
+        internal IEnumerable<Seat> Players { get { return Seats.Where(s => s.Account != null); } }
 
         // ---- entering: checks, matchmaking, start ----
 
@@ -257,7 +257,7 @@ namespace GameServer
             foreach (PlayerShipGunInfo g in s.Guns)
             {
                 FireGunInfo fire = new FireGunInfo { bulletA = g.bulletA, bulletB = g.bulletB, ammoSetUsing = s.AmmoSet[g.setsID] };
-                foreach (long t in s.LastFire[g.setsID]) { fire.lastFireGunTime.Add(t == 0 ? -1 : t); fire.lastFireGunStatus.Add(t == 0); }
+                foreach (long t in s.LastFire[g.setsID]) { fire.lastFireGunTime.Add(t == 0 ? -1 : t); fire.lastFireGunStatus.Add(t != 0); }
                 info.fireGunInfos.Add(fire);
             }
             info.partHP.AddRange(s.PartHp);

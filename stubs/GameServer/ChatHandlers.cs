@@ -1,5 +1,6 @@
 // Stand-in for the game's server: chat (2800-2803): a message goes to the players of its channel (world: one speaker, sent as the
-// marquee's channel; team; private), not from a player under a ban or too soon after the last one; a GM mutes and unmutes players.
+// marquee's channel; team; private; battle: the players of the sender's battle), not from a player under a ban or too soon after the last
+// one; a GM mutes and unmutes players.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,7 +48,9 @@ namespace GameServer
                     else to = new[] { target, a }.Distinct();
                     break;
                 case EChatChannel.Battle:
-                    error = ServerErrorCode.ErrChatPlayerNotBattling;
+                    if (a.Battle == null) error = ServerErrorCode.ErrChatPlayerNotBattling;
+                    else to = a.Battle.Players.Select(x => x.Account);
+                    chat.msgType = req.toPlayerID == QuickPhrase ? 1 : 0;
                     break;
                 default:
                     error = ServerErrorCode.ErrChatChannelNotExist;

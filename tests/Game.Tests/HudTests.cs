@@ -109,9 +109,9 @@ public class HudTests
         Assert.Equal(1, OwnShells());
     }
 
-    // Issue 20: the Z1's torpedoes, chosen from the weapon icons (its guns first), are aimed and counted as torpedoes and fired once their tubes are loaded.
+    // Issue 20: the Z1's torpedoes, chosen from the weapon icons (its guns first), are aimed and counted as torpedoes, loaded from the start, and fired.
     [Fact]
-    public void TorpedoesChosenFromTheWeaponIconsAreFiredOnceLoaded()
+    public void TorpedoesChosenFromTheWeaponIconsAreLoadedAndFired()
     {
         BattleTests.ToMenu();
         BattleTests.ToBattle();
@@ -121,7 +121,7 @@ public class HudTests
         Assert.Equal(GUNTYPE.TORP, tubes.gunG.gunType);
         string count = TextAt("CtrlUI/BulletCount");
 
-        Boot.Until(() => tubes.reloaded > 0);     // a minute into the battle
+        Assert.True(tubes.reloaded > 0);
         for (int press = 0; press < 20 && OwnShells() == 0; press++)
         {
             Boot.Click("CtrlUI/FireButton");
@@ -132,7 +132,8 @@ public class HudTests
     }
 
     // Issue 20: a finger held still on the open map (on the player's own ship) opens the commands there; the one chosen is marked in the sea at
-    // that place and on the map, and the server takes it for the team (2429): no refusal comes before the answer to a later request.
+    // that place and on the map, and the server takes it for the team (2429): no refusal comes before the answer to a later request; its phrase
+    // comes back on the battle's chat.
     [Fact]
     public void AFingerHeldOnTheMapGivesACommandMarkedThere()
     {
@@ -159,6 +160,7 @@ public class HudTests
         NetManager.Send(new Req_RefreshRemainTime(), CToSEventCode.S_RefreshRemainTime);
         Boot.Until(() => answers > 0);
         Assert.False(refused);
+        Boot.Until(() => Wars_Values.p_data.ansChatsForBattle.Any(c => c.msg == "Gather here!"));
     }
 
     [Fact]

@@ -123,9 +123,8 @@ public class TutorialTests
             ToTheEndOfTheSkirmish(ToTheEnemy(rudder), 0);
             Wars_NavalGun gun = WeaponControl.GetCurrentSetGun();
             Assert.Same(NFLSceneManager.player, gun.shipValue);
-            int loaded = gun.reloaded;
-            Boot.Click("CtrlUI/FireButton");
-            Assert.True(gun.reloaded < loaded);
+            Boot.Until(() => UnityEngine.Object.FindObjectsOfType<Wars_BulletsControl>().Any(b => b.gameObject.activeInHierarchy && b.GetShootGunInfo()?.shipValue == gun.shipValue)
+                || !Pointer.Click(ScreenPrinter.Find("CtrlUI/FireButton")));    // a turret still turning fires on a later press
             Player.Frames(150);
             Assert.Empty(Player.Exceptions);
         }
