@@ -135,6 +135,19 @@ public class BattleTests
         Assert.True(shells > 0 && !target.sunk);
     }
 
+    // Salvos at the nearest enemy until it is sunk.
+    internal static Wars_ShipLocalValue SinkNearestEnemy()
+    {
+        Wars_ShipLocalValue enemy = NearestEnemy();
+        while (!enemy.sunk)
+        {
+            int hp = enemy.hp;
+            Salvo(enemy);
+            Boot.Until(() => enemy.hp < hp || enemy.sunk);
+        }
+        return enemy;
+    }
+
     // Salvos at the nearest enemy until none is afloat or the battle is over.
     internal static void SinkEnemies(GameServer.Account a)
     {

@@ -168,13 +168,7 @@ public class HudTests
     {
         BattleTests.ToMenu(x => x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2);   // 20.3 cm guns
         BattleTests.ToBattle();
-        Wars_ShipLocalValue enemy = BattleTests.NearestEnemy();
-        while (!enemy.sunk)
-        {
-            int hp = enemy.hp;
-            BattleTests.Salvo(enemy);
-            Boot.Until(() => enemy.hp < hp || enemy.sunk);
-        }
+        Wars_ShipLocalValue enemy = BattleTests.SinkNearestEnemy();
         Player.Frames(3);
         Assert.Equal("Wolf sank " + enemy.name + "!", TextAt("KillMessage/GridRoot/MessageList0/Message"));
     }

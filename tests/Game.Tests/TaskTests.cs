@@ -101,13 +101,7 @@ public class TaskTests
     {
         BattleTests.ToMenu(x => { x.Level = 4; x.Guns[0][0].gunNum = x.Guns[0][1].gunNum = 2; });   // leaving is open from level 4; 20.3 cm guns
         BattleTests.ToBattle();
-        Wars_ShipLocalValue enemy = BattleTests.NearestEnemy();
-        while (!enemy.sunk)
-        {
-            int hp = enemy.hp;
-            BattleTests.Salvo(enemy);
-            Boot.Until(() => enemy.hp < hp || enemy.sunk);
-        }
+        BattleTests.SinkNearestEnemy();
         Boot.Click("UI/ExitBattle");
         Boot.Click("BattleSettingPanel/m_ExitBattleBtn");
         Boot.Until(() => Player.ActiveScene == "Menu" && !Boot.Shown("LoadingScene"));
