@@ -30,9 +30,10 @@ public class StoreTests
 
     static void OpenStore(int tab) { Boot.Click("MainMenuPanel/ShopBtn"); Boot.Click("Bottom_Buttons" + tab + "/Tab"); }
 
-    static void BuyFirst(int more)
+    // Buys the store's item (its place in the list: "" the first, "#N" the Nth) and more of it.
+    static void Buy(int more, string item = "")
     {
-        Boot.Click(Prop + "m_BuyBtnTrans");
+        Boot.Click(Prop + "m_BuyBtnTrans" + item);
         for (int i = 0; i < more; i++) Boot.Click("ConfirmBuyPanel/m_AddBtn");
         Boot.Click("ConfirmBuyPanel/m_ConfirmBtn");
         Boot.Until(() => !Boot.Shown("ConfirmBuyPanel/m_ConfirmBtn"));
@@ -156,7 +157,7 @@ public class StoreTests
     {
         ToMenu("bag1");
         OpenStore(4);
-        BuyFirst(0);
+        Buy(0);
         Boot.Click("GameStorePanel/Btn_Return");
         Boot.Click("MainMenuPanel/InventoryBtn");
         Boot.Click("InventoryList0");
@@ -176,9 +177,7 @@ public class StoreTests
         ToMenu("card1");
         OpenStore(4);
         Assert.Equal("Name change card", TextAt(Prop + "m_NameText#4"));
-        Boot.Click(Prop + "m_BuyBtnTrans#4");
-        Boot.Click("ConfirmBuyPanel/m_ConfirmBtn");
-        Boot.Until(() => !Boot.Shown("ConfirmBuyPanel/m_ConfirmBtn"));
+        Buy(0, "#4");
         Boot.Click("GameStorePanel/Btn_Return");
         Boot.Click("MainMenuPanel/InventoryBtn");
         Boot.Click("InventoryList0");
@@ -198,7 +197,7 @@ public class StoreTests
     {
         ToMenu("bag2");
         OpenStore(4);
-        BuyFirst(1);
+        Buy(1);
         Boot.Click("GameStorePanel/Btn_Return");
         Boot.Click("MainMenuPanel/InventoryBtn");
         Boot.Click("InventoryList0");

@@ -53,16 +53,8 @@ public class TaskTests
     [Fact]
     public void ASkippedTutorialIsReportedDoneAndItsAchievementCanBeClaimed()
     {
-        Boot.Start(() => Scenes.NeedTutorial = true);
-        Boot.ToTitle();
-        Boot.Register("tasker2", "secret", false);
-        Boot.Until(() => Player.ActiveScene == "Tutorial" && Boot.Shown("SkipBut"));
-        Boot.Click("SkipBut");
-        Boot.Until(() => Boot.Shown("m_OkBtn"));
-        Boot.Click("m_OkBtn");
-        Boot.Until(() => Player.ActiveScene == "Menu" && Boot.Shown("m_InputField"));
-        Boot.Type("m_InputField", "Tasker2");
-        Boot.Click("m_OkBtn");
+        TutorialTests.NewPlayerInTutorial("tasker2");
+        TutorialTests.SkipAndName("Tasker2");
         Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
         Boot.Click("FirstNationPanel/ConfirmButton");
         Boot.Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0);

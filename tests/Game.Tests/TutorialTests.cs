@@ -18,7 +18,7 @@ public class TutorialTests
     static void Line(string text) { Boot.Until(() => Boot.Shown("TutorialOfficer/DialogText") && TextAt("TutorialOfficer/DialogText") == text); }
 
     /// <summary>A new account with the settings' tutorial on: after the login, the tutorial's first line.</summary>
-    static void NewPlayerInTutorial(string account)
+    internal static void NewPlayerInTutorial(string account)
     {
         Boot.Start(() => Scenes.NeedTutorial = true);
         Boot.ToTitle();
@@ -28,6 +28,18 @@ public class TutorialTests
     }
 
     // rudder: the helm the player chooses ("Rudder1", "Rudder2"), none if null.
+    /// <summary>The tutorial skipped (the skip confirmed), and the player named at the menu.</summary>
+    internal static void SkipAndName(string name)
+    {
+        Boot.Until(() => Boot.Shown("SkipBut"));
+        Boot.Click("SkipBut");
+        Boot.Until(() => Boot.Shown("m_OkBtn"));
+        Boot.Click("m_OkBtn");
+        Boot.Until(() => Player.ActiveScene == "Menu" && Boot.Shown("m_InputField"));
+        Boot.Type("m_InputField", name);
+        Boot.Click("m_OkBtn");
+    }
+
     static void ToAim(string rudder = null)
     {
         Boot.Click("TutorialOfficer");
@@ -227,13 +239,7 @@ public class TutorialTests
         Boot.Until(() => Player.ActiveScene == "Tutorial");
         Line(Aim);
 
-        Boot.Until(() => Boot.Shown("SkipBut"));
-        Boot.Click("SkipBut");
-        Boot.Until(() => Boot.Shown("m_OkBtn"));
-        Boot.Click("m_OkBtn");
-        Boot.Until(() => Player.ActiveScene == "Menu" && Boot.Shown("m_InputField"));
-        Boot.Type("m_InputField", "Cadet7");
-        Boot.Click("m_OkBtn");
+        SkipAndName("Cadet7");
         Boot.Click("MainMenuPanel/SettingBtn");
         Boot.Click("SettingPanel/m_TutorialBtn");
         Boot.Until(() => Player.ActiveScene == "Tutorial" && Boot.Shown("TutorialOfficer/DialogText"));
