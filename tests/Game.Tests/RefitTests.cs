@@ -208,6 +208,7 @@ public class RefitTests
         Server.NormalMoney = 1000000;
         Request(new Req_UnLockClassType { targetClass = 2, moneyType = 2 }, CToSEventCode.S_UnLockClassType);
         Request(new Req_CreateNewShip { dockID = 1, targetShipClass = 2, shipName = "Hipper" }, CToSEventCode.S_CreateNewShip);
+        Boot.Until(() => Wars_Values.p_data.p_ships[1].shipClass == 2);
         Boot.Click("ShipButtonPrototype(Clone)#2");
         Boot.Click("MainMenuPanel/AirplaneBtn");
         Boot.Until(() => Boot.Shown(Planes + "m_PlaneItemGrid/m_PlaneItemPrefab(Clone)/Temp/BK#2"));
