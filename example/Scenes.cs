@@ -575,6 +575,19 @@ public static class Scenes
         for (int i = 0; i < 8; i++)
             o.AddRange(new[] { "-" + W + "m_OfficerItems" + i + ":BattlePilotOfficerItem", "-" + W + "TagParent/TargetLineParent/TargetLine" + i + ":AircraftTargetLine",
                 "-" + W + "TagParent/AttackMarkMap/AttackMarkMap" + i + ":AircraftAttackMarkMap", "-" + W + "AttackMark/AttackMark" + i + ":AircraftAttackMark" });
+        // The battle's chat (G24): its rows over the battle (SMSPanel2), the chat bar that the battle chat switch shows or hides (SMSPanel), and the
+        // chat window (SendMsgPanel2) that the HUD's chat button opens (its click set in the inspector): the battle, team and fleet tabs, the tab's
+        // messages and the quick phrases in their scroll views (the phrases shown in the messages' place), the typed message; the background
+        // around the window closes it.
+        const string H = "UI/SendMsgPanel2/";
+        o.AddRange(new[] { "UI/SMSPanelForBattle2:SMSPanel2", "UI/SMSPanelForBattle2/SMSInfoPraentTrans:VerticalLayoutGroup", "UI/SMSPanelForBattle:SMSPanel",
+            "-UI/SMSPanelForBattle/Prompt", "UI/ChatBtn:Button+Text+InitConstantText m_Index=30217 onClick=UI/SendMsgPanel2.SetVisible(true)",
+            "-UI/SendMsgPanel2 TopBtns=[" + string.Join(",", Enumerable.Range(0, 3).Select(i => "\"" + H + "TopBtns" + i + "\"")) + "]", "-" + H + "BgObj:Image",
+            H + "ChannelNameText:Text", H + "MsgInfos:ScrollRect", H + "MsgInfos/Viewport", H + "MsgInfos/Viewport/MsgInfoParentTrans:VerticalLayoutGroup",
+            H + "MsgInfos/MsgInfoScrollbar:Scrollbar", "-" + H + "QuickInfos:ScrollRect", H + "QuickInfos/Viewport",
+            H + "QuickInfos/Viewport/QuickInfoParentTrans:VerticalLayoutGroup", H + "QuickInfos/QuickInfoScrollbar:Scrollbar", H + "InputFieldObj:InputField",
+            H + "QuickBtn:Text m_Text=Phrases", H + "SendBtn:Text m_Text=Send" });
+        for (int i = 0; i < 3; i++) o.AddRange(new[] { H + "TopBtns" + i + ":Image", "-" + H + "TopBtns" + i + "/Choiced", H + "TopBtns" + i + "/Text:Text", "-" + H + "TopBtns" + i + "/Prompt" });
         o.Add("DelayHideChangeScenePanel");
         return o;
     }
@@ -673,8 +686,9 @@ public static class Scenes
         foreach (GameObject go in made.Values) if (!hidden.Contains(go) && go.transform.parent == null) go.SetActive(true);
     }
 
-    // An inspector value: the object's tag, or a field or property: plain (int, bool, string, enum), null (none set: left so), or JSON (arrays, lists,
-    // serializable classes, assets; a string where an object is due names a scene object by its path, "Parent/Name").
+    // An inspector value: the object's tag, or a field or property: plain (int, bool, string, enum), null (none set: left so), JSON (arrays, lists,
+    // serializable classes, assets; a string where an object is due names a scene object by its path, "Parent/Name"), or an event's call as a
+    // button's On Click list holds it ("Parent/Name.Method(argument)": a public method of a script of that scene object, a plain argument or none).
     static void Inspector(GameObject go, string[] value, Dictionary<string, GameObject> scene, Dictionary<Component, HashSet<string>> set)
     {
         if (value[0] == "tag") { go.tag = value[1]; return; }
@@ -684,10 +698,25 @@ public static class Scenes
             PropertyInfo p = f == null ? c.GetType().GetProperty(value[0]) : null;
             Type type = f != null ? f.FieldType : p != null && p.CanWrite ? p.PropertyType : null;
             if (type == null) continue;
+            if (typeof(UnityEngine.Events.UnityEvent).IsAssignableFrom(type)) { Call((UnityEngine.Events.UnityEvent)(f != null ? f.GetValue(c) : p.GetValue(c)), value[1], scene); continue; }
             object v = value[1] == "null" ? null : "[{\"".Contains(value[1][0]) ? JsonConvert.DeserializeObject(value[1], type, new SceneObject(scene))
                 : type.IsEnum ? Enum.Parse(type, value[1]) : Convert.ChangeType(value[1], type);
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
             if (f != null) (set.TryGetValue(c, out var names) ? names : set[c] = new HashSet<string>()).Add(f.Name);
+        }
+    }
+
+    static void Call(UnityEngine.Events.UnityEvent e, string call, Dictionary<string, GameObject> scene)
+    {
+        int open = call.IndexOf('('), dot = call.LastIndexOf('.', open);
+        string method = call.Substring(dot + 1, open - dot - 1), argument = call.Substring(open + 1, call.Length - open - 2);
+        foreach (Component target in scene[call.Substring(0, dot)].GetComponents<Component>())
+        {
+            MethodInfo m = target.GetType().GetMethod(method);
+            if (m == null) continue;
+            object[] args = argument.Length == 0 ? new object[0] : new[] { Convert.ChangeType(argument, m.GetParameters()[0].ParameterType) };
+            e.AddListener(() => m.Invoke(target, args));
+            return;
         }
     }
 
