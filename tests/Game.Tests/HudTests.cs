@@ -133,7 +133,7 @@ public class HudTests
 
     // Issue 20: a finger held still on the open map (on the player's own ship) opens the commands there; the one chosen is marked in the sea at
     // that place and on the map, and the server takes it for the team (2429): no refusal comes before the answer to a later request; its phrase
-    // comes back on the battle's chat.
+    // comes back to the battle's chat rows.
     [Fact]
     public void AFingerHeldOnTheMapGivesACommandMarkedThere()
     {
@@ -160,7 +160,29 @@ public class HudTests
         NetManager.Send(new Req_RefreshRemainTime(), CToSEventCode.S_RefreshRemainTime);
         Boot.Until(() => answers > 0);
         Assert.False(refused);
-        Boot.Until(() => Wars_Values.p_data.ansChatsForBattle.Any(c => c.msg == "Gather here!"));
+        Boot.Until(() => Rows().Contains("<color=#59DEFFFF>[Battle]</color>Wolf:Gather here!"));
+    }
+
+    static string[] Rows() { return ScreenPrinter.Active().Where(g => g.name == "smsText").Select(g => g.GetComponent<Text>().text).ToArray(); }
+
+    // Issue 24: the HUD's chat button opens the battle's chat; a message typed and sent on its battle tab comes back from the server to the
+    // rows over the battle, with the player's name; a quick phrase tapped within the send's cool-down is refused; the background closes the window.
+    [Fact]
+    public void ATypedMessageReachesTheBattlesRowsAndAPhraseWithinTheCoolDownIsRefused()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        Boot.Click("UI/ChatBtn");
+        Boot.Type("SendMsgPanel2/InputFieldObj", "Cover me");
+        Boot.Click("SendMsgPanel2/SendBtn");
+        Boot.Click("UI/ChatBtn");
+        Boot.Click("SendMsgPanel2/QuickBtn");
+        Boot.Click("QuickInfo(Clone)#2");
+        Assert.Contains("Please wait before sending another command.", Reasons());
+        Boot.Click("SendMsgPanel2/BgObj");
+        Boot.Until(() => Rows().Length > 0);
+        Assert.Equal(new[] { "<color=#59DEFFFF>[Battle]</color>Wolf:Cover me" }, Rows());
+        Assert.Empty(Player.Exceptions);
     }
 
     [Fact]
