@@ -2,6 +2,7 @@
 // commands from standard input (README lists them).
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
 
@@ -39,6 +40,16 @@ static class Program
         Devices.SetTouches();
     }
 
+    // A finger drawn across the object at path through points ("x,y": pixels from its middle): put down at the first and moved to each of the
+    // others a frame apiece, and held there until release; the object the finger was put down on gets its drag as Unity's EventSystem sends it.
+    static void Swipe(string path, string points)
+    {
+        Vector2[] at = points.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(',')).Select(p => new Vector2(float.Parse(p[0]), float.Parse(p[1]))).ToArray();
+        if (!Pointer.Press(ScreenPrinter.Find(path), at[0])) { Console.WriteLine("! the finger did not land on " + path); return; }
+        foreach (Vector2 p in at.Skip(1)) { Player.Frame(); Pointer.Move(p); }
+        Player.Frame();
+    }
+
     static void Run(string[] w)
     {
         switch (w[0])
@@ -50,9 +61,10 @@ static class Program
             case "type": Pointer.Type(ScreenPrinter.Find(w[1]), w.Length > 2 ? w[2] : ""); break;
             case "key": Devices.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Player.Frame(); Devices.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
             case "drag": Drag(float.Parse(w[1]), float.Parse(w[2])); break;
+            case "swipe": Swipe(w[1], w[2]); break;
             case "screen": ScreenPrinter.Print(Console.Out); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("! commands: frames N, click PATH, press PATH, release, type PATH TEXT, key NAME, drag DX DY, screen, quit"); break;
+            default: Console.WriteLine("! commands: frames N, click PATH, press PATH, release, type PATH TEXT, key NAME, drag DX DY, swipe PATH X,Y X,Y..., screen, quit"); break;
         }
     }
 }

@@ -18,6 +18,8 @@ namespace UnityEngine.EventSystems
         public Vector2 pressPosition { get; set; }
         public int clickCount { get; set; }
         public GameObject pointerPress { get; set; }
+        public GameObject pointerDrag { get; set; }
+        public bool dragging { get; set; }
     }
 
     public struct RaycastResult

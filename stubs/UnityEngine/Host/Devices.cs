@@ -13,6 +13,7 @@ namespace UnityEngine.Host
         public static void SetTouches(params Touch[] touches) { Input.s_Touches = (Touch[])touches.Clone(); Input.s_TouchFrame = Time.frameCount + 1; }
         /// <summary>A finger put down at position and held still until lifted; mouse button 0 goes with it, as Unity's Input.simulateMouseWithTouches has it.</summary>
         public static void PutFinger(Vector2 position) { SetTouches(new Touch { phase = TouchPhase.Began, position = position }); MoveMouse(position); PressMouse(0); }
+        public static void MoveFinger(Vector2 position, Vector2 delta) { SetTouches(new Touch { phase = TouchPhase.Moved, position = position, deltaPosition = delta }); MoveMouse(position); }
         public static void LiftFinger(Vector2 position) { SetTouches(new Touch { phase = TouchPhase.Ended, position = position }); ReleaseMouse(0); }
         /// <summary>A raw axis value ("Mouse X", "Zoom Control", ...) until set again.</summary>
         public static void SetAxis(string name, float value) { Input.s_Axes[name] = value; }

@@ -1,4 +1,4 @@
-// Stand-in for a finger on the screen (Unity's touch input module): a tap or typing on a named object, its events delivered as Unity's EventSystem delivers them.
+// Stand-in for a finger on the screen (Unity's touch input module): a tap, a drag or typing on a named object, its events delivered as Unity's EventSystem delivers them.
 using System;
 using System.Linq;
 using UnityEngine.EventSystems;
@@ -11,38 +11,69 @@ namespace UnityEngine.Host
         static PointerEventData s_Held;
         static GameObject s_HeldOn;
         static bool s_Touching;
+        static Vector2 s_Middle;
+        const float DragThreshold = 10f;   // pixels, Unity's EventSystem.pixelDragThreshold
 
         /// <summary>Taps the object: enter, down, up, click, exit. False when the tap cannot land on it.</summary>
         public static bool Click(GameObject target) { return Down(target) && Release(); }
 
-        /// <summary>Puts the finger down on the object (enter, down) and keeps it there until Release, a touch held still at its middle
-        /// (Host.Devices.PutFinger). False when it cannot land on it.</summary>
-        public static bool Press(GameObject target)
+        /// <summary>Puts the finger down on the object (enter, down) and keeps it there until Release, a touch held still at its middle, or
+        /// offset pixels from it (Host.Devices.PutFinger). False when it cannot land on it.</summary>
+        public static bool Press(GameObject target, Vector2 offset = default)
         {
-            if (!Down(target)) return false;
+            if (!Down(target, offset)) return false;
             Devices.PutFinger(s_Held.position);
             s_Touching = true;
             return true;
         }
 
-        static bool Down(GameObject target)
+        /// <summary>Moves the finger put down by Press to offset pixels from the middle it was put down by. Once it has gone Unity's drag
+        /// threshold from where it was put down, the drag handler above that object is sent begin drag (the down cancelled when another object
+        /// took it), then a drag at each move; Release ends the drag. False when none is down.</summary>
+        public static bool Move(Vector2 offset)
+        {
+            PointerEventData data = s_Held;
+            if (data == null) return false;
+            Vector2 to = s_Middle + offset;
+            data.delta = to - data.position;
+            data.position = to;
+            if (s_Touching) Devices.MoveFinger(to, data.delta);
+            if (data.pointerDrag == null || data.delta.magnitude == 0f) return true;   // Unity drags a pointer that moved
+            if (!data.dragging && (to - data.pressPosition).magnitude >= DragThreshold)
+            {
+                Send<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
+                data.dragging = true;
+            }
+            if (!data.dragging) return true;
+            if (data.pointerPress != data.pointerDrag)
+            {
+                Send<IPointerUpHandler>(data.pointerPress, h => h.OnPointerUp(data));
+                data.pointerPress = null;
+            }
+            Send<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
+            return true;
+        }
+
+        static bool Down(GameObject target, Vector2 offset = default)
         {
             if (!Reachable(target)) return false;
             EventSystem es = EventSystem.current;
             RectTransform rt = (RectTransform)target.transform;
             Rect r = rt.rect;
-            Vector3 at = rt.TransformPoint(new Vector3(r.x + r.width / 2f, r.y + r.height / 2f, 0f));
+            s_Middle = rt.TransformPoint(new Vector3(r.x + r.width / 2f, r.y + r.height / 2f, 0f));
+            Vector2 at = s_Middle + offset;
             var data = new PointerEventData(es) { pointerId = 0, position = at, pressPosition = at, clickCount = 1 };
             es.m_Over[0] = target;
             if (HandlerOf<Selectable>(target) != es.currentSelectedGameObject) es.currentSelectedGameObject = null;
             for (Transform t = target.transform; t != null; t = t.parent) Send<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(data));
             data.pointerPress = SendUp<IPointerDownHandler>(target, h => h.OnPointerDown(data)) ?? HandlerOf<IPointerClickHandler>(target);
+            data.pointerDrag = HandlerOf<IDragHandler>(target);
             s_Held = data;
             s_HeldOn = target;
             return true;
         }
 
-        /// <summary>Lifts the finger put down by Press: up, click, exit. False when none is down.</summary>
+        /// <summary>Lifts the finger put down by Press: up, click, end drag, exit. False when none is down.</summary>
         public static bool Release()
         {
             PointerEventData data = s_Held;
@@ -54,6 +85,8 @@ namespace UnityEngine.Host
             Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
             if (press != null && press == HandlerOf<IPointerClickHandler>(target)) Send<IPointerClickHandler>(press, h => h.OnPointerClick(data));
             data.pointerPress = null;
+            if (data.dragging) Send<IEndDragHandler>(data.pointerDrag, h => h.OnEndDrag(data));
+            data.dragging = false;
             SendUp<IPointerExitHandler>(target, h => h.OnPointerExit(data));
             EventSystem.current.m_Over.Remove(0);
             return true;
