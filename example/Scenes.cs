@@ -115,8 +115,10 @@ public static class Scenes
             "UI/MainMenuPanel/OpenBattleEvent_Bn",
             "UI/MainMenuPanel/OpenBattleEvent_Bn/BattleEventLabel", "UI/MainMenuPanel/OpenTeam_Bn", "UI/MainMenuPanel/OpenTeam_Bn/TeamLabel",
             "UI/MainMenuPanel/ShipSelectBackground", "UI/MainMenuPanel/ShipSelectBackground/OpenFilterBtn:Text+InitConstantText m_Index=30218",
+            // The first nation's list: the three side by side, the first in the middle; a drag's end brings the nearest to the middle and chooses it
+            // (FirstNationPanel dims the chosen one as a drag begins).
             "-UI/FirstNationPanel NationNInfoList=[{\"nationId\":0,\"firstShipClass\":0},{\"nationId\":1,\"firstShipClass\":3},{\"nationId\":2,\"firstShipClass\":6}]",
-            "UI/FirstNationPanel/PlzSelect", "UI/FirstNationPanel/NationCircular",
+            "UI/FirstNationPanel/PlzSelect", "UI/FirstNationPanel/NationCircular:CircularList EachOpptionOffset=300 PosOrderType=FromCenter MovingType=CenterStop",
             "UI/FirstNationPanel/NationCircular/OptionList0:NationPic", "UI/FirstNationPanel/NationCircular/OptionList0/NationName",
             "UI/FirstNationPanel/NationCircular/OptionList0/Level", "UI/FirstNationPanel/NationCircular/OptionList1:NationPic",
             "UI/FirstNationPanel/NationCircular/OptionList1/NationName", "UI/FirstNationPanel/NationCircular/OptionList1/Level",
