@@ -247,6 +247,34 @@ public class HudTests
         Assert.Empty(Player.Exceptions);
     }
 
+    // Issue 25: the rudder wheel, chosen in the battle's settings, puts the rudder over to the side a finger draws it round (clockwise to
+    // starboard, a positive turn), and back amidships when the finger lifts.
+    [Fact]
+    public void TheRudderWheelTurnsTheWayAFingerDrawsItRound()
+    {
+        BattleTests.ToMenu();
+        BattleTests.ToBattle();
+        Boot.Click("UI/ExitBattle");
+        Boot.Click("BattleSettingPanel/m_Operations2");
+        Boot.Click("BattleSettingPanel/m_CloseBtn");
+        GameObject wheel = ScreenPrinter.Find("JoystickControl/m_DragRegionTrans");
+        foreach (int side in new[] { 1, -1 })
+        {
+            Assert.True(Pointer.Press(wheel, new Vector2(0f, 40f)));
+            foreach (Vector2 at in new[] { new Vector2(28f * side, 28f), new Vector2(40f * side, 0f), new Vector2(28f * side, -28f) })
+            {
+                Player.Frame();
+                Pointer.Move(at);
+            }
+            Player.Frame();
+            Assert.Equal(side, Math.Sign(NFLSceneManager.player.turnAngle));
+            Pointer.Release();
+            Player.Frame();
+            Assert.Equal(0f, NFLSceneManager.player.turnAngle);
+        }
+        Assert.Empty(Player.Exceptions);
+    }
+
     // Issue 20: the telescope brings up its sight and zooms the camera; the statistics list both fleets and the mission's aim.
     [Fact]
     public void TheTelescopeZoomsInAndTheStatisticsListBothFleets()
