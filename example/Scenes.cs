@@ -274,6 +274,10 @@ public static class Scenes
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsCostValue:Text", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsInput:Text",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd1", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsAdd10",
             "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsMax", "UI/ShipPartPanel/m_ExchangeExpsObj/m_ExchangeExpsConfirm",
+            "-UI/ShipPartPanel/m_SkillSmallObj", "UI/ShipPartPanel/m_SkillSmallObj/m_SkillSmallIcons0:RawImage", "UI/ShipPartPanel/m_SkillSmallObj/m_SkillSmallIcons1:RawImage",
+            "UI/ShipPartPanel/m_SkillSmallObj/m_SkillSmallIcons2:RawImage", "UI/ShipPartPanel/m_SkillSmallObj/m_SkillSmallIcons3:RawImage", "-UI/ShipPartPanel/m_SkillInfoBox",
+            "UI/ShipPartPanel/m_SkillInfoBox/m_SkillInfoBoxMask", "UI/ShipPartPanel/m_SkillInfoBox/m_SkillInfoIcon:RawImage",
+            "UI/ShipPartPanel/m_SkillInfoBox/m_SkillInfoName:Text", "UI/ShipPartPanel/m_SkillInfoBox/m_SkillInfoDesc:Text",
             "-UI/LookWeaponPanel m_WeaponColorList=[{},{},{},{},{},{}] m_WeaponIconList=[null,null,null,null] m_AMainGunObj=null", "UI/CoatingPanel", "-UI/AircraftPanel", "UI/AircraftPanel/m_Confirm",
             "-UI/ShipUnlockPanel", "-UI/DetailShipInfoPanel",
             "DelayHideChangeScenePanel" }.Concat(StorePanels()).Concat(s_Social).Concat(BattlePanels()).ToArray(),
@@ -469,6 +473,8 @@ public static class Scenes
             .Concat(Enumerable.Range(0, 5).Select(i => "-CommandBtnParent/CommandBtnList" + i + "/Choiced")).ToArray(),
         ["MinimapShipTag"] = new[] { ". ShipTypeList=[" + string.Join(",", Enumerable.Repeat("{}", 13)) + "]" },
         ["MinmapCapturePointSelfCtrl"] = new[] { ". IconList=[{},{},{},{},{},{}]", "PointObj:Image", "AddScoreText:Text", "Status0/Fill:Image", "Status1/Fill:Image", "SpecStatus/Fill:Image" },
+        // The smoke screen's particles, with their renderer (a plain Renderer stands for the particle system's own) whose bounds the smoke's box follows.
+        ["PullSmoke"] = new[] { "Partical:ParticleSystem+Renderer" },
         ["CollectionBookPanel"] = new[] { "Body", "Body/Unlocked:Text", "Body/UnlockedNumber:Text", "Body/FilterButton", "Body/FilterButton/FilterJobText:Text",
             "Body/FilterButton/FilterCountryText:Text", "-Body/IconPrototype:OfficerIcon" },
     };

@@ -256,11 +256,11 @@ namespace UnityEngine.Host
             while (s_FixedTime + Time.fixedDeltaTime <= Time.time)
             {
                 s_FixedTime += Time.fixedDeltaTime;
+                StartNew();     // a script starts before its first FixedUpdate, as before its first Update
                 Broadcast("FixedUpdate", false);
                 RunCoroutines("fixed");
             }
-            foreach (Behaviour b in s_Behaviours.ToArray())
-                if (!s_Started.Contains(b) && b.isActiveAndEnabled && s_Awoken.Contains(b)) { s_Started.Add(b); Send(b, "Start"); }
+            StartNew();
             Broadcast("Update", true);
             foreach (Invocation i in s_Invokes.Where(i => i.time <= Time.time).ToArray())
             {
@@ -272,6 +272,11 @@ namespace UnityEngine.Host
             RunCoroutines("end");
             foreach (var d in s_Destroys.Where(d => d.Value <= Time.time).ToArray()) { s_Destroys.Remove(d); DestroyNow(d.Key); }
             if (s_PendingScene != null) { string s = s_PendingScene; s_PendingScene = null; LoadScene(s); }
+        }
+        static void StartNew()
+        {
+            foreach (Behaviour b in s_Behaviours.ToArray())
+                if (!s_Started.Contains(b) && b.isActiveAndEnabled && s_Awoken.Contains(b)) { s_Started.Add(b); Send(b, "Start"); }
         }
         static void Broadcast(string message, bool startedOnly)
         {
