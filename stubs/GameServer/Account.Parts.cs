@@ -22,6 +22,13 @@ namespace GameServer
             return Tables.Rows("WarsPartCfg").FirstOrDefault(r => r[0] == shipClass.ToString() && r[2] == partType.ToString() && r[3] == partSet.ToString());
         }
 
+        /// <summary>Whether an installed part of the class gives the skill (WarsPartCfg: IsSkill in column 4, the WarsSkillCfg ID in PropertyValue, 6).</summary>
+        internal static bool SkillInstalled(PlayerTechInfo tech, int skillId)
+        {
+            return tech != null && Tables.Rows("WarsPartCfg", tech.shipClass).Any(r => r[4] == "1" && r[6] == skillId.ToString()
+                && (tech.installPart[int.Parse(r[2])] >> int.Parse(r[3]) & 1) == 1);
+        }
+
         /// <summary>Adds chg to the free experience and tells the client (2015, GoldExp).</summary>
         internal void ChangeGoldExp(int chg)
         {

@@ -21,6 +21,7 @@ namespace GameServer
         public readonly Dictionary<int, int> AmmoSet = new Dictionary<int, int>();
         public readonly Dictionary<int, long[]> LastFire = new Dictionary<int, long[]>();   // per gun set, per barrel, ms
         public readonly Dictionary<int, int> SkillUsed = new Dictionary<int, int>();        // skill id -> server time used
+        public readonly HashSet<int> SkillKept = new HashSet<int>();                       // the skills used whose keep time runs
         public int BurnUntil, BurnPart;
         public Seat BurnedBy;
         public PositionInfo Pos = new PositionInfo();
@@ -355,16 +356,34 @@ namespace GameServer
             if (s.Sunk) Sink(s, s.BurnedBy);
         }
 
-        /// <summary>2430: a skill of WarsSkillCfg out of its cool-down (SkillCD seconds); every player is told (2430).</summary>
+        /// <summary>2430: a skill of WarsSkillCfg that an installed part of the player's ship gives, out of its cool-down (SkillCD seconds); every
+        /// player is told (2430, SkillPhase.Keep) and again when its KeepTime is over (SkillPhase.CD), which ends its effect.</summary>
         public int UseSkill(Seat s, int skillId)
         {
             string[] skill = Tables.Rows("WarsSkillCfg", skillId).FirstOrDefault();
-            if (skill == null || s.Sunk) return Session.Code(ServerErrorCode.ErrParameter);
+            if (skill == null || s.Sunk || !Account.SkillInstalled(s.Account.Tech(s.Ship.shipClass), skillId)) return Session.Code(ServerErrorCode.ErrParameter);
             if (s.SkillUsed.TryGetValue(skillId, out int used) && Account.Now() - used < int.Parse(Tables.Cell("WarsSkillCfg", skill, "SkillCD"))) return Session.Code(ServerErrorCode.ErrParameter);
             s.SkillUsed[skillId] = Account.Now();
-            Ans_UseSkill ans = new Ans_UseSkill { seatID = s.SeatId, skillInfo = new SkillInfo { skillID = skillId, skillStatus = 1, skillStartTime = Account.Now() } };
-            foreach (Seat p in Players) Push(p, SToCEventCode.C_BattleSkill, ans);
+            s.SkillKept.Add(skillId);
+            TellSkill(s, skillId, SkillPhase.Keep);
             return 0;
+        }
+
+        /// <summary>Every player is told the phase of a skill the seat used, from its time of use.</summary>
+        void TellSkill(Seat s, int skillId, SkillPhase phase)
+        {
+            Ans_UseSkill ans = new Ans_UseSkill { seatID = s.SeatId, skillInfo = new SkillInfo { skillID = skillId, skillStatus = (int)phase, skillStartTime = s.SkillUsed[skillId] } };
+            foreach (Seat p in Players) Push(p, SToCEventCode.C_BattleSkill, ans);
+        }
+
+        /// <summary>The seat's skills whose KeepTime is over go to their cool-down (2430).</summary>
+        void SkillsKept(Seat s)
+        {
+            foreach (int id in s.SkillKept.Where(id => Account.Now() - s.SkillUsed[id] >= int.Parse(Tables.Cell("WarsSkillCfg", Tables.Rows("WarsSkillCfg", id)[0], "KeepTime"))).ToList())
+            {
+                s.SkillKept.Remove(id);
+                TellSkill(s, id, SkillPhase.CD);
+            }
         }
 
         /// <summary>The damage of a shell: its gun's damage, times the mission stage's rate on the bots' side.</summary>
@@ -465,6 +484,7 @@ namespace GameServer
                 return;
             }
             RespawnDue();
+            foreach (Seat s in Players.ToList()) SkillsKept(s);
             foreach (Seat bot in Seats.Where(s => s.Account == null && !s.Sunk).ToList()) MoveBot(bot);
             if ((_ticks + 1) % (1000 / TickMs) == 0) Capture();
             if (++_ticks % (1000 / TickMs) == 0)
