@@ -80,6 +80,30 @@ public class RefitTests
         Assert.Equal(49000, Server.NormalMoney);
     }
 
+    // Issue 26: a skill part (Forced draught: Full speed, after the engine's two parts) developed and installed, then its skill used in a mission.
+    [Fact]
+    public void AnInstalledSkillPartsSkillIsUsedInBattleAndRefusedAgainInItsCoolDown()
+    {
+        BattleTests.ToMenu(a => { a.Tech(0).exp = 1500; a.Tech(0).developPart[0] = a.Tech(0).installPart[0] = 3; a.NationLevel[0] = 3; });
+        Boot.Click("MainMenuPanel/PartBtn");
+        Boot.Click(Parts + "PartItem2/ClickBK");
+        Boot.Click("m_DevelopPartConfirm");
+        Boot.Until(() => Boot.Shown("m_InstallPartBox/m_InstallPartConfirm"));
+        Boot.Click("m_InstallPartConfirm");
+        Boot.Until(() => Wars_Values.p_data.UnLockTechDic[0].installPart[0] == 7);
+        Boot.Click("m_SkillSmallIcons0");
+        Assert.Equal(("Full speed", "Speed +30% for 10 s."), (TextAt("m_SkillInfoName"), TextAt("m_SkillInfoDesc")));
+        Boot.Click("m_SkillInfoBoxMask");
+        Boot.Click("ShipPartPanel/m_ReturnObj");
+
+        BattleTests.ToBattle();
+        Boot.Click("SkillParent/SkillIcon(Clone)");
+        Boot.Until(() => TextAt("SkillIcon(Clone)/CDTime") != "");
+        Assert.InRange(int.Parse(TextAt("SkillIcon(Clone)/CDTime")), 1, 60);   // SkillCD 60 s, less the time since its use (the battle's clock runs ahead)
+        Boot.Click("SkillParent/SkillIcon(Clone)");
+        Assert.Contains("The skill is cooling down.", TeamTests.Toasts());
+    }
+
     static void Request(object req, CToSEventCode cmd)
     {
         NetManager.Send(req, cmd);
