@@ -1,4 +1,4 @@
-// What the player would see: the active objects, with the texts, inputs, toggles, sliders and fills they show.
+// What the player would see: the active objects, with the texts, inputs, toggles, sliders and fills they show, and the UI's turned parts.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -55,6 +55,8 @@ public static class ScreenPrinter
             if (image != null && image.enabled && image.fillAmount < 1f) shown.Add("[fill " + image.fillAmount.ToString("0.##") + "]");
             Button button = go.GetComponent<Button>();
             if (button != null) shown.Add(button.interactable ? "[button]" : "[button, disabled]");
+            float turned = Mathf.DeltaAngle(0f, go.transform.localEulerAngles.z);
+            if (Mathf.Abs(turned) >= 0.5f && PathOf(go).StartsWith("/UI/")) shown.Add("[turned " + turned.ToString("0") + "°]");
             if (shown.Count > 0) o.WriteLine(PathOf(go) + "  " + string.Join(" ", shown));
         }
     }
