@@ -237,10 +237,10 @@ namespace GameServer
 
         // ---- in battle ----
 
-        /// <summary>2403: the player's scene is loaded; it is sent every ship (2404).</summary>
+        /// <summary>2403: the player's scene is loaded; it is sent every ship (2404), its own first (the team panel takes the player's team from it).</summary>
         public void Ready(Seat to)
         {
-            foreach (Seat s in Seats) Push(to, SToCEventCode.C_PlayerBattleInfo, Info(s));
+            foreach (Seat s in Seats.OrderBy(s => s != to)) Push(to, SToCEventCode.C_PlayerBattleInfo, Info(s));
         }
 
         Ans_PlayerBattleInfo Info(Seat s)

@@ -318,6 +318,25 @@ public class BattleTests
         Assert.Equal("100%", TextAt("ArmorSystem/HPtext"));
     }
 
+    static int Seat(string teamImage) { return UIContext.Get<int>(ScreenPrinter.Find("TeamsParent/" + teamImage)); }
+
+    // A player who joins a fleet battle after another is told of its own ship first (2404): the team panel takes the player's team from the first ship it hears.
+    [Fact]
+    public void AFleetBattleJoinedSecondShowsThePlayerFirstInItsOwnTeam()
+    {
+        GameServer.Account a = ToMenu();
+        var hans = new SecondPlayer(30001, "Hans");
+        hans.Send(new Req_UnLockClassType { targetClass = 0, moneyType = 2 }, CToSEventCode.Player_UnLockClassType);
+        hans.Send(new Req_CreateNewShip { dockID = 0, targetShipClass = 0, shipName = "Z2" }, CToSEventCode.S_CreateNewShip);
+        Boot.Until(() => hans.Account.Ship(0) != null);
+        hans.Send(new Req_EnterBattle { battleType = 2, dockID = 0 }, CToSEventCode.S_EnterBattle);
+        Boot.Until(() => hans.Account.Battle != null);
+        ToStartPanel("m_PvpBtn");
+        Boot.Click("BattleStartPanel/m_StartBattleBtn");
+        Boot.Until(() => Player.ActiveScene == "BattleMap01" && ScreenPrinter.Active().Any(g => g.name == "m_OtherTeamImages0" && g.GetComponent<UIContext>() != null));
+        Assert.Equal((a.Seat.SeatId, hans.Account.Seat.SeatId), (Seat("m_OwnTeamImages0"), Seat("m_OtherTeamImages0")));
+    }
+
     [Fact]
     public void HitsKillTheOfficersOfThePlayersShip()
     {
