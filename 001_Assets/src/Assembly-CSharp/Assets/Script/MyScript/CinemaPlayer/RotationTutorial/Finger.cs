@@ -62,6 +62,7 @@ public class Finger : MonoBehaviour {
     public void SetFinger(Vector3 fingerPos,bool isHirDir,float moveValue)
     {
         transform.position = fingerPos;
+        this.fingerPos = fingerPos;
         this.isHirDir = isHirDir;
         MoveValue = moveValue;
         if(!gameObject.activeSelf)gameObject.SetActive(true);
