@@ -216,7 +216,7 @@ public class MidCoatingPanel : MonoBehaviour
             {
                 if (num7 > 0)
                 {
-                    LiftTimeTex.text = "<color=#c8d7de><size=32>" + value9 + ":<color=#6ac0e0><size=36>" + num5 + "." + num7 + Wars_Values.stringsDic[1042] + "</size></color></size></color>";
+                    LiftTimeTex.text = "<color=#c8d7de><size=32>" + value9 + ":<color=#6ac0e0><size=36>" + num5 + Wars_Values.stringsDic[1042] + num7 + Wars_Values.stringsDic[1043] + "</size></color></size></color>";
                 }
                 else
                 {
