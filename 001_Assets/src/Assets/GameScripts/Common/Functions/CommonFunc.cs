@@ -1238,6 +1238,7 @@ public class CommonFunc : Singleton<CommonFunc>
             //更新服务器下发的舍长的data
             if (Wars_Values.p_data.OfficerDic.TryGetValue(settleInfo.officers[i].dataID, out _tempInfo))
             {
+                UpdateOfficerPropertyDic(_tempInfo, ref Wars_Values.p_data.p_ships[Wars_Values.p_data.GetDockSelected()].OfficerPropertyDic, false);
                 _tempInfo.Lv = settleInfo.officers[i].level;
                 _tempInfo.Exp = settleInfo.officers[i].exp;
                 _tempInfo.Skillful = settleInfo.officers[i].skilful;
