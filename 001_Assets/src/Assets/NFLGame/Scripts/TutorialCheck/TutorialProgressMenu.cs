@@ -46,6 +46,7 @@ public class TutorialProgressMenu : MonoBehaviour
     /// </summary>
     private void ExitButtonOnClick(GameObject ob)
     {
+        Time.timeScale = 1;
         gameObject.SetActive(false);
         Debug.Log("退出教学！");
     }
