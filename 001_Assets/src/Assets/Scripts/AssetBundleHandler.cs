@@ -780,6 +780,7 @@ public class AssetBundleHandler : MonoBehaviour
             string text = string.Empty;
             foreach (KeyValuePair<string, string> item in nameMD5Dic)
             {
+                if (!BundleInfoDicWeb.ContainsKey(item.Key)) continue;
                 text = item.Key + MBundleItemSplitChar + BundleInfoDicWeb[item.Key].MD5;
                 sw.WriteLine(text);
             }
@@ -947,6 +948,10 @@ public class AssetBundleHandler : MonoBehaviour
                         else
                         {
                             LoadPanel.ins.UpdateItemProgress(LoadItem.Bundle, 1f, true);
+                            if (File.Exists(sBoxRootPath + "BuildInfoWebCopy.txt"))
+                            {
+                                File.Copy(sBoxRootPath + "BuildInfoWebCopy.txt", sBoxRootPath + "BuildInfo.txt", true);
+                            }
                             m_CurLoadState = LoadBundleState.LoadImportant;
                             m_IsLoading = false;
                         }
