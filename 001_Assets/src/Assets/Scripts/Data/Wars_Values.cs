@@ -465,6 +465,10 @@ public static class Wars_Values
             if (tempObj != null)
             {
                 Wars_ObjectData shipInfo = tempObj.GetComponent<Wars_ObjectData>();
+                if (typesShipNameDic.ContainsKey(shipInfo.objectNum))
+                {
+                    shipInfo.objectName = typesShipNameDic[shipInfo.objectNum];
+                }
                 m_TypesShipInfoList[i] = shipInfo;
             }
             yield return null;
