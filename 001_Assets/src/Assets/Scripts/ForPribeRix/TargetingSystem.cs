@@ -497,6 +497,9 @@ public class TargetingSystem : MonoBehaviour {
 
 	public void ClearTargets() {
 		_targets.Clear ();
+		for (int i = 0; i < _ships.Length; i++) {
+			_ships [i].Clear ();
+		}
 		foreach (Transform child in MarkerParent) {
 			if (child != null) {
 				Destroy (child.gameObject);
