@@ -118,6 +118,12 @@ public class SkillTrigger : SkillBase
         if (SkillCDTime <= 0)
             return;
         StopSkill();
+        if (m_ClockidGuid >= 0 && MonoSingleton<TimeSystem>.Instance != null)
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockidGuid);
+        m_ClockidGuid = -1;
+        if (m_ClockidKeep >= 0 && MonoSingleton<TimeSystem>.Instance != null)
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(m_ClockidKeep);
+        m_ClockidKeep = -1;
         GuidTime = 0;
         KeepTime = 0;
         StopCD();
@@ -331,7 +337,7 @@ public class SkillTrigger : SkillBase
         _clockKeep = new AlarmClock();
         _clockKeep = new AlarmClock();
         _clockKeep.TickType = AlarmClock.AlarmTickType.BySec;
-        float Ceil = GuidTime ;
+        float Ceil = KeepTime ;
         _clockKeep.CountSeconds = Ceil;
         KeepTime = Ceil;
         _clockKeep.TickCallback = CacuLateKeepLiftTime;
