@@ -251,7 +251,7 @@ public class WaterSurface_Observe : SkillTrigger
         {
             return false;
         }
-        if (WaterSurfObserveColider._ins==null)
+        if (WaterSurfObserveColider._ins==null && NFLSceneManager.player != null)
         {
             GameObject go = new GameObject();
             go.name = "WaterSurface_ObserveConlider";
@@ -307,7 +307,10 @@ public class WaterSurface_Observe : SkillTrigger
     public override void StopCD()
     {
         base.StopCD();
-        cs.IsOne = false;
+        if (cs != null)
+        {
+            cs.IsOne = false;
+        }
     }
 
 }
