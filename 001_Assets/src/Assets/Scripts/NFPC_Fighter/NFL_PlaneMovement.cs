@@ -60,6 +60,7 @@ public class NFL_PlaneMovement : MonoBehaviour {
 	public static float DistancetoLine(Vector3 pos , Vector3 dir , float radius) {
 		Vector3 lineStart = pos - dir.normalized * radius;
 		Vector3 lineEnd = pos + dir.normalized * radius;
-		return Mathf.Abs((lineEnd.x - lineStart.x) * (lineStart.z - pos.z) - (lineStart.x - pos.x) * (lineEnd.z - lineStart.z)) / Mathf.Sqrt(Mathf.Pow(lineEnd.x - lineStart.x , 2f) + Mathf.Pow(lineEnd.z - lineStart.z , 2f));
+		Vector3 point = Vector3.zero;
+		return Mathf.Abs((lineEnd.x - lineStart.x) * (lineStart.z - point.z) - (lineStart.x - point.x) * (lineEnd.z - lineStart.z)) / Mathf.Sqrt(Mathf.Pow(lineEnd.x - lineStart.x , 2f) + Mathf.Pow(lineEnd.z - lineStart.z , 2f));
 	}
 }
