@@ -40,8 +40,11 @@ public class BattleMultiThread : MonoBehaviour
     /// </summary>
     void FixedUpdate()
     {
-		ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadUpdate));
+		if (Interlocked.CompareExchange(ref isCalculating, 1, 0) == 0)
+			ThreadPool.QueueUserWorkItem(new WaitCallback(ThreadUpdate));
     }
+
+    private int isCalculating;
 
     /// <summary>
     /// 线程方法的入口
@@ -49,8 +52,15 @@ public class BattleMultiThread : MonoBehaviour
     /// <param name="i"></param>
     private void ThreadUpdate(object i)
     {
-		if(OnMultiThreadCalculate != null)
-			OnMultiThreadCalculate();
+		try
+		{
+			if(OnMultiThreadCalculate != null)
+				OnMultiThreadCalculate();
+		}
+		finally
+		{
+			Interlocked.Exchange(ref isCalculating, 0);
+		}
     }
 
     /// <summary>
