@@ -612,6 +612,11 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
 
         for (int i = 0; i < infoList.Count; i++)
         {
+            if (Wars_Values.p_data.MailDic.ContainsKey(infoList[i].mailID))
+            {
+                Wars_Values.p_data.MailDic[infoList[i].mailID] = infoList[i];
+                continue;
+            }
             Wars_Values.p_data.MailDic.Add(infoList[i].mailID, infoList[i]);
             Wars_Values.p_data.UnreadMailCount++;
         }
