@@ -138,6 +138,7 @@ public class Wars_NavalGun : MonoBehaviour {
             return;
         if (shipValue.Property == null)
             return;
+        _rotateSpeed = gunG.rotateSpeed;
         if (gunG.gunType != GUNTYPE.TORP && gunG.gunType != GUNTYPE.SUBMARINE && gunG.gunType != GUNTYPE.MTORP) {
             if (gunNum < shipData.gunSets.Length && shipData.gunSets[gunNum].mainGun) {
                 gunL.FireRange = gunG.Range;
@@ -165,7 +166,7 @@ public class Wars_NavalGun : MonoBehaviour {
                 _rotateSpeed += _rotateSpeed * (CommonFunc.GetShipPropertyValue(shipValue.Property, 4) * 0.01f);
             }
             if (gunNum < shipData.gunSets.Length && !shipData.gunSets[gunNum].mainGun) {
-                _spread = _spread * 1.25f + Vector2.one;
+                _spread = gunG.spread * 1.25f + Vector2.one;
             }
         }
         else {
