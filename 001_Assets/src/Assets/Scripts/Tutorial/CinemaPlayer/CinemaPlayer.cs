@@ -45,7 +45,7 @@ public class CinemaPlayer : MonoBehaviour
             {
                 if (_playTimer < Duration + StartTime)
                 {
-                    timeValue = _playTimer / Duration;
+                    timeValue = (_playTimer - StartTime) / Duration;
                     ProcessCinema();
                 }
                 else
