@@ -137,15 +137,19 @@ public class MiniMapPanel : BaseUIClass {
 
 
 
-		Vector3 t = new Vector3( _playerShip.gameObject.transform.position.x, _playerShip.gameObject.transform.position.z );
+		Vector3 t;
+		if( _playerShip != null )
+		{
+			t = new Vector3( _playerShip.gameObject.transform.position.x, _playerShip.gameObject.transform.position.z );
 
-		t *= _rate;
-		_playerIcon.transform.localPosition = t;
+			t *= _rate;
+			_playerIcon.transform.localPosition = t;
 
-		t.x = 0;
-		t.y = 0;
-		t.z = _playerShip.gameObject.transform.eulerAngles.y * -1.0f;
-		_playerIcon.transform.eulerAngles = t;
+			t.x = 0;
+			t.y = 0;
+			t.z = _playerShip.gameObject.transform.eulerAngles.y * -1.0f;
+			_playerIcon.transform.eulerAngles = t;
+		}
 
 
 		for( int i = 0 ; i < _friendsList.Count ; i++ )
