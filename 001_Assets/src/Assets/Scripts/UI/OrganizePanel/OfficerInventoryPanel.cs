@@ -1033,6 +1033,7 @@ public class OfficerInventoryPanel : BaseUIClass
     private void _dismissResultOKCallback()
     {
         bool haveRare = false;
+        _dismissIDList.Clear();
         for (int i = 0; i < _dismissList.Count; ++i)
         {
             if (_dismissList[i].RankLimit >= 4)
