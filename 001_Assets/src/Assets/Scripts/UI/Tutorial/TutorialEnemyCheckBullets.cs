@@ -41,6 +41,7 @@ public class TutorialEnemyCheckBullets : MonoBehaviour
         {
             Debug.Log("击中敌舰超过" + HitCount + "次，因此阶段" + m_tutorialManager.CurrentStep + "过渡到阶段" + TargetStep);
             m_tutorialManager.CurrentStep = TargetStep;
+            enabled = false;
         }
     }
 }
