@@ -60,6 +60,7 @@ public class RefitWeaponPanel : BaseUIClass
 	private int m_bBombCount;
 	private bool m_IsShowingInstalled = true;
 	private float m_CamInitNear;
+	private bool m_IsNearLowered;//近裁剪面是否已被调低
 	private int m_InitWeaponClass = -1;
 	private int m_CurSettedShipDis;//当前选择状态下已设置的排水量
 	private bool m_IsAtFirstShow;//判断是否为第一次显示场景
@@ -268,7 +269,11 @@ public class RefitWeaponPanel : BaseUIClass
 	private void InitData()
 	{
 		m_CurWeaponIndex = -1000;
-		m_CamInitNear = Camera.main.nearClipPlane;
+		if (!m_IsNearLowered)
+		{
+			m_CamInitNear = Camera.main.nearClipPlane;
+			m_IsNearLowered = true;
+		}
 		Camera.main.nearClipPlane = 0.01f;
 	}
 
@@ -338,6 +343,7 @@ public class RefitWeaponPanel : BaseUIClass
 	private void ResetValues()
 	{
 		Camera.main.nearClipPlane = m_CamInitNear;
+		m_IsNearLowered = false;
 		m_CenterObj.SetActive(false);
 		m_FitWeaponList.Clear();
 	}
@@ -430,7 +436,7 @@ public class RefitWeaponPanel : BaseUIClass
 		}
 		else//安装新武器
 		{
-			if (CheckIsOverMaxDis())
+			if (m_SelectWeaponData == null || CheckIsOverMaxDis())
 			{
 				return;
 			}
