@@ -65,6 +65,7 @@ public class NFL_bullet : MonoBehaviour
         base.transform.forward = dir;
         this.m_range = range;
         this.m_force = force;
+        this.m_rigi.isKinematic = false;
         if (this.Type == BulletType.TP)
         {
             this.m_rigi.AddForce(25f * this.m_rigi.mass * dir, ForceMode.Impulse);
@@ -248,6 +249,7 @@ public class NFL_bullet : MonoBehaviour
             }
         }
         this.m_rigi.isKinematic = true;
+        this.m_rigi.drag = _originalDrag;
         base.gameObject.SetActive(false);
     }
 }
