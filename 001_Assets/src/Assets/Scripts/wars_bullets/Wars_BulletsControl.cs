@@ -348,7 +348,7 @@ public class Wars_BulletsControl : MonoBehaviour {
 			return;
         if (lastPos != m_rigi.position && useData.pathType != 1) {
             ray.origin = lastPos;
-            lastPos = lastPos - m_rigi.position;
+            lastPos = m_rigi.position - lastPos;
             ray.direction = lastPos.normalized;
 			if (Physics.Raycast(ray, out hitInfo, lastPos.magnitude, ~(1 << 8))) {
 				CollisionToTarget(hitInfo.collider.transform, hitInfo.point, lastPos - m_rigi.position);
