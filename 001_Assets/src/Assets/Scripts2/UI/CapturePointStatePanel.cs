@@ -923,6 +923,7 @@ public class CapturePointStatePanel : BaseUIClass
         if (value == -1)
         {
             this.ReplemtSlider.gameObject.SetActive(false);
+            this.isInit = true;
         }
         else if (value > 0)
         {
@@ -930,6 +931,7 @@ public class CapturePointStatePanel : BaseUIClass
             if (value < serverTime)
             {
                 this.ReplemtSlider.gameObject.SetActive(false);
+                this.isInit = true;
             }
             else
             {
