@@ -10,9 +10,13 @@ public class PressChangeMainOrSubGun : CinemaPlayer
     void OnEnable()
     {
 
-        GameObject go = WeapIcon.GetClickWeapon()[1];
-        UIButton = go.GetComponent<Image>();
-        UGUIListener.Get(UIButton.gameObject).onClick += OnClickUIButton;
+        UIButton = null;
+        if (WeapIcon != null && WeapIcon.GetClickWeapon().Count > 1)
+        {
+            GameObject go = WeapIcon.GetClickWeapon()[1];
+            UIButton = go.GetComponent<Image>();
+            UGUIListener.Get(UIButton.gameObject).onClick += OnClickUIButton;
+        }
         ResetCinema();
     }
     public override void ResetCinema()
