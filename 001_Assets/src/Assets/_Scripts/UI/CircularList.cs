@@ -93,6 +93,7 @@ public class CircularList : MonoBehaviour
 		}
 
 		_optionPositionList.Clear ();
+		_headPos = StartAnchorPosition - (anchorIndex + 1) * _tmpVector2;
 		for (int i = anchorIndex; i > 0; i--) {
 			OptionList [OptionList.Count - i].anchoredPosition = StartAnchorPosition - i * _tmpVector2;
 			if (i == anchorIndex) {
