@@ -51,7 +51,21 @@ public class Wars_TestScript : MonoBehaviour {
         requestStream.Write(postArray, 0, postArray.Length);
         requestStream.Close();
 
-        WebResponse browserResponse = request.GetResponse();
+        WebResponse browserResponse = null;
+        try
+        {
+            browserResponse = request.GetResponse();
+        }
+        catch (WebException ex)
+        {
+            Debug.Log(ex.Message);
+            if (ex.Response != null)
+            {
+                string errorResponse = new StreamReader(ex.Response.GetResponseStream()).ReadToEnd();
+                Debug.Log(errorResponse);
+            }
+            yield break;
+        }
         yield return browserResponse;
         Debug.Log("Part 4");
 
