@@ -124,7 +124,7 @@ public class ArmorSystem:MonoBehaviour{
 		_tmpBattleStatus.hp = data.shipHP[0];
 		_tmpBattleStatus.p = (int)data.seatID;
 
-		if (NFLSceneManager.player != null && _tmpBattleStatus.p == NFLSceneManager.observer.seatID)
+		if (NFLSceneManager.observer != null && _tmpBattleStatus.p == NFLSceneManager.observer.seatID)
 		{
             NFLSceneManager.observer.hp = data.shipHP[0];
             _checkArmor();
@@ -161,6 +161,11 @@ public class ArmorSystem:MonoBehaviour{
                 
             }
             _PlayerLastHPPercent = Player_HPUI.fillAmount * 100;
+        }
+
+        if (NFLSceneManager.observer == null)
+        {
+            return;
         }
 
         //计算甲板颜色显示
