@@ -7,6 +7,7 @@ public class BattleBullet : MonoBehaviour {
 
     void Awake()
     {
+        m_CurBtn = gameObject;
         UGUIListener.Get(m_CurBtn).onClick = OnClickBtn;
     }
     void OnDestroy()
