@@ -48,6 +48,7 @@ public class SimpleL2DModel : MonoBehaviour
         if (_L2DModel != null)
         {
             _L2DModel.releaseModel();
+            _L2DModel = null;
         }
     }
 
@@ -94,6 +95,10 @@ public class SimpleL2DModel : MonoBehaviour
             {
                 _motion.Add(live2d.Live2DMotion.loadMotion(mtnFile[i].bytes));
             }
+            else
+            {
+                _motion.Add(null);
+            }
         }
     }
 
@@ -129,6 +134,7 @@ public class SimpleL2DModel : MonoBehaviour
 
         if (_L2DModel != null)
         {
+            _L2DModel.setMatrix(transform.localToWorldMatrix * _live2DCanvasPos);
             _motionMgr.updateParam(_L2DModel);
             _L2DModel.update();
             if (_L2DModel.getRenderMode() == live2d.Live2D.L2D_RENDER_DRAW_MESH)
