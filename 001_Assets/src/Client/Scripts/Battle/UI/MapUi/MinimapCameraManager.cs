@@ -364,6 +364,7 @@ public class MinimapCameraManager: MonoBehaviour
                             //指派指令
                             minimapCommandPanel.OpenCommandPanel();
                         }
+                        Timer = 0;
                         if (isFirst)
                         {
                             Timer = 0;
