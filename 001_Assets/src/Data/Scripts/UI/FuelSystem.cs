@@ -124,6 +124,7 @@ public class FuelSystem : MonoBehaviour
         }
         else
         {
+            MonoSingleton<TimeSystem>.Instance.RemoveAlarmClock(clockFuel);
             string atFuelLimitMsg;
             if (Wars_Values.stringsDic.TryGetValue(FuelLimitMsg, out atFuelLimitMsg))
             {
