@@ -1209,7 +1209,7 @@ public class NFL_PlaneSquad : NFL_PlaneMovement {
                     break;
                 }
                 m_ClimbRate = m_DiveRate;
-                m_TargetHeight = WeaponData.FlyingHeight;
+                m_TargetHeight = WeaponData.DropHeight;
 
                 if (m_Pos.y <= WeaponData.DropHeight + OceanControlSystem.waveHeight) {
                     Target = shipValue.transform;
@@ -1296,7 +1296,7 @@ public class NFL_PlaneSquad : NFL_PlaneMovement {
                 }
                 break;
             case MoveType.Landing://降落
-                SquadInfo.landingRunwayID = 0;
+                if (SquadInfo.landingRunwayID < 0) SquadInfo.landingRunwayID = 0;
                 MinTurningRadius = Mathf.Max((m_MaxSpeed / m_MaxAngular * 57.29578f) * 1.5f, PlaneData.CirclingRadius);
                 m_TargetPos = The_Hanger.GetLandingPos(SquadInfo.landingRunwayID) + Target.transform.forward * -1 * MinTurningRadius;
                 m_Temp_TargetPos = m_TargetPos;
@@ -1696,7 +1696,7 @@ public class NFL_PlaneSquad : NFL_PlaneMovement {
                 holsterDir = new Vector3[weaponUsageCount];
             }
             for (int j = 0; j < weaponUsageCount; j++) {
-                if (count >= 0) {
+                if (count > 0) {
                     if (i == 0) {
                         m_allplanes[i].Plane.GetWeaponObjectPosDir(WeaponData.PlaneWeaponID, j, out holsterPos[j], out holsterDir[j]);
                     }
