@@ -153,6 +153,7 @@ public class Wars_ShipManager : MonoBehaviour {
 
     private void AcceleratedfillCDDel(SkillTrigger skill)
     {
+        if (skill.Setid != shipValue.seatID) { return; }
         if (skill.gunSetID >= shipValue.gunMounted.Length) { Debug.LogError(string.Format("{0}>=shipValue.gunMounted.Length", skill.gunSetID)); return; }
         if (skill.gunSetID < 0) { Debug.LogError(string.Format("skill.gunSetID  {0}  <0", skill.gunSetID)); return; }
         if (shipValue.gunMounted[skill.gunSetID] == null) { Debug.LogError(string.Format("shipValue.gunMounted[{0}]  is  Null", skill.gunSetID)); return; }
@@ -951,12 +952,14 @@ public class Wars_ShipManager : MonoBehaviour {
 			int _tally = 0;
 			if(_toTotalLength>0)
 			{
+				if(shipValue.shipElements.acPropellers != null)
 				for (int l = 0; l < shipValue.shipElements.acPropellers.Length; l++)
 	            {
 					if(!forceHeight[_tally])
 						m_rigi.AddForceAtPosition(moveSpeed * temp * speedPara, shipValue.shipElements.acPropellers[l].position);
 					_tally ++;
 	            }
+				if(shipValue.shipElements.cwPropellers != null)
 				for (int l = 0; l < shipValue.shipElements.cwPropellers.Length; l++)
 	            {
 	                if(!forceHeight[_tally])
