@@ -15,6 +15,7 @@ public class LoopPoints : MonoBehaviour
 				UnityEngine.Object.Destroy(transform.gameObject);
 			}
 		}
+		this.Points.Clear();
 		RectTransform component = base.transform.GetComponent<RectTransform>();
 		GameObject original = Resources.Load("Prefabs/Activity/Point") as GameObject;
 		for (int i = 0; i < Num; i++)
