@@ -249,6 +249,7 @@ public class MialBindRewardItem : MonoBehaviour
 			if (isPassTime)
 			{
 				this.WebConnectPassTimeTips();
+				MessageBox.GotoNext(MessageBoxType.ConnectWeb);
 			}
 			else
 			{
