@@ -160,7 +160,7 @@ namespace NorneDor
                 if (!string.IsNullOrEmpty(valueArrayFromStr[i]))
                 {
                     float tempValue;
-                    if (float.TryParse(valueArrayFromStr[i], out tempValue) == false)
+                    if (float.TryParse(valueArrayFromStr[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out tempValue) == false)
                     {
                         DebugHandler.LogError("the float array value is invalid");
                         valueList.Clear();
