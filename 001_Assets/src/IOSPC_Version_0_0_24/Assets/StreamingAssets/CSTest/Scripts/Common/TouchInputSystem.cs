@@ -34,20 +34,20 @@ public class TouchInputSystem : MonoBehaviour {
             if (Input.GetTouch(i).phase == TouchPhase.Began)
             {
                 if (OnTouchDown != null)
-                    OnTouchDown(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0.0f), EventSystem.current.IsPointerOverGameObject(i));
+                    OnTouchDown(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0.0f), EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId));
 
 
             }
             else if (Input.GetTouch(i).phase == TouchPhase.Canceled || Input.GetTouch(i).phase == TouchPhase.Ended)
             {
                 if (OnTouchUp != null)
-                    OnTouchUp(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0.0f), EventSystem.current.IsPointerOverGameObject(i));
+                    OnTouchUp(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0.0f), EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId));
             }
             else
             {
                 if (OnTouchMove != null)
                     OnTouchMove(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0.0f),
-                        new Vector3(Input.GetTouch(i).deltaPosition.x, Input.GetTouch(i).deltaPosition.y, 0.0f), EventSystem.current.IsPointerOverGameObject(i));
+                        new Vector3(Input.GetTouch(i).deltaPosition.x, Input.GetTouch(i).deltaPosition.y, 0.0f), EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId));
             }
         }
     }
