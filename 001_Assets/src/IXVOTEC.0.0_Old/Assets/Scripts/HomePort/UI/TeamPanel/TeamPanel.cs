@@ -331,17 +331,17 @@ public class NewTeamPanel : BaseUIClass
             {
                 if (i < m_RecommendTeamList.Count)
                 {
-                    m_RemTeamPageTransList[i].Find("TeamName").GetComponent<Text>().text = m_RecommendTeamList[i].teamName;
-                    m_RemTeamPageTransList[i].Find("TeamLeader").GetComponent<Text>().text =
+                    m_RemTeamPageTransList[i - libiStartIndex].Find("TeamName").GetComponent<Text>().text = m_RecommendTeamList[i].teamName;
+                    m_RemTeamPageTransList[i - libiStartIndex].Find("TeamLeader").GetComponent<Text>().text =
                         Wars_Values.stringsDic[10061] + ": " + m_RecommendTeamList[i].leaderName;
-                    m_RemTeamPageTransList[i].Find("HasCode").gameObject.SetActive(m_RecommendTeamList[i].hasPassword == 1);
-                    UGUIListener.Get(m_RemTeamPageTransList[i].Find("ClickBK").gameObject).onClick = OnClickRecommendTeamBK;
-                    UIContext.Attach(m_RemTeamPageTransList[i].Find("ClickBK").gameObject, i);
-                    m_RemTeamPageTransList[i].gameObject.SetActive(true);
+                    m_RemTeamPageTransList[i - libiStartIndex].Find("HasCode").gameObject.SetActive(m_RecommendTeamList[i].hasPassword == 1);
+                    UGUIListener.Get(m_RemTeamPageTransList[i - libiStartIndex].Find("ClickBK").gameObject).onClick = OnClickRecommendTeamBK;
+                    UIContext.Attach(m_RemTeamPageTransList[i - libiStartIndex].Find("ClickBK").gameObject, i);
+                    m_RemTeamPageTransList[i - libiStartIndex].gameObject.SetActive(true);
                 }
                 else
                 {
-                    m_RemTeamPageTransList[i].gameObject.SetActive(false);
+                    m_RemTeamPageTransList[i - libiStartIndex].gameObject.SetActive(false);
                 }
             }
 
