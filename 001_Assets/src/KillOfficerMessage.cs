@@ -31,6 +31,7 @@ public class KillOfficerMessage: MonoBehaviour
 		if(_messageQueue.Count > 0)
 		{
 			slot = _messageQueue.Dequeue();
+			slot.transform.SetParent(MessagePrototype.transform.parent);
 		}
 		else
 		{
@@ -62,6 +63,7 @@ public class KillOfficerMessage: MonoBehaviour
 				{
 					_messageList[i].transform.SetParent(MessagePrototype.transform.parent.parent);
 					_messageList[i].gameObject.SetActive(false);
+					_messageQueue.Enqueue(_messageList[i]);
 					_timerList.RemoveAt(i);
 					_messageList.RemoveAt(i);
 				}
