@@ -45,12 +45,9 @@ public class NFL_PlaneSearch : MonoBehaviour
 			if (!TargetPlane.IsFlying)
 			{
 				TargetPlane = null;
-			}
-			else
-			{
 				return;
 			}
-			if (!CommonFunc.CheckInRange2D(PlaneList[_index].Position, base.transform.position, m_SearchRange))
+			if (!CommonFunc.CheckInRange2D(TargetPlane.Position, base.transform.position, m_SearchRange))
 			{
 				TargetPlane = null;
 			}
