@@ -245,7 +245,7 @@ namespace NorneDor
             data.OfficerData.TransferID = Convert.ToInt32(str[i++]);
 
             data.OfficerData.DismissalPackage = Convert.ToInt32(str[i++]);
-            data.OfficerData.DeathRate = Convert.ToInt32(str[i++]);
+            data.OfficerData.DeathRate = Convert.ToSingle(str[i++]);
 
             if (!ConvertIntArrayFromStr(str[i++], ref data.OfficerData.ConversationID))
             {
