@@ -154,12 +154,13 @@ public class FirstRewardItem : MonoBehaviour {
 			rewardUIObjList = rewardUIObjList3;
 			break;
 		case 4:
+		default:
 			rewardUIObjList = rewardUIObjList4;
 			break;
 		}
 
 		//遍历UIInfo布置UI
-		for (int i = 0; i < rewardUIInfoList.Count; i++)
+		for (int i = 0; i < rewardUIInfoList.Count && i < rewardUIObjList.Count; i++)
 		{
 			rewardUIObjList[i].SetRewardUI(rewardUIInfoList[i]);
 		}
