@@ -223,6 +223,7 @@ public class MessageBox : MonoBehaviour
 		this.m_InputField.characterLimit = MessageBox.m_BoxInfoList[0].inputLengthLimit;
 		this.RegistValidateInputCallback(MessageBox.m_BoxInfoList[0].validateInputCallback);
 		MessageBox.m_CurValueChangedDelegate = MessageBox.m_BoxInfoList[0].valueChangedCallBack;
+		this.m_InputField.onValueChanged.RemoveAllListeners();
 		this.m_InputField.onValueChanged.AddListener(delegate(string a)
 		{
 			this.ValueChangeCheck();
