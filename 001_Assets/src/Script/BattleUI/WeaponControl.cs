@@ -570,7 +570,7 @@ public class WeaponControl : MonoBehaviour
                                         {
                                             MsgClass.Ans_UseSkill info = new MsgClass.Ans_UseSkill();
                                             info.seatID = NFLSceneManager.observer.seatID;
-                                            for (int k = 0; k < DataList[info.seatID].Count; ++k)
+                                            for (int k = 0; DataList.ContainsKey(info.seatID) && k < DataList[info.seatID].Count; ++k)
                                             {
                                                 if (DataList[info.seatID][k].m_SkillInfo.skillID == SkillIDs[i])
                                                 {
@@ -621,7 +621,7 @@ public class WeaponControl : MonoBehaviour
                                     if (temp.IsCD())
                                     {
                                         MonoSingleton<ErrorMessage>.Instance.SetErrorMsg(Wars_Values.stringsDic[15021]);
-                                        return;
+                                        break;
                                     }
                                     else
                                         temp.IsCanPlay();
@@ -711,6 +711,7 @@ public class WeaponControl : MonoBehaviour
             SkillInformaion temp;
             if (DataList.ContainsKey(info.seatID))
             {
+                DataList[info.seatID].Clear();
                 for (int i = 0; i < data.skillInfo.Count; ++i)
                 {
                     temp = new SkillInformaion();
