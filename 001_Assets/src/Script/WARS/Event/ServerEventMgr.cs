@@ -259,10 +259,10 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
         WarsOfficerInfo OwnerInfo;
         if (Wars_Values.p_data.OfficerDic.TryGetValue(msg.officerInfo.dataID, out OwnerInfo))
         {
-            if (OwnerInfo.Dock > 0)
+            if (OwnerInfo.Dock >= 0)
                 CommonFunc.UpdateOfficerPropertyDic(OwnerInfo, ref Wars_Values.p_data.p_ships[OwnerInfo.Dock].OfficerPropertyDic, false);
             OwnerInfo.SetItem(msg.officerInfo.officerID, msg.transDataID, msg.officerInfo.level, msg.officerInfo.exp, msg.officerInfo.skilful, msg.officerInfo.dock, msg.officerInfo.setsID, msg.officerInfo.createTime, msg.officerInfo.lastShipClass, msg.officerInfo.status > 0 ? false : true);
-            if (OwnerInfo.Dock > 0)
+            if (OwnerInfo.Dock >= 0)
                 CommonFunc.UpdateOfficerPropertyDic(OwnerInfo, ref Wars_Values.p_data.p_ships[OwnerInfo.Dock].OfficerPropertyDic, true);
 
         }
