@@ -167,6 +167,11 @@ public class OceanControlSystem : MonoBehaviour
         OceanControlSystem._ins.FoamCam.depth = -5;
 
         OceanControlSystem._ins.FoamCam.targetTexture = foamMap;
+        OceanControlSystem._ins.foamMap = foamMap;
+        if (OceanControlSystem._ins.Ocean != null)
+        {
+            OceanControlSystem._ins.Ocean.sharedMaterial.SetTexture("_FoamMap", foamMap);
+        }
 
         Wars_Values.LoadObject(LoadAssetType.objects, mapObject);
 
