@@ -136,7 +136,7 @@ public class ShipStatePanel : BaseUIClass {
 
     float CountShipMaxSpeed(Wars_ObjectData shipData, Wars_ShipLocalValue shipValue) {
         float v = shipData.maxSpeed * (1 - shipData.shipData[0].fullLoadSpeed) +
-                (1 - (float)(CommonFunc.Instance.GetCurrentShipDis(true) - shipData.shipData[0].minDisplace) / (shipData.shipData[0].maxDisplace - shipData.shipData[0].minDisplace));
+                shipData.maxSpeed * shipData.shipData[0].fullLoadSpeed * (1 - (float)(CommonFunc.Instance.GetCurrentShipDis(true) - shipData.shipData[0].minDisplace) / (shipData.shipData[0].maxDisplace - shipData.shipData[0].minDisplace));
         return v;
     }
 }
