@@ -368,6 +368,7 @@ public class MainMenuPanel : BaseUIClass
                                         TempClock.TimeUpCallback = this.RemoveClock;
                                         TempClock.RemoveAlarmCallback = this.SendOverTime;
                                         m_Clockid = TimeSystem.Instance.AddAlarmClock(ref TempClock);
+                                        ShowTheShipModel(ShipCoatingID, 0);
                                     }
                                     else
                                     {
