@@ -419,6 +419,16 @@ public class RefitPanel : MonoBehaviour
 			    Bbtn.SetActive (false);
 				break;
 			case GunType.Antisubmarine:
+				Wars_Values.stringsDic.TryGetValue(433, out s);
+				if (!LeftWeapAttritexNamelist[5].text.Equals(s))
+				{
+					LeftWeapAttritexNamelist[5].text =s;
+					for(int i =6; i< LeftWeapAttritexNamelist.Count;i++)
+					{
+						LeftWeapAttritexNamelist[i].gameObject.SetActive(false);
+						LeftWeapAttritexValuelist[i].gameObject.SetActive(false);
+					}
+				}
 				HighexplosiveName.text =Wars_Values.stringsDic[815]+ Wars_Values.stringsDic[411];
 			    Bbtn.SetActive (false);
 				break;
