@@ -214,7 +214,7 @@ public class UITween : MonoBehaviour
             aTrans.localScale = new Vector3(curScale, curScale, curScale);
             yield return null;
         }
-        aTrans.localScale = Vector3.one;
+        aTrans.localScale = new Vector3(toScale, toScale, toScale);
         yield return null;
     }
 
@@ -239,7 +239,7 @@ public class UITween : MonoBehaviour
             aTrans.localScale = new Vector3(curScale, curScale, curScale);
             yield return null;
         }
-        aTrans.localScale = Vector3.one;
+        aTrans.localScale = new Vector3(toScale, toScale, toScale);
         yield return null;
     }
 
