@@ -251,6 +251,7 @@ public class BattleAircraftPanel : BaseUIClass
             {
                 nearest = dis;
                 targetShip = ship;
+                targetPlane = null;
             }
             if (ship.FlyingSquads == null || ship.playerTeam == player.playerTeam)
             {
