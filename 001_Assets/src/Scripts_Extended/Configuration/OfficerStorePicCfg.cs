@@ -20,7 +20,7 @@ namespace NorneDor
             OfficerStorePicCfg config = item as OfficerStorePicCfg;
             int index = 0;
             config.ID = System.Convert.ToInt32(str[index++]);
-            config.Scale = System.Convert.ToSingle(str[index++]);
+            config.Scale = System.Convert.ToSingle(str[index++], System.Globalization.CultureInfo.InvariantCulture);
             config.OfficerID = System.Convert.ToInt32(str[index++]);
             if (str.Length != index)
             {
