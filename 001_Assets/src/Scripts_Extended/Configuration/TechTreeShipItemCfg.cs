@@ -25,8 +25,8 @@ namespace NorneDor
             config.ID = System.Convert.ToInt32(str[index++]);
             config.NationGridIndex = System.Convert.ToInt32(str[index++]);
             config.Name = str[index++];
-            config.PosX = float.Parse(str[index++]);
-            config.PosY = float.Parse(str[index++]);
+            config.PosX = float.Parse(str[index++], System.Globalization.CultureInfo.InvariantCulture);
+            config.PosY = float.Parse(str[index++], System.Globalization.CultureInfo.InvariantCulture);
             config.ShipIndexAtDataPath = System.Convert.ToInt32(str[index++]);
 
             if (str.Length != index)
