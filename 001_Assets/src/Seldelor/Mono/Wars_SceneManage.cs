@@ -779,6 +779,10 @@ public class Wars_SceneManage : NFLSceneManager
                     Destroy(gunSets.data.gunEar.gameObject);
                 }
             }
+            else
+            {
+                gunSets = ship.gunMounted[sets];
+            }
             if (gunSets != null)
             {
                 Wars_NavalGun gunO = gunSets.gameObject.GetComponent<Wars_NavalGun>();
