@@ -468,6 +468,7 @@ public class BattleSettingPanel : BaseUIClass {
         else {
 
             MonoSingleton<ErrorMessage>.Instance.SetErrorMsg(GamePlayUtility.StringReplaceDigit(2176, "4"));
+            return;
         }
         Wars_Values.p_data.BattleInfoDic.Clear();
         Wars_Values.p_data.ansChatsForBattle.Clear();
