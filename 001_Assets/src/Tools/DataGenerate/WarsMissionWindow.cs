@@ -585,8 +585,6 @@ public class Wars_MissionData : MonoBehaviour {
                         {
                             int spawnPosUse = i;
 
-                            Transform temp = nationMission[k].missions[x].stages[y].AIPos[i].spawnPos;
-
                             string spawPosUse;
                             if (nationMission[k].missions[x].stages[y].aiUse[i].spwanPosUse.Length > 0)
                                 spawPosUse = "[";
