@@ -60,6 +60,8 @@ public class Wars_ResourcePath : MonoBehaviour
                 if (report)
                     temp += tonew[i];
             }
+            if (useAuto && !newEXP)
+                useAuto = false;
             if (report)
                 Debug.Log(temp);
         }
