@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace NorneDor
 {
@@ -51,7 +52,7 @@ namespace NorneDor
             mission.MaxTonAllow = Convert.ToInt32(str[i++]);
             mission.TipFuel = Convert.ToInt32(str[i++]);
             mission.TipSweepFare = Convert.ToInt32(str[i++]);
-            mission.AwardRate = Convert.ToSingle(str[i++]);
+            mission.AwardRate = Convert.ToSingle(str[i++], CultureInfo.InvariantCulture);
             mission.CostSilver = Convert.ToInt32(str[i++]);
             string[] winConIDs = GetItemsFromArray(str[i++]);
             for (int j = 0; j < winConIDs.Length; j++)
@@ -82,15 +83,15 @@ namespace NorneDor
             {
                 Debug.LogError("错误");
             }
-            mission.BattleArea.x = Convert.ToSingle(battleArea[0]);
-            mission.BattleArea.z = Convert.ToSingle(battleArea[1]);
+            mission.BattleArea.x = Convert.ToSingle(battleArea[0], CultureInfo.InvariantCulture);
+            mission.BattleArea.z = Convert.ToSingle(battleArea[1], CultureInfo.InvariantCulture);
             string[] origin = GetItemsFromArray(str[i++]);
             if (origin.Length != 2)
             {
                 Debug.LogError("错误");
             }
-            mission.Origin.x = Convert.ToSingle(origin[0]);
-            mission.Origin.z = Convert.ToSingle(origin[1]);
+            mission.Origin.x = Convert.ToSingle(origin[0], CultureInfo.InvariantCulture);
+            mission.Origin.z = Convert.ToSingle(origin[1], CultureInfo.InvariantCulture);
             mission.BattleMapUse = str[i++];
             mission.Desc = str[i++];
             string[] bGMs = GetItemsFromArray(str[i++]);
