@@ -59,8 +59,8 @@ namespace NorneDor
                     goods.PlayerPos.Add(otherItem);
                 }
             }
-            goods.HpRate = Convert.ToSingle(str[i++]);
-            goods.DamageRate = Convert.ToSingle(str[i++]);
+            goods.HpRate = Convert.ToSingle(str[i++], System.Globalization.CultureInfo.InvariantCulture);
+            goods.DamageRate = Convert.ToSingle(str[i++], System.Globalization.CultureInfo.InvariantCulture);
             if (str.Length != i)
             {
                 DebugHandler.LogError(path + "行列结构出错");
