@@ -114,6 +114,8 @@ public class NFLDataMgr : Singleton<NFLDataMgr>
 
     public void DeleteKey(string key)
     {
+        PlayerPrefs.DeleteKey(key);
+        PlayerPrefs.Save();
         DeleteKeyAndroid(key);
     }
     #endregion
