@@ -13,6 +13,8 @@ public class ReturnGuide : GuideBase
     public override void StartGuide(GuidePlayManager mgr)
     {
         _guidePlayManager = mgr;
+        TargetUI = null;
+        TargetButton = null;
         gameObject.SetActive(true);
 
         if (TargetUIList.Count != TargetButtonList.Count)
