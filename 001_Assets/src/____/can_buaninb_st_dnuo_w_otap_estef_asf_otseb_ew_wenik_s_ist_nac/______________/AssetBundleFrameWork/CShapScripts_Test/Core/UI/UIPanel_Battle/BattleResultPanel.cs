@@ -420,6 +420,7 @@ using UnityEngine.UI;
             if (ReceiveDataHandler.battleResultQueue.Count > 0)
             {
                 Init();
+                OnClickMainBtn(m_MainBtn);
             }
             else
             {
