@@ -237,7 +237,6 @@ public class LookWeaponPanel : BaseUIClass
         if (isVisible)
         {
             Init();
-            AddDelegate();
             gameObject.SetActive(true);
         }
         else
@@ -262,6 +261,7 @@ public class LookWeaponPanel : BaseUIClass
         m_SelectBKBtn.gameObject.SetActive(false);
         SaveShipCamInfo();
         InitData();
+        AddDelegate();
         InitSetCamArgs();
     }
     /// <summary>
@@ -281,10 +281,10 @@ public class LookWeaponPanel : BaseUIClass
         m_CamMaxHeight = data.CamViewMaxHeight;
         float defaultHeight = (m_CamMinHeight + m_CamMaxHeight) * 0.5f;
         m_CamTargetPos = (shipWorldPos + new Vector3(0, defaultHeight, 0));
-        m_CamMinZ = m_CamTargetPos.x - Mathf.Abs(data.shipData[0].floatPointsFront) - m_ExtraZ;
-        m_CamMaxZ = m_CamTargetPos.x + Mathf.Abs(data.shipData[0].floatPointsFront) + m_ExtraZ;
-        m_CamMinX = m_CamTargetPos.z - Mathf.Abs(data.shipData[0].floatPointsLeftX) - m_ExtraX;
-        m_CamMaxX = m_CamTargetPos.z + Mathf.Abs(data.shipData[0].floatPointsLeftX) + m_ExtraX;
+        m_CamMinZ = m_CamTargetPos.z - Mathf.Abs(data.shipData[0].floatPointsFront) - m_ExtraZ;
+        m_CamMaxZ = m_CamTargetPos.z + Mathf.Abs(data.shipData[0].floatPointsFront) + m_ExtraZ;
+        m_CamMinX = m_CamTargetPos.x - Mathf.Abs(data.shipData[0].floatPointsLeftX) - m_ExtraX;
+        m_CamMaxX = m_CamTargetPos.x + Mathf.Abs(data.shipData[0].floatPointsLeftX) + m_ExtraX;
 
         Vector3 camTargetEulerAngles = new Vector3(90, 90, 0);
         Quaternion Rotation = Quaternion.Euler(camTargetEulerAngles);
