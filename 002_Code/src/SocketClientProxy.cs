@@ -202,6 +202,7 @@ public class SocketClientProxy : SocketClient
         requestList.Clear();
         responeList.Clear();
         listeners.Clear();
+        errorListeners.Clear();
 
         onError = null;
         onMsgBack = null;
