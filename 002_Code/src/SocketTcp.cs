@@ -161,31 +161,31 @@ public class SocketTcp
 
     void _connect(string host, int port)
     {
-        if (this.socket == null)
-        {
-            IPAddress[] adds = Dns.GetHostAddresses(host);
-
-            if (adds[0].AddressFamily == AddressFamily.InterNetworkV6)
-            {
-                socket = new Socket(AddressFamily.InterNetworkV6, SocketType.Stream, ProtocolType.Tcp);
-            }
-            else
-            {
-                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            }
-
-            socket.SendBufferSize = 262144;
-            socket.ReceiveBufferSize = 262144;
-            for (int i = 0; i < this._sendDataBuffer.Count; i++)
-            {
-                this._sendDataBuffer[i].Start = 0;
-                this._sendDataBuffer[i].End = 0;
-            }
-        }
-        this.SetAddress(host, port);
-        Logger.Info("SocketTcp.Connect(),host=" + host + ",port=" + port);
         try
         {
+            if (this.socket == null)
+            {
+                IPAddress[] adds = Dns.GetHostAddresses(host);
+
+                if (adds[0].AddressFamily == AddressFamily.InterNetworkV6)
+                {
+                    socket = new Socket(AddressFamily.InterNetworkV6, SocketType.Stream, ProtocolType.Tcp);
+                }
+                else
+                {
+                    socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                }
+
+                socket.SendBufferSize = 262144;
+                socket.ReceiveBufferSize = 262144;
+                for (int i = 0; i < this._sendDataBuffer.Count; i++)
+                {
+                    this._sendDataBuffer[i].Start = 0;
+                    this._sendDataBuffer[i].End = 0;
+                }
+            }
+            this.SetAddress(host, port);
+            Logger.Info("SocketTcp.Connect(),host=" + host + ",port=" + port);
             this.socket.Connect(host, port);
             this.OnConnect();
         }
@@ -215,34 +215,34 @@ public class SocketTcp
 
     void _connectAsync(string host, int port, OnConnected onConnected, object requestState)
     {
-        if (this.socket == null)
-        {
-            IPAddress[] adds = Dns.GetHostAddresses(host);
-
-            if (adds[0].AddressFamily == AddressFamily.InterNetworkV6)
-            {
-                socket = new Socket(AddressFamily.InterNetworkV6, SocketType.Stream, ProtocolType.Tcp);
-            }
-            else
-            {
-                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            }
-            
-
-            socket.SendBufferSize = 262144;
-            socket.ReceiveBufferSize = 262144;
-            for (int i = 0; i < this._sendDataBuffer.Count; i++)
-            {
-                this._sendDataBuffer[i].Start = 0;
-                this._sendDataBuffer[i].End = 0;
-            }
-        }
-        this.SetAddress(host, port);
-        this.onConnectedSuccess = onConnected;
-        Logger.Info("start SocketTcp._connectAsync(),host=" + host + ",port=" + port);
-
         try
         {
+            if (this.socket == null)
+            {
+                IPAddress[] adds = Dns.GetHostAddresses(host);
+
+                if (adds[0].AddressFamily == AddressFamily.InterNetworkV6)
+                {
+                    socket = new Socket(AddressFamily.InterNetworkV6, SocketType.Stream, ProtocolType.Tcp);
+                }
+                else
+                {
+                    socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                }
+            
+
+                socket.SendBufferSize = 262144;
+                socket.ReceiveBufferSize = 262144;
+                for (int i = 0; i < this._sendDataBuffer.Count; i++)
+                {
+                    this._sendDataBuffer[i].Start = 0;
+                    this._sendDataBuffer[i].End = 0;
+                }
+            }
+            this.SetAddress(host, port);
+            this.onConnectedSuccess = onConnected;
+            Logger.Info("start SocketTcp._connectAsync(),host=" + host + ",port=" + port);
+
             this.socket.BeginConnect(host, port, new AsyncCallback(this.OnConnect), requestState);
         }
         catch (System.Exception e)
@@ -432,24 +432,28 @@ public class SocketTcp
     //发送数据
     void _sendDataFromBuffer()
     {
-        DataBuffer buffer = this._getSendBuffer(ref _sendDataBuffer);
-        if (buffer == null)
+        byte[] data;
+        lock (_sendDatakey)
         {
-            return;
-        }
-        int dataLength = this._getDataLength(buffer);
-        byte[] data = new byte[dataLength];
-        if (buffer.Start > buffer.End)
-        {
-            Buffer.BlockCopy(buffer.Buffer, buffer.Start, data, 0, BufferSize - buffer.Start);
-            if (buffer.End > 0)
+            DataBuffer buffer = this._getSendBuffer(ref _sendDataBuffer);
+            if (buffer == null)
             {
-                Buffer.BlockCopy(buffer.Buffer, 0, data, BufferSize - buffer.Start, buffer.End);
+                return;
             }
-        }
-        else
-        {
-            Buffer.BlockCopy(buffer.Buffer, buffer.Start, data, 0, dataLength);
+            int dataLength = this._getDataLength(buffer);
+            data = new byte[dataLength];
+            if (buffer.Start > buffer.End)
+            {
+                Buffer.BlockCopy(buffer.Buffer, buffer.Start, data, 0, BufferSize - buffer.Start);
+                if (buffer.End > 0)
+                {
+                    Buffer.BlockCopy(buffer.Buffer, 0, data, BufferSize - buffer.Start, buffer.End);
+                }
+            }
+            else
+            {
+                Buffer.BlockCopy(buffer.Buffer, buffer.Start, data, 0, dataLength);
+            }
         }
         Send(data);
     }
@@ -467,20 +471,23 @@ public class SocketTcp
 
     private void _dataToBuffer(ref List<DataBuffer> list, byte[] data, int dataOffset = 0)
     {
-        DataBuffer buffer = this._getWritableBuffer(ref list);
-        if (buffer == null)
+        lock (_sendDatakey)
         {
-            Logger.Error("Buffer count reach to maxmum! will shutdown socket!!");
-            this.ShutDown();
-            return;
-        }
+            DataBuffer buffer = this._getWritableBuffer(ref list);
+            if (buffer == null)
+            {
+                Logger.Error("Buffer count reach to maxmum! will shutdown socket!!");
+                this.ShutDown();
+                return;
+            }
 
-        int emptyLength = this._getBufferEmptySize(buffer);
-        int dataLength = data.Length - dataOffset;
-        this._copyBuffer(ref buffer, data, dataOffset, Math.Min(emptyLength, dataLength));
-        if (emptyLength < dataLength)
-        {
-            _dataToBuffer(ref list, data, dataOffset + emptyLength);
+            int emptyLength = this._getBufferEmptySize(buffer);
+            int dataLength = data.Length - dataOffset;
+            this._copyBuffer(ref buffer, data, dataOffset, Math.Min(emptyLength, dataLength));
+            if (emptyLength < dataLength)
+            {
+                _dataToBuffer(ref list, data, dataOffset + emptyLength);
+            }
         }
     }
 
@@ -636,20 +643,29 @@ public class SocketTcp
     //发送数据后的回调  逻辑层
     public void _sendCallBack(IAsyncResult result)
     {
-        DataBuffer sendBuffer = this._getSendBuffer(ref this._sendDataBuffer);
-
-        Socket sk = (Socket)result.AsyncState;
-        int sendLength = sk.EndSend(result);
-        if (sendLength > 0)
+        int sendLength = 0;
+        try
         {
-           
-            sendBuffer.Start += sendLength;
-            sendBuffer.Start %= SocketTcp.BufferSize;
-            this._checkBufferRecycle(sendBuffer);
+            Socket sk = (Socket)result.AsyncState;
+            sendLength = sk.EndSend(result);
         }
-        else
+        catch (Exception e)
         {
-            Logger.Error("SocketTcp._sendDataFromBuffer(),sendLen=" + sendLength);
+            Logger.Error(e);
+        }
+        lock (_sendDatakey)
+        {
+            DataBuffer sendBuffer = this._getSendBuffer(ref this._sendDataBuffer);
+            if (sendLength > 0 && sendBuffer != null)
+            {
+                sendBuffer.Start += sendLength;
+                sendBuffer.Start %= SocketTcp.BufferSize;
+                this._checkBufferRecycle(sendBuffer);
+            }
+            else if (sendLength <= 0)
+            {
+                Logger.Error("SocketTcp._sendDataFromBuffer(),sendLen=" + sendLength);
+            }
         }
         _isSending = false;
     }
