@@ -240,8 +240,8 @@ public class MinimapCameraManager: MonoBehaviour
                                 }
 
                                 minimapCommandPanel.OpenCommandPanel();
-                                Timer = 0;
                             }
+                            Timer = 0;
                             if (isFirst)
                             {
                                 Timer = 0;
