@@ -248,21 +248,21 @@ public class CommonFunc : Singleton<CommonFunc>
             {
                 if (null != OnTouchDown)
                 {
-                    OnTouchDown(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), EventSystem.current.IsPointerOverGameObject(i));
+                    OnTouchDown(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId));
                 }
             }
             else if (Input.GetTouch(i).phase == TouchPhase.Canceled || Input.GetTouch(i).phase == TouchPhase.Ended)
             {
                 if (null != OnTouchUp)
                 {
-                    OnTouchUp(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), EventSystem.current.IsPointerOverGameObject(i));
+                    OnTouchUp(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId));
                 }
             }
             else
             {
                 if (null != OnTouchMove)
                 {
-                    OnTouchMove(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), new Vector3(Input.GetTouch(i).deltaPosition.x, Input.GetTouch(i).deltaPosition.y, 0), EventSystem.current.IsPointerOverGameObject(i));
+                    OnTouchMove(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), new Vector3(Input.GetTouch(i).deltaPosition.x, Input.GetTouch(i).deltaPosition.y, 0), EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId));
                 }
             }
         }
