@@ -171,10 +171,11 @@ public class ActivitySpecialRewardItem : MonoBehaviour
                 rewardUIObjList = rewardUIObjList3;
                 break;
             case 4:
+            default:
                 rewardUIObjList = rewardUIObjList4;
                 break;
         }
-        for (int i = 0; i < rewardUIInfoList.Count; i++)
+        for (int i = 0; i < rewardUIInfoList.Count && i < rewardUIObjList.Count; i++)
         {
             rewardUIObjList[i].SetRewardUI(rewardUIInfoList[i]);
         }
