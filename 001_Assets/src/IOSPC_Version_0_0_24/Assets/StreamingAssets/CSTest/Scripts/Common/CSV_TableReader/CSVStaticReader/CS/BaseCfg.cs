@@ -25,6 +25,9 @@ namespace NorneDor
             Dictionary<int, T> uniqueDic = new Dictionary<int, T>();
             Dictionary<int, List<T>> multipleDic = new Dictionary<int, List<T>>();
 
+            //表中的小数总以点分隔，按不变区域读取
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
             for (int i = 1; i < linesInFile.Length; i++)
             {
                 // 遇到空行就跳过
@@ -34,6 +37,7 @@ namespace NorneDor
                 }
                 ReadALine<T>(linesInFile[i], path, cfgType, allCfgDic, uniqueDic, multipleDic);
             }
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
 
             //当uniqueDic有值的时候，加入到总字典里
             if (uniqueDic.Count > 0)
