@@ -226,6 +226,16 @@ public class TutorialTests
     }
 
     [Fact]
+    public void ExitClosesThePauseMenuAndTimeRunsAgain()
+    {
+        NewPlayerInTutorial("cadet13");
+        Boot.Until(() => Boot.Shown("ProgressMenu/Button_Exit"));
+        Boot.Click("Button_Exit");
+        Assert.False(Boot.Shown("ProgressMenu"));
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
     public void ARestartResumesAtTheSavedStepAndTheSettingsReplayFromTheStart()
     {
         NewPlayerInTutorial("cadet7");
