@@ -61,6 +61,31 @@ public class LoginTests
     }
 
     [Fact]
+    public void ANewResourceVersionWithUnchangedBundlesIsRecordedWithoutADownload()
+    {
+        Boot.Start();
+        Boot.ToTitle();
+        StandIns.Web.ResourceVersion = "version3";
+        Boot.Launch();
+        Boot.ToTitle();
+
+        Assert.Empty(Wars_Values.ab_handler.needLoadBundleInfoList);
+        Assert.Equal("version3", File.ReadLines(Path.Combine(Application.persistentDataPath, "NFL", "BuildInfo.txt")).First());
+    }
+
+    [Fact]
+    public void AGameServerWhoseNameIsNotFoundIsAConnectErrorAndTheGameGoesOn()
+    {
+        Boot.Start();
+        StandIns.Web.Servers[0].Host = "nohost.invalid";
+        Boot.ToTitle();
+        Boot.Register("captain6", "secret6", false);
+        Player.Frames(300);
+        Assert.Equal("TitleWars", Player.ActiveScene);
+        Assert.Empty(Player.Exceptions);
+    }
+
+    [Fact]
     public void ANewAccountReachesTheMainMenuWithItsNameAndFirstShip()
     {
         Boot.Start();
