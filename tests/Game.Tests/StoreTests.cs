@@ -103,6 +103,23 @@ public class StoreTests
     }
 
     [Fact]
+    public void QuickFuelThatFillsTheTankEndsTheRecoveryCountdown()
+    {
+        ToMenu("fuel2");
+        Server.Fuel = 100;
+        Server.LastRecoverFuelTime = GameServer.Account.Now() - 10;
+        Boot.Launch();
+        Boot.ToTitle();
+        Boot.Login();
+        Boot.Until(() => TextAt("MainMenuPanel/FuelSystemComp/EnergyCounterText").StartsWith("05:"));
+        Boot.Click("MainMenuPanel/EnergyBtn");
+        Boot.Click("FastBuyEnergyPanel/m_ConfirmBtn");
+        Boot.Until(() => TextAt("MainMenuPanel/FuelSystemComp/PlayerEnergyText") == "120");
+        Player.Frames(60);
+        Assert.Equal("Fuel is full.", TextAt("MainMenuPanel/FuelSystemComp/EnergyCounterText"));
+    }
+
+    [Fact]
     public void AGiftGoesToTheReceiverAndNotToAnUnknownPlayer()
     {
         ToMenu("friend1");
