@@ -95,6 +95,22 @@ public class TeamTests
     }
 
     [Fact]
+    public void RefreshShowsTheNextFiveTeamsOfTheList()
+    {
+        Boot.Captain("team9", "Alice");
+        for (int k = 1; k <= 6; k++)
+            new SecondPlayer(30000 + k, "Leader" + k).Send(new Req_CreateTeam { teamName = "Team" + k, publicFlag = 1, password = "" }, CToSEventCode.S_CreateTeam);
+        Boot.Until(() => StandIns.Game.FindAccount(30006).Team != null);
+        Boot.Click("MainMenuPanel/OpenTeam_Bn");
+        Boot.Click("RecomTeamBtn");
+        Boot.Until(() => Boot.Shown("m_RemTeamPageTransList0/TeamName") && TextAt("m_RemTeamPageTransList0/TeamName") == "Team1");
+
+        Boot.Click("RecomTeamUIObj/RefreshTeamBtn");
+        Assert.Equal("Team6", TextAt("m_RemTeamPageTransList0/TeamName"));
+        Assert.False(Boot.Shown("m_RemTeamPageTransList1"));
+    }
+
+    [Fact]
     public void AnApplicantJoinsWhenTheLeaderSaysYes()
     {
         SecondPlayer bob = AliceAndBob("team5");
