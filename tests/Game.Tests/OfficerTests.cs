@@ -108,6 +108,20 @@ public class OfficerTests
     }
 
     [Fact]
+    public void AnOfficerPromotedAboardTheFirstDockGivesItTheNewRanksBonus()
+    {
+        ToMenuWithShip("off7");
+        int midshipman = Server.Officers[2].dataID;
+        NetManager.Send(new Req_UpOfficer { dataID = midshipman, dockID = 0, setsID = 0, upType = (int)ShipOfficerPanel.OpenPanelType.Ship }, CToSEventCode.S_UpOfficer);
+        Boot.Until(() => Wars_Values.p_data.p_ships[0].officers[0] != null);
+        Assert.Equal(1f, Wars_Values.p_data.p_ships[0].OfficerPropertyDic[26]);
+
+        NetManager.Send(new Req_TransRank { transDataID = midshipman, costDataIDs = { Server.Officers[3].dataID } }, CToSEventCode.S_TransRank);
+        Boot.Until(() => Wars_Values.p_data.OfficerDic.Count == 3);
+        Assert.Equal(2f, Wars_Values.p_data.p_ships[0].OfficerPropertyDic[26]);
+    }
+
+    [Fact]
     public void PromotionRulesRefuseMissingMaterialAWrongOneAndALowLevel()
     {
         ToMenuWithShip("off4");
