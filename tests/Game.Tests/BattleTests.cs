@@ -248,6 +248,22 @@ public class BattleTests
         Assert.Null(a.Battle);
     }
 
+    [Fact]
+    public void LeavingBelowLevelFourIsRefusedAndTheBattlesChatStays()
+    {
+        ToMenu();
+        ToBattle();
+        Boot.Click("UI/ChatBtn");
+        Boot.Type("SendMsgPanel2/InputFieldObj", "Cover me");
+        Boot.Click("SendMsgPanel2/SendBtn");
+        Boot.Until(() => Wars_Values.p_data.ansChatsForBattle.Count == 1);
+        Boot.Click("UI/ExitBattle");
+        Boot.Click("BattleSettingPanel/m_ExitBattleBtn");
+        Assert.Equal(GamePlayUtility.StringReplaceDigit(2176, "4"), TextAt("ErrorMessage/GridRoot/MessageList0"));
+        Assert.Single(Wars_Values.p_data.ansChatsForBattle);
+        Assert.Equal("BattleMap01", Player.ActiveScene);
+    }
+
     // Issue 20: the battle's settings show the camera sensitivity the player chose (in the menu's settings) and keep it.
     [Fact]
     public void TheBattleSettingsShowAndKeepTheChosenSensitivity()
