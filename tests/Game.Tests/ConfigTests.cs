@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using GameServer;
 using NorneDor;
@@ -25,6 +26,18 @@ public class ConfigTests
         Assert.Equal("5in/38 Mk 12", Wars_Values.GunInfo(8).gunName);
         Assert.Equal("Arado Ar 196", Wars_Values.PlaneInfo(0).PlaneName);
         Assert.Equal(3, Wars_Values.missionData.nationMission.Length);
+    }
+
+    [Fact]
+    public void TheTablesDecimalsReadAlikeOnADeviceWithADecimalComma()
+    {
+        CultureInfo device = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Boot.Start(); Boot.ToTitle(); }
+        finally { CultureInfo.CurrentCulture = device; }
+
+        Assert.Equal(0.99f, Cfg.GetFromUniqueDic<WarsStoreCfg>(CfgType.WarsStore, 1001).RmbPrice);
+        Assert.Equal(1.2f, Cfg.GetFromMultipleDic<WarsMissionStageCfg>(CfgType.WarsMissionStage, 4)[0].HpRate);
     }
 
     [Fact]
