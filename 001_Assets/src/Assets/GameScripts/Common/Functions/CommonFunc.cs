@@ -248,21 +248,21 @@ public class CommonFunc : Singleton<CommonFunc>
             {
                 if (null != OnTouchDown)
                 {
-                    OnTouchDown(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), EventSystem.current.IsPointerOverGameObject(i));
+                    OnTouchDown(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId));
                 }
             }
             else if (Input.GetTouch(i).phase == TouchPhase.Canceled || Input.GetTouch(i).phase == TouchPhase.Ended)
             {
                 if (null != OnTouchUp)
                 {
-                    OnTouchUp(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), EventSystem.current.IsPointerOverGameObject(i));
+                    OnTouchUp(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId));
                 }
             }
             else
             {
                 if (null != OnTouchMove)
                 {
-                    OnTouchMove(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), new Vector3(Input.GetTouch(i).deltaPosition.x, Input.GetTouch(i).deltaPosition.y, 0), EventSystem.current.IsPointerOverGameObject(i));
+                    OnTouchMove(i, Input.GetTouch(i).fingerId, new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 0), new Vector3(Input.GetTouch(i).deltaPosition.x, Input.GetTouch(i).deltaPosition.y, 0), EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId));
                 }
             }
         }
@@ -1238,6 +1238,7 @@ public class CommonFunc : Singleton<CommonFunc>
             //更新服务器下发的舍长的data
             if (Wars_Values.p_data.OfficerDic.TryGetValue(settleInfo.officers[i].dataID, out _tempInfo))
             {
+                UpdateOfficerPropertyDic(_tempInfo, ref Wars_Values.p_data.p_ships[Wars_Values.p_data.GetDockSelected()].OfficerPropertyDic, false);
                 _tempInfo.Lv = settleInfo.officers[i].level;
                 _tempInfo.Exp = settleInfo.officers[i].exp;
                 _tempInfo.Skillful = settleInfo.officers[i].skilful;
