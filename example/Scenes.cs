@@ -1,4 +1,4 @@
-// The scenes, as the host builds them: the objects each scene holds (MAP §1.1, §1.2), the game's scripts they carry and their
+// The scenes, as the host builds them: the objects each scene holds, the game's scripts they carry and their
 // inspector values. Scenes and art are not written; the objects are placeholders.
 using System;
 using System.Collections.Generic;
@@ -380,7 +380,7 @@ public static class Scenes
     // icon's star prototypes are images and its badges hold their texts; a panel's views lie in the body it shows and hides.
     static readonly Dictionary<string, string[]> s_Parts = new Dictionary<string, string[]>
     {
-        // The weapons screen: the ship's mounts by type and their labels, and the refit panel choosing a gun and its shells (MAP G18).
+        // The weapons screen: the ship's mounts by type and their labels, and the refit panel choosing a gun and its shells.
         ["LookWeaponPanel"] = new[] { "m_ReturnBtnObj:Button", "m_GoldValue:Text", "m_SilverValue:Text", "m_SelectBKTrans", "m_SelectBKBtn", "ShipGunPanel",
             "-ShipGunPanel/ShipGunPrefab:ShipGunWeap", "m_LabelParentObj", "-m_WeaponLabel:WeaponLable", "-m_RefitPanel:RefitPanel" }
             .Concat(Enumerable.Range(0, 4).SelectMany(i => new[] { "-m_WeaponTypeItems" + i + ":Button",
@@ -393,10 +393,10 @@ public static class Scenes
             "Bbtn/ArmourpiercingValue:Text", "Bbtn/ArmourpiercingAdd:Button", "AllSetbtn:Toggle", "AllSetbtn/AllSetbtnName:Text", "AllSetDescribe:Text", "Guns",
             "-Guns/ShipGunPrefab:ShipGunWeap", "SelectGunBKTrans", "WeaponName:Text", "UsingText:Text", "Pricetex:Text", "SellValue:Text", "SureClick:Button",
             "SureClick/Text:Text" },
-        // The aircraft screen: the ship's plane sets, the planes its class takes and their weapons, each a copy of its hidden prototype (MAP G21).
+        // The aircraft screen: the ship's plane sets, the planes its class takes and their weapons, each a copy of its hidden prototype.
         ["AircraftPanel"] = new[] { "m_PlaneItemPrefab", "m_PlaneSetPrefab" }.SelectMany(p => new[] { "-" + p, p + "/Temp", p + "/Temp/Null", p + "/Temp/Icon:RawImage",
             p + "/Temp/BK", p + "/Temp/Index:Text" }).Concat(new[] { "-m_PlaneWeaponPrefab:AircraftWeaponItem", "m_CanUsedWeaponTextList0:Text", "m_CanUsedWeaponTextList1:Text" }).ToArray(),
-        // The coating screen: the paints of the ship's class, the chosen one's card (buy, apply) and the filter (MAP G20).
+        // The coating screen: the paints of the ship's class, the chosen one's card (buy, apply) and the filter.
         ["CoatingPanel"] = new[] { "HideAllBtn:Button", "HideAllBtn/HideAllBtnBg:Image", "m_CoatingPanel", "m_CoatingPanel/Coatingbtn:Button",
             "m_CoatingPanel/Coatingbtn/Text:Text", "m_CoatingPanel/FlagBtn:Button", "m_CoatingPanel/FlagBtn/Text:Text", "m_CoatingPanel/Down",
             "m_CoatingPanel/Down/HideAndShowBtn:Button", "m_CoatingPanel/Down/Slectbtn:Button", "m_CoatingPanel/Down/Slectbtn/SlectStateTex:Text",
@@ -483,7 +483,7 @@ public static class Scenes
 
     public static string[] Parts(string script) { return s_Parts.TryGetValue(script, out string[] parts) ? parts : null; }
 
-    // The Menu scene's battle panels (MAP G25): mode select, the start panel (missions and fleet battles, the ship, the sweep window) and the
+    // The Menu scene's battle panels: mode select, the start panel (missions and fleet battles, the ship, the sweep window) and the
     // matchmaking countdown.
     static IEnumerable<string> BattlePanels()
     {
@@ -525,7 +525,7 @@ public static class Scenes
         return o;
     }
 
-    // The battle scene (MAP §1.2, G26): its manager, and the HUD's parts that the battle's own jobs touch (HP and armor, fire and ammunition,
+    // The battle scene: its manager, and the HUD's parts that the battle's own jobs touch (HP and armor, fire and ammunition,
     // weapon icon, kill feed, time, result banner, settings with the exit, the helm in the scheme the settings chose, telescope, statistics).
     static IEnumerable<string> BattleMap()
     {
@@ -577,13 +577,13 @@ public static class Scenes
                 R + "m_" + side + "Obj/m_" + side + "ShipName:Text", R + "m_" + side + "Obj/m_" + side + "Kill:Text", "-" + R + "m_" + side + "BlackBK" });
         for (int i = 0; i < 12; i++) o.Add(R + "m_ShipTypesImageList" + i + ":Image");
         for (int i = 0; i < 3; i++) o.AddRange(new[] { "-" + T + "Condition" + i, T + "Condition" + i + "/m_ConditionTextList" + i + ":Text" });
-        // The carrier's panel (G29): its officers hidden until they are shown a squadron; the target lines and attack marks TorpedoLineMgr finds.
+        // The carrier's panel: its officers hidden until they are shown a squadron; the target lines and attack marks TorpedoLineMgr finds.
         o.AddRange(new[] { "-UI/BattleAircraftPanel", W + "m_BattleAircraft:BattleAircraft m_AircraftPanel=\"UI/BattleAircraftPanel\"", W + "TagParent",
             W + "TagParent/TargetLineParent", W + "TagParent/AttackMarkMap", W + "AttackMark" });
         for (int i = 0; i < 8; i++)
             o.AddRange(new[] { "-" + W + "m_OfficerItems" + i + ":BattlePilotOfficerItem", "-" + W + "TagParent/TargetLineParent/TargetLine" + i + ":AircraftTargetLine",
                 "-" + W + "TagParent/AttackMarkMap/AttackMarkMap" + i + ":AircraftAttackMarkMap", "-" + W + "AttackMark/AttackMark" + i + ":AircraftAttackMark" });
-        // The battle's chat (G24): its rows over the battle (SMSPanel2), the chat bar that the battle chat switch shows or hides (SMSPanel), and the
+        // The battle's chat: its rows over the battle (SMSPanel2), the chat bar that the battle chat switch shows or hides (SMSPanel), and the
         // chat window (SendMsgPanel2) that the HUD's chat button opens (its click set in the inspector): the battle, team and fleet tabs, the tab's
         // messages and the quick phrases in their scroll views (the phrases shown in the messages' place), the typed message; the background
         // around the window closes it.
@@ -600,7 +600,7 @@ public static class Scenes
         return o;
     }
 
-    // The Menu scene's store (tabs, goods, gift, draws), quick fuel, got-items popup, inventory and item panels (MAP G14-G16); each part
+    // The Menu scene's store (tabs, goods, gift, draws), quick fuel, got-items popup, inventory and item panels; each part
     // named like another panel's (Icon, TitleText, CloseBtn...) stands below its own script.
     static IEnumerable<string> StorePanels()
     {

@@ -2,7 +2,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9 (MAP G13): activities against the stand-in servers.
+// Activities against the stand-in servers.
 public class ActivityTests
 {
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }

@@ -6,7 +6,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 13: battle mode select, matchmaking, the battle scene and the way back to the menu.
+// Battle mode select, matchmaking, the battle scene and the way back to the menu.
 public class BattleTests
 {
     internal static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
@@ -264,7 +264,7 @@ public class BattleTests
         Assert.Equal("BattleMap01", Player.ActiveScene);
     }
 
-    // Issue 20: the battle's settings show the camera sensitivity the player chose (in the menu's settings) and keep it.
+    // The battle's settings show the camera sensitivity the player chose (in the menu's settings) and keep it.
     [Fact]
     public void TheBattleSettingsShowAndKeepTheChosenSensitivity()
     {

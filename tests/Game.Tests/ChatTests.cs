@@ -6,7 +6,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 12 (MAP G24): chat between Alice (the game) and Bob (a second connection), marquee, chat bar, bans, GM commands.
+// Chat between Alice (the game) and Bob (a second connection), marquee, chat bar, bans, GM commands.
 public class ChatTests
 {
     static List<string> Lines() { return ScreenPrinter.Active().Where(g => g.name.StartsWith("Info_")).Select(g => string.Concat(g.GetComponentsInChildren<Text>().Select(t => t.text))).ToList(); }

@@ -5,7 +5,7 @@ using NorneDor;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: the tables and static data as the loader brings them in (AssetBundleHandler.LoadImportant -> CfgMgr.Init).
+// The tables and static data as the loader brings them in (AssetBundleHandler.LoadImportant -> CfgMgr.Init).
 public class ConfigTests
 {
     static CfgMgr Cfg { get { return Singleton<CfgMgr>.Instance; } }

@@ -2,7 +2,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 15 (G32): the officer's guided first steps in the menu, and the features that a level unlocks.
+// The officer's guided first steps in the menu, and the features that a level unlocks.
 public class GuideTests
 {
     const string SettingsLine = "Commander, set up your controls first: tap Settings.";

@@ -6,7 +6,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 14: the battle's HUD, minimap and capture points, aircraft and results.
+// The battle's HUD, minimap and capture points, aircraft and results.
 public class HudTests
 {
     static string TextAt(string path) { return BattleTests.TextAt(path); }
@@ -36,7 +36,7 @@ public class HudTests
         Assert.Equal((a.Level, a.Exp, a.NormalMoney), (Wars_Values.p_data.p_level, Wars_Values.p_data.p_exp, Wars_Values.p_data.p_moneyN));
     }
 
-    // Issue 20: the results' Details tab gives each player of the battle a row: name, ship, damage, sunk/was sunk, and no score in a mission.
+    // The results' Details tab gives each player of the battle a row: name, ship, damage, sunk/was sunk, and no score in a mission.
     [Fact]
     public void TheResultsDetailsTabGivesThePlayersRow()
     {
@@ -109,7 +109,7 @@ public class HudTests
         Assert.Equal(1, OwnShells());
     }
 
-    // Issue 20: the Z1's torpedoes, chosen from the weapon icons (its guns first), are aimed and counted as torpedoes, loaded from the start, and fired.
+    // The Z1's torpedoes, chosen from the weapon icons (its guns first), are aimed and counted as torpedoes, loaded from the start, and fired.
     [Fact]
     public void TorpedoesChosenFromTheWeaponIconsAreLoadedAndFired()
     {
@@ -131,7 +131,7 @@ public class HudTests
         Assert.Equal(int.Parse(count) - 1, int.Parse(TextAt("CtrlUI/BulletCount")));
     }
 
-    // Issue 20: a finger held still on the open map (on the player's own ship) opens the commands there; the one chosen is marked in the sea at
+    // A finger held still on the open map (on the player's own ship) opens the commands there; the one chosen is marked in the sea at
     // that place and on the map, and the server takes it for the team (2429): no refusal comes before the answer to a later request; its phrase
     // comes back to the battle's chat rows.
     [Fact]
@@ -165,7 +165,7 @@ public class HudTests
 
     static string[] Rows() { return ScreenPrinter.Active().Where(g => g.name == "smsText").Select(g => g.GetComponent<Text>().text).ToArray(); }
 
-    // Issue 24: the HUD's chat button opens the battle's chat; a message typed and sent on its battle tab comes back from the server to the
+    // The HUD's chat button opens the battle's chat; a message typed and sent on its battle tab comes back from the server to the
     // rows over the battle, with the player's name; a quick phrase tapped within the send's cool-down is refused; the background closes the window.
     [Fact]
     public void ATypedMessageReachesTheBattlesRowsAndAPhraseWithinTheCoolDownIsRefused()
@@ -230,7 +230,7 @@ public class HudTests
         Assert.Equal(0f, fill.fillAmount);
     }
 
-    // Issue 20: the helm in two schemes. With the speed buttons (the first scheme) a held button slows the ship from full ahead and a tap puts
+    // The helm in two schemes. With the speed buttons (the first scheme) a held button slows the ship from full ahead and a tap puts
     // the rudder over; with the joystick, chosen in the battle's settings, a finger on its ring puts the rudder over until it lifts, and a tap
     // on the speed slider sets the speed. The server hears each order (2406); the ship itself stays, as nothing moves it here.
     [Fact]
@@ -269,7 +269,7 @@ public class HudTests
         Assert.Empty(Player.Exceptions);
     }
 
-    // Issue 25: the rudder wheel, chosen in the battle's settings, puts the rudder over to the side a finger draws it round (clockwise to
+    // The rudder wheel, chosen in the battle's settings, puts the rudder over to the side a finger draws it round (clockwise to
     // starboard, a positive turn), and back amidships when the finger lifts.
     [Fact]
     public void TheRudderWheelTurnsTheWayAFingerDrawsItRound()
@@ -297,7 +297,7 @@ public class HudTests
         Assert.Empty(Player.Exceptions);
     }
 
-    // Issue 20: the telescope brings up its sight and zooms the camera; the statistics list both fleets and the mission's aim.
+    // The telescope brings up its sight and zooms the camera; the statistics list both fleets and the mission's aim.
     [Fact]
     public void TheTelescopeZoomsInAndTheStatisticsListBothFleets()
     {
@@ -315,7 +315,7 @@ public class HudTests
         Assert.Empty(Player.Exceptions);
     }
 
-    // Issue 20: the map opened and closed again gives back the HUD: the fire button, and the helm of the chosen scheme.
+    // The map opened and closed again gives back the HUD: the fire button, and the helm of the chosen scheme.
     [Fact]
     public void TheMapClosedGivesBackTheHud()
     {

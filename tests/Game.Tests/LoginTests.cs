@@ -6,7 +6,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 7: from the start to the main menu, against the stand-in servers.
+// From the start to the main menu, against the stand-in servers.
 public class LoginTests
 {
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }

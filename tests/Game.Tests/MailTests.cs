@@ -5,7 +5,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9 (MAP G11): the mailbox against the stand-in game server.
+// The mailbox against the stand-in game server.
 public class MailTests
 {
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }

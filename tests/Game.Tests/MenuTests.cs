@@ -6,7 +6,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 8: the main menu, the new player's name and flagship, the profile and the settings.
+// The main menu, the new player's name and flagship, the profile and the settings.
 public class MenuTests
 {
     static GameServer.Account Server() { return StandIns.Game.FindAccount(Wars_Values.p_data.id); }

@@ -5,7 +5,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: the network between the game and its server, through NetManager, SocketClientProxy and ServerEventMgr.
+// The network between the game and its server, through NetManager, SocketClientProxy and ServerEventMgr.
 public class NetworkTests
 {
     static void SignedIn(string account)

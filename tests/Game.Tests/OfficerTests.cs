@@ -6,7 +6,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 11, G17: the officers, from the main menu, against the stand-in game server (a new commander's crew: Karl Weber, Hans Vogel, two midshipmen).
+// The officers, from the main menu, against the stand-in game server (a new commander's crew: Karl Weber, Hans Vogel, two midshipmen).
 public class OfficerTests
 {
     const string Icon = "OfficerInventoryPanel/PanelBody/IconPrototype(Clone)", Card = "IDCardPanel/Body/";

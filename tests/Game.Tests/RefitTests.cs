@@ -5,7 +5,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 11 (G18-G21): a ship's armor, guns and shells, parts, coating and aircraft, refitted from the main menu against the stand-in server.
+// A ship's armor, guns and shells, parts, coating and aircraft, refitted from the main menu against the stand-in server.
 public class RefitTests
 {
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
@@ -80,7 +80,7 @@ public class RefitTests
         Assert.Equal(49000, Server.NormalMoney);
     }
 
-    // Issue 26: a skill part (Forced draught: Full speed, after the engine's two parts) developed and installed, then its skill used in a mission.
+    // A skill part (Forced draught: Full speed, after the engine's two parts) developed and installed, then its skill used in a mission.
     [Fact]
     public void AnInstalledSkillPartsSkillIsUsedInBattleAndRefusedAgainInItsCoolDown()
     {

@@ -5,7 +5,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 10: the store, fuel and purchases, the inventory and officer draws, from the start against the stand-in servers.
+// The store, fuel and purchases, the inventory and officer draws, from the start against the stand-in servers.
 public class StoreTests
 {
     const string Prop = "m_PropsTrans/m_StorePropPrefab(Clone)/", Box = "MessageBox/m_RootObj/m_ScaleTrans/m_ContentTrans/m_ContentText";

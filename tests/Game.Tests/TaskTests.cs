@@ -5,7 +5,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9 (MAP G12): tasks and achievements against the stand-in game server.
+// Tasks and achievements against the stand-in game server.
 public class TaskTests
 {
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
@@ -87,7 +87,7 @@ public class TaskTests
         Assert.Equal(GameServer.Account.NotCompleted, a.Achieves.Single(r => r.id == 6).status);
     }
 
-    // Issue 20: a battle played moves "Daily patrol" on, an enemy sunk in it "First blood" (WarsAchieveCfg Event 2 and 1).
+    // A battle played moves "Daily patrol" on, an enemy sunk in it "First blood" (WarsAchieveCfg Event 2 and 1).
     [Fact]
     public void ABattlePlayedAndAShipSunkInItMoveTheirTasks()
     {

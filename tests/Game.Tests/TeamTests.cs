@@ -4,7 +4,7 @@ using MsgClass;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 12 (MAP G23): teams of Alice (the game) and Bob (a second connection).
+// Teams of Alice (the game) and Bob (a second connection).
 public class TeamTests
 {
     internal static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }

@@ -5,7 +5,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 11, G22: the tech tree, unlocking, buying and selling ships, the ship's details.
+// The tech tree, unlocking, buying and selling ships, the ship's details.
 public class TechTreeTests
 {
     const string Leander = "TechTreePanel/m_NationGridList1/Ships1/Leander/";

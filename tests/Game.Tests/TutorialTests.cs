@@ -5,7 +5,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 15 (G31): the tutorial, a new player's first battle, played on the client alone.
+// The tutorial, a new player's first battle, played on the client alone.
 public class TutorialTests
 {
     const string Helm = "Choose how you steer: speed buttons or a rudder. Tap me when you are ready.";

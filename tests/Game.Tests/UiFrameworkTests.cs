@@ -3,7 +3,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 3: the scene change with its loading screen, the game's boxes and toasts, and quitting.
+// The scene change with its loading screen, the game's boxes and toasts, and quitting.
 public class UiFrameworkTests
 {
     static string TextAt(string path) { return ScreenPrinter.Find(path).GetComponent<Text>().text; }
