@@ -341,7 +341,7 @@ namespace GameServer
             target.BurnUntil = Account.Now() + BurnSeconds;
             target.BurnPart = part;
             target.BurnedBy = shooter;
-            DebuffInfo fire = new DebuffInfo { shooterSeatID = shooter.SeatId, targetSeatID = target.SeatId, debuffType = 1, hitPart = part, endTime = target.BurnUntil };
+            DebuffInfo fire = new DebuffInfo { shooterSeatID = shooter.SeatId, targetSeatID = target.SeatId, debuffType = (int)DebuffType.OnFire, hitPart = part, endTime = target.BurnUntil };
             foreach (Seat p in Players) Push(p, SToCEventCode.C_Debuff, new Ans_Debuff { debuffInfo = fire });
         }
 
@@ -349,7 +349,7 @@ namespace GameServer
         {
             int loss = Math.Min(s.Hp, s.MaxHp * BurnPerMille / 1000);
             s.Hp -= loss;
-            Ans_ShipHPChange ans = new Ans_ShipHPChange { seatID = s.SeatId, changeHP = loss, debuffType = 1 };
+            Ans_ShipHPChange ans = new Ans_ShipHPChange { seatID = s.SeatId, changeHP = loss, debuffType = (int)DebuffType.OnFire };
             ans.partHP.AddRange(s.PartHp);
             ans.shipHP.Add(s.Hp);
             foreach (Seat p in Players) Push(p, SToCEventCode.C_ShipHPChange, ans);

@@ -345,7 +345,7 @@ public class BattleTests
         hans.Send(new Req_UnLockClassType { targetClass = 0, moneyType = 2 }, CToSEventCode.Player_UnLockClassType);
         hans.Send(new Req_CreateNewShip { dockID = 0, targetShipClass = 0, shipName = "Z2" }, CToSEventCode.S_CreateNewShip);
         Boot.Until(() => hans.Account.Ship(0) != null);
-        hans.Send(new Req_EnterBattle { battleType = 2, dockID = 0 }, CToSEventCode.S_EnterBattle);
+        hans.Send(new Req_EnterBattle { battleType = (int)BattleMode.PVP, dockID = 0 }, CToSEventCode.S_EnterBattle);
         Boot.Until(() => hans.Account.Battle != null);
         ToStartPanel("m_PvpBtn");
         Boot.Click("BattleStartPanel/m_StartBattleBtn");

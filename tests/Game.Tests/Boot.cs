@@ -109,7 +109,7 @@ static class Boot
         Until(() => Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
         Type("m_InputField", name);
         Click("m_OkBtn");
-        Until(() => Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
+        Until(() => Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == (int)WarsProgress.NameSet);
         Click("FirstNationPanel/ConfirmButton");
         Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0);
     }

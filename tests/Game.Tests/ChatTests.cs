@@ -10,7 +10,7 @@ using Xunit;
 public class ChatTests
 {
     static List<string> Lines() { return ScreenPrinter.Active().Where(g => g.name.StartsWith("Info_")).Select(g => string.Concat(g.GetComponentsInChildren<Text>().Select(t => t.text))).ToList(); }
-    static void Says(SecondPlayer bob, string msg, int channel = 1, string to = "") { bob.Send(new Req_Chat { channel = channel, msg = msg, toPlayerName = to }, CToSEventCode.S_SendChatInfo); }
+    static void Says(SecondPlayer bob, string msg, int channel = (int)EChatChannel.World, string to = "") { bob.Send(new Req_Chat { channel = channel, msg = msg, toPlayerName = to }, CToSEventCode.S_SendChatInfo); }
 
     static void Say(string text)
     {
@@ -89,7 +89,7 @@ public class ChatTests
 
         Say("let me talk");
         Assert.Contains("You are muted.", TeamTests.Toasts());
-        NetManager.Send(new Req_Chat { channel = 1, msg = "anyway" }, CToSEventCode.S_SendChatInfo); // past the window
+        NetManager.Send(new Req_Chat { channel = (int)EChatChannel.World, msg = "anyway" }, CToSEventCode.S_SendChatInfo); // past the window
         Boot.Until(() => Lines().Count == 3);
         Assert.Equal("[System] Muted for a while.", Lines()[2]);
 

@@ -94,7 +94,7 @@ public class LoginTests
         Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
         Boot.Type("m_InputField", "IronWolf");
         Boot.Click("m_OkBtn");
-        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
+        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == (int)WarsProgress.NameSet);
 
         Assert.Equal("IronWolf", TextAt("MainMenuPanel/PlayerNameText"));
         Assert.Equal("Germany", TextAt("FirstNationPanel/NationCircular/OptionList0/NationName"));

@@ -25,10 +25,10 @@ public class MenuTests
         Boot.Until(() => Boot.Shown("m_InputField"));
         Boot.Type("m_InputField", "Cmdr" + account);
         Boot.Click("m_OkBtn");
-        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
+        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == (int)WarsProgress.NameSet);
         if (nation != null) Boot.Click(nation);
         Boot.Click("FirstNationPanel/ConfirmButton");
-        Boot.Until(() => Wars_Values.p_data.progress == 2 && Boot.Shown("SelectUI"));
+        Boot.Until(() => Wars_Values.p_data.progress == (int)WarsProgress.NationSelected && Boot.Shown("SelectUI"));
     }
 
     // The next start of the device, signing in with the saved account.
@@ -286,7 +286,7 @@ public class MenuTests
         Assert.Equal(1, QualitySettings.GetQualityLevel());
         foreach (string p in new[] { "Quality1/m_QualitySelectBK", "Operate2/m_OperateSelectBK", "m_MusicOff", "m_WaterFXOn", "m_MenuChatOff" }) Assert.True(Boot.Shown(p), p);
         Assert.Equal(12f, ScreenPrinter.Find("m_Slider").GetComponent<Slider>().value);
-        Assert.Equal(2, (int)Singleton<CommonFunc>.Instance.GetCurShipOperateType());
+        Assert.Equal(ShipOperateType.Rudder, Singleton<CommonFunc>.Instance.GetCurShipOperateType());
     }
 
     [Fact]

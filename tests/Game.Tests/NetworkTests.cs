@@ -18,7 +18,7 @@ public class NetworkTests
         Player.Frames(50);
         Boot.Type("m_InputField", account);
         Boot.Click("m_OkBtn");
-        Boot.Until(() => Player.ActiveScene == "Menu" && Wars_Values.p_data.progress == 1);
+        Boot.Until(() => Player.ActiveScene == "Menu" && Wars_Values.p_data.progress == (int)WarsProgress.NameSet);
     }
 
     [Fact]

@@ -25,7 +25,7 @@ public class StoreTests
         Boot.Until(() => Boot.Shown("MessageBox/m_RootObj/m_ScaleTrans/m_InputFieldTrans/m_InputField"));
         Boot.Type("m_InputField", "Cpt" + account);
         Boot.Click("m_OkBtn");
-        Boot.Until(() => Wars_Values.p_data.progress == 1 && Boot.Shown("MainMenuPanel/ShopBtn"));
+        Boot.Until(() => Wars_Values.p_data.progress == (int)WarsProgress.NameSet && Boot.Shown("MainMenuPanel/ShopBtn"));
     }
 
     static void OpenStore(int tab) { Boot.Click("MainMenuPanel/ShopBtn"); Boot.Click("Bottom_Buttons" + tab + "/Tab"); }

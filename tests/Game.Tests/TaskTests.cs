@@ -55,7 +55,7 @@ public class TaskTests
     {
         TutorialTests.NewPlayerInTutorial("tasker2");
         TutorialTests.SkipAndName("Tasker2");
-        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == 1);
+        Boot.Until(() => Boot.Shown("FirstNationPanel/ConfirmButton") && Wars_Values.p_data.progress == (int)WarsProgress.NameSet);
         Boot.Click("FirstNationPanel/ConfirmButton");
         Boot.Until(() => Wars_Values.p_data.p_ships[0].shipClass == 0);
         Boot.Click("MainMenuPanel/OpenTask_Bn");

@@ -143,12 +143,12 @@ public class TeamTests
         bob.Account.Ships.Add(new PlayerShipInfo { dock = 0, shipClass = 0, shipName = "Z1" });   // a leader who gathers sails a ship (BattleStartPanel shows it)
         var status = bob.Hears<Ans_TeamMemberChangeStatus>(SToCEventCode.TeamMemberChangeStatus);
         Joins(BobsTeam(bob), 0);
-        bob.Send(new Req_GatherAllTeamMember { battleType = 1, missionID = 1 }, CToSEventCode.S_GatherAllTeamMember);
+        bob.Send(new Req_GatherAllTeamMember { battleType = (int)BattleMode.Mission, missionID = 1 }, CToSEventCode.S_GatherAllTeamMember);
         Boot.Until(() => TextAt("BattleButtonObj/PVEText") == "Join the battle" && Toasts().Contains("Gather!"));
         NetManager.Send(new Req_TeamMemberChangeStatus { bit = 0, option = 1 }, CToSEventCode.TeamMemberChangeStatus); // as MainMenuPanel.OnEnterMission
         Boot.Until(() => status.Any(s => s.memberID == 1 && s.status == 1));
 
-        bob.Send(new Req_ChangeBattle { battleType = 1, missionID = 2, nationID = 1 }, CToSEventCode.S_ChangeBattle);
+        bob.Send(new Req_ChangeBattle { battleType = (int)BattleMode.Mission, missionID = 2, nationID = 1 }, CToSEventCode.S_ChangeBattle);
         Boot.Until(() => Toasts().Contains("The leader chose another battle."));
         Assert.Equal(2, bob.Account.TeamBattle.missionID);
     }
