@@ -28,17 +28,17 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
             });
 
             if (newChatInfo.msgType == 1) {
-                s = newChatInfo.msgParam.Split('|');
-                if (s == null || s.Length <= 0) {
+                msgParams = newChatInfo.msgParam.Split('|');
+                if (msgParams == null || msgParams.Length <= 0) {
                     return;
                 }
                 WarsScrollBar scrollBarCfg = Singleton <CfgMgr>.Instance.GetFromUniqueDic <WarsScrollBar>(CfgType.WarsScrollBar, Convert.ToInt32(newChatInfo.msg));
                 if (scrollBarCfg == null) {
                     return;
                 }
-                if (s != null && s.Length > 0) {
+                if (msgParams != null && msgParams.Length > 0) {
                     try {
-                        newChatInfo.msg = string.Format(scrollBarCfg.Desc, s);
+                        newChatInfo.msg = string.Format(scrollBarCfg.Desc, msgParams);
                     } catch { newChatInfo.msg = string.Empty; }
                 }
             }

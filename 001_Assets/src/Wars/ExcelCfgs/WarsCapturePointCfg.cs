@@ -63,12 +63,12 @@ namespace NorneDor
         /// </summary>
         private void ParseParam(ref List<int> scoreArr, ref List<string> otherArr, string value)
         {
-            JsonObject forcesgui = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(value);
+            JsonObject paramObj = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(value);
 
-            if (forcesgui.ContainsKey("scoreArr") && forcesgui.ContainsKey("otherArr"))
+            if (paramObj.ContainsKey("scoreArr") && paramObj.ContainsKey("otherArr"))
             {
-                JsonArray scoreRangeObj = forcesgui["scoreArr"] as JsonArray;
-                JsonArray ohterRangeObj = forcesgui["otherArr"] as JsonArray;
+                JsonArray scoreRangeObj = paramObj["scoreArr"] as JsonArray;
+                JsonArray ohterRangeObj = paramObj["otherArr"] as JsonArray;
 
                 if (scoreRangeObj != null)
                 {

@@ -16,7 +16,7 @@ public partial class ServerEventMgr : Singleton<ServerEventMgr>
     private int m_BuyPropClockId = -1;
     private int _clockIDForAct = -1;
     private int _clockIDForChatBan = -1;
-    private string[] s;
+    private string[] msgParams;
 
     public void Init()
     {
