@@ -36,7 +36,7 @@ public class ReturnGuide : GuideBase
         }
         else
         {
-            EndGuide();
+            base.EndGuide();
         }
     }
     public IEnumerator GetReturnUIandButton()
