@@ -91,10 +91,9 @@ public class TutorialOffiecrCtrl : MonoBehaviour
                 if (currenTutorialID2 != null)
                 {
                     currenTutorialID2.enabled = true;
+                    currenTutorialID2.HitNum = 100;
+                    currenTutorialID2.TargetStep = Step.Step7;
                 }
-
-                currenTutorialID2.HitNum = 100;
-                currenTutorialID2.TargetStep = Step.Step7;
 
 
                 //显示开火和装填按钮
