@@ -190,7 +190,7 @@ public class NFLDataMgr : Singleton<NFLDataMgr>
                 string toBinString = string.Empty;
                 foreach (KeyValuePair<string, string> pair in m_DataDic)
                 {
-                    toBinString += pair.Key + ":" + pair.Value + ",";
+                    toBinString += pair.Key + ":" + Uri.EscapeDataString(pair.Value) + ",";
                 }
                 if (File.Exists(m_DataFilePath))
                 {
@@ -230,7 +230,7 @@ public class NFLDataMgr : Singleton<NFLDataMgr>
                                 string[] keyvalue = pairs[i].Split(':');
                                 if (keyvalue.Length == 2)
                                 {
-                                    m_DataDic.Add(keyvalue[0], keyvalue[1]);
+                                    m_DataDic.Add(keyvalue[0], Uri.UnescapeDataString(keyvalue[1]));
                                 }
                                 else
                                 {
