@@ -1394,10 +1394,10 @@ public class BattleStartPanel : BaseUIClass
         m_MapInfo.name = m_PuTongCfgList[0].Name;
         m_MapInfo.nationID = m_PuTongCfgList[0].NationID;
 
-        TeamLeaderChangeBattle();
-
         int defaultSelectIndex = ShowMissionBtns(false);
         SetMissionSelectTrans(m_MissionBtnsTransList[defaultSelectIndex == -1 ? 0 : defaultSelectIndex]);
+
+        TeamLeaderChangeBattle();
 
         InitShow();
     }
@@ -1443,10 +1443,10 @@ public class BattleStartPanel : BaseUIClass
         m_MapInfo.name = m_EMengCfgList[0].Name;
         m_MapInfo.nationID = m_EMengCfgList[0].NationID;
 
-        TeamLeaderChangeBattle();
-
         int defaultSelectIndex = ShowMissionBtns(false);
         SetMissionSelectTrans(m_MissionBtnsTransList[defaultSelectIndex == -1 ? 0 : defaultSelectIndex]);
+
+        TeamLeaderChangeBattle();
 
         InitShow();
     }
