@@ -641,6 +641,7 @@ public class Wars_ShipLocalValue : MonoBehaviour
                 if (shipData.planeData[0].Hangers[shipData.planeData[0].Runway[i].LandingUseHangerID[j]]
                         .FloatPlaneOnly != floatPlane)
                 {
+                    num++;
                     continue;
                 }
                 if (shipData.planeData[0].Hangers[shipData.planeData[0].Runway[i].LandingUseHangerID[j]].MaxWidth <
