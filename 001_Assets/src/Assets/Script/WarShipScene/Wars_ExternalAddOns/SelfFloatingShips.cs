@@ -90,7 +90,7 @@ public class SelfFloatingShips : MonoBehaviour
         for (int i = 0; i < _floatPoints.Length; i++)
         {
             _worldPos = base.transform.root.TransformPoint(_floatPoints[i]);
-            _seaHeight = OceanControlSystem.GetSeaHeight(_floatPoints[i]);
+            _seaHeight = OceanControlSystem.GetSeaHeight(_worldPos);
             float num = _seaHeight - _worldPos.y;
             num = Mathf.Max(_seaHeight - _worldPos.y, 0f);
             num = Mathf.Min(num, 1f);
