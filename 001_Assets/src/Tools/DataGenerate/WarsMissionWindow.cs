@@ -267,7 +267,7 @@ public class Wars_MissionData : MonoBehaviour {
                             if (AI[aiCtr] == null)
                                 AI[aiCtr] = new AIDATA();
                             AI[aiCtr].aiName = nationMission[k].missions[x].stages[y].friendly[temp].aiName;
-                            AI[aiCtr].aiShipName = nationMission[k].missions[x].stages[y].friendly[temp].aiName;
+                            AI[aiCtr].aiShipName = nationMission[k].missions[x].stages[y].friendly[temp].aiShipName;
                             AI[aiCtr].guns = nationMission[k].missions[x].stages[y].friendly[temp].guns;
                             AI[aiCtr].shipClass = nationMission[k].missions[x].stages[y].friendly[temp].shipClass;
                             AI[aiCtr].useDefault = nationMission[k].missions[x].stages[y].friendly[temp].useDefault;
@@ -289,7 +289,7 @@ public class Wars_MissionData : MonoBehaviour {
                                 AI[aiCtr] = new AIDATA();
 
                             AI[aiCtr].aiName = nationMission[k].missions[x].stages[y].enemy[temp - nationMission[k].missions[x].stages[y].friendly.Length].aiName;
-                            AI[aiCtr].aiShipName = nationMission[k].missions[x].stages[y].enemy[temp - nationMission[k].missions[x].stages[y].friendly.Length].aiName;
+                            AI[aiCtr].aiShipName = nationMission[k].missions[x].stages[y].enemy[temp - nationMission[k].missions[x].stages[y].friendly.Length].aiShipName;
                             AI[aiCtr].guns = nationMission[k].missions[x].stages[y].enemy[temp - nationMission[k].missions[x].stages[y].friendly.Length].guns;
                             AI[aiCtr].shipClass = nationMission[k].missions[x].stages[y].enemy[temp - nationMission[k].missions[x].stages[y].friendly.Length].shipClass;
                             AI[aiCtr].useDefault = nationMission[k].missions[x].stages[y].enemy[temp - nationMission[k].missions[x].stages[y].friendly.Length].useDefault;
