@@ -104,6 +104,20 @@ public class LoginTests
     }
 
     [Fact]
+    public void APasswordWithAColonAndACommaIsReadBackFromTheDataFileAfterPlayerPrefsAreGone()
+    {
+        Boot.Start();
+        Boot.ToTitle();
+        Boot.Register("captain6", "se:cr,et");
+        PlayerPrefs.DeleteAll();   // the game reinstalled: only the data file outside its folder is left
+        NFLDataMgr restarted = new NFLDataMgr();
+        restarted.Init();
+
+        Assert.Equal("captain6", restarted.GetString("NFLAcount"));
+        Assert.Equal("se:cr,et", restarted.GetString("NFLPassword"));
+    }
+
+    [Fact]
     public void TheWrongPasswordIsRefusedByTheWebLogin()
     {
         Boot.Start();

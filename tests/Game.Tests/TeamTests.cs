@@ -154,6 +154,30 @@ public class TeamTests
     }
 
     [Fact]
+    public void ALeaderWhoSwitchesTheDifficultyGathersTheTeamForTheMissionShown()
+    {
+        SecondPlayer bob = AliceAndBob("team9");
+        var changed = bob.Hears<Ans_ChangeBattle>(SToCEventCode.C_ChangeBattle);
+        Boot.Click("MainMenuPanel/OpenTeam_Bn");
+        Boot.Type("CreateTeamNameInput", "Wolves");
+        Boot.Click("CreateTeamConfirm");
+        Boot.Until(() => Boot.Shown("TeamMemberUIObj/TeamIDText"));
+        bob.Send(new Req_JoinTeam { teamID = Wars_Values.p_data.teamInfo.teamID }, CToSEventCode.S_JoinTeam);
+        Boot.Until(() => Members().Length == 2);
+        Boot.Click("ReturnPanel/ReturnBtn");
+        Boot.Click("MainMenuPanel/BattleButtonObj");
+        Boot.Click("BattleModeSelectPanel/m_MissionBtn");
+        Boot.Until(() => Boot.Shown("BattleStartPanel/m_GatherBtn"));
+        Boot.Click("BattleStartPanel/m_GatherBtn");
+
+        Boot.Click("m_MissionPart/m_EMengBtn");
+        Boot.Click("m_MissionPart/m_PuTongBtn");
+        Boot.Until(() => changed.Count == 2);
+        Assert.Equal("m_MissionBtnsTransList2", ScreenPrinter.Find("m_MissionSelectTrans").transform.parent.name);   // the last open mission of three
+        Assert.Equal(3, changed[1].missionID);
+    }
+
+    [Fact]
     public void TeamRules()
     {
         SecondPlayer bob = AliceAndBob("team8");
