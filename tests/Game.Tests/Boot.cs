@@ -37,9 +37,10 @@ static class Boot
 
     // What a new start of the program gives back (its statics outlive the objects here): no connection left open nor its answers queued,
     // no message box or marquee line queued, Unity's singletons not quitting (MonoSingleton marks itself so when destroyed, as the old objects are ended), Unity IAP not set up,
-    // the tutorial's local fire (its skirmish sets it) off.
+    // the tutorial's local fire (its skirmish sets it) off, the saved data read again from this device's file.
     static void NewProgram()
     {
+        typeof(Singleton<NFLDataMgr>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         NFLSceneManager.singleScene = false;
         NetManager.Disconnect();
         typeof(NetManager).GetField("_socket", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);   // its listeners with it
