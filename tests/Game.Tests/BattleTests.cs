@@ -27,12 +27,12 @@ public class BattleTests
         return a;
     }
 
-    // From the menu's Battle button, a mode chosen and its start panel shown.
-    internal static void ToStartPanel(string mode)
+    // From the menu's Battle button, a mode chosen and its start panel shown (with button).
+    internal static void ToStartPanel(string mode, string button = "BattleStartPanel/m_StartBattleBtn")
     {
         Boot.Click("MainMenuPanel/BattleButtonObj");
         Boot.Click("BattleModeSelectPanel/" + mode);
-        Boot.Until(() => Boot.Shown("BattleStartPanel/m_StartBattleBtn"));
+        Boot.Until(() => Boot.Shown(button));
     }
 
     internal static Wars_SceneManage ToBattle(string difficulty = "m_PuTongBtn", int ships = 3)

@@ -39,18 +39,24 @@ public class TeamTests
         Boot.Until(() => Wars_Values.p_data.teamInfo != null);
     }
 
+    // Alice creates a team from the menu and Bob joins it by its ID.
+    static void AlicesTeamJoinedBy(SecondPlayer bob)
+    {
+        Boot.Click("MainMenuPanel/OpenTeam_Bn");
+        Boot.Type("CreateTeamNameInput", "Wolves");
+        Boot.Click("CreateTeamConfirm");
+        Boot.Until(() => Boot.Shown("TeamMemberUIObj/TeamIDText"));
+        bob.Send(new Req_JoinTeam { teamID = Wars_Values.p_data.teamInfo.teamID }, CToSEventCode.S_JoinTeam);
+        Boot.Until(() => Members().Length == 2);
+    }
+
     [Fact]
     public void ATeamIsCreatedJoinedAndBothSeeTheMembers()
     {
         SecondPlayer bob = AliceAndBob("team1");
         var bobsTeam = bob.Hears<Ans_GetPlayerTeamInfo>(SToCEventCode.GetPlayerTeamInfo);
-        Boot.Click("MainMenuPanel/OpenTeam_Bn");
-        Boot.Type("CreateTeamNameInput", "Wolves");
-        Boot.Click("CreateTeamConfirm");
-        Boot.Until(() => Boot.Shown("TeamMemberUIObj/TeamIDText"));
-
-        bob.Send(new Req_JoinTeam { teamID = Wars_Values.p_data.teamInfo.teamID }, CToSEventCode.S_JoinTeam);
-        Boot.Until(() => bobsTeam.Count == 1 && Members().Length == 2);
+        AlicesTeamJoinedBy(bob);
+        Boot.Until(() => bobsTeam.Count == 1);
         Assert.Equal(new[] { "Alice", "Bob" }, Members());
         Assert.Equal(new[] { "Alice", "Bob" }, bobsTeam[0].teamInfo.members.Select(m => m.playerName));
     }
@@ -158,16 +164,9 @@ public class TeamTests
     {
         SecondPlayer bob = AliceAndBob("team9");
         var changed = bob.Hears<Ans_ChangeBattle>(SToCEventCode.C_ChangeBattle);
-        Boot.Click("MainMenuPanel/OpenTeam_Bn");
-        Boot.Type("CreateTeamNameInput", "Wolves");
-        Boot.Click("CreateTeamConfirm");
-        Boot.Until(() => Boot.Shown("TeamMemberUIObj/TeamIDText"));
-        bob.Send(new Req_JoinTeam { teamID = Wars_Values.p_data.teamInfo.teamID }, CToSEventCode.S_JoinTeam);
-        Boot.Until(() => Members().Length == 2);
+        AlicesTeamJoinedBy(bob);
         Boot.Click("ReturnPanel/ReturnBtn");
-        Boot.Click("MainMenuPanel/BattleButtonObj");
-        Boot.Click("BattleModeSelectPanel/m_MissionBtn");
-        Boot.Until(() => Boot.Shown("BattleStartPanel/m_GatherBtn"));
+        BattleTests.ToStartPanel("m_MissionBtn", "BattleStartPanel/m_GatherBtn");   // a leader with members gathers them first
         Boot.Click("BattleStartPanel/m_GatherBtn");
 
         Boot.Click("m_MissionPart/m_EMengBtn");
